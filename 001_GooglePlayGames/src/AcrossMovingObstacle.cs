@@ -1,0 +1,60 @@
+using UnityEngine;
+
+/// <summary>
+/// Obstacle that slides sideways across lines so it reaches its scheme line as the hero arrives.
+/// </summary>
+public class AcrossMovingObstacle : Obstacle
+{
+    private void Move(float deltaTime)
+    {
+        Road road = schemeObject.road;
+
+        float distance = schemeObject.distance;
+
+        // Distance along the road stays fixed; only the line value grows with speed.
+        position = road.GetPointByDistance(distance, line += speed * deltaTime);
+    }
+
+    [ContextMenu("OnInstantiate")]
+    private void OnInstantiate()
+    {
+        target = Hero.Find().movement;
+
+        if (schemeObject.spawner)
+        {
+            impactDistance = schemeObject.distance;
+            // Covers the start shift plus the gap between the target line and line 1 in road
+            // scale, within timeUntilImpact; e.g. (10 + 1*2)/3 = 4 per second.
+            speed = (shiftFromImpactPoint + Mathf.Abs(schemeObject.line - 1) * schemeObject.road.scale) / timeUntilImpact;
+            line = schemeObject.line - shiftFromImpactPoint;
+            // Kept still until the hero enters its road.
+            enabled = false;
+            Move(0);
+
+        }
+    }
+
+    void OnHeroRoadEnter()
+    {
+        enabled = true;
+    }
+
+    void FixedUpdate()
+    {
+        // Moves only once the hero is within timeUntilImpact seconds of it at current speed; zero
+        // hero speed divides by zero.
+        if (Mathf.Abs(target.absoluteDistance - schemeObject.distance) / target.speed <= timeUntilImpact)
+        {
+            Move(Time.deltaTime);
+        }
+    }
+
+    public SchemeObject schemeObject;
+
+    public Movement target;
+    public float timeUntilImpact;
+    public float impactDistance;
+    public float line;
+    public float shiftFromImpactPoint = 10;
+    public float speed = 1;
+}

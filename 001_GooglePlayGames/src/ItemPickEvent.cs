@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class ItemPickEvent: TaskEvent{
+
+    void Start()
+    {
+        // Counts every picked item, coins included.
+        Item.onItemPicked += HandleItemonItemPicked;
+    }
+
+    void HandleItemonItemPicked (Item obj)
+    {
+        OnEvent();
+    }
+
+}

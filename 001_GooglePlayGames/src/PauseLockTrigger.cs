@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class PauseLockTrigger : TriggerListener
+{
+	#region Unity Methods
+
+    public override void OnEnter(Trigger hittingTrigger, GameObject objectHit)
+    {
+    	HUD.Find().pauseButton.disable = true;
+		
+		base.OnEnter(hittingTrigger, objectHit);
+    }
+	
+	/// <summary>
+	/// The pause button is unlocked on every disable, even without an entry.
+	/// </summary>
+	private void OnDisable()
+	{
+		HUD.Find().pauseButton.disable = false;
+	}
+
+    #endregion
+}

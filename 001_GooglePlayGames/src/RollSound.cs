@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class RollSound : MonoBehaviour {
+
+	public HeroState state;
+	public SoundClipWrap[] sounds;
+	// Use this for initialization
+	void Start () {
+		// Never unsubscribed, so the static event keeps this handler after the object is gone.
+		HeroState.onStarted += HandleHeroStateonStarted;
+	}
+
+	void HandleHeroStateonStarted (HeroState obj)
+	{
+		// Guards against an index past the array and an empty slot before playing the roll sound.
+		if(obj == state && sounds.Length > MechanimController.randomRoll && sounds[MechanimController.randomRoll]){
+			sounds[MechanimController.randomRoll].Play();
+		}
+	}
+}

@@ -1,0 +1,88 @@
+using Gardator.GameCore;
+using Gardator.GameCore.Movement;
+using UnityEngine;
+
+
+/// <summary>
+/// Shield power-up: absorbs one hit, clearing obstacles or pushing the hero back from anything
+/// else.
+/// </summary>
+public class ShieldBuff : Buff
+{
+    
+
+    public GameObject shieldEffect;
+    public GameObject effect;
+    GameObject shieldInstance;
+    public static bool selfRemove = true;
+
+    public float backTime = 2;
+    public float back = 4;
+
+    public SoundClipWrap shieldRemoved;
+
+    public override void Apply(Hero hero)
+    {
+		// Read before base.Apply, which creates the timer and would make this true.
+		bool saved = isApplied;
+		selfRemove = false;
+        base.Apply(hero);
+
+		if(!saved){
+
+        durationTimer.onUpdate += DurationTimerOnOnUpdate;
+        Hero.Find().shielded = true;
+
+        shieldInstance = Instantiate(shieldEffect, hero.view.position, hero.view.rotation);
+        shieldInstance.transform.parent = hero.view;
+    }
+		
+        // Runs on every Apply, so repeat pickups each add another hit handler; Remove takes off
+        // only one.
+        Hero.Find().onHitEx += HeroOnHit;
+    }
+
+    private void HeroOnHit(Hero hero, GameObject other, int deathType)
+    {
+		selfRemove = true;
+
+        if (other && other.tag == "Obstacle")
+        {
+			if(shieldRemoved)
+				shieldRemoved.Play(1);
+
+            other.SendMessageUpwards("RemoveNow",SendMessageOptions.DontRequireReceiver);
+
+            GameObject appliedEffect = Instantiate(effect, hero.position, hero.rotation);
+            appliedEffect.transform.parent = hero.view;
+
+            Finder.Find<ObstacleRemover>().RemoveObstacles();
+        }
+        else if (other)
+        {
+            MoveBackProcessor.DoBack();
+        }
+        Remove();
+    }
+
+    void DurationTimerOnOnUpdate(Timer timer)
+    {
+        Hero.Find().shielded = true;
+    }
+
+    public override void Remove()
+    {
+
+        // Runs before base.Remove so durationTimer still exists; calling Remove without an applied
+        // timer throws here.
+        durationTimer.onUpdate -= DurationTimerOnOnUpdate;
+
+
+        Destroy(shieldInstance);
+        Hero.Find().shielded = false;
+        Hero.Find().onHitEx -= HeroOnHit;
+
+        base.Remove();
+    }
+
+}

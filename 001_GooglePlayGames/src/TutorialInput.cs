@@ -1,0 +1,34 @@
+using UnityEngine;
+
+/// <summary>
+/// Keeps swipe input off during the mission and turns it on only while a tutorial step plays.
+/// </summary>
+public class TutorialInput : MonoBehaviour , IMissionListener {
+
+	public Mission mission;
+
+	SwipeControl swipeControl;
+	void Start () {
+		mission.AddListener(this);
+		swipeControl = Finder.Find<SwipeControl>();
+		EventDispatcher.RegisterEvent(TutorialElement.ON_PLAY, this, (object a) => swipeControl.gameObject.SetActive(true));
+		EventDispatcher.RegisterEvent(TutorialElement.ON_STOP, this, (object a) => swipeControl.gameObject.SetActive(false));
+	}
+
+	#region IMissionListener implementation
+	public void OnMissionEnded (Mission sender, bool success)
+	{
+		// Input is restored when the mission ends, whatever the result.
+		swipeControl.gameObject.SetActive(true);
+	}
+
+	public void OnMissionStart (Mission sender)
+	{
+		swipeControl.gameObject.SetActive(false);
+	}
+
+	public void OnMisssionUpdate (Mission sender, float deltaTime)
+	{
+	}
+	#endregion
+}

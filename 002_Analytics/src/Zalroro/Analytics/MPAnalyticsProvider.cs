@@ -1,0 +1,10 @@
+namespace Zalroro.Analytics
+{
+    public interface MPAnalyticsProvider 
+    {
+        /// <summary>
+        /// Getter only; each provider decides how network time is produced.
+        /// </summary>
+        int CurrentNetworkTime { get; }
+    }
+}
