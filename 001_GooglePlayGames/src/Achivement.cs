@@ -1,4 +1,3 @@
-using ParseModule;
 using System;
 using System.Linq;
 using System.Collections.Generic;

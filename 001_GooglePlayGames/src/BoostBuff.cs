@@ -1,7 +1,4 @@
-using Gardator.GameCore;
-using Gardator.GameCore.Movement;
 using UnityEngine;
-using Gardator.GameCore.Trigger;
 
 /// <summary>
 /// Boost power-up that adds speed and treats the next hit as absorbed: obstacles are cleared,

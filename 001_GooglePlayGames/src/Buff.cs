@@ -1,6 +1,3 @@
-using Gardator.GameCore;
-using Gardator.GameCore.Objects;
-using Gardator.GameCore.Trigger;
 using UnityEngine;
 
 

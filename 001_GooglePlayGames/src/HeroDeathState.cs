@@ -8,6 +8,13 @@ public class HeroDeathState : HeroState
     public HeroState defaultState;
     public static int type;
 
+    public enum Types
+    {
+        TouchObstacle = 0,
+        FallFromEdge = 2,
+        FallToWater = 3
+    }
+
 	void Awake()
 	{
 	    hero.onDie += (deadHero, deathType) =>

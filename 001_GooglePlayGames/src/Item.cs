@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Gardator.GameCore;
-using Gardator.GameCore.Trigger;
 
 /// <summary>
 /// Base pickup: hides itself on trigger entry, then reports and applies to the hero.

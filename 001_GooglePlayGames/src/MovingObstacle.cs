@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class MovingObstacle : Obstacle
 {
-    public Gardator.GameCore.Trigger.Trigger startTriggger;
+    public Trigger startTriggger;
     public SchemeObject schemeObject;
     public Movement movement;
 

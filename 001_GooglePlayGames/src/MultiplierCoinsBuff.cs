@@ -1,5 +1,3 @@
-using Gardator.GameCore;
-using Gardator.GameCore.Movement;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System.Linq;
 using UnityEngine;
-using Gardator.GameCore.Scheme;
 
 /// <summary>
 /// Places a spawner delegate on a block's road and has it spawn or remove its object.

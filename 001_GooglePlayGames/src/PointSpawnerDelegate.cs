@@ -1,4 +1,3 @@
-using Gardator.GameCore.Scheme;
 using UnityEngine;
 
 

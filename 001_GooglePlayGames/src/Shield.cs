@@ -1,5 +1,4 @@
 using System;
-using Gardator.GameCore;
 using UnityEngine;
 
 /// <summary>
