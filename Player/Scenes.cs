@@ -1,11 +1,14 @@
-// The scenes of the game as a scene file would hold them, built from the game's classes; each
-// area of the game adds its part in a file of its own.
+// The scenes of the game as a scene file would hold them, built from the game's classes. Each
+// area of the game adds its part through the partial methods below, in a file of its own.
 using System;
+using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 
 public static partial class Scenes
 {
+    static readonly Dictionary<string, Action<Game, string>> commands = new Dictionary<string, Action<Game, string>>();
+
     public static GameObject Make(string name, Transform parent = null)
     {
         GameObject go = new GameObject(name);
@@ -21,37 +24,70 @@ public static partial class Scenes
         return Make(name, parent).AddComponent<T>();
     }
 
+    // Scene 0: the services that live across scenes, then the loader, which loads scene 1.
     public static void BuildLoader()
     {
-        Loader();
+        LoaderServices();
+        bool loader = false;
+        LoaderScreen(ref loader);
+        if (!loader)
+        {
+            Application.LoadLevelAsync(1);
+        }
     }
 
+    // Scene 1: the Initializer first, its Initialize components beside it, then the rest.
     public static void BuildGame()
     {
         GameObject initializer = Make("Initializer");
         initializer.AddComponent<Initializer>();
-        Initialize(initializer);
         initializer.AddComponent<UnloadUnusedAssets>();
-        Game();
+        World();
+        Ui();
+        Missions();
+        Shop();
+        Social();
+        Analytics();
+        Tools();
     }
 
-    static void Loader()
-    {
-        Application.LoadLevelAsync(1);
-    }
+    static partial void LoaderServices();
+    static partial void LoaderScreen(ref bool loader);
+    static partial void World();
+    static partial void Ui();
+    static partial void Missions();
+    static partial void Shop();
+    static partial void Social();
+    static partial void Analytics();
+    static partial void Tools();
 
-    static partial void Initialize(GameObject initializer);
+    static partial void WorldCommands(Dictionary<string, Action<Game, string>> commands);
+    static partial void UiCommands(Dictionary<string, Action<Game, string>> commands);
+    static partial void ToolCommands(Dictionary<string, Action<Game, string>> commands);
 
-    static void Game()
-    {
-    }
+    static partial void DescribeUi(StringBuilder text);
+    static partial void DescribeWorld(StringBuilder text);
 
     public static bool Command(Game game, string verb, string arg)
     {
-        return false;
+        if (commands.Count == 0)
+        {
+            WorldCommands(commands);
+            UiCommands(commands);
+            ToolCommands(commands);
+        }
+        Action<Game, string> command;
+        if (!commands.TryGetValue(verb, out command))
+        {
+            return false;
+        }
+        command(game, arg);
+        return true;
     }
 
     public static void Describe(StringBuilder text)
     {
+        DescribeUi(text);
+        DescribeWorld(text);
     }
 }
