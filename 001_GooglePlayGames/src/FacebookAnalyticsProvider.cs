@@ -3,12 +3,12 @@ using Zalroro.Analytics;
 
 class FacebookAnalyticsProvider: SocialAnalyticsProvider{
 	/// <summary>
-	/// Hides, not overrides, the base property, so callers typed as SocialAnalyticsProvider do not
-	/// see FB.
+	/// Implements the interface's property (new hides nothing here), so every caller sees
+	/// Facebook.
 	/// </summary>
 	public new SocialNetwork? CurrentNetwork{
 		get{
-			return SocialNetwork.FB;
+			return SocialNetwork.Facebook;
 		}
 	}
 }

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
 
 namespace UnityEngine
 {
@@ -18,6 +19,8 @@ namespace UnityEngine
         static readonly List<Object> destroyQueue = new List<Object>();
         static readonly List<KeyValuePair<Object, float>> timedDestroys = new List<KeyValuePair<Object, float>>();
         static readonly HashSet<Behaviour> live = new HashSet<Behaviour>();
+        static readonly Queue<Action> posted = new Queue<Action>();
+        static readonly MainThread mainThread = new MainThread();
         static bool loading;
         static AsyncOperation pendingLoad;
         static int pendingLevel = -1;
@@ -34,6 +37,8 @@ namespace UnityEngine
             destroyQueue.Clear();
             timedDestroys.Clear();
             live.Clear();
+            posted.Clear();
+            Social.Reset();
             loading = false;
             pendingLoad = null;
             pendingLevel = -1;
@@ -368,11 +373,59 @@ namespace UnityEngine
             }
         }
 
+        // A plugin's answer (UnitySendMessage from native code) reaches the scripts at the start of the next frame.
+        public static void Post(Action answer)
+        {
+            posted.Enqueue(answer);
+        }
+
+        // Runs game code as Unity's main thread does: Task continuations it adds (Parse) run there at once.
+        public static void Run(Action code)
+        {
+            Task task = new Task(code);
+            task.RunSynchronously(mainThread);
+            task.GetAwaiter().GetResult();
+        }
+
+        sealed class MainThread : TaskScheduler
+        {
+            protected override void QueueTask(Task task)
+            {
+                TryExecuteTask(task);
+            }
+
+            protected override bool TryExecuteTaskInline(Task task, bool taskWasPreviouslyQueued)
+            {
+                return TryExecuteTask(task);
+            }
+
+            protected override IEnumerable<Task> GetScheduledTasks()
+            {
+                return new Task[0];
+            }
+        }
+
         // One frame of the player loop, in Unity's order.
         public static void Step()
         {
+            Run(Frame);
+        }
+
+        static void Frame()
+        {
             Time.BeginFrame();
             Input.BeginFrame();
+            for (int n = posted.Count; n > 0; n--)
+            {
+                try
+                {
+                    posted.Dequeue()();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogError(e.GetType().Name + ": " + e.Message + " " + (e.StackTrace ?? "").Split('\n')[0].Trim());
+                }
+            }
             RunStarts();
             while (Time.NextFixedStep())
             {
