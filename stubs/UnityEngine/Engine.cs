@@ -253,7 +253,17 @@ namespace UnityEngine
         // Runs a coroutine to its next yield; false once it has finished.
         static bool Advance(Coroutine c)
         {
-            if (!c.routine.MoveNext())
+            bool more;
+            try
+            {
+                more = c.routine.MoveNext();
+            }
+            catch (Exception e)
+            {
+                Debug.LogError(e.GetType().Name + ": " + e.Message);
+                more = false;
+            }
+            if (!more)
             {
                 c.done = true;
                 return false;
