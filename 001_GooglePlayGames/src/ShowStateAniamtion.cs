@@ -15,7 +15,7 @@ public class ShowStateAniamtion : MonoBehaviour
     {
 	    if (uiElement.show)
 		{
-			if (startAt == StartAt.Appear)
+			if (startAt == StartAt.Show)
 			{
 				foreach (var eachAnimation in animations)
 				{

@@ -1,0 +1,6 @@
+/// <summary>
+/// Mesh helper of a single plane.
+/// </summary>
+public class PlaneEditor : MeshEditor
+{
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+
+/// <summary>
+/// Scrolling list: moves up and down within yArea, dragged on its layer or by a scroll bar.
+/// </summary>
+public class UITouchScroller : MonoBehaviour
+{
+    public Vector2 size;
+    public Interval yArea = new Interval(0f, 0f);
+    public UILayer layer;
+    Vector2 last;
+
+    void Start()
+    {
+        if (layer)
+        {
+            layer.onSetEvent += Drag;
+        }
+    }
+
+    void Drag(UITouch touch)
+    {
+        if (touch.phase == TouchPhase.Moved)
+        {
+            MoveList(new Vector2(0f, touch.ray.origin.y - last.y));
+        }
+        last = touch.ray.origin;
+    }
+
+    public void MoveList(Vector2 delta)
+    {
+        Vector3 p = localPosition;
+        p.y = Mathf.Clamp(p.y + delta.y, yArea.min, yArea.max);
+        localPosition = p;
+    }
+}
