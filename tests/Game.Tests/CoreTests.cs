@@ -95,9 +95,9 @@ public class CoreTests
         {
             run.Do("wait 1");
             Assert.Same(Object.FindObjectsOfType<Initializer>()[0], Finder.Find<Initializer>());
-            SoundController later = new GameObject("later").AddComponent<SoundController>();
-            Assert.Same(later, Finder.Find<SoundController>());
-            Assert.Null(Finder.Find<MusicHelper>());
+            SocialContainer later = new GameObject("later").AddComponent<SocialContainer>();
+            Assert.Same(later, Finder.Find<SocialContainer>());
+            Assert.Null(Finder.Find<DailyChelengeReward>());
         }
     }
 }

@@ -1,0 +1,194 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class UiTests
+{
+    // Scene 1 started, the notification question already answered.
+    static Run Started()
+    {
+        Run run = new Run();
+        PlayerPrefs.SetInt("Shown", 1);
+        NotificationManager.TurnOn();
+        run.Do("wait 1");
+        return run;
+    }
+
+    static T Named<T>(string name) where T : Component
+    {
+        return Object.FindObjectsOfType<T>().First(c => c.name == name);
+    }
+
+    static void Touch(string name, TouchPhase phase, float dx = 0f)
+    {
+        Vector2 p = UIManager.current.camera.WorldToScreenPoint(Named<UIElement>(name).position);
+        Input.QueueTouch(new Touch { position = p + new Vector2(dx, 0f), phase = phase, tapCount = 1 });
+    }
+
+    [Fact]
+    public void LoaderShowsATipAndTheVersionThenLoadsTheGame()
+    {
+        using (Run run = new Run())
+        {
+            string loader = run.Do("wait 0.05", "screen");
+            Assert.Contains("text VersionLabel: Version 1.0 build 1", loader);
+            Assert.Contains("text Tip: Swipe", loader);
+            Assert.True(Object.FindObjectsOfType<Loader>()[0].progressBar.progress > 0f);
+            Assert.Contains("scene 1", run.Do("wait 1", "screen"));
+        }
+    }
+
+    [Fact]
+    public void NotificationsAreAskedForAtEachLaunchUntilAccepted()
+    {
+        string prefs;
+        using (Run first = new Run())
+        {
+            prefs = first.prefs;
+            string screen = first.Do("wait 1", "screen");
+            Assert.Contains("state CubeSelect + ZalroroPushNotifocation", screen);
+            Assert.Contains("button NotifyYes", screen);
+            Assert.Contains("state CubeSelect\n", first.Do("tap NotifyOk", "wait 0.5", "tap NotifyNo", "wait 0.5", "screen").Replace("\r", ""));
+            first.Do("quit");
+        }
+        using (Run second = new Run(prefs))
+        {
+            Assert.Contains("state CubeSelect + ZalroroPushQuestion", second.Do("wait 1", "screen"));
+            second.Do("tap NotifyYes", "wait 0.5", "quit");
+            Assert.True(NotificationManager.Enabled);
+        }
+        using (Run third = new Run(prefs))
+        {
+            Assert.DoesNotContain("Notify", third.Do("wait 1", "screen"));
+        }
+    }
+
+    [Fact]
+    public void SettingsSwitchesApplyAndAreSavedOnClose()
+    {
+        using (Run run = Started())
+        {
+            Scenes.ui.Show("Settings", true);
+            string screen = run.Do("wait 0.5", "tap Sounds", "tap Music", "tap Notifications", "screen");
+            Assert.Contains("text SoundsState: off", screen);
+            Assert.Contains("text MusicState: off", screen);
+            Assert.Contains("text NotificationsState: off", screen);
+            Assert.False(Scenes.click.audio.enabled);
+            Assert.False(MusicHelper.Find().music.enabled);
+            run.Do("tap Close", "wait 0.5");
+            Assert.Equal(0, PlayerPrefs.GetInt("Sound", 1));
+            Assert.Equal(0, PlayerPrefs.GetInt("Music", 1));
+            Assert.False(NotificationManager.Enabled);
+            Assert.Contains("state CubeSelect\n", run.Do("screen").Replace("\r", ""));
+            SoundClipWrap.enableSounds = true;
+            PlayerData.sound = PlayerData.music = 1;
+        }
+    }
+
+    [Fact]
+    public void BackKeyOnTheMenuAsksToQuit()
+    {
+        using (Run run = Started())
+        {
+            Assert.Contains("native dialog Quit | Do you want to quit? | Yes | No", run.Do("back", "screen"));
+            run.Do("dialog No");
+            Assert.False(run.game.quit);
+            run.Do("back", "dialog Yes");
+            Assert.True(run.game.quit);
+        }
+    }
+
+    [Fact]
+    public void BackKeyGoesToTheTopViewOnly()
+    {
+        using (Run run = Started())
+        {
+            Scenes.ui.Show("Settings", true);
+            string screen = run.Do("wait 0.5", "back", "wait 0.5", "screen");
+            Assert.Contains("state CubeSelect\n", screen.Replace("\r", ""));
+            Assert.DoesNotContain("native dialog", screen);
+        }
+    }
+
+    [Fact]
+    public void TrophiesShowTheStatisticsAndLeadToTheMagicBoxAndBack()
+    {
+        using (Run run = Started())
+        {
+            PlayerPrefs.SetInt("Highscore", 900);
+            Scenes.ui.Show("Trophies");
+            string screen = run.Do("wait 0.5", "screen");
+            Assert.Contains("text Highscore: 900", screen);
+            Assert.Contains("state MagicBoxScreen", run.Do("tap MagicBox", "screen"));
+            Assert.Contains("state Trophies", run.Do("tap Back", "screen"));
+        }
+    }
+
+    [Fact]
+    public void ADialogLiesOverTheStateAndTakesTheTouchesUnderIt()
+    {
+        using (Run run = Started())
+        {
+            Scenes.ui.Show("Trophies");
+            Scenes.ui.Show("Settings", true);
+            string screen = run.Do("wait 0.5", "tap Sound", "screen");
+            Assert.Contains("state Trophies + Settings", screen);
+            Assert.Contains("text SoundState: on", screen);
+            Assert.True(Scenes.ui.currentState.indexes.All(i => Scenes.ui.controllers[i].show));
+            Scenes.ui.Show("MagicBoxScreen");
+            Assert.Contains("state MagicBoxScreen\n", run.Do("wait 0.5", "screen").Replace("\r", ""));
+            Assert.Equal("Trophies", Scenes.ui.lastState);
+        }
+    }
+
+    [Fact]
+    public void BackReturnsThroughTheReplacedStates()
+    {
+        using (Run run = Started())
+        {
+            Scenes.ui.Show("Trophies");
+            Scenes.ui.Show("MagicBoxScreen");
+            Scenes.ui.Back();
+            Assert.Equal("Trophies", Scenes.ui.currentState.name);
+            Scenes.ui.Back();
+            Assert.Equal("CubeSelect", Scenes.ui.currentState.name);
+            Assert.True(Named<Background>("Background").show);
+        }
+    }
+
+    [Fact]
+    public void ADisabledButtonTakesTheTouchWithoutClicking()
+    {
+        using (Run run = Started())
+        {
+            Scenes.ui.Show("Trophies");
+            UIButton magicBox = Named<UIButton>("MagicBox");
+            magicBox.disable = true;
+            Assert.Contains("button MagicBox (disabled)", run.Do("wait 0.5", "screen"));
+            Assert.Contains("state Trophies", run.Do("tap MagicBox", "screen"));
+            magicBox.disable = false;
+            Assert.Contains("state MagicBoxScreen", run.Do("tap MagicBox", "screen"));
+        }
+    }
+
+    [Fact]
+    public void PagesTurnOnASwipeAndTheListScrollsWithItsBar()
+    {
+        using (Run run = Started())
+        {
+            Scenes.ui.Show("Trophies");
+            run.Do("wait 0.5");
+            Touch("ScrollBar", TouchPhase.Began);
+            Touch("ScrollBar", TouchPhase.Ended);
+            run.Do("wait 0.1");
+            Assert.Equal(100f, Named<UITouchScroller>("ScoreList").localPosition.y, 1);
+            PagesScroller pages = Named<PagesScroller>("Pages");
+            Touch("Pages", TouchPhase.Began);
+            Touch("Pages", TouchPhase.Moved, -100f);
+            Touch("Pages", TouchPhase.Ended, -100f);
+            run.Do("wait 1");
+            Assert.Equal(1, pages.currentPage);
+            Assert.Equal(pages.currentPosition, pages.pages[1].localPosition);
+        }
+    }
+}
