@@ -45,6 +45,7 @@ public static partial class Scenes
         Camera cube = Make<Camera>("CubeCamera");
         cube.enabled = false;
         cube.gameObject.AddComponent<AspectHelper>().targetCamera = cube;
+        cube.gameObject.AddComponent<SepiaToneEffect>().shader = Shader.Find("Hidden/Sepiatone Effect");
         Background background = UiScreen<Background>("Background", "CubeSelect");
         background.cubeCam = cube;
         background.gameObject.AddComponent<BackButtonExit>().view = background.view;
@@ -129,7 +130,8 @@ public static partial class Scenes
         grid.cols = 2;
     }
 
-    // A screen: its controller and view on one object under the UI camera, in the given states.
+    // A screen: its controller and view on one object under the UI camera, in the given states; the
+    // first screen of a state is its main one, whose view the back key goes to.
     public static T UiScreen<T>(string name, params string[] states) where T : UIController
     {
         T screen = Make<T>(name, ui.transform);

@@ -116,12 +116,12 @@ public class UIStatesController : UIController
     }
 
     /// <summary>
-    /// The view of the last controller of the top-most state shown.
+    /// The view of the first controller (the main screen) of the top-most state shown.
     /// </summary>
     public UIView TopView()
     {
         State top = Shown().LastOrDefault(s => s.indexes.Length > 0);
-        return top == null ? null : controllers[top.indexes[top.indexes.Length - 1]].view;
+        return top == null ? null : controllers[top.indexes[0]].view;
     }
 
     List<State> Shown()

@@ -55,7 +55,7 @@ public static class EtceteraAndroid
         notifications.Clear();
     }
 
-    // The user presses a button of the open dialog; the answer comes back as the plugin's event.
+    // The user presses a button of the open dialog; the plugin's event brings it on the next frame.
     public static bool Answer(string button)
     {
         if (alert == null || Array.IndexOf(alert, button, 2) < 0)
@@ -64,14 +64,7 @@ public static class EtceteraAndroid
         }
         bool review = alert.Length > 4;
         alert = null;
-        if (!review)
-        {
-            EtceteraAndroidManager.Raise(button);
-        }
-        else
-        {
-            EtceteraAndroidManager.RaiseReview(button);
-        }
+        Engine.Post(() => EtceteraAndroidManager.Raise(button, review));
         return true;
     }
 }
@@ -83,13 +76,15 @@ public class EtceteraAndroidManager : MonoBehaviour
     public static event Action askForReviewRemindMeLaterEvent = () => { };
     public static event Action askForReviewWillOpenMarketEvent = () => { };
 
-    internal static void Raise(string button)
+    internal static void Raise(string button, bool review)
     {
-        alertButtonClickedEvent(button);
-    }
-
-    internal static void RaiseReview(string button)
-    {
-        (button == "Rate" ? askForReviewWillOpenMarketEvent : button == "Later" ? askForReviewRemindMeLaterEvent : askForReviewDontAskAgainEvent)();
+        if (!review)
+        {
+            alertButtonClickedEvent(button);
+        }
+        else
+        {
+            (button == "Rate" ? askForReviewWillOpenMarketEvent : button == "Later" ? askForReviewRemindMeLaterEvent : askForReviewDontAskAgainEvent)();
+        }
     }
 }

@@ -10,6 +10,7 @@ public class UiTests
         Run run = new Run();
         PlayerPrefs.SetInt("Shown", 1);
         NotificationManager.TurnOn();
+        PlayerData.Load();
         run.Do("wait 1");
         return run;
     }
@@ -80,8 +81,6 @@ public class UiTests
             Assert.Equal(0, PlayerPrefs.GetInt("Music", 1));
             Assert.False(NotificationManager.Enabled);
             Assert.Contains("state CubeSelect\n", run.Do("screen").Replace("\r", ""));
-            SoundClipWrap.enableSounds = true;
-            PlayerData.sound = PlayerData.music = 1;
         }
     }
 
