@@ -81,7 +81,7 @@ public class BlockCollider : MonoBehaviour
     {
         // Places this object on the obstacle's road point in the editor so it can be inspected.
         transform.position = obstacle.lineObjectData.road.GetPointByRelativeDistance(obstacle.lineObjectData.distance, obstacle.lineObjectData.line, 1);
-        transform.rotation = obstacle.lineObjectData.road.GetRotationByRelativeDistance(obstacle.lineObjectData.distance);
+        transform.rotation = obstacle.lineObjectData.road.GetRotationByRelativeDistance(obstacle.lineObjectData.distance, 1);
 
     }
 }

@@ -4,7 +4,7 @@ public class BlockSetter : MonoBehaviour
 {
     public ResourceLoader loader;
 
-    void OnLeveWasLoaded()
+    void OnLevelWasLoaded()
     {
         WorldBlockGenerator gen = WorldBlockGenerator.Find();
         for (int t = 0; t < gen.blocks.Length; t++)

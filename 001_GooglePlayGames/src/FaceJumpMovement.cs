@@ -62,6 +62,7 @@ public class FaceJumpMovement : Movement
 
         this.toRoad = toRoad;
         this.toDirection = toDirection;
+        this.enabled = true;
     }
 
 

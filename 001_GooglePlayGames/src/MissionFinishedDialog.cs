@@ -51,7 +51,7 @@ public class MissionFinishedDialog : UIController
 	public override void ViewDidAppear ()
 	{
 		animationController.Play ("MissionFinished");
-		Finder.Find<CameraFollow> ().HoldPosition (true);
+		Finder.Find<SimpleCameraFollow> ().HoldPosition (true);
 
 		// Results and scale animations start only after the delay, letting the finish animation
 		// play first.
@@ -107,6 +107,6 @@ public class MissionFinishedDialog : UIController
 	public override void ViewDidDisappear ()
 	{
 		// Releases the camera hold set when the dialog appeared.
-		Finder.Find<CameraFollow> ().HoldPosition (false);
+		Finder.Find<SimpleCameraFollow> ().HoldPosition (false);
 	}
 }

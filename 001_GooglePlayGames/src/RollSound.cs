@@ -13,8 +13,8 @@ public class RollSound : MonoBehaviour {
 	void HandleHeroStateonStarted (HeroState obj)
 	{
 		// Guards against an index past the array and an empty slot before playing the roll sound.
-		if(obj == state && sounds.Length > MechanimController.randomRoll && sounds[MechanimController.randomRoll]){
-			sounds[MechanimController.randomRoll].Play();
+		if(obj == state && sounds.Length > MechanimController.randomRoll && sounds[(int)MechanimController.randomRoll]){
+			sounds[(int)MechanimController.randomRoll].Play();
 		}
 	}
 }
