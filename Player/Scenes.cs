@@ -36,12 +36,12 @@ public static partial class Scenes
         }
     }
 
-    // Scene 1: the Initializer first, its Initialize components beside it, then the rest.
+    // Scene 1: the Initializer first, its Initialize components beside it (added by World() in the
+    // order of jobs.md A.1), then the rest.
     public static void BuildGame()
     {
         GameObject initializer = Make("Initializer");
         initializer.AddComponent<Initializer>();
-        initializer.AddComponent<UnloadUnusedAssets>();
         World();
         Ui();
         Missions();

@@ -28,6 +28,8 @@ public class CoinPhysicSolver
 		hero = Hero.Find();
 		hero.movementState.onBlockChange += this.HandleHeroOnBlockChange;
         hero.onBorn += HandleHeroOnBorn;
+		// The hero may already stand on his first block, placed before this solver existed.
+		if (hero.movementState.block) HandleHeroOnBlockChange(hero.movementState, null, hero.movementState.block);
 	}
 
     private void HandleHeroOnBorn(Hero obj)

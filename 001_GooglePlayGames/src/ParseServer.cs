@@ -61,7 +61,7 @@ public class ParseServer : ServerInterface
     {
             ParseObject parseObject = new ParseObject("Statistic");
             parseObject.Add("data", data);
-            parseObject.SaveAsync().ContinueWith((Task e) =>
+            parseObject.SaveAsync().ContinueWith((System.Threading.Tasks.Task e) =>
                 {
                 });
     }
