@@ -10,6 +10,7 @@ public class Game
     public Game(string prefsFile)
     {
         Engine.Reset();
+        Statics.Reset();
         PlayerPrefs.Open(prefsFile);
         Engine.RegisterScene(0, Scenes.BuildLoader);
         Engine.RegisterScene(1, Scenes.BuildGame);

@@ -117,8 +117,8 @@ public static partial class Scenes
         return new WorldEditor.CubeSide { name = name, normal = normal, forward = forward, right = right };
     }
 
-    // A straight block: one three-lane road along its forward axis, its art apart for pooling, and
-    // the schemes it can take.
+    // A straight block: a three-lane road along its forward axis with a bypass beside it, the lane
+    // mask before its far end, its art apart for pooling, and the schemes it can take.
     static GameObject BlockPrefab()
     {
         GameObject block = Make("StraightBlock");
@@ -127,20 +127,54 @@ public static partial class Scenes
         block.AddComponent<BlockView>().view = BlockViewPrefab();
         block.AddComponent<BlockRoadMap>().roadMapElements = new[] { new RoadMapElement { nextBlocksDirections = new[] { Vector3.forward, Vector3.back } } };
         SchemeManager schemes = block.AddComponent<SchemeManager>();
-        schemes.schemes.Add(SchemePrefab("easy_01", SchemeDifficulty.EASY, 30, 80));
-        schemes.schemes.Add(SchemePrefab("medium_01", SchemeDifficulty.MEDIUM, 50, 100));
-        Road road = Make<Road>("Road", block.transform);
+        schemes.schemes.Add(SchemePrefab("easy_01", SchemeDifficulty.EASY, 30, 80, true));
+        schemes.schemes.Add(SchemePrefab("medium_01", SchemeDifficulty.MEDIUM, 50, 100, false));
+        Road road = RoadOf(block, "Road", 0, -BlockSize / 2, BlockSize / 2);
+        Road bypass = RoadOf(block, "Bypass", 4, -40, 20);
+        b.roads = new[] { road, bypass };
+        Switcher(b, road, bypass, 20);
+        Switcher(b, bypass, road, 55);
+        LaneMask(b, road, 100, BlockSize, 2);
+        LaneMask(b, bypass, 0, 60, 4);
+        return Engine.MakePrefab(block);
+    }
+
+    static Road RoadOf(GameObject block, string name, float x, float from, float to)
+    {
+        Road road = Make<Road>(name, block.transform);
+        road.transform.localPosition = Vector3.right * x;
         road.curve = road.gameObject.AddComponent<ComplexNURBS>();
         List<Transform> points = new List<Transform>();
         for (int i = 0; i < 4; i++)
         {
             Transform point = Make("Point" + i, road.transform).transform;
-            point.localPosition = Vector3.forward * BlockSize * (i / 3f - 0.5f);
+            point.localPosition = Vector3.forward * Mathf.Lerp(from, to, i / 3f);
             points.Add(point);
         }
         road.curve.controlPoints = points.ToArray();
-        b.roads = new[] { road };
-        return Engine.MakePrefab(block);
+        return road;
+    }
+
+    // Moves a hero in the right lane from one road to the other along distance..distance+3.
+    static void Switcher(Block block, Road from, Road to, float distance)
+    {
+        RoadSwitcher switcher = Make<RoadSwitcher>(from.name + " Switcher", block.transform);
+        switcher.parentBlock = block;
+        switcher.fromRoad = from;
+        switcher.toRoad = to;
+        switcher.distanceFrom = distance;
+        switcher.lengthFrom = 3;
+        switcher.fromLine = switcher.toLine = 2;
+    }
+
+    static void LaneMask(Block block, Road road, float from, float to, int mask)
+    {
+        LineMask lineMask = Make<LineMask>(road.name + " Mask", block.transform);
+        lineMask.parentBlock = block;
+        lineMask.road = road;
+        lineMask.startDistance = from;
+        lineMask.endDistance = to;
+        lineMask.mask = mask;
     }
 
     static GameObject BlockViewPrefab()
@@ -152,9 +186,10 @@ public static partial class Scenes
         return Engine.MakePrefab(view);
     }
 
-    // Barriers to jump in the side lanes, an arch to roll under, coins in the middle lane with an
-    // arc over a low box, and a bonus slot.
-    static BlockScheme SchemePrefab(string name, SchemeDifficulty difficulty, float barrier, float arch)
+    // Barriers to jump in the side lanes with a pad before the left one that shifts the hero to
+    // the middle, an arch to roll under, a low box, coins in the middle lane arcing over a sheep pad
+    // and a ramp (easy) or a slowing pad (medium), and a bonus slot.
+    static BlockScheme SchemePrefab(string name, SchemeDifficulty difficulty, float barrier, float arch, bool ramp)
     {
         GameObject go = Make(name);
         BlockScheme scheme = go.AddComponent<BlockScheme>();
@@ -163,21 +198,54 @@ public static partial class Scenes
         SchemeObject barrierPrefab = ObstaclePrefab("Barrier", 0, 1);
         PointSpawner(go, "Barrier Left", barrierPrefab, ObjectMark.Obstacle, 0, barrier);
         PointSpawner(go, "Barrier Right", barrierPrefab, ObjectMark.Obstacle, 2, barrier);
+        PointSpawner(go, "Shift Pad", PadPrefab<LineShifter>("Shift Pad"), ObjectMark.Obstacle, 0, barrier - 10);
         PointSpawner(go, "Arch", ObstaclePrefab("Arch", 0.6f, 2), ObjectMark.Obstacle, 0, arch);
-        PointSpawner(go, "Box", ObstaclePrefab("Box", 0, 0.5f), ObjectMark.Obstacle, 2, barrier + 60);
+        PointSpawner(go, "Box", ObstaclePrefab("Box", 0, 0.5f), ObjectMark.Obstacle, 2, arch + 10);
+        if (ramp)
+        {
+            SchemeObject rampPrefab = PadPrefab<RampJumper>("Ramp");
+            RampCurvedMovement curve = rampPrefab.gameObject.AddComponent<RampCurvedMovement>();
+            curve.curves = new[]
+            {
+                new QuadBez(Vector3.zero, new Vector3(0, 2, 0.5f), new Vector3(0, 3, 1.5f)),
+                new QuadBez(new Vector3(0, 3, 1.5f), new Vector3(0, 3.5f, 2), new Vector3(0, 3, 2.5f)),
+                new QuadBez(new Vector3(0, 3, 2.5f), new Vector3(0, 2, 3.5f), new Vector3(0, 0.5f, 4))
+            };
+            rampPrefab.GetComponent<RampJumper>().curve = curve;
+            PointSpawner(go, "Ramp", rampPrefab, ObjectMark.Obstacle, 1, barrier + 10);
+            PointSpawner(go, "Sheep", PadPrefab<SheepJumper>("Sheep"), ObjectMark.Obstacle, 1, arch - 20);
+        }
+        else
+        {
+            PointSpawner(go, "Slow Pad", PadPrefab<SpeedUpdater>("Slow Pad"), ObjectMark.Obstacle, 1, 15);
+        }
         RoadCurveBonusSpawnerDelegate coins = SpawnerOf<RoadCurveBonusSpawnerDelegate>(go, "Coins", ObjectMark.Coin);
-        coins.from = barrier + 40;
-        coins.to = barrier + 80;
+        coins.from = arch - 40;
+        coins.to = arch;
         coins.quantity = 10;
         coins.jumpPoints.Add(0.5f);
         coins.spawnIntervals.Add(new RoadCurveBonusSpawnerDelegate.SpawnInterval { spawnFrom = 0, spawnTo = 1 });
         coins.bonusPrefab = CoinPrefab();
         BonusSpawnerDelegate bonus = SpawnerOf<BonusSpawnerDelegate>(go, "Bonus", ObjectMark.Bonus);
-        bonus.length = arch + 10;
+        bonus.length = arch + 5;
         bonus.line = 1;
         bonus.height = 0.5f;
         Engine.MakePrefab(go);
         return scheme;
+    }
+
+    // A trigger on the road that the hero's collider sets off.
+    static SchemeObject PadPrefab<T>(string name) where T : TriggerListener
+    {
+        GameObject go = Make(name);
+        SchemeObject obj = go.AddComponent<SchemeObject>();
+        BoxCollider box = go.AddComponent<BoxCollider>();
+        box.isTrigger = true;
+        box.center = Vector3.up * 0.5f;
+        go.AddComponent<T>().trigger = go.AddComponent<Trigger>();
+        Make<MeshRenderer>("View", go.transform).transform.localScale = new Vector3(1, 0.05f, 1);
+        Engine.MakePrefab(go);
+        return obj;
     }
 
     static T SpawnerOf<T>(GameObject scheme, string name, ObjectMark mark) where T : ObjectSpawnerDelegate
@@ -286,10 +354,9 @@ public static partial class Scenes
         HeroRun run = AddState<HeroRun>("Run", 1);
         HeroJumpState jump = AddState<HeroJumpState>("Jump", 2);
         HeroFallState fall = AddState<HeroFallState>("Fall", 1);
-        HeroFallBeforeRoll fallBeforeRoll = AddState<HeroFallBeforeRoll>("FallBeforeRoll", 1);
+        HeroFallBeforeRoll fallBeforeRoll = AddState<HeroFallBeforeRoll>("FallBeforeRoll", 2);
         HeroRollState roll = AddState<HeroRollState>("Roll", 1);
         HeroFaceJumpState faceJump = AddState<HeroFaceJumpState>("FaceJump", 3);
-        HighJump highJump = AddState<HighJump>("HighJump", 2);
         HighJump sheepJump = AddState<HighJump>("SheepJump", 2);
         RampJump rampJump = AddState<RampJump>("RampJump", 2);
         HeroDeathState death = AddState<HeroDeathState>("Death", 10);
@@ -338,9 +405,7 @@ public static partial class Scenes
         faceJump.timeOut = Make<TimeCompressor>("Time Out", heroStates.transform);
         faceJump.timeOut.timeScale = 1;
         faceJump.timeOut.duration = 2;
-        highJump.movement = highCurve;
-        highJump.fallState = fall;
-        sheepJump.movement = curveJump;
+        sheepJump.movement = highCurve;
         sheepJump.fallState = fall;
         rampJump.movement = rampMovement;
         rampJump.fallState = fall;

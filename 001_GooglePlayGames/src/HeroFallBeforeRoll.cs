@@ -13,6 +13,7 @@ public class HeroFallBeforeRoll : HeroState
         if (Finder.Find <LegCollider>().isGrounded)
         {
             Finish();
+            return;
         }
 
         base.InitState();

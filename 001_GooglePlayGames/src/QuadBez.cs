@@ -3,6 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Quadratic Bezier curve from start through the pull of control to end.
 /// </summary>
+[System.Serializable]
 public class QuadBez
 {
     public Vector3 start;

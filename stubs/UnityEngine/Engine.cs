@@ -220,13 +220,13 @@ namespace UnityEngine
                 Transform p = go.transform.parent;
                 if (p != null)
                 {
-                    p.children.Remove(go.transform);
+                    p.children.RemoveAll(c => ReferenceEquals(c, go.transform));
                     go.transform.parentValue = null;
                 }
             }
             else if (comp != null)
             {
-                comp.gameObject.components.Remove(comp);
+                comp.gameObject.components.RemoveAll(c => ReferenceEquals(c, comp));
             }
             obj.destroyed = true;
         }

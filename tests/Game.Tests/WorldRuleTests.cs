@@ -1,0 +1,114 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The rules the run rests on: the road spline, the lane mask, state priorities.
+/// </summary>
+public class WorldRuleTests
+{
+    static ComplexNURBS Curve(params Vector3[] points)
+    {
+        ComplexNURBS curve = new GameObject("curve").AddComponent<ComplexNURBS>();
+        curve.points = points;
+        return curve;
+    }
+
+    [Fact]
+    public void TheSplineIsWalkedByArcLengthNotByParameter()
+    {
+        ComplexNURBS line = Curve(Vector3.zero, new Vector3(0, 0, 1), new Vector3(0, 0, 2), new Vector3(0, 0, 12));
+        Assert.Equal(12, line.length, 3);
+        Assert.Equal(6, line.GetPointByDistance(6).z, 2);
+        Assert.Equal(Vector3.forward, line.GetRotationByDistance(3) * Vector3.forward);
+        Assert.Equal(0, line.GetPointByDistance(-5).z);
+        // A quadratic arc whose length and partial length are known in closed form.
+        ComplexNURBS arc = Curve(Vector3.zero, new Vector3(0, 0, 10), new Vector3(10, 0, 10));
+        Assert.Equal(16.2323f, arc.length, 2);
+        Vector3 point = arc.GetPointByDistance(5.2140f);
+        Assert.Equal(0.9f, point.x, 2);
+        Assert.Equal(5.1f, point.z, 2);
+    }
+
+    [Fact]
+    public void APointIsProjectedOnTheSplineAndPreciselyCloserThanTheSampledGuess()
+    {
+        ComplexNURBS arc = Curve(Vector3.zero, new Vector3(0, 0, 10), new Vector3(10, 0, 10));
+        Vector3 onCurve = arc.GetPointByDistance(7.3f);
+        Vector3 beside = onCurve + arc.GetRotationByDistance(7.3f) * Vector3.right * 0.5f;
+        Assert.Equal(7.3f, arc.PreciseProjectPointOnSegment(beside), 2);
+        Assert.Equal(7.3f, arc.FastProjectPointOnSegment(beside), 0);
+        Assert.Equal(arc.length, arc.PreciseProjectPointOnSegment(new Vector3(20, 0, 10)), 3);
+        ComplexNURBS line = Curve(Vector3.zero, new Vector3(0, 0, 1), new Vector3(0, 0, 2), new Vector3(0, 0, 12));
+        Assert.Equal(7, line.FastProjectPointOnSegment(new Vector3(3, 5, 7)), 3);
+    }
+
+    [Fact]
+    public void CleaningTheControlPointsKeepsTheCurve()
+    {
+        using (Run run = new Run())
+        {
+            ComplexNURBS curve = new GameObject("road").AddComponent<ComplexNURBS>();
+            curve.transform.position = new Vector3(5, 0, 0);
+            Transform a = new GameObject("a").transform, b = new GameObject("b").transform;
+            a.position = new Vector3(5, 0, 0);
+            b.position = new Vector3(5, 0, 8);
+            a.parent = b.parent = curve.transform;
+            curve.controlPoints = new[] { a, b };
+            Assert.Equal(8, curve.length, 3);
+            curve.CleanControlPoints();
+            Assert.Equal(0, curve.transform.childCount);
+            Assert.True(curve.GetPointByDistance(4) == new Vector3(0, 0, 4));
+        }
+    }
+
+    [Fact]
+    public void TheLaneMaskRejectsClosedLanesCountedFromTheRoadsOwnSide()
+    {
+        using (Run run = new Run())
+        {
+            run.Do("wait 0.1");
+            Movement movement = Hero.Find().movement;
+            LineMaskedMovementHelper.mask = 1;
+            movement.line = 2;
+            Assert.Equal(1, movement.line);
+            movement.direction = -1;
+            movement.line = 2;
+            Assert.Equal(2, movement.line);
+            movement.line = 0;
+            Assert.Equal(2, movement.line);
+            Assert.False(LineMaskedMovementHelper.IsLineValid(-1));
+            Assert.False(LineMaskedMovementHelper.IsLineValid(3));
+        }
+    }
+
+    [Fact]
+    public void AStateOfLowerPriorityWaitsAndOneOfEqualOrHigherPriorityTakesOver()
+    {
+        using (Run run = new Run())
+        {
+            run.Do("wait 0.1");
+            Hero hero = Hero.Find();
+            hero.Born();
+            Movement.canMove = true;
+            HeroIdleState.isActive = true;
+            run.Do("wait 2", "swipe up", "wait 0.3", "swipe down");
+            Assert.Equal("FallBeforeRoll", Scenes.heroStates.activeState.name);
+            run.Do("wait 0.6");
+            Assert.Equal("Roll", Scenes.heroStates.activeState.name);
+            HeroFaceJumpState faceJump = Scenes.heroStates.GetComponentInChildren<HeroFaceJumpState>();
+            while (hero.movement.road != WorldEditor.Find().GetBlockWithWorldID(0).roads[0] || faceJump.distanceFromEdge > 4)
+            {
+                run.Do("wait 0.05");
+            }
+            run.Do("swipe up", "swipe down");
+            Assert.Equal("FaceJump", Scenes.heroStates.activeState.name);
+            while (Scenes.heroStates.activeState == faceJump)
+            {
+                run.Do("wait 0.05");
+            }
+            Assert.Equal("Roll", Scenes.heroStates.activeState.name);
+            hero.DealDamage(0, 1);
+            Assert.Equal("Death", Scenes.heroStates.activeState.name);
+        }
+    }
+}
