@@ -64,7 +64,6 @@ public static partial class Scenes
         BuildHero();
         BuildCameras();
         BuildRun();
-        BuildInputs();
 
         missionManager = Make<MissionManager>("Missions");
         missionManager.statisitc = statistics;
@@ -564,11 +563,25 @@ public static partial class Scenes
         rollBrake.stateName = "Roll";
     }
 
-    // Gestures: the swipe area (a UI element, placed on the UI root by Ui()) and what listens to it.
-    static void BuildInputs()
+    // The in-game screen over the run (states HUD and InGame) with its buttons and the swipe area
+    // that turns touches into the hero's moves; the start screen with the play button.
+    static partial void Hud()
     {
-        swipe = Make<SwipeControl>("Swipe Control");
+        HUD hud = UiScreen<HUD>("HUD", "HUD", "InGame");
+        hud.pauseButton = Button("Pause", hud, 200f, 360f);
+        hud.boostButton = Button("Boost", hud, -200f, -340f);
+        hud.fiveMulButton = Button("FiveMul", hud, 200f, -340f);
+        Make<BonusBarController>("BonusBars").bars = new BonusBar[0];
+        swipe = Element<SwipeControl>("SwipeArea", hud, 0f, 0f);
         swipe.size = new Vector2(Screen.width, Screen.height);
+        swipe.depth = 10;
+        swipe.pauseBtn = hud.pauseButton;
+        StartScreen start = UiScreen<StartScreen>("StartScreen", "CubeSelect");
+        start.playButton = Button("Play", start, 0f, -200f);
+        start.missionButton = Button("MissionsButton", start, -150f, -300f);
+        start.shopButton = Button("ShopButton", start, 0f, -300f);
+        start.trophyButton = Button("TrophiesButton", start, 150f, -300f);
+
         GameObject go = Make("Input");
         LineSwipeInput lines = go.AddComponent<LineSwipeInput>();
         lines.inputController = swipe;

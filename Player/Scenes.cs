@@ -44,6 +44,7 @@ public static partial class Scenes
         initializer.AddComponent<Initializer>();
         World();
         Ui();
+        Hud();
         Missions();
         Shop();
         Social();
@@ -55,6 +56,7 @@ public static partial class Scenes
     static partial void LoaderScreen(ref bool loader);
     static partial void World();
     static partial void Ui();
+    static partial void Hud();
     static partial void Missions();
     static partial void Shop();
     static partial void Social();

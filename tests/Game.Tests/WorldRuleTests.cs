@@ -84,13 +84,9 @@ public class WorldRuleTests
     [Fact]
     public void AStateOfLowerPriorityWaitsAndOneOfEqualOrHigherPriorityTakesOver()
     {
-        using (Run run = new Run())
+        using (Run run = WorldTests.StartRun())
         {
-            run.Do("wait 0.1");
             Hero hero = Hero.Find();
-            hero.Born();
-            Movement.canMove = true;
-            HeroIdleState.isActive = true;
             run.Do("wait 2", "swipe up", "wait 0.3", "swipe down");
             Assert.Equal("FallBeforeRoll", Scenes.heroStates.activeState.name);
             run.Do("wait 0.6");

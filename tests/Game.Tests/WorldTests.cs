@@ -28,14 +28,12 @@ public class WorldTests
         return BlockWithId(id).GetComponentInChildren<SchemeManager>().currentScheme;
     }
 
-    // What the HUD does when it appears after the play button.
-    static Run StartRun()
+    // Past the first start's notification dialogs to the play button, which shows the HUD.
+    internal static Run StartRun()
     {
         Run run = new Run();
-        run.Do("wait 0.1");
-        hero.Born();
-        Movement.canMove = true;
-        HeroIdleState.isActive = true;
+        run.Do("wait 0.5", "tap NotifyOk", "wait 0.5", "tap NotifyNo", "wait 0.5", "tap Play");
+        Assert.Equal("HUD", UIStatesController.Find().currentState.name);
         return run;
     }
 
