@@ -9,6 +9,7 @@ using UnityEngine;
 
 public static partial class Scenes
 {
+    // Two blocks a side put the faces at 123.5 from the centre, the rim SimpleCameraFollow tilts at.
     public const float BlockSize = 123.5f;
 
     public static Hero hero;
@@ -43,7 +44,7 @@ public static partial class Scenes
 
         GameObject world = Make("World Resources");
         world.AddComponent<WorldBlockGenerator>().blocks = new[] { blockPrefab };
-        world.AddComponent<ResourceLoader>();
+        world.AddComponent<ResourceLoader>().bundleContainer = world.AddComponent<BundleContainer>();
         world.AddComponent<PoolObjectsProvider>();
         world.AddComponent<DistanceDisablePool>();
         SchemeScenario scenario = world.AddComponent<SchemeScenario>();
@@ -83,6 +84,7 @@ public static partial class Scenes
         }
         missionBlocks.blocks = ring.ToArray();
         mission.poolPrepare = mission.gameObject.AddComponent<PoolPrepare>();
+        mission.poolPrepare.objects = blockPrefab.GetComponent<SchemeManager>().schemes.ConvertAll(e => e.gameObject).ToArray();
         missionManager.missions = new List<Mission> { mission };
 
         setup.hero = hero;
@@ -340,8 +342,17 @@ public static partial class Scenes
         hero.view = heroView;
         hero.attractorTarget = heroView;
         Animator animator = heroView.gameObject.AddComponent<Animator>();
-        Make<MeshRenderer>("Body", heroView).transform.localPosition = Vector3.up;
+        GameObject body = Make<MeshRenderer>("Body", heroView).gameObject;
+        body.transform.localPosition = Vector3.up;
+        body.AddComponent<RootMotionCompence>();
+        Make<MeshRenderer>("Damage Glow", body.transform).gameObject.AddComponent<DamagedEffect>();
         Make<MeshRenderer>("Shadow", heroRoot).gameObject.AddComponent<Shadow>();
+        WaterDeathSplash splash = go.AddComponent<WaterDeathSplash>();
+        splash.effect = Make<ParticleSystem>("Splash", heroRoot).gameObject;
+        splash.effect.SetActive(false);
+        WinParticles win = go.AddComponent<WinParticles>();
+        win.effect = Make<ParticleSystem>("Win Particles", heroRoot).gameObject;
+        win.effect.SetActive(false);
         hero.frontHitSound = SoundClip("Front Hit", heroRoot);
         hero.sideHitSound = SoundClip("Side Hit", heroRoot);
         hero.fallToWater = SoundClip("Fall To Water", heroRoot);
@@ -364,6 +375,8 @@ public static partial class Scenes
         heroStates.defaultState = run;
         heroStates.initialState = idle;
 
+        // Made after the states, so that HeroFaceJumpState sees the edge before a movement's Update
+        // hands the hero on to the next face.
         GameObject movements = Make("Movements", heroRoot);
         CurveRun curveRun = AddMovement<CurveRun>(movements);
         curveRun.root = heroRoot;
