@@ -28,6 +28,7 @@ public static partial class Scenes
     public static void BuildLoader()
     {
         LoaderServices();
+        Preloader();
         bool loader = false;
         LoaderScreen(ref loader);
         if (!loader)
@@ -45,6 +46,7 @@ public static partial class Scenes
         World();
         Ui();
         Hud();
+        Dangers();
         Missions();
         Shop();
         Social();
@@ -53,10 +55,12 @@ public static partial class Scenes
     }
 
     static partial void LoaderServices();
+    static partial void Preloader();
     static partial void LoaderScreen(ref bool loader);
     static partial void World();
     static partial void Ui();
     static partial void Hud();
+    static partial void Dangers();
     static partial void Missions();
     static partial void Shop();
     static partial void Social();
@@ -66,9 +70,15 @@ public static partial class Scenes
     static partial void WorldCommands(Dictionary<string, Action<Game, string>> commands);
     static partial void UiCommands(Dictionary<string, Action<Game, string>> commands);
     static partial void ToolCommands(Dictionary<string, Action<Game, string>> commands);
+    static partial void GameCommands(Dictionary<string, Action<Game, string>> commands);
 
     static partial void DescribeUi(StringBuilder text);
     static partial void DescribeWorld(StringBuilder text);
+    static partial void DescribeDangers(StringBuilder text);
+    static partial void DescribeMissions(StringBuilder text);
+    static partial void DescribeShop(StringBuilder text);
+    static partial void DescribeSocial(StringBuilder text);
+    static partial void DescribeAnalytics(StringBuilder text);
 
     public static bool Command(Game game, string verb, string arg)
     {
@@ -77,6 +87,7 @@ public static partial class Scenes
             WorldCommands(commands);
             UiCommands(commands);
             ToolCommands(commands);
+            GameCommands(commands);
         }
         Action<Game, string> command;
         if (!commands.TryGetValue(verb, out command))
@@ -91,5 +102,10 @@ public static partial class Scenes
     {
         DescribeUi(text);
         DescribeWorld(text);
+        DescribeDangers(text);
+        DescribeMissions(text);
+        DescribeShop(text);
+        DescribeSocial(text);
+        DescribeAnalytics(text);
     }
 }
