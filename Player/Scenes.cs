@@ -70,7 +70,6 @@ public static partial class Scenes
     static partial void WorldCommands(Dictionary<string, Action<Game, string>> commands);
     static partial void UiCommands(Dictionary<string, Action<Game, string>> commands);
     static partial void ToolCommands(Dictionary<string, Action<Game, string>> commands);
-    static partial void GameCommands(Dictionary<string, Action<Game, string>> commands);
 
     static partial void DescribeUi(StringBuilder text);
     static partial void DescribeWorld(StringBuilder text);
@@ -87,7 +86,6 @@ public static partial class Scenes
             WorldCommands(commands);
             UiCommands(commands);
             ToolCommands(commands);
-            GameCommands(commands);
         }
         Action<Game, string> command;
         if (!commands.TryGetValue(verb, out command))
