@@ -10,6 +10,8 @@ public class DataPreloader : MonoBehaviour
         SocialManager.LoadSocialNetworkStatus();
         SocialManager.Init();
         PlayerData.Load();
+        EventDispatcher.RegisterEvent(InitialSetup.ON_INITIALIZE, this, e => HandleInitialSetuponInitialize((InitialSetup)e));
+        StartInfoReserver.onDestroy += HandleStartInfoReserveronDestroy;
 
         // The preloader lives across scene loads, so its OnDestroy save runs at shutdown.
         DontDestroyOnLoad(this.gameObject);

@@ -470,7 +470,7 @@ public class SocialManager
         }
         else
         {
-            Debug.Log("Social: NoScoreData for user " + friends[user]);
+            Debug.Log("Social: score data for user " + user);
             // Only the signed-in player's own scores are merged into missions.
             if (user == socialUser)
             {
