@@ -13,6 +13,7 @@ public static partial class Scenes
     public static UIStatesController ui;
     public static SoundClipWrap click;
     static int dialogs;
+    static readonly HashSet<UIController> accessories = new HashSet<UIController>();
 
     static readonly string[] uiStates =
     {
@@ -33,6 +34,7 @@ public static partial class Scenes
         ui = camera.gameObject.AddComponent<UIStatesController>();
         ui.states = uiStates.Select(n => new UIStatesController.State { name = n }).ToArray();
         dialogs = 0;
+        accessories.Clear();
         click = Make<SoundClipWrap>("ClickSound", camera.transform);
         click.gameObject.AddComponent<AudioSource>();
         click.gameObject.AddComponent<SoundController>();
@@ -49,6 +51,12 @@ public static partial class Scenes
         Background background = UiScreen<Background>("Background", "CubeSelect");
         background.cubeCam = cube;
         background.gameObject.AddComponent<BackButtonExit>().view = background.view;
+        SettingStatePanel record = background.gameObject.AddComponent<SettingStatePanel>();
+        record.layer = background.view;
+        record.hs = Text("Record", background, 0f, 350f);
+        record.missions = Text("MissionsDone", background, -100f, 300f);
+        record.stars = Text("Stars", background, 100f, 300f);
+        RunWidgets();
 
         PlayerStatisticsScreen stats = UiScreen<PlayerStatisticsScreen>("Statistics", "Trophies");
         stats.highscoreLabel = Text("Highscore", stats, 0f, 350f);
@@ -61,6 +69,11 @@ public static partial class Scenes
         sound.soundState = Indicator("SoundState", sound.soundButton, "off", "on");
         UIResetButton reset = UiScreen<UIResetButton>("ResetPanel", "Trophies");
         reset.button = Button("Reset", reset, -150f, -350f);
+        ObstaclePreviewController preview = UiScreen<ObstaclePreviewController>("ObstaclePreview", "MissionDetails");
+        preview.background = Element<UIView>("PreviewImage", preview, 0f, 150f);
+        ObstaclePreview obstacles = preview.gameObject.AddComponent<ObstaclePreview>();
+        obstacles.preview = preview.background.gameObject.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Unlit/Texture"));
+        obstacles.obstacleInfos = missionManager.missions.Select(m => new ObstaclePreview.ObstacleInfo { texture = new Texture2D(256, 256) { name = m.identifier + " obstacles" }, missions = new[] { m.identifier } }).ToArray();
         UIBackButtonController magicBox = UiScreen<UIBackButtonController>("MagicBoxScreen", "MagicBoxScreen");
         magicBox.back = Button("Back", magicBox, 0f, -350f);
 
@@ -87,6 +100,53 @@ public static partial class Scenes
         push = UiDialog<UIDialog>("PushInfo", "ZalroroPushNotifocation");
         Text("PushInfoText", push, 0f, 100f, "Notifications can be turned off in the settings.");
         push.gameObject.AddComponent<NotificationsInfo>().okBtn = Button("NotifyOk", push, 0f, -100f);
+    }
+
+    // What a run shows beside the HUD: the status bar with the buff bars and the
+    // daily task bar; the buff slots the HUD switches on; the countdown of a resumed run.
+    static void RunWidgets()
+    {
+        ResumeScreen resume = UiScreen<ResumeScreen>("ResumeScreen", "Resume");
+        resume.countdownValue = 3;
+        resume.count = Indicator("Countdown", resume, "1", "2", "3", "3");
+        StatusBar status = UiScreen<StatusBar>("StatusBar");
+        Accessory(status, "HUD", "InGame", "Resume");
+        status.distanceLabel = Text("Distance", status, -150f, 380f);
+        status.coinlabel = Text("Coins", status, -20f, 380f);
+        status.multiplyer = Text("Multiplier", status, 80f, 380f);
+        status.statistics = statistics;
+        UIBarController buffBars = Element<UIBarController>("BuffBars", status, -150f, 250f);
+        buffBars.bars = new List<UILinearProgressBar>();
+        buffBars.barIcons = new List<UIView>();
+        for (int i = 0; i < 2; i++)
+        {
+            UILinearProgressBar bar = Element<UILinearProgressBar>("BuffBar" + i, buffBars, 0f, -40f * i);
+            bar.fill = Make("Fill", bar.transform).transform;
+            bar.show = false;
+            buffBars.bars.Add(bar);
+            buffBars.barIcons.Add(Element<UIView>("BuffIcon" + i, bar, -60f, 0f));
+        }
+        UIFadingBar daily = Element<UIFadingBar>("DailyTaskBar", status, 0f, 300f);
+        daily.text = Text("DailyTaskText", daily, 0f, 0f, "Daily task");
+        daily.showBar = false;
+        BonusBarController slots = Make<BonusBarController>("BuffSlots", ui.transform);
+        slots.transform.localPosition = new Vector3(0f, 0f, 100f);
+        slots.bars = Enumerable.Range(1, 3).Select(i => BonusBar("Bonus" + i, slots, 140f - 70f * i)).ToArray();
+    }
+
+    // A buff slot: its icon, progress circle, count and blinking cooldown.
+    static BonusBar BonusBar(string name, Component parent, float x)
+    {
+        BonusBar bar = Make<BonusBar>(name, parent.transform);
+        bar.view = Element<UIContainer>(name + "View", bar, x, -250f);
+        bar.icon = Element<UIView>(name + "Icon", bar.view, 0f, 0f);
+        bar.icon.gameObject.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Unlit/Transparent"));
+        bar.progressBar = Element<UICircleProgressBar>(name + "Progress", bar.view, 0f, 0f);
+        bar.count = Text(name + "Count", bar.view, 20f, -20f);
+        bar.cooldown = Element<UIView>(name + "Cooldown", bar.view, 0f, 0f);
+        bar.cooldown.gameObject.AddComponent<CooldownIndicator>().meshEditor = bar.cooldown.gameObject.AddComponent<MeshEditor>();
+        bar.view.show = false;
+        return bar;
     }
 
     // The high scores screen: its pages swiped on a layer, a scrolled list with its scroll bar, a grid.
@@ -177,6 +237,16 @@ public static partial class Scenes
         return grow;
     }
 
+    // A screen that goes with the main screens of states (a status bar): listed after them.
+    public static void Accessory(UIController controller, params string[] states)
+    {
+        accessories.Add(controller);
+        foreach (string state in states)
+        {
+            AddToState(controller, state);
+        }
+    }
+
     public static void AddToState(UIController controller, string stateName)
     {
         int index = Array.IndexOf(ui.controllers, controller);
@@ -191,7 +261,10 @@ public static partial class Scenes
             state = new UIStatesController.State { name = stateName };
             ui.states = ui.states.Append(state).ToArray();
         }
-        state.indexes = state.indexes.Append(index).ToArray();
+        List<int> indexes = state.indexes.ToList();
+        int first = indexes.FindIndex(i => accessories.Contains(ui.controllers[i]));
+        indexes.Insert(first < 0 || accessories.Contains(controller) ? indexes.Count : first, index);
+        state.indexes = indexes.ToArray();
     }
 
     // New elements of a dialog go on its blocking layer.

@@ -261,8 +261,16 @@ namespace UnityEngine
             get { return GetComponent<ParticleSystem>(); }
         }
 
+        // As in Unity, the components a type requires are added first.
         public Component AddComponent(Type componentType)
         {
+            foreach (RequireComponent r in componentType.GetCustomAttributes(typeof(RequireComponent), true))
+            {
+                if (GetComponent(r.m_Type0) == null)
+                {
+                    AddComponent(r.m_Type0);
+                }
+            }
             Component c = (Component)Activator.CreateInstance(componentType, true);
             Attach(c);
             Engine.ComponentAdded(c);

@@ -27,7 +27,7 @@ public class UiTests
     }
 
     [Fact]
-    public void LoaderShowsATipAndTheVersionThenLoadsTheGame()
+    public void TheScreenAdaptsAndTheLoaderShowsATipAndTheVersion()
     {
         using (Run run = new Run())
         {
@@ -35,7 +35,78 @@ public class UiTests
             Assert.Contains("text VersionLabel: Version 1.0 build 1", loader);
             Assert.Contains("text Tip: Swipe", loader);
             Assert.True(Object.FindObjectsOfType<Loader>()[0].progressBar.progress > 0f);
-            Assert.Contains("scene 1", run.Do("wait 1", "screen"));
+            PlayerPrefs.SetInt("Shown", 1);
+            NotificationManager.TurnOn();
+            run.Do("wait 1");
+            Assert.Equal(66.67f, Named<Camera>("CubeCamera").fieldOfView, 2);
+            Camera camera = UIManager.current.camera;
+            run.Do("tap Play", "wait 1");
+            Assert.Equal(RenderingPath.VertexLit, camera.renderingPath);
+            run.Do("tap Pause");
+            Assert.Equal(RenderingPath.Forward, camera.renderingPath);
+        }
+    }
+
+    [Fact]
+    public void TheStartScreenLeadsToTheTrophiesAndToARun()
+    {
+        using (Run run = Started())
+        {
+            PlayerData.highscore = 700;
+            string menu = run.Do("wait 0.1", "screen");
+            Assert.Contains("text Record: 700", menu);
+            Assert.Contains("button Play", menu);
+            Assert.Contains("text MissionsDone: 0/0", menu);
+            Assert.Contains("state Trophies", run.Do("tap TrophiesButton", "screen"));
+            Scenes.ui.Back();
+            Assert.Contains("state HUD", run.Do("wait 0.1", "tap Play", "screen"));
+        }
+    }
+
+    [Fact]
+    public void TheHudShowsTheRunAndItsBuffs()
+    {
+        using (Run run = Started())
+        {
+            string hud = run.Do("tap Play", "wait 2", "screen");
+            Assert.Contains("state HUD", hud);
+            Assert.Contains("button Pause", hud);
+            Assert.Matches("text Distance: [1-9]", hud);
+            Assert.True(Hero.Find().alive);
+            Buff buff = new GameObject("Magnet").AddComponent<Buff>();
+            buff.progress = 0.5f;
+            BonusBarController.Find().RegisterBuff(buff);
+            BonusBar bar = BonusBarController.Find().bars[0];
+            Assert.True(bar.view.onScreen);
+            Assert.Equal(0.5f, bar.progressBar.progress);
+            Assert.False(BonusBarController.Find().bars[1].view.onScreen);
+            Assert.Contains("state PauseScreen", run.Do("tap Pause", "screen"));
+            Assert.False(bar.view.onScreen);
+        }
+    }
+
+    [Fact]
+    public void AResumedRunCountsDownInRealTimeAndAQuitNeedsAYes()
+    {
+        using (Run run = Started())
+        {
+            run.Do("tap Play", "wait 1", "pause");
+            Assert.Equal("PauseScreen", Scenes.ui.currentState.name);
+            bool? answer = null;
+            UIQuestion.onCloseEx += (q, yes) => answer = yes;
+            Scenes.ui.Show("Question", true);
+            Assert.Contains("text Question: Are you sure?", run.Do("wait 0.5", "screen"));
+            run.Do("tap No", "wait 0.5");
+            Assert.False(answer);
+            Time.timeScale = 0f;
+            Movement.canMove = false;
+            Scenes.ui.Show("Resume");
+            Assert.Contains("text Countdown: 3", run.Do("wait 0.5", "screen"));
+            Assert.Contains("text Countdown: 2", run.Do("wait 1", "screen"));
+            run.Do("wait 2");
+            Assert.Equal("InGame", Scenes.ui.currentState.name);
+            Assert.True(Movement.canMove);
+            Assert.Equal(1f, Time.timeScale);
         }
     }
 
@@ -110,7 +181,7 @@ public class UiTests
     }
 
     [Fact]
-    public void TrophiesShowTheStatisticsAndLeadToTheMagicBoxAndBack()
+    public void MiscScreensShowTheStatisticsTheMagicBoxAndTheMissionsObstacles()
     {
         using (Run run = Started())
         {
@@ -120,6 +191,10 @@ public class UiTests
             Assert.Contains("text Highscore: 900", screen);
             Assert.Contains("state MagicBoxScreen", run.Do("tap MagicBox", "screen"));
             Assert.Contains("state Trophies", run.Do("tap Back", "screen"));
+            MissionManager.Find().activeMission = MissionManager.Find().missions[0];
+            Scenes.ui.Show("MissionDetails");
+            run.Do("wait 0.5");
+            Assert.Equal("mission_1 obstacles", Named<ObstaclePreview>("ObstaclePreview").preview.mainTexture.name);
         }
     }
 
