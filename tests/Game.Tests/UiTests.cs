@@ -246,7 +246,7 @@ public class UiTests
     }
 
     [Fact]
-    public void PagesTurnOnASwipeAndTheListScrollsWithItsBar()
+    public void PagesTurnOnASwipeTheListScrollsWithItsBarAndTheGridTellsTheCell()
     {
         using (Run run = Started())
         {
@@ -263,6 +263,12 @@ public class UiTests
             run.Do("wait 1");
             Assert.Equal(1, pages.currentPage);
             Assert.Equal(pages.currentPosition, pages.pages[1].localPosition);
+            UIGrid.Cell? tapped = null;
+            Named<UIGrid>("TrophyGrid").onCellTap += (grid, cell) => tapped = cell;
+            Touch("TrophyGrid", TouchPhase.Began, 60f);
+            Touch("TrophyGrid", TouchPhase.Ended, 60f);
+            run.Do("wait 0.1");
+            Assert.Equal(2, tapped.Value.row);
         }
     }
 }
