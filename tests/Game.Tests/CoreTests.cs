@@ -23,7 +23,6 @@ public class CoreTests
         using (Run first = new Run())
         {
             prefs = first.prefs;
-            PlayerData.Load();
             Assert.Equal(10, PlayerData.lives);
             Assert.Equal(5, PlayerData.deathSaveCount);
             PlayerData.coinsTotal = 120;
@@ -36,7 +35,6 @@ public class CoreTests
         }
         using (Run second = new Run(prefs))
         {
-            PlayerData.Load();
             Assert.Equal(120, PlayerData.coinsTotal);
             Assert.Equal(900, PlayerData.highscore);
             Assert.Equal(3, PlayerData.lives);
