@@ -17,7 +17,9 @@ public static partial class Scenes
     static partial void Social()
     {
         GameObject social = Make("Social");
-        social.AddComponent<ParseServer>();
+        ParseUIUtility parse = social.AddComponent<ParseUIUtility>();
+        parse.server = social.AddComponent<ParseServer>();
+        parse.markers = Object.FindObjectsOfType<MarkerContainer>().FirstOrDefault();
         social.AddComponent<Leaderboards>();
         social.AddComponent<RequestManager>();
         FriendsOnServer();
