@@ -61,7 +61,7 @@ public class RequestManager : MonoBehaviour
         int[] stored = Enumerable.Range(0, received.Count).Where(i => taken.Contains(received[i])).ToArray();
         ParseServer.Find().RemoveRequests(SocialManager.socialUser, stored);
         received = received.Where(r => !taken.Contains(r)).ToList();
-        requests = requests.Except(taken).ToList();
+        requests = requests.Where(r => !taken.Contains(r)).ToList();
         EventDispatcher.CallEvent(AnalitycsEvents.SocialCompleteInbox.ToString(), "ok");
     }
 
