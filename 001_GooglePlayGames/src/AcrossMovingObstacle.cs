@@ -39,6 +39,20 @@ public class AcrossMovingObstacle : Obstacle
         enabled = true;
     }
 
+    void Awake()
+    {
+        // SchemeObject sends OnInstantiate while the pooled object is inactive, where no message
+        // arrives, so the slider is set up and started as the hero enters its road.
+        Hero.Find().movementState.onRoadChange += state =>
+        {
+            if (gameObject.activeInHierarchy && schemeObject.spawner && state.road == schemeObject.road)
+            {
+                OnInstantiate();
+                OnHeroRoadEnter();
+            }
+        };
+    }
+
     void FixedUpdate()
     {
         // Moves only once the hero is within timeUntilImpact seconds of it at current speed; zero

@@ -36,6 +36,8 @@ public class HUD : UIController
                 stateController.Show("PauseScreen",false);
             }
         };
+        boostButton.onClicked += a => onBoostClicked(this);
+        fiveMulButton.onClicked += a => onMultiplierClicked(this);
 
     }
 
