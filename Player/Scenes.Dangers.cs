@@ -15,6 +15,7 @@ public static partial class Scenes
     public static ConsumableShopItem multiplierItem;
     public static SaveMe saveMe;
     public static LivesController lives;
+    public static GameOverScreen gameOver;
 
     static GameObject icon;
 
@@ -62,6 +63,7 @@ public static partial class Scenes
         saveMe = Make<SaveMe>("SaveMe");
         saveMe.cloverItem = cloverKeeper;
         saveMe.saveMeBuff = saved;
+        GameOver();
         hero.gameObject.AddComponent<SaveMeEffect>().effect = Inactive(Make<ParticleSystem>("Save Me Effect", hero.transform).gameObject);
         BonusModelEffect magnetModel = hero.gameObject.AddComponent<BonusModelEffect>();
         magnetModel.bonus = magnet.name;
@@ -105,6 +107,23 @@ public static partial class Scenes
         schemes.schemes.Add(PickupScheme(pickups, coin));
     }
 
+    // Shown two seconds after a death: the clovers held and the price of going on, save me and
+    // give up; the shop adds the clover packs that the clover dialog suggests to shopPacks.
+    static void GameOver()
+    {
+        gameOver = UiScreen<GameOverScreen>("GameOver", "GameOver");
+        gameOver.saveMe = saveMe;
+        gameOver.shopPacks = new List<ShopItemBase>();
+        UILinearProgressBar progress = Element<UILinearProgressBar>("MissionProgress", gameOver, 0f, 250f);
+        progress.fill = Make("Fill", progress.transform).transform;
+        gameOver.distanceLeft = progress;
+        gameOver.cloverCount = Text("CloversHeld", gameOver, 150f, 350f);
+        gameOver.saveMeButton = Button("SaveMe", gameOver, 0f, 50f);
+        Text("SaveMeLabel", gameOver.saveMeButton, -30f, 0f, "Save me for");
+        gameOver.cloverNeed = Text("CloverPrice", gameOver.saveMeButton, 60f, 0f);
+        gameOver.giveupButton = Button("GiveUp", gameOver, 0f, -150f);
+    }
+
     // Water in the left lane (whose victims are put back in the middle lane when saved), a log
     // that the hero's body touches in the middle lane, a mine that goes off nearby in the right lane.
     static BlockScheme DangerScheme()
@@ -133,7 +152,7 @@ public static partial class Scenes
     }
 
     // A runner that sets off toward the hero in the middle lane, a slider that crosses the lanes
-    // from the left into the right one as he comes near, a pot that lobs balls over the lanes.
+    // from the left to meet him in the middle one, a pot that lobs balls over the lanes.
     static BlockScheme MoverScheme()
     {
         BlockScheme scheme = HardScheme("movers_01");
@@ -160,7 +179,7 @@ public static partial class Scenes
         across.timeUntilImpact = 0.5f;
         across.shiftFromImpactPoint = 4;
         across.enabled = false;
-        PointSpawner(scheme.gameObject, "Slider", slider, ObjectMark.Obstacle, 2, 80);
+        PointSpawner(scheme.gameObject, "Slider", slider, ObjectMark.Obstacle, 1, 80);
 
         GameObject pot = Engine.MakePrefab(Make("Pot"));
         pot.AddComponent<SchemeObject>();

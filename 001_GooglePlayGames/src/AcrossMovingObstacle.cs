@@ -39,7 +39,7 @@ public class AcrossMovingObstacle : Obstacle
         enabled = true;
     }
 
-    void Awake()
+    void Start()
     {
         // SchemeObject sends OnInstantiate while the pooled object is inactive, where no message
         // arrives, so the slider is set up and started as the hero enters its road.

@@ -122,7 +122,9 @@ public class GameOverScreen : UIAnimatedController {
 		base.ViewDidAppear ();
 		if (timer) timer.Remove();
 		cloverNeed.text = saveMe.countNeed.ToString();		
-		distanceLeft.progress = MissionManager.Find().lastMission.progress.GetProgress();
+		// A free run from the start screen has no mission to show the progress of.
+		if (MissionManager.Find().lastMission)
+			distanceLeft.progress = MissionManager.Find().lastMission.progress.GetProgress();
 	}
 
 	void FixedUpdate() {

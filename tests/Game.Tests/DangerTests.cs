@@ -1,0 +1,316 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Obstacles, damage, death and revival, pickups and buffs (jobs D1-D7, E1-E7) through the
+/// Player's scene 1.
+/// </summary>
+public class DangerTests
+{
+    internal static Hero hero
+    {
+        get { return Hero.Find(); }
+    }
+
+    internal static Block BlockWithId(int id)
+    {
+        return WorldEditor.Find().GetBlockWithWorldID(id);
+    }
+
+    static bool OnBlockZero(float distance)
+    {
+        return hero.movementState.block == BlockWithId(0) && hero.movement.absoluteDistance > distance;
+    }
+
+    internal static void WaitUntil(Run run, Func<bool> done, float seconds = 15)
+    {
+        for (float time = 0; time < seconds && !done(); time += 0.05f)
+        {
+            run.Do("wait 0.05");
+        }
+        Assert.True(done());
+    }
+
+    // Block 0, the next block of the run, takes the named hard scheme, as a mission's table
+    // gives a block its scheme.
+    internal static Run StartRunOn(string scheme)
+    {
+        Run run = WorldTests.StartRun();
+        MissionManagerPostprocessor table = UnityEngine.Object.FindObjectsOfType<MissionManagerPostprocessor>()[0];
+        table.worldBlockInfo.Clear();
+        table.worldBlockInfo.Add(new WorldBlockScheme { blockId = 0, schemeName = scheme, difficulty = SchemeDifficulty.HARD });
+        BlockWithId(0).Init(BlockWithId(1));
+        Assert.Equal(scheme, BlockWithId(0).currentSchemeName);
+        return run;
+    }
+
+    static GameObject Spawned(string name)
+    {
+        Transform spawner = BlockWithId(0).GetComponentInChildren<SchemeManager>().currentScheme.transform.Find(name);
+        return spawner.GetComponent<ObjectSpawnerDelegate>().instance.gameObject;
+    }
+
+    // Past the first start's dialogs; the play button starts the run once the counts are set.
+    static Run StartRunWith(Action counts)
+    {
+        Run run = new Run();
+        run.Do("wait 0.5", "tap NotifyOk", "wait 0.5", "tap NotifyNo", "wait 0.5");
+        counts();
+        run.Do("tap Play");
+        return run;
+    }
+
+    // Into the left lane's barrier on the easy block, past the pad that shifts to the middle.
+    internal static void RunIntoTheBarrier(Run run)
+    {
+        WaitUntil(run, () => OnBlockZero(21.5f));
+        run.Do("swipe left");
+        WaitUntil(run, () => !hero.alive, 2);
+    }
+
+    [Fact]
+    public void RunningIntoALaneObstacleKillsAndSwipingAroundItDoesNot()
+    {
+        using (Run run = WorldTests.StartRun())
+        {
+            GameObject hit = null;
+            hero.onHitEx += (h, sender, type) => hit = sender;
+            WaitUntil(run, () => OnBlockZero(21.5f));
+            run.Do("swipe left");
+            WaitUntil(run, () => hero.movement.absoluteDistance > 25, 1);
+            run.Do("swipe right");
+            WaitUntil(run, () => hero.movement.absoluteDistance > 32, 1);
+            Assert.True(hero.alive);
+            run.Do("swipe left");
+            WaitUntil(run, () => !hero.alive, 4);
+            Assert.Equal((int)HeroDeathState.Types.TouchObstacle, HeroDeathState.type);
+            Assert.Equal("Arch(Clone)", hit.name);
+            Assert.Equal("Death", Scenes.heroStates.activeState.name);
+        }
+    }
+
+    [Fact]
+    public void ABodyTouchAndANearMissSetOffTheSameHit()
+    {
+        using (Run run = StartRunOn("dangers_01"))
+        {
+            hero.damageCtrl.isInvinsible = true;
+            string hits = "";
+            hero.onHitEx += (h, sender, type) => hits += sender.name + " ";
+            WaitUntil(run, () => OnBlockZero(27));
+            Assert.Equal("Log(Clone) ", hits);
+            run.Do("swipe right");
+            WaitUntil(run, () => OnBlockZero(50), 3);
+            Assert.Equal("Log(Clone) Mine(Clone) ", hits);
+            Assert.Equal(1, hero.hp);
+        }
+    }
+
+    [Fact]
+    public void ASideHitPushesBackALaneAndHealsAfterThreeSeconds()
+    {
+        using (Run run = WorldTests.StartRun())
+        {
+            WaitUntil(run, () => OnBlockZero(26.7f));
+            run.Do("swipe left", "wait 0.3");
+            Assert.True(hero.alive);
+            Assert.Equal(0.5f, hero.hp);
+            Assert.Equal(1, hero.movement.line);
+            run.Do("wait 2.5");
+            Assert.Equal(0.5f, hero.hp);
+            run.Do("wait 0.6");
+            Assert.Equal(1, hero.hp);
+        }
+    }
+
+    [Fact]
+    public void WaterDrownsAndGameOverComesTwoSecondsLater()
+    {
+        using (Run run = StartRunOn("dangers_01"))
+        {
+            WaitUntil(run, () => OnBlockZero(3));
+            run.Do("swipe left");
+            WaitUntil(run, () => !hero.alive, 2);
+            Assert.Equal((int)HeroDeathState.Types.FallToWater, HeroDeathState.type);
+            Assert.True(hero.transform.Find("Splash").gameObject.activeSelf);
+            run.Do("wait 1.9");
+            Assert.Equal("HUD", UIStatesController.Find().currentState.name);
+            run.Do("wait 0.2");
+            Assert.Equal("GameOver", UIStatesController.Find().currentState.name);
+        }
+    }
+
+    [Fact]
+    public void CloversReviveAtARisingPriceAndTheCloverDialogOpensWhenShort()
+    {
+        using (Run run = WorldTests.StartRun())
+        {
+            Scenes.cloverKeeper.count = 1;
+            RunIntoTheBarrier(run);
+            string screen = run.Do("wait 2.1", "screen");
+            Assert.Contains("text CloverPrice: 1", screen);
+            Assert.Contains("text CloversHeld: 1", screen);
+            run.Do("tap SaveMe");
+            Assert.True(hero.alive);
+            Assert.Equal("InGame", UIStatesController.Find().currentState.name);
+            Assert.Equal(0, Scenes.cloverKeeper.count);
+            Assert.Equal(2, Scenes.saveMe.countNeed);
+            WaitUntil(run, () => !hero.alive, 8);
+            run.Do("wait 2.1", "tap SaveMe");
+            Assert.False(hero.alive);
+            Assert.Equal("CloverDialog", UIStatesController.Find().LastActive);
+        }
+    }
+
+    [Fact]
+    public void GivingUpKeepsTheCoinsSpendsALifeAndResetsThePrice()
+    {
+        using (Run run = WorldTests.StartRun())
+        {
+            PlayerData.coinsTotal = 0;
+            Scenes.saveMe.deathCount = 2;
+            RunIntoTheBarrier(run);
+            int coins = Scenes.statistics.coinsInRun;
+            run.Do("wait 2.1", "tap GiveUp");
+            Assert.Equal("MissionFailed", UIStatesController.Find().currentState.name);
+            Assert.Equal(coins, PlayerData.coinsTotal);
+            Assert.Equal(4, Scenes.lives.lives);
+            Assert.Equal(1, Scenes.saveMe.countNeed);
+        }
+    }
+
+    [Fact]
+    public void ARunnerComesAtTheHeroAndASliderCrossesTheLanes()
+    {
+        using (Run run = StartRunOn("movers_01"))
+        {
+            GameObject runner = Spawned("Runner"), hit = null;
+            hero.onHitEx += (h, sender, type) => hit = sender;
+            Vector3 start = runner.transform.position;
+            WaitUntil(run, () => OnBlockZero(24));
+            run.Do("swipe right");
+            WaitUntil(run, () => OnBlockZero(45), 2);
+            Assert.True(hero.alive);
+            Assert.True(Vector3.Distance(start, runner.transform.position) > 10);
+            run.Do("swipe left");
+            WaitUntil(run, () => !hero.alive, 3);
+            Assert.Equal("Slider(Clone)", hit.name);
+            Assert.Equal(1, hero.movement.line);
+        }
+    }
+
+    [Fact]
+    public void CoinsAreTakenWithinHalfAUnitOnly()
+    {
+        using (Run run = StartRunOn("pickups_01"))
+        {
+            WaitUntil(run, () => OnBlockZero(20));
+            Assert.Equal(5, Scenes.statistics.coinsInRun);
+            Vector3 left = hero.road.GetPointByDistance(13, 0);
+            Assert.Equal(5, UnityEngine.Object.FindObjectsOfType<Coin>().Count(c => (c.transform.position - left).magnitude < 4 && Mathf.Abs(Vector3.Dot(c.transform.position - left, hero.right)) < 0.1f));
+        }
+    }
+
+    [Fact]
+    public void AMultiplierBuffRunsOnTheHudBarThenCoolsDown()
+    {
+        using (Run run = StartRunWith(() => Scenes.multiplierItem.count = 1))
+        {
+            run.Do("wait 1.5", "tap FiveMul");
+            MultiplierCoinsBuff five = (MultiplierCoinsBuff)Scenes.multiplierItem.itemToUse;
+            Assert.True(five.isApplied);
+            Assert.Equal(5, PlayerStatistics.coinMultiplier);
+            Assert.Equal(0, Scenes.multiplierItem.count);
+            BonusBar bar = BonusBarController.Find().bars[0];
+            Assert.True(bar.view.show);
+            run.Do("wait " + five.duration / 2);
+            Assert.Equal(0.5f, bar.progressBar.progress, 1);
+            run.Do("wait " + (five.duration / 2 + 0.1f));
+            Assert.True(five.isOnCooldown);
+            Assert.Equal(1, PlayerStatistics.coinMultiplier);
+            Assert.False(bar.progressBar.gameObject.activeSelf);
+            Assert.True(bar.cooldown.gameObject.activeSelf);
+            run.Do("wait " + five.cooldown);
+            Assert.False(five.isOnCooldown);
+            Assert.False(bar.view.show);
+        }
+    }
+
+    [Fact]
+    public void TheMagnetTakesCoinsFromTheSideLanes()
+    {
+        using (Run run = StartRunOn("pickups_01"))
+        {
+            WaitUntil(run, () => OnBlockZero(62));
+            int coins = Scenes.statistics.coinsInRun;
+            WaitUntil(run, () => OnBlockZero(82), 2);
+            Assert.True(CoinPhysicSolver.magnet);
+            Assert.Equal(coins + 10 * PlayerStatistics.coinMultiplier, Scenes.statistics.coinsInRun);
+        }
+    }
+
+    [Fact]
+    public void AShieldTakesOneHitAndClearsTheObstacle()
+    {
+        using (Run run = StartRunOn("pickups_01"))
+        {
+            GameObject barrier = Spawned("Barrier");
+            WaitUntil(run, () => OnBlockZero(100));
+            Assert.True(hero.shielded);
+            WaitUntil(run, () => OnBlockZero(115), 2);
+            Assert.True(hero.alive);
+            Assert.False(hero.shielded);
+            Assert.False(barrier.activeSelf);
+        }
+    }
+
+    [Fact]
+    public void ABoostRunsFasterFromTheHudButtonOrADoubleTap()
+    {
+        using (Run run = StartRunWith(() => Scenes.boostItem.count = 2))
+        {
+            BoostBuff boost = (BoostBuff)Scenes.boostItem.itemToUse;
+            run.Do("wait 1.5", "tap Boost", "wait 0.1");
+            Assert.True(boost.isApplied);
+            Assert.True(hero.shielded);
+            Assert.Equal(1, Scenes.boostItem.count);
+            run.Do("wait " + (boost.duration + boost.cooldown));
+            Assert.False(boost.isApplied || boost.isOnCooldown || hero.shielded);
+            float speed = hero.movementState.speed;
+            run.Do("doubletap", "wait 1.5");
+            Assert.True(boost.isApplied);
+            Assert.Equal(0, Scenes.boostItem.count);
+            Assert.True(hero.movementState.speed > speed + boost.additionalSpeed - 1);
+        }
+    }
+
+    [Fact]
+    public void PickupsDoubleCoinsAndDistanceAndSpeedUp()
+    {
+        using (Run run = StartRunOn("pickups_01"))
+        {
+            WaitUntil(run, () => OnBlockZero(37));
+            Assert.Equal(2, PlayerStatistics.coinMultiplier);
+            Assert.Equal(2, PlayerStatistics.distanceMultiplier);
+            Assert.Equal(10, SpeedCurve.growScale);
+        }
+    }
+
+    [Fact]
+    public void CurrencyPickupsAddACloverALifeAMagicBoxAndACoin()
+    {
+        using (Run run = StartRunOn("pickups_01"))
+        {
+            Scenes.lives.lives = 3;
+            int boxes = PlayerData.magicBoxesCount;
+            int coins = PlayerData.coinsTotal;
+            WaitUntil(run, () => OnBlockZero(60));
+            Assert.Equal(1, Scenes.cloverKeeper.count);
+            Assert.Equal(4, Scenes.lives.lives);
+            Assert.Equal(boxes + 1, PlayerData.magicBoxesCount);
+            Assert.Equal(coins + 1, PlayerData.coinsTotal);
+        }
+    }
+}
