@@ -145,8 +145,8 @@ public class Buff : MonoBehaviour
 
             durationTimer.onUpdate += obj =>
             {
-                // Timer stands still while the hero is in the "FaceJump" state.
-                durationTimer.isPaused = Finder.Find<HeroStateController>().GetActiveState().name == "FaceJump";
+                // Timer stands still while the hero is in the "FaceJump" state or dead.
+                durationTimer.isPaused = Finder.Find<HeroStateController>().GetActiveState().name == "FaceJump" || !Hero.Find().alive;
 
                 // rate seems to run 0 to 1 as time passes, so progress counts down for the bar.
                 progress = 1 - obj.rate;
@@ -197,7 +197,7 @@ public class Buff : MonoBehaviour
             cooldownTimer.onUpdate += delegate(Timer obj)
             {
 
-                obj.isPaused = Finder.Find<HeroStateController>().GetActiveState().name == "FaceJump";
+                obj.isPaused = Finder.Find<HeroStateController>().GetActiveState().name == "FaceJump" || !Hero.Find().alive;
             };
 
         }

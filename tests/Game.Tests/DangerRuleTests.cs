@@ -1,0 +1,141 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The rules damage, revival and buffs rest on: the shield and the edge, off-centre hits,
+/// invincibility, the revive price, buff time standing still, the pot's arcs.
+/// </summary>
+public class DangerRuleTests
+{
+    static Hero hero
+    {
+        get { return Hero.Find(); }
+    }
+
+    const int Obstacle = (int)HeroDeathState.Types.TouchObstacle;
+    const int Edge = (int)HeroDeathState.Types.FallFromEdge;
+
+    [Fact]
+    public void TheShieldTakesAnyHitButAFallFromTheEdge()
+    {
+        using (Run run = WorldTests.StartRun())
+        {
+            hero.shielded = true;
+            hero.DealDamage(Obstacle, 1);
+            Assert.True(hero.alive);
+            Assert.Equal(1, hero.hp);
+            Assert.False(hero.shielded);
+            hero.shielded = true;
+            hero.DealDamage(Edge, 100);
+            Assert.False(hero.alive);
+            Assert.Equal(Edge, HeroDeathState.type);
+        }
+    }
+
+    [Fact]
+    public void AHitBetweenLanesTakesHalfAndOneInALaneTakesAll()
+    {
+        using (Run run = WorldTests.StartRun())
+        {
+            hero.movementState.line = 0;
+            hero.movementState.currentOffset = 0.5f;
+            hero.DealDamage(Obstacle, 1);
+            Assert.Equal(0.5f, hero.hp);
+            Assert.True(hero.alive);
+            hero.movementState.currentOffset = hero.movementState.line;
+            hero.DealDamage(Obstacle, 1);
+            Assert.False(hero.alive);
+        }
+    }
+
+    [Fact]
+    public void AnInvincibleHeroKeepsHisHpButTheHitIsTold()
+    {
+        using (Run run = WorldTests.StartRun())
+        {
+            int hits = 0;
+            hero.onHit += h => hits++;
+            hero.damageCtrl.isInvinsible = true;
+            hero.DealDamage((int)HeroDeathState.Types.FallToWater, 1);
+            hero.damageCtrl.DealDamage(null, null, -1);
+            Assert.Equal(1, hero.hp);
+            Assert.True(hero.alive);
+            Assert.Equal(2, hits);
+            Assert.Equal(Obstacle, HeroDeathState.type);
+        }
+    }
+
+    [Fact]
+    public void EachReviveInARunCostsMoreUpToNineAndTheLadderStartsOverAfterTheRun()
+    {
+        using (Run run = WorldTests.StartRun())
+        {
+            ConsumableShopItem clovers = Scenes.cloverKeeper;
+            clovers.count = 32;
+            foreach (int price in new[] { 1, 2, 4, 6, 9, 9 })
+            {
+                hero.DealDamage(Edge, 100);
+                Assert.Equal(price, Scenes.saveMe.countNeed);
+                int held = clovers.count;
+                Assert.True(Scenes.saveMe.Use());
+                Assert.True(hero.alive);
+                Assert.Equal(held - price, clovers.count);
+            }
+            hero.DealDamage(Edge, 100);
+            Assert.False(Scenes.saveMe.Use());
+            Assert.Equal(1, clovers.count);
+            hero.Dead();
+            Assert.Equal(1, Scenes.saveMe.countNeed);
+        }
+    }
+
+    [Fact]
+    public void BuffTimeStandsStillInAFaceJumpAndWhileTheHeroIsDead()
+    {
+        using (Run run = WorldTests.StartRun())
+        {
+            Buff buff = UnityEngine.Object.FindObjectsOfType<MultiplierDistanceBuff>()[0];
+            HeroFaceJumpState jump = Scenes.heroStates.GetComponentsInChildren<HeroFaceJumpState>()[0];
+            DangerTests.WaitUntil(run, () => hero.movementState.block == DangerTests.BlockWithId(0) && jump.distanceFromEdge < 20);
+            buff.Apply(hero);
+            DangerTests.WaitUntil(run, () => jump.distanceFromEdge < 4, 2);
+            run.Do("swipe up", "wait 0.1");
+            Assert.Equal("FaceJump", Scenes.heroStates.activeState.name);
+            float progress = buff.progress;
+            run.Do("wait 0.3");
+            Assert.Equal("FaceJump", Scenes.heroStates.activeState.name);
+            Assert.Equal(progress, buff.progress);
+            DangerTests.WaitUntil(run, () => Scenes.heroStates.activeState.name == "Run", 5);
+            run.Do("wait 0.5");
+            Assert.True(buff.progress < progress);
+            progress = buff.progress;
+            hero.DealDamage(Edge, 100);
+            run.Do("wait 2");
+            Assert.Equal(progress, buff.progress, 2);
+            Assert.Equal(2, PlayerStatistics.distanceMultiplier);
+        }
+    }
+
+    [Fact]
+    public void APotLobsItsBallsOverTheThreeLanes()
+    {
+        using (Run run = DangerTests.StartRunOn("movers_01"))
+        {
+            Road road = DangerTests.BlockWithId(0).roads[0];
+            Vector3 pot = road.GetPointByDistance(110, 1);
+            Vector3 right = road.GetRotationByDistance(110) * Vector3.right;
+            DangerTests.WaitUntil(run, () => UnityEngine.Object.FindObjectsOfType<StackingBall>().Any(), 3);
+            StackingBall ball = UnityEngine.Object.FindObjectsOfType<StackingBall>()[0];
+            float first = Vector3.Dot(ball.transform.position - pot, right), last = first;
+            for (int i = 0; i < 120 && ball; i++)
+            {
+                last = Vector3.Dot(ball.transform.position - pot, right);
+                run.Do("wait 0.016");
+            }
+            Assert.True(first > 1.5f);
+            Assert.True(last < -1.5f);
+            Assert.False(ball);
+        }
+    }
+}
