@@ -75,11 +75,19 @@ public static partial class Scenes
         flash.sound = SoundClip("Coin", hero.transform);
         Make<CoinRotator>("Coin Rotator").speed = 180;
 
-        // The world's coins spin, and its bonus slots offer the buffs once a run has gone far.
+        // The world's coins spin, a plank in the middle lane of each block creaks under the hero
+        // (the block's own lane check), and the bonus slots offer the buffs once a run has gone far.
         GameObject block = (GameObject)Resources.Load("StraightBlock");
         SchemeManager schemes = block.GetComponent<SchemeManager>();
         SchemeObject coin = schemes.schemes[0].GetComponentInChildren<RoadCurveBonusSpawnerDelegate>().bonusPrefab;
         coin.transform.Find("View").gameObject.AddComponent<CoinRotateBehaviour>();
+        BlockCollider plank = Make<BlockCollider>("Plank", block.transform);
+        plank.block = block.GetComponent<Block>();
+        plank.obstacle = Make<LineCollider>("Collider", plank.transform);
+        plank.obstacle.lineObjectData = new LineObjectData { road = plank.block.roads[0], line = 1, distance = 5, length = 2, height = 0.2f };
+        TriggerSound creak = plank.gameObject.AddComponent<TriggerSound>();
+        creak.trigger = plank.gameObject.AddComponent<Trigger>();
+        creak.sound = SoundClip("Creak", plank.transform);
         SchemeObject single = Bonus("CoinBonus", Make<CoinBuff>("Coin", buffs));
         Dictionary<string, SchemeObject> pickups = new Dictionary<string, SchemeObject>
         {
@@ -142,6 +150,7 @@ public static partial class Scenes
         box.isTrigger = true;
         box.center = Vector3.up * 0.5f;
         box.size = new Vector3(1, 1, 0.5f);
+        log.gameObject.AddComponent<TriggerHelper>();
         PointSpawner(scheme.gameObject, "Log", log, ObjectMark.Obstacle, 1, 25);
         SchemeObject mine = SchemeObjectOf<Obstacle>("Mine", 0.3f);
         CircleTrigger circle = mine.gameObject.AddComponent<CircleTrigger>();

@@ -99,6 +99,8 @@ public class DangerTests
             hero.damageCtrl.isInvinsible = true;
             string hits = "";
             hero.onHitEx += (h, sender, type) => hits += sender.name + " ";
+            WaitUntil(run, () => OnBlockZero(7));
+            Assert.True(BlockWithId(0).transform.Find("Plank/Creak").GetComponent<AudioSource>().isPlaying);
             WaitUntil(run, () => OnBlockZero(27));
             Assert.Equal("Log(Clone) ", hits);
             run.Do("swipe right");
