@@ -187,7 +187,6 @@ public static partial class Scenes
         across.schemeObject = slider;
         across.timeUntilImpact = 0.5f;
         across.shiftFromImpactPoint = 4;
-        across.enabled = false;
         PointSpawner(scheme.gameObject, "Slider", slider, ObjectMark.Obstacle, 1, 80);
 
         GameObject pot = Engine.MakePrefab(Make("Pot"));

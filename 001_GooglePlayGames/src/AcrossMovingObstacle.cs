@@ -42,13 +42,19 @@ public class AcrossMovingObstacle : Obstacle
     void Start()
     {
         // SchemeObject sends OnInstantiate while the pooled object is inactive, where no message
-        // arrives, so the slider is set up and started as the hero enters its road.
+        // arrives, so the slider is set up and started as the hero enters its road, and stopped
+        // when he is on another.
+        enabled = false;
         Hero.Find().movementState.onRoadChange += state =>
         {
             if (gameObject.activeInHierarchy && schemeObject.spawner && state.road == schemeObject.road)
             {
                 OnInstantiate();
                 OnHeroRoadEnter();
+            }
+            else
+            {
+                enabled = false;
             }
         };
     }

@@ -188,7 +188,7 @@ public class DangerTests
     {
         using (Run run = StartRunOn("movers_01"))
         {
-            GameObject runner = Spawned("Runner"), hit = null;
+            GameObject runner = Spawned("Runner"), slider = Spawned("Slider"), hit = null;
             hero.onHitEx += (h, sender, type) => hit = sender;
             Vector3 start = runner.transform.position;
             WaitUntil(run, () => OnBlockZero(24));
@@ -196,6 +196,8 @@ public class DangerTests
             WaitUntil(run, () => OnBlockZero(45), 2);
             Assert.True(hero.alive);
             Assert.True(Vector3.Distance(start, runner.transform.position) > 10);
+            Vector3 lane = hero.road.GetPointByDistance(80, 1);
+            Assert.True(Vector3.Dot(slider.transform.position - lane, hero.right) < -4);
             run.Do("swipe left");
             WaitUntil(run, () => !hero.alive, 3);
             Assert.Equal("Slider(Clone)", hit.name);
