@@ -39,6 +39,26 @@ public class AcrossMovingObstacle : Obstacle
         enabled = true;
     }
 
+    void Start()
+    {
+        // SchemeObject sends OnInstantiate while the pooled object is inactive, where no message
+        // arrives, so the slider is set up and started as the hero enters its road, and stopped
+        // when he is on another.
+        enabled = false;
+        Hero.Find().movementState.onRoadChange += state =>
+        {
+            if (gameObject.activeInHierarchy && schemeObject.spawner && state.road == schemeObject.road)
+            {
+                OnInstantiate();
+                OnHeroRoadEnter();
+            }
+            else
+            {
+                enabled = false;
+            }
+        };
+    }
+
     void FixedUpdate()
     {
         // Moves only once the hero is within timeUntilImpact seconds of it at current speed; zero
