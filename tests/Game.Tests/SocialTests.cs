@@ -144,11 +144,16 @@ public class SocialTests
             Engine.Run(() =>
             {
                 ParseServer.Find().SyncMyHighscores();
-                ParseServer.Find().SendRequest(new[] { Graph.MeId }, new Request { type = Request.TYPE_ASK_LIFE, senderID = Sam, senderName = "Sam" }.ToString());
+                foreach (int type in new[] { Request.TYPE_ASK_LIFE, Request.TYPE_GIFT_LIFE })
+                {
+                    ParseServer.Find().SendRequest(new[] { Graph.MeId }, new Request { type = type, senderID = Sam, senderName = "Sam" }.ToString());
+                }
                 RequestManager.Find().GetRequests();
             });
-            Assert.Contains("requests: Sam ask you to send a life", run.Do("screen"));
-            Engine.Run(() => RequestManager.Find().ResponceRequests(new[] { 0 }));
+            Assert.Contains("requests: Sam ask you to send a life | Sam gifts you a live", run.Do("screen"));
+            LivesController.Find().lives = 2;
+            Engine.Run(() => RequestManager.Find().ResponceRequests(new[] { 0, 1 }));
+            Assert.Equal(3, LivesController.Find().lives);
             Assert.Equal(0, RequestManager.Find().count);
             Assert.Empty(Mailbox(Graph.MeId));
             Request answer = Mailbox(Sam).Single();
