@@ -30,8 +30,8 @@ public static partial class Scenes
         reserver.info = new StartInfo();
 
         UIController panel = UiScreen<UIController>("FacebookPanel", "CubeSelect");
-        ConnectButton("Connect", panel, 0f, 300f);
-        PlayerAvatar avatar = Element<UIView>("Avatar", panel, -180f, 350f).gameObject.AddComponent<PlayerAvatar>();
+        ConnectButton("Connect", panel, 0f, 200f);
+        PlayerAvatar avatar = Element<UIView>("Avatar", panel, -180f, 250f).gameObject.AddComponent<PlayerAvatar>();
         avatar.playerAvatar = Photo(avatar);
 
         FaceboolLoadingDialog loading = UiDialog<FaceboolLoadingDialog>("FacebookLoading", "FBLoginDialog");
