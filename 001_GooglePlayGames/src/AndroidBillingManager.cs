@@ -72,9 +72,8 @@ public class AndroidBillingManager : MonoBehaviour
         if(instance == null)
             return;
 
-        // On Android, or when products are already cached, success is reported at once without a
-        // request.
-        if((instance.productsData != null && instance.productsData.Length > 0) || (Application.platform == RuntimePlatform.Android))
+        // When products are already cached, success is reported at once without a request.
+        if(instance.productsData != null && instance.productsData.Length > 0)
             callback(true);
         else
         {
