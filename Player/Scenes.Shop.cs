@@ -25,6 +25,7 @@ public static partial class Scenes
     static partial void Shop()
     {
         Transform items = Make("Shop Items").transform;
+        livesDialog = UiDialog<UIDialog>("LifesDialog", "LifesDialog");
         CurrencyPackManager coins = Make<CurrencyPackManager>("Coin Packs", items);
         CurrencyPackManager clovers = Make<CurrencyPackManager>("Clover Packs", items);
         coinsDialog = UiDialog<UIDialog>("CoinsDialog", "CoinsDialog");
@@ -32,10 +33,10 @@ public static partial class Scenes
 
         // The keepers of clovers and boosts are the dangers' objects (found by name, as the game
         // finds them); the shop adds their prices.
-        cloverKeeper = Keeper("CloverKeeper", items);
+        cloverKeeper = Keeper<Buff>("CloverKeeper", items);
         cloverKeeper.useSelf = true;
         Priced(cloverKeeper, 500, coinsDialog, coins);
-        boost = Keeper("Boost", items);
+        boost = Keeper<BoostBuff>("Boost", items);
         Priced(boost, 300, coinsDialog, coins);
         lifeItem = Item<ConsumableShopItem>("Lives", "Life", items);
         lifeItem.itemToUse = lifeItem.gameObject.AddComponent<LifeGetBuff>();
@@ -72,16 +73,22 @@ public static partial class Scenes
             Make<AndroidBillingManager>("Billing (until scene 0 has it)");
         }
         ShopScreen();
+        ListShop(items);
         Balance();
         Lives();
         Characters(items, coins);
     }
 
-    static ConsumableShopItem Keeper(string name, Transform parent)
+    static ConsumableShopItem Keeper<T>(string name, Transform parent) where T : Buff
     {
         GameObject found = GameObject.Find(name);
         ConsumableShopItem keeper = found ? found.GetComponent<ConsumableShopItem>() : null;
-        return keeper ? keeper : Item<ConsumableShopItem>(name, name, parent);
+        if (!keeper)
+        {
+            keeper = Item<ConsumableShopItem>(name, name, parent);
+            keeper.itemToUse = keeper.gameObject.AddComponent<T>();
+        }
+        return keeper;
     }
 
     static T Item<T>(string name, string itemName, Transform parent) where T : ShopItemBase
@@ -207,16 +214,18 @@ public static partial class Scenes
         return pip;
     }
 
-    // A tab page: its list moved by the scroller under touches on the page; the rows generated, and
+    // A tab page: its list (from the top of the page down) moved by the scroller under touches on the page; the rows generated, and
     // then, by hand, each row given its item and real-money rows their store price.
     static UILayer ShopList(string name, UIIndicator tabs, UIText label, ShopItemButton row, params ShopTab.ShopCategory[] categories)
     {
         UILayer page = Layer(name, tabs, 0f, -75f, 480f, 650f);
-        UILayer list = Layer(name + "List", page, 0f, 300f, 480f, 650f);
+        Transform top = Make("Top", page.transform).transform;
+        top.localPosition = new Vector3(0f, 300f, 0f);
+        UILayer list = Layer(name + "List", top, 0f, 0f, 480f, 2000f);
         UITouchScroller scroller = list.gameObject.AddComponent<UITouchScroller>();
         scroller.layer = page;
         scroller.size = page.size;
-        scroller.yArea = new Interval(300f, 300f);
+        scroller.yArea = new Interval(0f, 0f);
         ScrollCentring clip = page.gameObject.AddComponent<ScrollCentring>();
         clip.view = page;
         clip.scroller = scroller;
@@ -240,6 +249,38 @@ public static partial class Scenes
         return page;
     }
 
+    // The older shop: a list of price tags copied from templates (kept off the screen) for the
+    // items of its manager.
+    static void ListShop(Transform items)
+    {
+        ShopScreen shop = UiScreen<ShopScreen>("ListShop", "ListShop");
+        shop.balance = Text("ListBalance", shop, 150f, 370f);
+        shop.shopListOrigin = new Vector3(0f, 250f, 0f);
+        ConsumableShopItemLong saver = Item<ConsumableShopItemLong>("Saver", "Saver", items);
+        saver.itemToUse = saver.gameObject.AddComponent<SpeedUp>();
+        Priced(saver, 200, null, null);
+        shop.shopItemManager = shop.gameObject.AddComponent<ShopItemManager>();
+        shop.shopItemManager.shopItems = new ShopItemBase[] { boost, saver, powerups[0] };
+        shop.shopItemManager.shopIndicatorInfo = new[] { (IngameCurrency)boost.money, (IngameCurrency)saver.money, (IngameCurrency)powerups[0].money };
+
+        UIConsumablePriceTag consumable = Layer<UIConsumablePriceTag>("ConsumableTag", shop, 1000f, 0f, 440f, 100f);
+        consumable.itemName = Text("TagName", consumable, -100f, 20f);
+        consumable.itemCount = Text("TagCount", consumable, -100f, -20f);
+        consumable.itemPrice = Text("TagPrice", consumable, 100f, 20f);
+        consumable.purchaseButton = Button("ConsumableBuy", consumable, 160f, -20f);
+        UIConsumablePriceTagLong longTag = Layer<UIConsumablePriceTagLong>("LongTag", shop, 1000f, 0f, 440f, 140f);
+        longTag.itemName = Text("TagName", longTag, -100f, 40f);
+        longTag.itemCount = Text("TagCount", longTag, -100f, 0f);
+        longTag.itemLongDescription = Text("TagDescription", longTag, -100f, -40f);
+        longTag.itemPrice = Text("TagPrice", longTag, 100f, 40f);
+        longTag.purchaseButton = Button("LongBuy", longTag, 160f, -20f);
+        UIUpgradeablePriceTag upgrade = Layer<UIUpgradeablePriceTag>("UpgradeTag", shop, 1000f, 0f, 440f, 100f);
+        upgrade.tagName = Text("TagName", upgrade, -100f, 20f);
+        upgrade.upgradeProgress = Element<UILinearProgressBar>("TagLevel", upgrade, -100f, -20f);
+        upgrade.purchaseButton = Button("UpgradeBuy", upgrade, 160f, -20f);
+        shop.orderedPriceTagTemplates = new List<UIPriceTagBase> { longTag, consumable, upgrade };
+    }
+
     // The balances over the menu and the shop, with the button to the coin packs.
     static void Balance()
     {
@@ -255,7 +296,6 @@ public static partial class Scenes
     static void Lives()
     {
         lives = Make<LivesController>("Lives");
-        livesDialog = UiDialog<UIDialog>("LifesDialog", "LifesDialog");
         lives.livesDialog = livesDialog;
         Text("LivesTitle", livesDialog, 0f, 200f, "No more lives");
         livesDialog.close = Button("LivesClose", livesDialog, 180f, 250f);

@@ -18,6 +18,7 @@ public class CoinsShopItem : ConsumableShopItem
 		                           string.Empty);
 
 		PlayerData.coinsTotal += amount;
+		PlayerData.Save();
 		if(purchasedCallback != null)
 		{
 			purchasedCallback();

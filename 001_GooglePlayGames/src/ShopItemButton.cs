@@ -30,9 +30,8 @@ public class ShopItemButton : MonoBehaviour {
 		}
 		if(item is UpgradeableShopItem){
 			UpgradeableShopItem i = item as UpgradeableShopItem;
-			// At the last upgrade level the buy button and the price are hidden; level + 1 counts
-			// the current level as used.
-			if(i.level + 1 >= i.maxLevel){
+			// Once fully upgraded the buy button and the price are hidden.
+			if(i.level >= i.maxLevel){
 				button.gameObject.SetActive(false);
 				price.gameObject.SetActive(false);
 			}

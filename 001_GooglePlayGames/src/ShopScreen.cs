@@ -70,7 +70,7 @@ public class ShopScreen : UIController
 	{
 		foreach(var each in shownPriceTags)
 		{
-			Destroy(each);
+			Destroy(each.gameObject);
 		}
 
 		// Clearing the list keeps the next appearance from adding duplicate tags.

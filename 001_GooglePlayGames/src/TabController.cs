@@ -27,6 +27,8 @@ public class TabController : MonoBehaviour {
 
     public void PressTab(int id)
     {
+        // Remembered, so the shop opens on the tab last pressed.
+        tab = id;
         tabStates[oldState].SetState(0);
         // The store load runs only when switching from tab 0 to tab 1; other routes to tab 1
         // select it at once.

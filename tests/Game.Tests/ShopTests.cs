@@ -1,0 +1,260 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The shop, currencies, billing, characters (jobs H1-H10) and lives (I1-I4) through the Player's scene 1.
+/// </summary>
+public class ShopTests
+{
+    // Scene 1 on the main screen, the notification question answered yes, with these coins.
+    internal static Run Started(int coins = 0)
+    {
+        Run run = new Run();
+        PlayerPrefs.SetInt("Shown", 1);
+        PlayerPrefs.SetInt("CoinsTotal", coins);
+        NotificationManager.TurnOn();
+        PlayerData.Load();
+        run.Do("wait 1");
+        return run;
+    }
+
+    static string State
+    {
+        get { return UIStatesController.Find().LastActive; }
+    }
+
+    static AndroidBillingManager Billing
+    {
+        get { return Finder.Find<AndroidBillingManager>(); }
+    }
+
+    [Fact]
+    public void H1_TheShopOpensOnItsTabWithTheStorePrices()
+    {
+        using (Run run = Started())
+        {
+            string screen = run.Do("tap ShopButton", "wait 0.2", "screen");
+            Assert.Equal("Shop", State);
+            Assert.Contains("text TabItemsState: on", screen);
+            Assert.Contains("button Buy Boost", screen);
+            Assert.Equal("990000", Billing["android.test.purchased"].priceMicro);
+            screen = run.Do("tap TabCoins", "wait 0.2", "tap ShopBack", "wait 0.5", "tap ShopButton", "wait 0.2", "screen");
+            Assert.Contains("text TabCoinsState: on", screen);
+        }
+    }
+
+    [Fact]
+    public void H2_TheCoinsTabListsThePacksAtStorePricesAndTheListScrolls()
+    {
+        using (Run run = Started())
+        {
+            string screen = run.Do("tap ShopButton", "wait 0.2", "tap TabCoins", "wait 0.2", "screen");
+            Assert.Contains("text TabCoinsState: on", screen);
+            Assert.Contains("button Buy Clovers Large", screen);
+            Assert.Null(EtceteraAndroid.progress);
+            Assert.Equal("0.99", ((RealCurrency)Scenes.coinPacks[2].money).realPrice);
+            screen = run.Do("tap TabItems", "wait 0.2", "swipe up", "swipe up", "wait 0.2", "screen");
+            Assert.Contains("button Buy Shield", screen);
+        }
+    }
+
+    [Fact]
+    public void H3_AConsumableIsBoughtWithCoinsOrTheCoinPacksAreOffered()
+    {
+        using (Run run = Started(400))
+        {
+            run.Do("tap ShopButton", "wait 0.2", "tap Buy Boost", "wait 0.2");
+            Assert.Equal(100, PlayerData.coinsTotal);
+            Assert.Equal(1, PlayerPrefs.GetInt("Boost count"));
+            run.Do("tap Buy Boost", "wait 0.5");
+            Assert.Equal(100, PlayerData.coinsTotal);
+            Assert.Equal(1, Scenes.boost.count);
+            Assert.Equal("CoinsDialog", State);
+        }
+    }
+
+    [Fact]
+    public void H4_APowerUpIsUpgradedUntilItsLastLevel()
+    {
+        using (Run run = Started(20000))
+        {
+            UpgradeableShopItem magnet = Scenes.powerups[0];
+            run.Do("tap ShopButton", "wait 0.2");
+            for (int i = 0; i < 5; i++)
+            {
+                run.Do("tap Buy Magnet", "wait 0.2");
+            }
+            Assert.Equal(5, magnet.level);
+            Assert.Equal(50f, magnet.itemToUse.duration);
+            Assert.Equal(20000 - 15500, PlayerData.coinsTotal);
+            Assert.Equal(-1f, magnet.money.GetAmount());
+            string screen = run.Do("tap ShopBack", "wait 0.5", "tap ShopButton", "wait 0.2", "screen");
+            Assert.DoesNotContain("button Buy Magnet", screen);
+            Assert.Equal(5, PlayerPrefs.GetInt("Magnet level"));
+        }
+    }
+
+    [Fact]
+    public void H5_ALifeIsPaidWithAClover()
+    {
+        using (Run run = Started())
+        {
+            Scenes.cloverKeeper.count = 3;
+            Scenes.lives.lives = 3;
+            run.Do("tap ShopButton", "wait 0.2", "tap Buy Lives", "wait 0.2");
+            Assert.Equal(2, Scenes.cloverKeeper.count);
+            Assert.Equal(4, Scenes.lives.lives);
+        }
+    }
+
+    [Fact]
+    public void H6_AShortfallOffersTheSmallestCoveringPackAndRetriesWhenItIsPaid()
+    {
+        using (Run run = Started(1000))
+        {
+            run.Do("tap ShopButton", "wait 0.2", "tap Buy Magnet", "tap Buy Magnet", "wait 0.5");
+            Assert.Equal("CoinsDialog", State);
+            Assert.Equal(500, CurrencyDialogHelper.difference);
+            Assert.Same(Scenes.coinPacks[0], CurrencyDialogHelper.shopItem);
+            IAP.PayNextPurchase();
+            run.Do("tap Offer Coins Small", "wait 0.5");
+            Assert.Equal("Shop", State);
+            Assert.Equal(2, Scenes.powerups[0].level);
+            Assert.Equal(500, PlayerData.coinsTotal);
+        }
+    }
+
+    [Fact]
+    public void H7_ARealMoneyPackEndsUnpaidThroughTheStore()
+    {
+        using (Run run = Started(10))
+        {
+            string log = run.Do("tap ShopButton", "wait 0.2", "tap TabCoins", "wait 0.2", "tap Buy Coins Large", "wait 0.2");
+            Assert.Contains("Purchasing error: Billing unavailable: android.test.purchased was not paid", log);
+            Assert.Equal(10, PlayerData.coinsTotal);
+            run.Do("tap Buy Clovers Small", "wait 0.2");
+            Assert.Equal(0, Scenes.cloverKeeper.count);
+        }
+    }
+
+    [Fact]
+    public void H8_TheStoreIsInitialisedAndItsCatalogueLookedUpBySku()
+    {
+        using (Run run = Started())
+        {
+            Assert.Contains("IAP: billing service connected", run.Log);
+            run.Do("tap ShopButton", "wait 0.2");
+            Assert.Equal(Billing.products, Billing.productsData.Select(p => p.productId));
+            Assert.Equal("USD", Billing["android.test.canceled"].currencyCode);
+            Assert.Null(Billing["coins.unknown"]);
+        }
+    }
+
+    [Fact]
+    public void H9_ARunnerIsBoughtWithCoinsAndChosenOnTheCarousel()
+    {
+        using (Run run = Started(6000))
+        {
+            CharacterManager manager = CharacterManager.Find();
+            UIStatesController.Find().Show("MissionDetails");
+            string screen = run.Do("wait 0.5", "swipe left", "wait 0.2", "screen");
+            Assert.Contains("text CharacterName: Blue runner", screen);
+            Assert.Contains("text CharacterPrice: 5000", screen);
+            Assert.Contains("text Purchased: locked", screen);
+            screen = run.Do("tap SelectCharacter", "wait 0.2", "screen");
+            Assert.Contains("text Selected: selected", screen);
+            Assert.Equal(1000, PlayerData.coinsTotal);
+            Assert.True(manager.characters[1].character.activeSelf);
+            Assert.False(manager.characters[0].character.activeSelf);
+            Assert.Equal(1, PlayerPrefs.GetInt("CharacterIndex"));
+            Assert.Equal(1, PlayerPrefs.GetInt("Blue Runner"));
+            run.Do("swipe left", "wait 0.2", "tap SelectCharacter", "wait 0.5");
+            Assert.Equal(1, manager.selectedCharacter);
+            Assert.Equal("CoinsDialog", State);
+        }
+    }
+
+    [Fact]
+    public void H10_TheListShopShowsPriceTagsAndTheBalancesFollowPurchases()
+    {
+        using (Run run = Started(1000))
+        {
+            Assert.Contains("text Coins: 1000", run.Do("screen"));
+            UIStatesController.Find().Show("ListShop");
+            string screen = run.Do("wait 0.2", "screen");
+            Assert.Contains("text ListBalance: 1000", screen);
+            Assert.Contains("text TagDescription: Runs faster on the next run", screen);
+            run.Do("tap LongBuy", "wait 0.2", "tap ConsumableBuy", "wait 0.2");
+            Assert.Equal(1, Scenes.boost.count);
+            Assert.Equal(500, PlayerData.coinsTotal);
+            screen = run.Do("screen");
+            Assert.Contains("text ListBalance: 500", screen);
+            Assert.Equal(3, screen.Split('\n').Count(l => l.StartsWith("text TagName")));
+            UIStatesController.Find().Show("CubeSelect");
+            screen = run.Do("wait 0.2", "tap GetCoins", "wait 0.2", "screen");
+            Assert.Contains("text TabCoinsState: on", screen);
+            Assert.Contains("text Coins: 500", screen);
+        }
+    }
+
+    [Fact]
+    public void I1_ALifeIsLostAtTheFinalDeathAndComesBackWithTime()
+    {
+        using (Run run = Started())
+        {
+            Scenes.hero.Dead();
+            Assert.Equal(4, Scenes.lives.lives);
+            Assert.Contains("lives 4 (refill 04:5", run.Do("screen"));
+            Assert.Equal(1, PlayerPrefs.GetInt("TimesCount"));
+        }
+    }
+
+    [Fact]
+    public void I2_WithNoLivesTheLivesDialogOffersOneForACloverAndPlayGoesOn()
+    {
+        using (Run run = Started())
+        {
+            Scenes.lives.lives = 0;
+            bool played = false;
+            Assert.False(Scenes.lives.TryToPlay(() => played = true));
+            run.Do("wait 0.5", "tap BuyLife", "wait 0.5");
+            Assert.Equal("CloverDialog", State);
+            run.Do("tap CloverDialogClose", "wait 0.5");
+            Assert.Equal("LifesDialog", State);
+            Scenes.cloverKeeper.count = 1;
+            run.Do("tap BuyLife", "wait 0.5");
+            Assert.Equal(1, Scenes.lives.lives);
+            Assert.True(played);
+            Assert.Equal("CubeSelect", State);
+        }
+    }
+
+    [Fact]
+    public void I3_WithNoLivesAPauseSchedulesTheLivesFullNotification()
+    {
+        using (Run run = Started())
+        {
+            Scenes.lives.lives = 1;
+            Scenes.hero.Dead();
+            run.Do("pause");
+            Assert.Contains("You now have full lives!", EtceteraAndroid.notifications.Values.Single());
+            run.Do("resume");
+            Assert.Empty(EtceteraAndroid.notifications);
+        }
+    }
+
+    [Fact]
+    public void I4_ALifePickupAddsALifeUpToTheMaximum()
+    {
+        using (Run run = Started())
+        {
+            Scenes.lives.lives = 3;
+            Scenes.hero.Dead();
+            Scenes.lifeItem.itemToUse.Apply(Scenes.hero);
+            Assert.Contains("lives 3 (refill", run.Do("screen"));
+            Scenes.lives.GetLives(5);
+            Assert.Contains("lives 5 (refill FULL)", run.Do("screen"));
+        }
+    }
+}
