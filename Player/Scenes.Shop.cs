@@ -26,6 +26,7 @@ public static partial class Scenes
     {
         Transform items = Make("Shop Items").transform;
         livesDialog = UiDialog<UIDialog>("LifesDialog", "LifesDialog");
+        UIDialog shieldDialog = UiDialog<UIDialog>("ShieldDialog", "ShieldDialog");
         CurrencyPackManager coins = Make<CurrencyPackManager>("Coin Packs", items);
         CurrencyPackManager clovers = Make<CurrencyPackManager>("Clover Packs", items);
         coinsDialog = UiDialog<UIDialog>("CoinsDialog", "CoinsDialog");
@@ -76,6 +77,7 @@ public static partial class Scenes
         ListShop(items);
         Balance();
         Lives();
+        TopBar(shieldDialog);
         Characters(items, coins);
     }
 
@@ -297,10 +299,31 @@ public static partial class Scenes
     {
         lives = Make<LivesController>("Lives");
         lives.livesDialog = livesDialog;
-        Text("LivesTitle", livesDialog, 0f, 200f, "No more lives");
+        Text("LivesTitle", livesDialog, 0f, 200f, "Lives");
         livesDialog.close = Button("LivesClose", livesDialog, 180f, 250f);
         ShieldPurchase buy = QuickBuy("BuyLife", livesDialog, lifeItem, 0f);
         buy.currencyDialogName = cloverDialog.name;
+    }
+
+    // The bar over the menu: lives and the time to the next, boosts (their quick buy and the request
+    // inbox in the shield dialog), the shop.
+    static void TopBar(UIDialog shieldDialog)
+    {
+        if (!UnityEngine.Object.FindObjectsOfType<RequestManager>().Any())
+        {
+            Make<RequestManager>("Requests (until the social scene has them)");
+        }
+        UpperButtons bar = UiScreen<UpperButtons>("TopBar", "CubeSelect");
+        bar.lifesButton = Button("LivesButton", bar, -200f, 330f);
+        bar.lifesText = Text("Lives", bar.lifesButton, 0f, 0f);
+        bar.lifesTimer = Text("LivesTimer", bar, -120f, 330f);
+        bar.boostButton = Button("BoostsButton", bar, -30f, 330f);
+        bar.boostText = Text("Boosts", bar.boostButton, 0f, 0f);
+        bar.boostItem = boost;
+        bar.shopButton = Button("TopShop", bar, 80f, 330f);
+        shieldDialog.close = Button("ShieldClose", shieldDialog, 180f, 250f);
+        QuickBuy("BuyBoost", shieldDialog, boost, 200f).currencyDialogName = coinsDialog.name;
+        bar.block = Layer("Inbox", shieldDialog, 0f, -50f, 400f, 400f);
     }
 
     // The runners: the hero's looks, their shop items, and the carousel with its screen in the

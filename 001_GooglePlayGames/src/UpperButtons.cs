@@ -23,7 +23,9 @@ public class UpperButtons : UIController {
 	List<int> accepted = new List<int>();
 
 	void Start () {
-	
+		lifesButton.onClicked += HandleLifesButtononClicked;
+		shopButton.onClicked += HandleShopButtonOnClicked;
+		boostButton.onClicked += HandleShieldButtonOnClicked;
 	}
 
 	void HandleLifesButtononClicked (UIButton obj)
