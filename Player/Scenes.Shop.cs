@@ -52,10 +52,10 @@ public static partial class Scenes
 
         powerups = new[]
         {
-            Powerup<MagnetBuff>("Magnet", items, coins),
-            Powerup<MultiplierDistanceBuff>("2x Distance", items, coins),
-            Powerup<MultiplierCoinsBuff>("2x Coins", items, coins),
-            Powerup<ShieldBuff>("Shield", items, coins)
+            Powerup<MagnetBuff>("Magnet", "Magnet", items, coins),
+            Powerup<MultiplierDistanceBuff>("2x Distance", "DistanceX2", items, coins),
+            Powerup<MultiplierCoinsBuff>("2x Coins", "CoinsX2", items, coins),
+            Powerup<ShieldBuff>("Shield", "Shield", items, coins)
         };
 
         coinPacks = new ConsumableShopItem[] { Pack<CoinsShopItem>("Coins Small", 1000, 0.99f, items), Pack<CoinsShopItem>("Coins Medium", 5000, 3.99f, items), Pack<CoinsShopItem>("Coins Large", 15000, 9.99f, items) };
@@ -68,6 +68,10 @@ public static partial class Scenes
         clovers.items = cloverPacks;
         OfferDialog(coinsDialog, "Not enough coins", coinPacks);
         OfferDialog(cloverDialog, "Not enough clovers", cloverPacks);
+        foreach (GameOverScreen gameOver in UnityEngine.Object.FindObjectsOfType<GameOverScreen>())
+        {
+            gameOver.shopPacks = new List<ShopItemBase>(cloverPacks);
+        }
 
         if (!UnityEngine.Object.FindObjectsOfType<AndroidBillingManager>().Any())
         {
@@ -112,12 +116,15 @@ public static partial class Scenes
         return money;
     }
 
-    // A power-up: the buff the pickups apply (the dangers' one when the scene has it) and its
-    // levels bought with coins.
-    static UpgradeableShopItem Powerup<T>(string name, Transform parent, CurrencyPackManager packs) where T : Buff
+    // A power-up: its levels bought with coins, beside the buff the pickups apply (the dangers' one
+    // when the scene has it) when that buff carries the power-up's name.
+    static UpgradeableShopItem Powerup<T>(string name, string buffName, Transform parent, CurrencyPackManager packs) where T : Buff
     {
-        UpgradeableShopItem item = Item<UpgradeableShopItem>(name, name, parent);
-        T buff = UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault();
+        GameObject found = GameObject.Find(buffName);
+        T buff = found ? found.GetComponent<T>() : null;
+        UpgradeableShopItem item = buff && buffName == name ? buff.gameObject.AddComponent<UpgradeableShopItem>() : Make<UpgradeableShopItem>(name, parent);
+        item.itemName = name;
+        item.purchaseSound = SoundClip(name + " Sound", item.transform);
         item.itemToUse = buff ? buff : item.gameObject.AddComponent<T>();
         Priced(item, item.levels[0].cost, coinsDialog, packs);
         return item;
