@@ -245,14 +245,18 @@ public class ShopTests
     }
 
     [Fact]
-    public void I4_ALifePickupAddsALifeUpToTheMaximum()
+    public void I4_ALifePickupAddsALifeAndTheTopBarShowsThemAndOpensTheLivesDialog()
     {
         using (Run run = Started())
         {
             Scenes.lives.lives = 3;
             Scenes.hero.Dead();
             Scenes.lifeItem.itemToUse.Apply(Scenes.hero);
-            Assert.Contains("lives 3 (refill", run.Do("screen"));
+            string screen = run.Do("wait 0.1", "screen");
+            Assert.Contains("text Lives: 3", screen);
+            Assert.Contains("text LivesTimer: 04:5", screen);
+            run.Do("tap LivesButton", "wait 0.5");
+            Assert.Equal("LifesDialog", State);
             Scenes.lives.GetLives(5);
             Assert.Contains("lives 5 (refill FULL)", run.Do("screen"));
         }
