@@ -33,10 +33,11 @@ public static partial class Scenes
         cloverDialog = UiDialog<UIDialog>("CloverDialog", "CloverDialog");
 
         // The keepers of clovers and boosts are the dangers' objects (found by name, as the game
-        // finds them); the shop adds their prices.
+        // finds them); the shop adds their prices. Clovers are only sold in packs: their row shows
+        // the count.
         cloverKeeper = Keeper<Buff>("CloverKeeper", items);
         cloverKeeper.useSelf = true;
-        Priced(cloverKeeper, 500, coinsDialog, coins);
+        cloverKeeper.money = cloverKeeper.gameObject.AddComponent<Currency>();
         boost = Keeper<BoostBuff>("Boost", items);
         Priced(boost, 300, coinsDialog, coins);
         lifeItem = Item<ConsumableShopItem>("Lives", "Life", items);
@@ -178,8 +179,8 @@ public static partial class Scenes
         ShopItemButton row = RowPrefab();
         tabs.tabs.states = new UIElement[]
         {
-            ShopList("ItemsPage", tabs.tabs, label, row, Category("Consumables", boost, cloverKeeper, lifeItem), Category("Power-ups", powerups)),
-            ShopList("CoinsPage", tabs.tabs, label, row, Category("Coins", coinPacks), Category("Clovers", cloverPacks))
+            ShopList("ItemsPage", tabs.tabs, label, row, Category("Consumables", boost, lifeItem), Category("Power-ups", powerups)),
+            ShopList("CoinsPage", tabs.tabs, label, row, Category("Coins", coinPacks), Category("Clovers", new ShopItemBase[] { cloverKeeper }.Concat(cloverPacks).ToArray()))
         };
     }
 

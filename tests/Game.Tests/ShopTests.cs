@@ -51,7 +51,7 @@ public class ShopTests
         {
             string screen = run.Do("tap ShopButton", "wait 0.2", "tap TabCoins", "wait 0.2", "screen");
             Assert.Contains("text TabCoinsState: on", screen);
-            Assert.Contains("button Buy Clovers Large", screen);
+            Assert.Contains("button Buy Clovers Small", screen);
             Assert.Null(EtceteraAndroid.progress);
             Assert.Equal("0.99", ((RealCurrency)Scenes.coinPacks[2].money).realPrice);
             screen = run.Do("tap TabItems", "wait 0.2", "swipe up", "swipe up", "wait 0.2", "screen");
