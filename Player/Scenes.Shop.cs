@@ -11,7 +11,7 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-    public static ConsumableShopItem cloverKeeper;
+    public static ConsumableShopItem cloverItem;
     public static ConsumableShopItem boost;
     public static ConsumableShopItem lifeItem;
     public static UpgradeableShopItem[] powerups;
@@ -20,7 +20,6 @@ public static partial class Scenes
     public static UIDialog coinsDialog;
     public static UIDialog cloverDialog;
     public static UIDialog livesDialog;
-    public static LivesController lives;
 
     static partial void Shop()
     {
@@ -35,9 +34,9 @@ public static partial class Scenes
         // The keepers of clovers and boosts are the dangers' objects (found by name, as the game
         // finds them); the shop adds their prices. Clovers are only sold in packs: their row shows
         // the count.
-        cloverKeeper = Keeper<Buff>("CloverKeeper", items);
-        cloverKeeper.useSelf = true;
-        cloverKeeper.money = cloverKeeper.gameObject.AddComponent<Currency>();
+        cloverItem = Keeper<Buff>("CloverKeeper", items);
+        cloverItem.useSelf = true;
+        cloverItem.money = cloverItem.gameObject.AddComponent<Currency>();
         boost = Keeper<BoostBuff>("Boost", items);
         Priced(boost, 300, coinsDialog, coins);
         lifeItem = Item<ConsumableShopItem>("Lives", "Life", items);
@@ -45,7 +44,7 @@ public static partial class Scenes
         lifeItem.useOnPurchase = true;
         CloverCurrency lifePrice = lifeItem.gameObject.AddComponent<CloverCurrency>();
         lifePrice.price = 1;
-        lifePrice.cloverItem = cloverKeeper;
+        lifePrice.cloverItem = cloverItem;
         lifePrice.offerIfNeedMore = true;
         lifePrice.notEnoughDialog = cloverDialog;
         lifePrice.currencyPacks = clovers;
@@ -63,7 +62,7 @@ public static partial class Scenes
         cloverPacks = new ConsumableShopItem[] { Pack<CloverShopItem>("Clovers Small", 5, 0.99f, items), Pack<CloverShopItem>("Clovers Large", 20, 2.99f, items) };
         foreach (CloverShopItem pack in cloverPacks)
         {
-            pack.clover = cloverKeeper;
+            pack.clover = cloverItem;
         }
         coins.items = coinPacks;
         clovers.items = cloverPacks;
@@ -71,7 +70,7 @@ public static partial class Scenes
         OfferDialog(cloverDialog, "Not enough clovers", cloverPacks);
         foreach (GameOverScreen gameOver in UnityEngine.Object.FindObjectsOfType<GameOverScreen>())
         {
-            gameOver.shopPacks = new List<ShopItemBase>(cloverPacks);
+            gameOver.shopPacks.AddRange(cloverPacks);
         }
 
         if (!UnityEngine.Object.FindObjectsOfType<AndroidBillingManager>().Any())
@@ -88,8 +87,7 @@ public static partial class Scenes
 
     static ConsumableShopItem Keeper<T>(string name, Transform parent) where T : Buff
     {
-        GameObject found = GameObject.Find(name);
-        ConsumableShopItem keeper = found ? found.GetComponent<ConsumableShopItem>() : null;
+        ConsumableShopItem keeper = UnityEngine.Object.FindObjectsOfType<ConsumableShopItem>().FirstOrDefault(c => c.name == name);
         if (!keeper)
         {
             keeper = Item<ConsumableShopItem>(name, name, parent);
@@ -180,7 +178,7 @@ public static partial class Scenes
         tabs.tabs.states = new UIElement[]
         {
             ShopList("ItemsPage", tabs.tabs, label, row, Category("Consumables", boost, lifeItem), Category("Power-ups", powerups)),
-            ShopList("CoinsPage", tabs.tabs, label, row, Category("Coins", coinPacks), Category("Clovers", new ShopItemBase[] { cloverKeeper }.Concat(cloverPacks).ToArray()))
+            ShopList("CoinsPage", tabs.tabs, label, row, Category("Coins", coinPacks), Category("Clovers", new ShopItemBase[] { cloverItem }.Concat(cloverPacks).ToArray()))
         };
     }
 
@@ -299,13 +297,14 @@ public static partial class Scenes
         panel.coins = Text("Coins", panel, 120f, 370f);
         panel.clovers = Text("Clovers", panel, 200f, 370f);
         panel.coinsGetButton = Button("GetCoins", panel, 200f, 320f);
-        panel.cloverItem = cloverKeeper;
+        panel.cloverItem = cloverItem;
     }
 
-    // The lives and the dialog that offers a life for a clover when none is left.
+    // The lives (the dangers' controller when the scene has it) and the dialog that offers a life
+    // for a clover when none is left.
     static void Lives()
     {
-        lives = Make<LivesController>("Lives");
+        LivesController lives = UnityEngine.Object.FindObjectsOfType<LivesController>().FirstOrDefault() ?? Make<LivesController>("Lives");
         lives.livesDialog = livesDialog;
         Text("LivesTitle", livesDialog, 0f, 200f, "Lives");
         livesDialog.close = Button("LivesClose", livesDialog, 180f, 250f);
@@ -376,11 +375,12 @@ public static partial class Scenes
 
     static partial void DescribeShop(StringBuilder text)
     {
-        if (Application.loadedLevel != 1 || !lives)
+        LivesController lives = Application.loadedLevel == 1 ? LivesController.Find() : null;
+        if (!lives)
         {
             return;
         }
-        text.AppendLine("wallet: coins " + PlayerData.coinsTotal + ", clovers " + cloverKeeper.count + ", boosts " + boost.count
+        text.AppendLine("wallet: coins " + PlayerData.coinsTotal + ", clovers " + cloverItem.count + ", boosts " + boost.count
             + ", lives " + lives.lives + " (refill " + lives.GetTimeToRefill() + ")");
         if (EtceteraAndroid.progress != null)
         {

@@ -15,7 +15,7 @@ public class ShopRuleTests
         {
             Assert.Equal(0, Scenes.boost.CanPurchase());
             Assert.Equal(50, Scenes.powerups[0].CanPurchase());
-            Scenes.cloverKeeper.count = 0;
+            Scenes.cloverItem.count = 0;
             Assert.Equal(1, Scenes.lifeItem.CanPurchase());
         }
     }
@@ -66,7 +66,7 @@ public class ShopRuleTests
             {
                 Scenes.hero.Dead();
             }
-            Assert.Equal(2, Scenes.lives.lives);
+            Assert.Equal(2, LivesController.Find().lives);
             double[] minutes = Enumerable.Range(0, 3).Select(i => (DateTime.Parse(PlayerPrefs.GetString("Times_0" + i)) - now).TotalMinutes).ToArray();
             Assert.Equal(new[] { 5d, 28d, 30d }, minutes.Select(m => Math.Round(m)));
         }
@@ -89,7 +89,7 @@ public class ShopRuleTests
         {
             PlayerData.Load();
             run.Do("wait 1");
-            Assert.Equal(4, Scenes.lives.lives);
+            Assert.Equal(4, LivesController.Find().lives);
             Assert.Contains("lives 4 (refill 27:", run.Do("screen"));
         }
     }

@@ -100,11 +100,11 @@ public class ShopTests
     {
         using (Run run = Started())
         {
-            Scenes.cloverKeeper.count = 3;
-            Scenes.lives.lives = 3;
+            Scenes.cloverItem.count = 3;
+            LivesController.Find().lives = 3;
             run.Do("tap ShopButton", "wait 0.2", "tap Buy Lives", "wait 0.2");
-            Assert.Equal(2, Scenes.cloverKeeper.count);
-            Assert.Equal(4, Scenes.lives.lives);
+            Assert.Equal(2, Scenes.cloverItem.count);
+            Assert.Equal(4, LivesController.Find().lives);
         }
     }
 
@@ -134,7 +134,7 @@ public class ShopTests
             Assert.Contains("Purchasing error: Billing unavailable: android.test.purchased was not paid", log);
             Assert.Equal(10, PlayerData.coinsTotal);
             run.Do("tap Buy Clovers Small", "wait 0.2");
-            Assert.Equal(0, Scenes.cloverKeeper.count);
+            Assert.Equal(0, Scenes.cloverItem.count);
         }
     }
 
@@ -204,7 +204,7 @@ public class ShopTests
         using (Run run = Started())
         {
             Scenes.hero.Dead();
-            Assert.Equal(4, Scenes.lives.lives);
+            Assert.Equal(4, LivesController.Find().lives);
             Assert.Contains("lives 4 (refill 04:5", run.Do("screen"));
             Assert.Equal(1, PlayerPrefs.GetInt("TimesCount"));
         }
@@ -215,16 +215,16 @@ public class ShopTests
     {
         using (Run run = Started())
         {
-            Scenes.lives.lives = 0;
+            LivesController.Find().lives = 0;
             bool played = false;
-            Assert.False(Scenes.lives.TryToPlay(() => played = true));
+            Assert.False(LivesController.Find().TryToPlay(() => played = true));
             run.Do("wait 0.5", "tap BuyLife", "wait 0.5");
             Assert.Equal("CloverDialog", State);
             run.Do("tap CloverDialogClose", "wait 0.5");
             Assert.Equal("LifesDialog", State);
-            Scenes.cloverKeeper.count = 1;
+            Scenes.cloverItem.count = 1;
             run.Do("tap BuyLife", "wait 0.5");
-            Assert.Equal(1, Scenes.lives.lives);
+            Assert.Equal(1, LivesController.Find().lives);
             Assert.True(played);
             Assert.Equal("CubeSelect", State);
         }
@@ -235,7 +235,7 @@ public class ShopTests
     {
         using (Run run = Started())
         {
-            Scenes.lives.lives = 1;
+            LivesController.Find().lives = 1;
             Scenes.hero.Dead();
             run.Do("pause");
             Assert.Contains("You now have full lives!", EtceteraAndroid.notifications.Values.Single());
@@ -249,7 +249,7 @@ public class ShopTests
     {
         using (Run run = Started())
         {
-            Scenes.lives.lives = 3;
+            LivesController.Find().lives = 3;
             Scenes.hero.Dead();
             Scenes.lifeItem.itemToUse.Apply(Scenes.hero);
             string screen = run.Do("wait 0.1", "screen");
@@ -257,7 +257,7 @@ public class ShopTests
             Assert.Contains("text LivesTimer: 04:5", screen);
             run.Do("tap LivesButton", "wait 0.5");
             Assert.Equal("LifesDialog", State);
-            Scenes.lives.GetLives(5);
+            LivesController.Find().GetLives(5);
             Assert.Contains("lives 5 (refill FULL)", run.Do("screen"));
         }
     }
