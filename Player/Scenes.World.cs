@@ -582,7 +582,7 @@ public static partial class Scenes
     {
         HUD hud = UiScreen<HUD>("HUD", "HUD", "InGame");
         hud.pauseButton = Button("Pause", hud, 200f, 360f);
-        hud.boostButton = Button("BoostButton", hud, -200f, -340f);
+        hud.boostButton = Button("Boost", hud, -200f, -340f);
         hud.fiveMulButton = Button("FiveMul", hud, 200f, -340f);
         Make<BonusBarController>("BonusBars").bars = new BonusBar[0];
         swipe = Element<SwipeControl>("SwipeArea", hud, 0f, 0f);
