@@ -73,9 +73,10 @@ public static partial class Scenes
             gameOver.shopPacks.AddRange(cloverPacks);
         }
 
+        // Until scene 0's services (which hold the billing) are in the build.
         if (!UnityEngine.Object.FindObjectsOfType<AndroidBillingManager>().Any())
         {
-            Make<AndroidBillingManager>("Billing (until scene 0 has it)");
+            Make<AndroidBillingManager>("Billing");
         }
         ShopScreen();
         ListShop(items);
@@ -316,9 +317,10 @@ public static partial class Scenes
     // inbox in the shield dialog), the shop.
     static void TopBar(UIDialog shieldDialog)
     {
-        if (!UnityEngine.Object.FindObjectsOfType<RequestManager>().Any())
+        // Until the social area's scene part (which holds the request inbox) is in the build.
+        if (typeof(Scenes).GetMethod("Social", BindingFlags.Static | BindingFlags.NonPublic) == null)
         {
-            Make<RequestManager>("Requests (until the social scene has them)");
+            Make<RequestManager>("Requests");
         }
         UpperButtons bar = UiScreen<UpperButtons>("TopBar", "CubeSelect");
         bar.lifesButton = Button("LivesButton", bar, -200f, 330f);
