@@ -11,8 +11,6 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-    public static ConsumableShopItem cloverItem;
-    public static ConsumableShopItem boost;
     public static ConsumableShopItem lifeItem;
     public static UpgradeableShopItem[] powerups;
     public static ConsumableShopItem[] coinPacks;
@@ -31,20 +29,16 @@ public static partial class Scenes
         coinsDialog = UiDialog<UIDialog>("CoinsDialog", "CoinsDialog");
         cloverDialog = UiDialog<UIDialog>("CloverDialog", "CloverDialog");
 
-        // The keepers of clovers and boosts are the dangers' objects (found by name, as the game
-        // finds them); the shop adds their prices. Clovers are only sold in packs: their row shows
-        // the count.
-        cloverItem = Keeper<Buff>("CloverKeeper", items);
-        cloverItem.useSelf = true;
-        cloverItem.money = cloverItem.gameObject.AddComponent<Currency>();
-        boost = Keeper<BoostBuff>("Boost", items);
-        Priced(boost, 300, coinsDialog, coins);
+        // The keepers of clovers and boosts are the dangers' objects; the shop adds the boosts'
+        // price. Clovers are only sold in packs: their row shows the count.
+        cloverKeeper.money = cloverKeeper.gameObject.AddComponent<Currency>();
+        Priced(boostItem, 300, coinsDialog, coins);
         lifeItem = Item<ConsumableShopItem>("Lives", "Life", items);
         lifeItem.itemToUse = lifeItem.gameObject.AddComponent<LifeGetBuff>();
         lifeItem.useOnPurchase = true;
         CloverCurrency lifePrice = lifeItem.gameObject.AddComponent<CloverCurrency>();
         lifePrice.price = 1;
-        lifePrice.cloverItem = cloverItem;
+        lifePrice.cloverItem = cloverKeeper;
         lifePrice.offerIfNeedMore = true;
         lifePrice.notEnoughDialog = cloverDialog;
         lifePrice.currencyPacks = clovers;
@@ -62,7 +56,7 @@ public static partial class Scenes
         cloverPacks = new ConsumableShopItem[] { Pack<CloverShopItem>("Clovers Small", 5, 0.99f, items), Pack<CloverShopItem>("Clovers Large", 20, 2.99f, items) };
         foreach (CloverShopItem pack in cloverPacks)
         {
-            pack.clover = cloverItem;
+            pack.clover = cloverKeeper;
         }
         coins.items = coinPacks;
         clovers.items = cloverPacks;
@@ -84,17 +78,6 @@ public static partial class Scenes
         Lives();
         TopBar(shieldDialog);
         Characters(items, coins);
-    }
-
-    static ConsumableShopItem Keeper<T>(string name, Transform parent) where T : Buff
-    {
-        ConsumableShopItem keeper = UnityEngine.Object.FindObjectsOfType<ConsumableShopItem>().FirstOrDefault(c => c.name == name);
-        if (!keeper)
-        {
-            keeper = Item<ConsumableShopItem>(name, name, parent);
-            keeper.itemToUse = keeper.gameObject.AddComponent<T>();
-        }
-        return keeper;
     }
 
     static T Item<T>(string name, string itemName, Transform parent) where T : ShopItemBase
@@ -178,8 +161,8 @@ public static partial class Scenes
         ShopItemButton row = RowPrefab();
         tabs.tabs.states = new UIElement[]
         {
-            ShopList("ItemsPage", tabs.tabs, label, row, Category("Consumables", boost, lifeItem), Category("Power-ups", powerups)),
-            ShopList("CoinsPage", tabs.tabs, label, row, Category("Coins", coinPacks), Category("Clovers", new ShopItemBase[] { cloverItem }.Concat(cloverPacks).ToArray()))
+            ShopList("ItemsPage", tabs.tabs, label, row, Category("Consumables", boostItem, lifeItem), Category("Power-ups", powerups)),
+            ShopList("CoinsPage", tabs.tabs, label, row, Category("Coins", coinPacks), Category("Clovers", new ShopItemBase[] { cloverKeeper }.Concat(cloverPacks).ToArray()))
         };
     }
 
@@ -269,8 +252,8 @@ public static partial class Scenes
         saver.itemToUse = saver.gameObject.AddComponent<SpeedUp>();
         Priced(saver, 200, null, null);
         shop.shopItemManager = shop.gameObject.AddComponent<ShopItemManager>();
-        shop.shopItemManager.shopItems = new ShopItemBase[] { boost, saver, powerups[0] };
-        shop.shopItemManager.shopIndicatorInfo = new[] { (IngameCurrency)boost.money, (IngameCurrency)saver.money, (IngameCurrency)powerups[0].money };
+        shop.shopItemManager.shopItems = new ShopItemBase[] { boostItem, saver, powerups[0] };
+        shop.shopItemManager.shopIndicatorInfo = new[] { (IngameCurrency)boostItem.money, (IngameCurrency)saver.money, (IngameCurrency)powerups[0].money };
 
         UIConsumablePriceTag consumable = Layer<UIConsumablePriceTag>("ConsumableTag", shop, 1000f, 0f, 440f, 100f);
         consumable.itemName = Text("TagName", consumable, -100f, 20f);
@@ -298,14 +281,12 @@ public static partial class Scenes
         panel.coins = Text("Coins", panel, 120f, 370f);
         panel.clovers = Text("Clovers", panel, 200f, 370f);
         panel.coinsGetButton = Button("GetCoins", panel, 200f, 320f);
-        panel.cloverItem = cloverItem;
+        panel.cloverItem = cloverKeeper;
     }
 
-    // The lives (the dangers' controller when the scene has it) and the dialog that offers a life
-    // for a clover when none is left.
+    // The dialog of the (dangers') lives that offers a life for a clover when none is left.
     static void Lives()
     {
-        LivesController lives = UnityEngine.Object.FindObjectsOfType<LivesController>().FirstOrDefault() ?? Make<LivesController>("Lives");
         lives.livesDialog = livesDialog;
         Text("LivesTitle", livesDialog, 0f, 200f, "Lives");
         livesDialog.close = Button("LivesClose", livesDialog, 180f, 250f);
@@ -328,10 +309,10 @@ public static partial class Scenes
         bar.lifesTimer = Text("LivesTimer", bar, -120f, 330f);
         bar.boostButton = Button("BoostsButton", bar, -30f, 330f);
         bar.boostText = Text("Boosts", bar.boostButton, 0f, 0f);
-        bar.boostItem = boost;
+        bar.boostItem = boostItem;
         bar.shopButton = Button("TopShop", bar, 80f, 330f);
         shieldDialog.close = Button("ShieldClose", shieldDialog, 180f, 250f);
-        QuickBuy("BuyBoost", shieldDialog, boost, 200f).currencyDialogName = coinsDialog.name;
+        QuickBuy("BuyBoost", shieldDialog, boostItem, 200f).currencyDialogName = coinsDialog.name;
         bar.block = Layer("Inbox", shieldDialog, 0f, -50f, 400f, 400f);
     }
 
@@ -377,12 +358,11 @@ public static partial class Scenes
 
     static partial void DescribeShop(StringBuilder text)
     {
-        LivesController lives = Application.loadedLevel == 1 ? LivesController.Find() : null;
-        if (!lives)
+        if (Application.loadedLevel != 1 || !lives)
         {
             return;
         }
-        text.AppendLine("wallet: coins " + PlayerData.coinsTotal + ", clovers " + cloverItem.count + ", boosts " + boost.count
+        text.AppendLine("wallet: coins " + PlayerData.coinsTotal + ", clovers " + cloverKeeper.count + ", boosts " + boostItem.count
             + ", lives " + lives.lives + " (refill " + lives.GetTimeToRefill() + ")");
         if (EtceteraAndroid.progress != null)
         {
