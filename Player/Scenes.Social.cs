@@ -36,6 +36,8 @@ public static partial class Scenes
 
         FaceboolLoadingDialog loading = UiDialog<FaceboolLoadingDialog>("FacebookLoading", "FBLoginDialog");
         Text("FacebookLoadingText", loading, 0f, 0f, "Connecting to Facebook...");
+        UIButton ask = Button("AskLife", livesDialog, 0f, -150f);
+        ask.gameObject.AddComponent<LivesAskButton>().button = ask;
         UIDialog success = UiDialog<UIDialog>("FacebookSuccess", "FBSuccessLogin");
         Text("FacebookSuccessText", success, 0f, 50f, "You are connected to Facebook!");
         success.close = Button("FacebookOk", success, 0f, -100f);
@@ -60,8 +62,6 @@ public static partial class Scenes
         info.scroller.pages = new List<UILayer> { page };
         info.leaderboards = Leaderboard(page);
         info.facebookConnect = ConnectButton("InfoConnect", info, 0f, -250f);
-        UIButton ask = Button("AskLife", info, -150f, -350f);
-        ask.gameObject.AddComponent<LivesAskButton>().button = ask;
         UIBackButtonController back = info.gameObject.AddComponent<UIBackButtonController>();
         back.back = Button("InfoBack", info, 150f, -350f);
     }

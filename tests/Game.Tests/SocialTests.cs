@@ -128,7 +128,7 @@ public class SocialTests
     {
         using (Run run = LoggedIn())
         {
-            run.Do("tap MissionsButton", "wait 0.5", "tap AskLife", "wait 0.5");
+            run.Do("tap LivesButton", "wait 0.5", "tap AskLife", "wait 0.5");
             foreach (string friend in new[] { Sam, Kim })
             {
                 Assert.Equal("Alex ask you to send a life", Mailbox(friend).Single().GetMessageText());
