@@ -52,6 +52,20 @@ public static partial class Scenes
         buttons.settingsButtonDescriptionLogin = "Settings.Facebook.LoginDescription";
         buttons.settingsButtonDescriptionLogout = "Settings.Facebook.LogoutDescription";
 
+        if (ui.GetComponentsInChildren<MissionInfoController>(true).Length == 0)
+        {
+            MissionInfo();
+        }
+        foreach (MissionInfoController screen in ui.GetComponentsInChildren<MissionInfoController>(true))
+        {
+            screen.facebookConnect = ConnectButton(screen.name + "Connect", screen, 150f, 380f);
+        }
+    }
+
+    // The last mission's name, stars and friends leaderboard, while the missions' screens that show
+    // them are not in the scene.
+    static void MissionInfo()
+    {
         MissionInfoController info = UiScreen<MissionInfoController>("MissionInfo", "Missions");
         info.missionName = Text("MissionName", info, 0f, 350f);
         info.taskViews = new TaskInfoView[0];
@@ -60,14 +74,13 @@ public static partial class Scenes
         info.scroller = page.gameObject.AddComponent<PagesScroller>();
         info.scroller.layer = page;
         info.scroller.pages = new List<UILayer> { page };
-        info.leaderboards = Leaderboard(page);
-        info.facebookConnect = ConnectButton("InfoConnect", info, 0f, -250f);
+        info.leaderboards = FriendsLeaderboard(page);
         UIBackButtonController back = info.gameObject.AddComponent<UIBackButtonController>();
         back.back = Button("InfoBack", info, 150f, -350f);
     }
 
     // A leaderboard of four rows: place, name, score, photo, the player's flag and the challenge button.
-    public static LeaderboardsController Leaderboard(Component parent)
+    static LeaderboardsController FriendsLeaderboard(Component parent)
     {
         LeaderboardsController board = Element<UIContainer>("Leaderboard", parent, 0f, 150f).gameObject.AddComponent<LeaderboardsController>();
         board.rows = new UserView[4];

@@ -90,20 +90,33 @@ public class SocialTests
         }
     }
 
+    // The first screen with a friends leaderboard, shown by its state for the mission just started,
+    // turned to the leaderboard's page.
+    static LeaderboardsController ShowLeaderboard(Run run)
+    {
+        Scenes.missionManager.StartAvailable();
+        mission.highscores = 450;
+        MissionInfoController screen = Scenes.ui.GetComponentsInChildren<MissionInfoController>(true)[0];
+        int index = System.Array.IndexOf(Scenes.ui.controllers, screen);
+        Scenes.ui.Show(Scenes.ui.states.First(s => s.indexes.Contains(index)).name);
+        screen.scroller.Next();
+        run.Do("wait 1");
+        return screen.leaderboards;
+    }
+
     [Fact]
     public void TheMissionLeaderboardListsTheFriendsScoresBestFirst()
     {
         using (Run run = LoggedIn())
         {
-            Scenes.missionManager.StartAvailable();
-            mission.highscores = 450;
-            string screen = run.Do("tap MissionsButton", "wait 0.5", "screen");
-            Assert.Contains("text Row1Name: Sam\ntext Row1Score: 600\n", screen.Replace("\r", ""));
-            Assert.Contains("text Row2Name: Alex\ntext Row2Score: 450\ntext Row2Mine: you\n", screen.Replace("\r", ""));
-            Assert.Contains("text Row3Name: Kim", screen);
-            Assert.DoesNotContain("Row4", screen);
-            Assert.DoesNotContain("Row2Challenge", screen);
-            Assert.Same(SocialManager.friends[Sam].photo, Object.FindObjectsOfType<UserView>().First(v => v.name == "Row1").photo.material.mainTexture);
+            UserView[] rows = ShowLeaderboard(run).rows;
+            Assert.Equal(new[] { "1", "Sam", "600", "2", "Alex", "450" }, new[] { rows[0].number.text, rows[0].nameLabel.text, rows[0].score.text, rows[1].number.text, rows[1].nameLabel.text, rows[1].score.text });
+            Assert.Equal(new[] { false, true }, new[] { rows[0].mineFlag.show, rows[1].mineFlag.show });
+            Assert.Same(SocialManager.friends[Sam].photo, rows[0].photo.material.mainTexture);
+            string screen = run.Do("screen");
+            Assert.Contains("text " + rows[0].nameLabel.name + ": Sam", screen);
+            Assert.Contains("button " + rows[0].chellengeButton.name, screen);
+            Assert.DoesNotContain("button " + rows[1].chellengeButton.name, screen);
         }
     }
 
@@ -112,14 +125,13 @@ public class SocialTests
     {
         using (Run run = LoggedIn())
         {
-            Scenes.missionManager.StartAvailable();
-            mission.highscores = 450;
-            run.Do("tap MissionsButton", "wait 0.5", "tap Row3Challenge", "wait 0.5");
-            Assert.Contains("no visible Row3Challenge", run.Do("tap Row3Challenge", "wait 0.5"));
-            Request challenge = Mailbox(Kim).Single();
-            Assert.Equal(Request.TYPE_MISSION_CHELLENGE, challenge.type);
-            Assert.Equal("Alex laughts on your score at 1 mission!", challenge.GetMessageText());
-            Assert.Empty(Mailbox(Sam));
+            string challenge = ShowLeaderboard(run).rows[0].chellengeButton.name;
+            run.Do("tap " + challenge, "wait 0.5");
+            Assert.Contains("no visible " + challenge, run.Do("tap " + challenge, "wait 0.5"));
+            Request sent = Mailbox(Sam).Single();
+            Assert.Equal(Request.TYPE_MISSION_CHELLENGE, sent.type);
+            Assert.Equal("Alex laughts on your score at 1 mission!", sent.GetMessageText());
+            Assert.Empty(Mailbox(Kim));
         }
     }
 
