@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Facebook;
 using Parse;
 using UnityEngine;
@@ -16,7 +17,7 @@ public class SocialRuleTests
 
     static long ServerScore()
     {
-        return (long)((Dictionary<string, object>)SocialTests.Record(Graph.MeId)["Highscores"])["mission_1"];
+        return (long)((Dictionary<string, object>)SocialTests.Record(Graph.MeId)["Highscores"])[mission.identifier];
     }
 
     [Fact]
@@ -27,7 +28,7 @@ public class SocialRuleTests
             mission.highscores = 300;
             Engine.Run(() => ParseServer.Find().SyncMyHighscores());
             ParseObject record = SocialTests.Record(Graph.MeId);
-            record["Highscores"] = new Dictionary<string, int> { { "mission_1", 800 } };
+            record["Highscores"] = Scenes.missionManager.missions.ToDictionary(m => m.identifier, m => 800);
             record.SaveAsync();
             Engine.Run(() => ParseServer.Find().SyncMyHighscores());
             Assert.Equal(800, mission.highscores);
@@ -106,7 +107,7 @@ public class SocialRuleTests
     {
         using (Run run = SocialTests.LoggedIn())
         {
-            SocialManager.friends[SocialTests.Kim].highscores["mission_1"] = -1;
+            SocialManager.friends[SocialTests.Kim].highscores[mission.identifier] = -1;
             mission.highscores = -1;
             LeaderboardInfo only = Assert.Single(Leaderboards.Find().GenerateLeaderboard(mission));
             Assert.Equal("Sam", only.name);

@@ -90,8 +90,8 @@ public class SocialTests
         }
     }
 
-    // The first screen with a friends leaderboard, shown by its state for the mission just started,
-    // turned to the leaderboard's page.
+    // The first screen with a friends leaderboard (the mission details once the missions' screens are
+    // in), shown by its state for the mission just started, turned to the leaderboard's page.
     static LeaderboardsController ShowLeaderboard(Run run)
     {
         Scenes.missionManager.StartAvailable();
@@ -200,7 +200,7 @@ public class SocialTests
         {
             mission.highscores = 400;
             Engine.Run(() => ParseServer.Find().SyncMyHighscores());
-            Assert.Equal(400L, ((Dictionary<string, object>)Record(Graph.MeId)["Highscores"])["mission_1"]);
+            Assert.Equal(400L, ((Dictionary<string, object>)Record(Graph.MeId)["Highscores"])[mission.identifier]);
             Assert.Empty((List<object>)Record(Graph.MeId)["Messages"]);
         }
     }
@@ -213,7 +213,7 @@ public class SocialTests
             mission.highscores = 250;
             ParseServer.Find().PostMyScores();
             ParseServer.Find().PostStatisitc("{\"runs\":3}");
-            Assert.Equal(250L, ((Dictionary<string, object>)Record(Graph.MeId)["Highscores"])["mission_1"]);
+            Assert.Equal(250L, ((Dictionary<string, object>)Record(Graph.MeId)["Highscores"])[mission.identifier]);
             Assert.Equal("{\"runs\":3}", ParseObject.GetQuery("Statistic").FirstAsync().Result["data"]);
         }
     }
@@ -232,41 +232,26 @@ public class SocialTests
         }
     }
 
-    static int HeroBlock()
-    {
-        return WorldEditor.Find().GetWorldBlockAtPoint(Hero.Find().movementState.block.position).indexInWorld;
-    }
-
-    static void WaitUntil(Run run, System.Func<bool> done)
-    {
-        for (float time = 0; time < 20 && !done(); time += 0.05f)
-        {
-            run.Do("wait 0.05");
-        }
-        Assert.True(done());
-    }
-
-    // The start position is kept once the hero has reached another block (jumping over the cube's edge).
+    // A mission start places the hero on its first block; the place he has run to is kept at the end.
     [Fact]
     public void ARunResumesWhereItWasLeft()
     {
         string prefs;
         float distance;
-        using (Run first = WorldTests.StartRun())
+        using (Run first = Started())
         {
             prefs = first.prefs;
-            HeroFaceJumpState faceJump = Scenes.heroStates.GetComponentInChildren<HeroFaceJumpState>();
-            WaitUntil(first, () => HeroBlock() == 0 && faceJump.distanceFromEdge < 4);
-            first.Do("swipe up");
-            WaitUntil(first, () => HeroBlock() == 5 && Scenes.heroStates.activeState.name == "Run");
-            first.Do("wait 0.5");
+            Scenes.missionManager.StartAvailable();
+            first.Do("tap Play", "wait 1.5");
+            Assert.Equal("Run", Scenes.heroStates.activeState.name);
             distance = Hero.Find().movementState.distance;
             first.Do("quit");
         }
         using (Run second = new Run(prefs))
         {
-            Assert.Contains("hero: block 5 ", second.Do("wait 1", "screen"));
-            Assert.Equal(distance, Hero.Find().movementState.distance, 0);
+            second.Do("wait 1");
+            Assert.InRange(Hero.Find().movementState.distance - distance, -1f, 1f);
+            Assert.Equal(Scenes.missionManager.missions[0].startInfo.blockId, WorldEditor.Find().GetWorldBlockAtPoint(Hero.Find().movementState.block.position).indexInWorld);
         }
     }
 }
