@@ -1,6 +1,7 @@
 // The social layer as the scenes hold it: scene 0's data preloader (saved data, the Facebook session);
 // scene 1's server and request objects, the Facebook connect button, dialogs and settings button, the
-// mission info screen with the friends leaderboard, and the reserved start position of a run.
+// ask-for-a-life button, the connect button of the mission screens (and a mission info screen with the
+// friends leaderboard while they are missing), and the reserved start position of a run.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -36,11 +37,11 @@ public static partial class Scenes
 
         FaceboolLoadingDialog loading = UiDialog<FaceboolLoadingDialog>("FacebookLoading", "FBLoginDialog");
         Text("FacebookLoadingText", loading, 0f, 0f, "Connecting to Facebook...");
-        UIButton ask = Button("AskLife", livesDialog, 0f, -150f);
-        ask.gameObject.AddComponent<LivesAskButton>().button = ask;
         UIDialog success = UiDialog<UIDialog>("FacebookSuccess", "FBSuccessLogin");
         Text("FacebookSuccessText", success, 0f, 50f, "You are connected to Facebook!");
         success.close = Button("FacebookOk", success, 0f, -100f);
+        UIButton ask = Button("AskLife", livesDialog, 0f, -150f);
+        ask.gameObject.AddComponent<LivesAskButton>().button = ask;
 
         UIButton settingsFacebook = ui.GetComponentsInChildren<SettingsDialog>(true)[0].facebook;
         FacebookButtons buttons = settingsFacebook.gameObject.AddComponent<FacebookButtons>();
