@@ -584,7 +584,6 @@ public static partial class Scenes
         hud.pauseButton = Button("Pause", hud, 200f, 360f);
         hud.boostButton = Button("Boost", hud, -200f, -340f);
         hud.fiveMulButton = Button("FiveMul", hud, 200f, -340f);
-        Make<BonusBarController>("BonusBars").bars = new BonusBar[0];
         swipe = Element<SwipeControl>("SwipeArea", hud, 0f, 0f);
         swipe.size = new Vector2(Screen.width, Screen.height);
         swipe.depth = 10;
