@@ -11,8 +11,8 @@ public class ActionPause : MonoBehaviour {
 	public void Pause(){
 		stopTimer = Timer.Create(time, true);
 		stopTimer.OnTick += (obj, arg2) => {
-			// With time 0.5 and 0.1 left, scale is 1 - 0.2 = 0.8, falling toward 0.
-			Time.timeScale = 1 - obj.timeLeft / time;
+			// With time 0.5 and 0.1 left, scale is 0.2, falling toward 0.
+			Time.timeScale = obj.timeLeft / time;
 		};
 		stopTimer.onTimeUp += (obj) => {
 			Time.timeScale = 0f;
@@ -27,7 +27,7 @@ public class ActionPause : MonoBehaviour {
 
 		playTimer = Timer.Create(time, true);
 		playTimer.OnTick += (obj, arg2) => {
-			Time.timeScale = obj.timeLeft / time;
+			Time.timeScale = 1 - obj.timeLeft / time;
 		};
 		playTimer.onTimeUp += (obj) => {
 			Time.timeScale = 1f;

@@ -93,7 +93,6 @@ public class Mission : MonoBehaviour
 
 		firstTime = PlayerPrefs.GetInt(identifier + "_FirstTime", 1) == 1;
 
-		// Done is loaded here but never written by Save.
 		done = PlayerPrefs.GetInt(identifier + "_Done") != 0;
 
 		UpdateRaiting();
@@ -206,6 +205,7 @@ public class Mission : MonoBehaviour
 	{
 		PlayerPrefs.SetInt(identifier + "_Highscores", highscores);
 		PlayerPrefs.SetInt(identifier + "_FirstTime", firstTime ? 1 : 0);
+		PlayerPrefs.SetInt(identifier + "_Done", done ? 1 : 0);
 	}
 
 	public void AddListener (IMissionListener listener)
