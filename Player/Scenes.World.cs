@@ -1,5 +1,6 @@
 // Scene 1's world as the scene file holds it: the cube of blocks with their roads and schemes, the
-// hero with his movements and states, the cameras, the run's physics and statistics, one mission.
+// hero with his movements and states, the cameras, the run's physics and statistics; the missions
+// come from Scenes.Missions.cs.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -68,29 +69,12 @@ public static partial class Scenes
 
         missionManager = Make<MissionManager>("Missions");
         missionManager.statisitc = statistics;
-        Mission mission = Make<Mission>("Mission 1", missionManager.transform);
-        mission.identifier = "mission_1";
-        mission.description = "Run around the cube";
-        mission.startInfo = new StartInfo { blockId = 1, roadName = "Road", progress = 0.1f, direction = 1, line = 1 };
-        mission.entryBlock = new WorldBlockScheme { blockId = 1, entryPoint = BlockSide.S, schemeName = "easy_01", difficulty = SchemeDifficulty.EASY, missionName = mission.identifier };
-        mission.endBlock = new WorldBlockScheme { blockId = 12, entryPoint = BlockSide.S, schemeName = "medium_01", difficulty = SchemeDifficulty.MEDIUM, missionName = mission.identifier };
-        mission.starsInfo = new StarsInfo();
-        BlockIdDependendSequence missionBlocks = mission.gameObject.AddComponent<BlockIdDependendSequence>();
-        List<WorldBlockScheme> ring = new List<WorldBlockScheme>();
-        foreach (int id in new[] { 1, 0, 5, 4, 9, 8, 13, 12 })
-        {
-            bool even = ring.Count % 2 == 0;
-            ring.Add(new WorldBlockScheme { blockId = id, entryPoint = BlockSide.S, schemeName = even ? "easy_01" : "medium_01", difficulty = even ? SchemeDifficulty.EASY : SchemeDifficulty.MEDIUM, missionName = mission.identifier });
-        }
-        missionBlocks.blocks = ring.ToArray();
-        mission.poolPrepare = mission.gameObject.AddComponent<PoolPrepare>();
-        mission.poolPrepare.objects = blockPrefab.GetComponent<SchemeManager>().schemes.ConvertAll(e => e.gameObject).ToArray();
-        missionManager.missions = new List<Mission> { mission };
+        BuildMissions(blockPrefab, random);
 
         setup.hero = hero;
         setup.stateController = heroStates;
         setup.gameStartState = StateNamed<HeroState>("Idle");
-        setup.startInfo = mission.startInfo;
+        setup.startInfo = missionManager.missions[0].startInfo;
     }
 
     // The cube as the level editor generated it: six sides of size x size blocks, each a straight block.
@@ -551,7 +535,7 @@ public static partial class Scenes
     static void BuildRun()
     {
         GameObject go = Make("Run");
-        SpeedCurve speed = go.AddComponent<SpeedCurve>();
+        SpeedCurve speed = hero.gameObject.AddComponent<SpeedCurve>();
         speed.speedCurve = AnimationCurve.Linear(0, 20, 200, 40);
         go.AddComponent<LinePhysics>();
         go.AddComponent<CoinPhysics>();

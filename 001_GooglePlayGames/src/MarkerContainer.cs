@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The mission markers of the menu cube, one a mission in the missions' order, and the highlight
-/// put on the marker of the mission to play next.
+/// put on the marker of the mission to play next, moved whenever the cube shows.
 /// </summary>
 public class MarkerContainer : MonoBehaviour
 {
@@ -36,5 +36,10 @@ public class MarkerContainer : MonoBehaviour
         currentMarker.transform.parent = markers[index].transform;
         currentMarker.transform.localPosition = Vector3.zero;
         currentMarker.transform.localRotation = Quaternion.identity;
+    }
+
+    void OnEnable()
+    {
+        UpdateCurrentMarker();
     }
 }

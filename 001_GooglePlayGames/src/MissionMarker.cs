@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// A mission's place on the menu cube: locked until the mission is unlocked (highscore 0 or more),
-/// then shows the stars it has earned.
+/// then shows the stars it has earned; refreshed whenever the cube shows it.
 /// </summary>
 public class MissionMarker : MonoBehaviour
 {
@@ -17,5 +17,10 @@ public class MissionMarker : MonoBehaviour
         {
             stars[i].SetActive(i < mission.raiting);
         }
+    }
+
+    void OnEnable()
+    {
+        UpdateState();
     }
 }
