@@ -22,8 +22,9 @@ public static partial class Scenes
     static Transform[] cubeFaces;
     static RotateToMarker cubeRotator;
 
-    // The missions in play order, the tutorial first; sprints are won at their end block, escapes
-    // by outrunning the chaser. Built with the world, before the screens that list them.
+    // The missions in play order, the tutorial first; sprints are won at the last block of their
+    // route, escapes by outrunning the chaser. Built with the world, before the screens that list
+    // them.
     static void BuildMissions(GameObject blockPrefab, RandomSequence bonuses)
     {
         bonusScenario = bonuses.transform.parent.GetComponent<BonusScenario>();
@@ -35,11 +36,11 @@ public static partial class Scenes
         missionManager.missions = new List<Mission>
         {
             Tutorial(bonuses),
-            Sprint("Mission1", new[] { 1, 0 }, 5, 2000, bonuses),
-            Escape("Mission2", 10, bonuses),
-            Sprint("Mission3", new[] { 1, 0, 5, 4 }, 9, 4000, bonuses),
-            Escape("Mission4", 12, bonuses),
-            Sprint("Mission5", new[] { 1, 0 }, 5, 2500, bonuses)
+            Sprint("Mission1", new[] { 1, 0, 5 }, 2000, bonuses),
+            Escape("Mission2", 12, bonuses),
+            Sprint("Mission3", new[] { 1, 0, 5, 4, 9 }, 4000, bonuses),
+            Escape("Mission4", 16, bonuses),
+            Sprint("Mission5", new[] { 1, 0, 5 }, 1800, bonuses)
         };
     }
 
@@ -58,7 +59,7 @@ public static partial class Scenes
         MissionProgress progress = mission.gameObject.AddComponent<MissionProgress>();
         progress.mission = mission;
         progress.blocksCount = route.Length;
-        progress.schemeProgresData = table.blocks.Select((b, i) => new MissionProgress.SchemeProgress { blockID = b.blockId, scheme = b.schemeName, progress = (float)i / route.Length }).ToList();
+        progress.schemeProgresData = table.blocks.Select((b, i) => new MissionProgress.SchemeProgress { blockID = b.blockId, scheme = b.schemeName, progress = (float)i / (route.Length - 1) }).ToList();
         MissionScenario scenario = mission.gameObject.AddComponent<MissionScenario>();
         scenario.mission = mission;
         scenario.schemes = table;
@@ -76,17 +77,19 @@ public static partial class Scenes
 
     static WorldBlockScheme Row(string mission, int block, string scheme)
     {
-        return new WorldBlockScheme { blockId = block, entryPoint = BlockSide.S, schemeName = scheme, difficulty = scheme == "easy_01" ? SchemeDifficulty.EASY : SchemeDifficulty.MEDIUM, missionName = mission };
+        return new WorldBlockScheme { blockId = block, entryPoint = BlockSide.S, schemeName = scheme, difficulty = scheme == "easy_01" ? SchemeDifficulty.EASY : scheme == "medium_01" ? SchemeDifficulty.MEDIUM : SchemeDifficulty.MISSION, missionName = mission };
     }
 
-    static Mission Sprint(string id, int[] route, int end, int star, RandomSequence bonuses)
+    // The end block is in the route too: leaving the route fails a mission before its sprint can
+    // win it.
+    static Mission Sprint(string id, int[] route, int star, RandomSequence bonuses)
     {
-        Mission mission = MissionOf(id, route, end, star, bonuses);
+        Mission mission = MissionOf(id, route, route[route.Length - 1], star, bonuses);
         mission.gameObject.AddComponent<SprintMission>().sequence = mission.GetComponent<BlockIdDependendSequence>();
         mission.GetComponent<SprintMission>().mission = mission;
         TaskManager tasks = mission.GetComponentInChildren<TaskManager>();
         Count<CoinPickEvent>(tasks, 50, CompareFunc.Greater, 4);
-        Count<DistanceIncreaseEvent>(tasks, 50, CompareFunc.Greater, star * 3 / 2);
+        Count<DistanceIncreaseEvent>(tasks, 50, CompareFunc.Greater, star - 1);
         Count<HitEvent>(tasks, 100, CompareFunc.Less, 1);
         return mission;
     }
@@ -104,7 +107,8 @@ public static partial class Scenes
         Engine.MakePrefab(escape.chaserPrefab.gameObject);
         mission.gameObject.AddComponent<MagicBoxReward>().mission = mission;
         TaskManager tasks = mission.GetComponentInChildren<TaskManager>();
-        CountTask jumps = Count<GroundLeaveEvent>(tasks, 50, CompareFunc.Greater, 1);
+        CountTask jumps = Count<StateEnterEvent>(tasks, 50, CompareFunc.Greater, 1);
+        jumps.GetComponent<StateEnterEvent>().stateName = "Jump";
         CompoundCondition middleJump = jumps.gameObject.AddComponent<CompoundCondition>();
         middleJump.conditions = new TaskCondition[] { jumps.gameObject.AddComponent<LineCondition>(), jumps.gameObject.AddComponent<StateCondition>() };
         ((StateCondition)middleJump.conditions[1]).stateName = "Jump";
@@ -123,19 +127,15 @@ public static partial class Scenes
         return mission;
     }
 
-    // The tutorial on block 1 to block 0: a boost step, a lane change past a barrier and a jump
-    // over a box, each with its hint; input opens only while a step plays, hits are played as a
-    // short scripted death.
+    // The tutorial on block 0: a boost step, a lane change past a barrier and a jump over a box,
+    // each with its hint, then the finish line before the edge; input opens only while a step
+    // plays, hits are played as a short scripted death.
     static Mission Tutorial(RandomSequence bonuses)
     {
-        Mission mission = MissionOf("Mission0", new[] { 1 }, 0, 600, bonuses);
+        Mission mission = MissionOf("Mission0", new[] { 1, 0 }, 5, 1500, bonuses);
         BlockIdDependendSequence table = mission.GetComponent<BlockIdDependendSequence>();
-        table.blocks = new[] { Row(mission.identifier, 1, "tutorial_01"), Row(mission.identifier, 0, "medium_01") };
-        mission.entryBlock = table.blocks[0];
-        mission.endBlock = table.blocks[1];
-        mission.GetComponent<MissionProgress>().schemeProgresData[0].scheme = "tutorial_01";
-        mission.gameObject.AddComponent<SprintMission>().sequence = table;
-        mission.GetComponent<SprintMission>().mission = mission;
+        table.blocks[1] = Row(mission.identifier, 0, "tutorial_01");
+        mission.GetComponent<MissionProgress>().schemeProgresData[1].scheme = "tutorial_01";
         mission.gameObject.AddComponent<SaviourReward>().mission = mission;
         TaskManager tasks = mission.GetComponentInChildren<TaskManager>();
         Count<StateEnterEvent>(tasks, 20, CompareFunc.Greater, 0).GetComponent<StateEnterEvent>().stateName = "Jump";
@@ -179,14 +179,15 @@ public static partial class Scenes
         return task;
     }
 
+    // Mission schemes have the MISSION difficulty, so that only a mission's table picks them.
     // The tutorial's block: the steps' long trigger pads in the lane the hero runs, a barrier in
-    // the middle lane after the lane change and a box in the left lane to jump.
+    // the middle lane after the lane change, a box in the left lane to jump, the finish line.
     static BlockScheme TutorialScheme()
     {
         GameObject go = Make("tutorial_01");
         BlockScheme scheme = go.AddComponent<BlockScheme>();
         scheme.enterPoint = (int)BlockSide.S;
-        scheme.difficulty = SchemeDifficulty.EASY;
+        scheme.difficulty = SchemeDifficulty.MISSION;
         BoostTutorial boost = Make<BoostTutorial>("Boost Step", tutorialSteps);
         boost.pause = boost.gameObject.AddComponent<ActionPause>();
         SwipeTutorial swipe = Make<SwipeTutorial>("Swipe Step", tutorialSteps);
@@ -199,6 +200,9 @@ public static partial class Scenes
         PointSpawner(go, "Barrier", ObstaclePrefab("Barrier", 0, 1), ObjectMark.Obstacle, 1, 62);
         PointSpawner(go, "Jump Step", StepPad(jump, 10), ObjectMark.Obstacle, 0, 72);
         PointSpawner(go, "Box", ObstaclePrefab("Box", 0, 0.5f), ObjectMark.Obstacle, 0, 86);
+        SchemeObject finish = PadPrefab<MissionFinisher>("Finish");
+        finish.GetComponent<BoxCollider>().size = new Vector3(10, 1, 1);
+        PointSpawner(go, "Finish", finish, ObjectMark.Obstacle, 1, 96);
         Engine.MakePrefab(go);
         return scheme;
     }
@@ -217,7 +221,7 @@ public static partial class Scenes
     // escape task counts, both in the middle lane.
     static BlockScheme CheckpointScheme()
     {
-        BlockScheme scheme = SchemePrefab("checkpoint_01", SchemeDifficulty.MEDIUM, 50, 100, false);
+        BlockScheme scheme = SchemePrefab("checkpoint_01", SchemeDifficulty.MISSION, 50, 100, false);
         PointSpawner(scheme.gameObject, "Checkpoint", PadPrefab<CheckpointSetter>("Checkpoint"), ObjectMark.Obstacle, 1, 5);
         SchemeObject gate = PadPrefab<TaskEventTrigger>("Gate");
         gate.GetComponent<TaskEventTrigger>().triggerTag = "gate";
@@ -228,6 +232,7 @@ public static partial class Scenes
     static partial void Missions()
     {
         Make<CheckPointInfo>("Checkpoint Info");
+        Make<FastMissionEdd>("Fast Mission End");
         ConsumableShopItem boost = UnityEngine.Object.FindObjectsOfType<ConsumableShopItem>().FirstOrDefault(i => i.name == "Boost");
         if (boost)
         {
@@ -283,6 +288,7 @@ public static partial class Scenes
         select.missionButtons = missionManager.missions.Select((m, i) => MissionButtonOf(select, i)).ToArray();
 
         MissionDetails details = UiScreen<MissionDetails>("MissionDetails", "MissionDetails", "MissionFailed");
+        MainScreen(details, "MissionDetails");
         MissionInfo(details);
         details.playButton = Button("PlayMission", details, 0f, -300f);
         details.targetStar = At(Indicator("TargetStar", details, "1 star", "2 stars", "3 stars"), -100f, 250f);
@@ -323,7 +329,8 @@ public static partial class Scenes
         last.back = Button("LastBack", last, 0f, -100f);
 
         PauseScreen pause = UiScreen<PauseScreen>("PauseScreen", "PauseScreen");
-        MissionInfo(pause);
+        pause.taskViews = new TaskInfoView[0];
+        pause.stars = new UIIndicator[0];
         pause.resumeButton = Button("Resume", pause, -100f, -300f);
         pause.homeButton = Button("Home", pause, 100f, -300f);
         pause.missionProgress = Element<UIProgressBar>("MissionProgress", pause, 0f, 250f);
@@ -332,6 +339,14 @@ public static partial class Scenes
         pause.closeBtn = Make("Close", pause.transform);
         pause.coins = Text("PauseCoins", pause, -100f, 200f);
         pause.scores = Text("PauseScore", pause, 100f, 200f);
+    }
+
+    // The screen whose view the back key goes to comes first in its state.
+    static void MainScreen(UIController screen, string stateName)
+    {
+        UIStatesController.State state = ui.states.First(s => s.name == stateName);
+        int index = Array.IndexOf(ui.controllers, screen);
+        state.indexes = state.indexes.Where(i => i != index).Prepend(index).ToArray();
     }
 
     static MissionButton MissionButtonOf(MissionSelect select, int index)
@@ -476,12 +491,12 @@ public static partial class Scenes
         dailyMission.rewards = new[]
         {
             new DailyMissionReward { coins = 100 }, new DailyMissionReward { coins = 200 }, new DailyMissionReward { coins = 200, clovers = 1 },
-            new DailyMissionReward { coins = 300, boosts = 1 }, new DailyMissionReward { coins = 500, clovers = 2, boosts = 2 }
+            new DailyMissionReward { coins = 300, clovers = 1 }, new DailyMissionReward { coins = 500, clovers = 2 }
         };
         dailyMission.sequence = Make<DailyMissionBonusSequence>("Gift Sequence", dailyMission.transform);
         dailyMission.sequence.priority = 3;
         dailyMission.sequence.interrupt = false;
-        dailyMission.sequence.bonus = Pickup<DailyMissionItem>("Daily Gift");
+        dailyMission.sequence.bonus = RoadItem<DailyMissionItem>("Daily Gift");
         bonusScenario.AddSequence(dailyMission.sequence);
         dailyMission.markers = markers;
         dailyMission.rotator = cubeRotator;
@@ -546,7 +561,7 @@ public static partial class Scenes
     }
 
     // A pickup on the road's bonus slot: a trigger the hero sets off.
-    static GameObject Pickup<T>(string name) where T : TriggerListener
+    static GameObject RoadItem<T>(string name) where T : TriggerListener
     {
         GameObject go = Make(name);
         go.AddComponent<SchemeObject>();
@@ -559,7 +574,7 @@ public static partial class Scenes
 
     static GameObject DailyPart(int index)
     {
-        GameObject part = Pickup<Item>("Daily Part " + (index + 1));
+        GameObject part = RoadItem<Item>("Daily Part " + (index + 1));
         DailyTaskItem item = part.AddComponent<DailyTaskItem>();
         item.trigger = part.GetComponent<Trigger>();
         item.index = index;
@@ -587,7 +602,7 @@ public static partial class Scenes
         {
             Transform face = cubeFaces.FirstOrDefault(f => f.GetComponent<MarkersHide>().isShown);
             text.AppendLine(string.Format(CultureInfo.InvariantCulture, "cube: {0} face shown, route {1:0.00}", face ? face.name : "no", cubeRoute.routeMaterial.GetFloat("_Progress")));
-            text.AppendLine("markers: " + string.Join(", ", markers.markers.Select(m => m.mission.identifier + (m.locked.activeSelf ? " locked" : " " + new string('*', m.mission.raiting)) + (markers.currentMarker.transform.parent == m.transform ? " (next)" : "") + (dailyMission.presentMarker.activeSelf && dailyMission.presentMarker.transform.parent == m.transform ? " (gift)" : ""))));
+            text.AppendLine("markers: " + string.Join(", ", markers.markers.Select(m => m.mission.identifier + (m.locked.activeSelf ? " locked" : m.mission.raiting > 0 ? " " + new string('*', m.mission.raiting) : " open") + (markers.currentMarker.transform.parent == m.transform ? " (next)" : "") + (dailyMission.presentMarker.activeSelf && dailyMission.presentMarker.transform.parent == m.transform ? " (gift)" : ""))));
         }
         text.AppendLine("daily gift: " + (dailyMission.missionAvailable ? "available" : "next in " + dailyMission.timeToNextDailyMissoin) + ", streak " + dailyMission.dailyProgress
             + "; daily challenge: " + dailyTask.completedParts.Count(p => p) + "/3 parts");

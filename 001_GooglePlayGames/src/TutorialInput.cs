@@ -12,7 +12,8 @@ public class TutorialInput : MonoBehaviour , IMissionListener {
 		mission.AddListener(this);
 		swipeControl = Finder.Find<SwipeControl>();
 		EventDispatcher.RegisterEvent(TutorialElement.ON_PLAY, this, (object a) => swipeControl.gameObject.SetActive(true));
-		EventDispatcher.RegisterEvent(TutorialElement.ON_STOP, this, (object a) => swipeControl.gameObject.SetActive(false));
+		// Steps also stop on every birth and reset; input stays off only while this mission runs.
+		EventDispatcher.RegisterEvent(TutorialElement.ON_STOP, this, (object a) => swipeControl.gameObject.SetActive(MissionManager.Find().activeMission != mission));
 	}
 
 	#region IMissionListener implementation

@@ -137,6 +137,10 @@ namespace UnityEngine
                         live.Add(b);
                         Messages.Call(c, "OnEnable");
                     }
+                    else if (b != null && !b.enabled && live.Remove(b))
+                    {
+                        Messages.Call(c, "OnDisable");
+                    }
                 }
                 else
                 {

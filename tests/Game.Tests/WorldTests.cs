@@ -119,7 +119,7 @@ public class WorldTests
             run.Do("wait 0.1");
             Assert.Equal(SchemeDifficulty.EASY, SchemeOf(0).difficulty);
             Scenes.missionManager.StartAvailable();
-            Assert.Equal("medium_01", BlockWithId(0).currentSchemeName);
+            Assert.Equal("tutorial_01", BlockWithId(0).currentSchemeName);
         }
     }
 
@@ -148,6 +148,7 @@ public class WorldTests
             Vector3 up = BlockWithId(0).up;
             Assert.Equal(10, FindCoins(spawner).Length);
             Assert.True(Vector3.Dot(FindCoins(spawner)[5] - FindCoins(spawner)[0], up) > 1.5f);
+            BonusScenario.Find().bonusSequences.RemoveAll(s => s is DailyTaskBonusSequence); // the daily challenge's parts take bonus slots
             RunToBlockZero(run);
             Assert.Equal("CoinBonus(Clone)", SchemeOf(5).transform.Find("Bonus").GetComponent<BonusSpawnerDelegate>().instance.name);
         }

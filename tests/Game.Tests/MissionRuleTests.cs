@@ -1,0 +1,180 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The rules the missions rest on: task counting and reset, compound conditions, the score
+/// multiplier, unlocking, the route, the daily streak window, the tutorial's time ramp and input.
+/// </summary>
+public class MissionRuleTests
+{
+    [Fact]
+    public void CountTasksCountCompleteFailOnOverrunAndResetWhenTheMissionFails()
+    {
+        using (Run run = MissionTests.Started(1))
+        {
+            MissionTests.Brief(run, 1);
+            CountTask coins = (CountTask)MissionTests.TasksOf(1)[0];
+            CountTask hits = (CountTask)MissionTests.TasksOf(1)[2];
+            for (int i = 0; i < 4; i++)
+            {
+                coins.DoEvent();
+            }
+            Assert.False(coins.completed);
+            Assert.Equal("Coins to collect: 1", coins.description);
+            coins.DoEvent();
+            Assert.True(coins.completed);
+            Assert.True(hits.completed);
+            hits.DoEvent();
+            Assert.False(hits.completed);
+            Assert.True(hits.failed);
+            MissionTests.MissionAt(1).EndMission(false);
+            Assert.Equal(0, coins.counter);
+            Assert.False(coins.completed);
+            Assert.False(hits.failed);
+            Assert.True(hits.completed);
+            Assert.Null(Scenes.missionManager.activeMission);
+        }
+    }
+
+    [Fact]
+    public void ACompoundConditionFoldsItsConditionsWithItsFunction()
+    {
+        using (Run run = MissionTests.Started())
+        {
+            GameObject go = new GameObject("Conditions");
+            LineCondition rightLane = go.AddComponent<LineCondition>();
+            rightLane.line = 2;
+            CompoundCondition compound = go.AddComponent<CompoundCondition>();
+            compound.conditions = new TaskCondition[] { go.AddComponent<TaskCondition>(), rightLane };
+            Assert.False(compound.IsSaisfied());
+            compound.func = LogicFunc.OR;
+            Assert.True(compound.IsSaisfied());
+            compound.func = LogicFunc.XOR;
+            Assert.True(compound.IsSaisfied());
+            rightLane.line = Hero.Find().movementState.line;
+            Assert.False(compound.IsSaisfied());
+            compound.conditions = new TaskCondition[0];
+            Assert.True(compound.IsSaisfied());
+            compound.func = LogicFunc.OR;
+            Assert.False(compound.IsSaisfied());
+        }
+    }
+
+    [Fact]
+    public void TheScoreIsTheRunTimesTheValueOfTheCompletedTasksAndTheHighscoreOnlyGrows()
+    {
+        using (Run run = MissionTests.Started(1))
+        {
+            MissionTests.Brief(run, 1);
+            run.Do("tap PlayMission", "wait 3");
+            for (int i = 0; i < 5; i++)
+            {
+                MissionTests.TasksOf(1)[0].DoEvent();
+            }
+            PlayerStatistics stats = Scenes.statistics;
+            float run1 = stats.distanceInRun + stats.scoreByCoins;
+            MissionTests.MissionAt(1).EndMission(true);
+            Assert.Equal(3, stats.tasksMultiplyer);
+            Assert.Equal((int)(run1 * 3), stats.finalScore);
+            int best = MissionTests.MissionAt(1).highscores;
+            Assert.Equal(stats.finalScore, best);
+            stats.Reset();
+            MissionTests.MissionAt(1).EndMission(true);
+            Assert.Equal(0, stats.finalScore);
+            Assert.Equal(best, MissionTests.MissionAt(1).highscores);
+        }
+    }
+
+    [Fact]
+    public void CompletingAMissionUnlocksTheNextForGood()
+    {
+        string prefs;
+        using (Run run = MissionTests.Started(1))
+        {
+            prefs = run.prefs;
+            MissionTests.Brief(run, 1);
+            run.Do("tap PlayMission", "wait 2");
+            MissionTests.MissionAt(1).EndMission(true);
+            run.Do("quit");
+        }
+        using (Run run = new Run(prefs))
+        {
+            run.Do("wait 1");
+            Assert.True(MissionTests.MissionAt(1).done);
+            string grid = run.Do("tap MissionsButton", "screen");
+            Assert.Contains("button Mission2Button" + Environment.NewLine, grid);
+            Assert.Contains("button Mission3Button (disabled)", grid);
+        }
+    }
+
+    [Fact]
+    public void LeavingTheRouteFailsTheMission()
+    {
+        using (Run run = MissionTests.Started(1))
+        {
+            MissionTests.Brief(run, 1);
+            run.Do("tap PlayMission", "wait 1");
+            Hero.Find().movementState.SetInitialBlock(WorldEditor.Find().GetBlockWithWorldID(2));
+            Assert.Null(Scenes.missionManager.activeMission);
+            Assert.False(MissionTests.MissionAt(1).done);
+            Assert.Equal(0, ((CountTask)MissionTests.TasksOf(1)[1]).counter);
+        }
+    }
+
+    [Fact]
+    public void TheDailyStreakHoldsWithinTwoWindowsAndPaysItsDay()
+    {
+        using (Run run = MissionTests.Started())
+        {
+            DailyMissionController daily = Scenes.dailyMission;
+            Assert.True(daily.missionAvailable);
+            daily.dailyProgress = 2;
+            daily.lastCompleteTime = DateTime.Now.AddHours(-47);
+            daily.CompleteDailyMission();
+            Assert.Equal(3, daily.dailyProgress);
+            Assert.Equal(300, PlayerData.coinsTotal);
+            Assert.Equal(1, GameObject.Find("CloverKeeper").GetComponent<ConsumableShopItem>().count);
+            Assert.False(daily.missionAvailable);
+            daily.lastCompleteTime = DateTime.Now.AddHours(-49);
+            daily.CompleteDailyMission();
+            Assert.Equal(1, daily.dailyProgress);
+            Assert.Equal(500, PlayerData.coinsTotal);
+            daily.lastCompleteTime = DateTime.Now.AddHours(-24);
+            Assert.True(daily.missionAvailable);
+        }
+    }
+
+    [Fact]
+    public void AStepPauseRampsTimeDownAndPlayRampsItBackUp()
+    {
+        using (Run run = MissionTests.Started())
+        {
+            ActionPause pause = MissionTests.Named<ActionPause>("Boost Step");
+            pause.Pause();
+            run.Do("wait 0.1");
+            Assert.InRange(Time.timeScale, 0.7f, 0.85f);
+            run.Do("wait 0.5");
+            Assert.Equal(0f, Time.timeScale);
+            pause.Play();
+            run.Do("wait 0.1");
+            Assert.InRange(Time.timeScale, 0.15f, 0.3f);
+            run.Do("wait 0.5");
+            Assert.Equal(1f, Time.timeScale);
+        }
+    }
+
+    [Fact]
+    public void OutsideTheTutorialAStoppedStepLeavesTheSwipesOn()
+    {
+        using (Run run = MissionTests.Started(1))
+        {
+            MissionTests.Brief(run, 1);
+            run.Do("tap PlayMission", "wait 1");
+            Assert.True(Scenes.swipe.gameObject.activeSelf);
+            run.Do("swipe left");
+            Assert.Equal(0, Hero.Find().movement.line);
+        }
+    }
+}
