@@ -290,7 +290,7 @@ public static partial class Scenes
         MissionDetails details = UiScreen<MissionDetails>("MissionDetails", "MissionDetails", "MissionFailed");
         MainScreen(details, "MissionDetails");
         MissionInfo(details);
-        details.playButton = Button("PlayMission", details, 0f, -300f);
+        details.playButton = Button("PlayMission", details, 0f, -370f);
         details.targetStar = At(Indicator("TargetStar", details, "1 star", "2 stars", "3 stars"), -100f, 250f);
         details.targetValue = Text("TargetScore", details, 100f, 250f);
         details.targetType = At(Indicator("TargetType", details, "beat the score", "beat your friend"), 0f, 210f);
@@ -360,25 +360,27 @@ public static partial class Scenes
         return button;
     }
 
-    // What the briefing, the results and the pause screen share: the mission's name, its three
-    // tasks with their requirement hint, its stars, and the friends' leaderboard on a second page.
+    // What the briefing and the results share: the mission's name, its three tasks with their
+    // requirement hint, its stars, and the friends' leaderboard on a second page, which lies over
+    // whatever else the state shows in the middle of the screen.
     static void MissionInfo(MissionInfoController screen)
     {
         string name = screen.name;
         screen.missionName = Text(name + "Mission", screen, 0f, 330f);
         screen.stars = Enumerable.Range(1, 3).Select(i => At(Indicator(name + "Star" + i, screen, "-", "*"), -100f + 50f * i, 290f)).ToArray();
-        UILayer pages = Layer(name + "Pages", screen, 0f, -50f, 480f, 300f);
+        UIView pages = Element<UIView>(name + "Pages", screen, 0f, -50f);
         screen.scroller = pages.gameObject.AddComponent<PagesScroller>();
-        screen.scroller.layer = pages;
         screen.scroller.switchTime = 0.5f;
-        screen.scroller.pages = new List<UILayer> { Layer(name + "TaskPage", pages, 0f, -51.1f, 480f, 300f), Layer(name + "FriendsPage", pages, 900f, -51.1f, 480f, 300f) };
+        screen.scroller.pages = new List<UILayer> { Layer(name + "TaskPage", pages, 0f, -51.1f, 480f, 380f), Layer(name + "FriendsPage", pages, 900f, -51.1f, 480f, 380f) };
+        screen.scroller.layer = screen.scroller.pages[0];
+        screen.scroller.pages[1].depth = -1;
         RequirementView require = Make<RequirementView>(name + "Requirement", Under(screen));
         require.msg = Text(name + "RequirementText", require, 0f, -200f);
         require.goToShopBtn = Button(name + "ToShop", require, -80f, -250f);
         require.cancelBtn = Button(name + "Cancel", require, 80f, -250f);
         require.gameObject.SetActive(false);
         screen.taskViews = Enumerable.Range(1, 3).Select(i => TaskView(name + "Task" + i, screen.scroller.pages[0], 120f - 60f * i, require)).ToArray();
-        screen.leaderboards = Leaderboard(name + "Friends", screen.scroller.pages[1]);
+        screen.leaderboards = FriendsLeaderboard(screen.scroller.pages[1]);
     }
 
     static TaskInfoView TaskView(string name, Component page, float y, RequirementView require)
@@ -393,26 +395,6 @@ public static partial class Scenes
         view.requirementView = require;
         view.animations = new CurveAnimation[0];
         return view;
-    }
-
-    static LeaderboardsController Leaderboard(string name, Component page)
-    {
-        LeaderboardsController board = Element<UIView>(name, page, 0f, 60f).gameObject.AddComponent<LeaderboardsController>();
-        board.rows = Enumerable.Range(1, 2).Select(i =>
-        {
-            UIView row = Element<UIView>(name + i, board, 0f, -50f * i);
-            UserView user = row.gameObject.AddComponent<UserView>();
-            user.number = Text(row.name + "Place", row, -180f, 0f);
-            user.nameLabel = Text(row.name + "Name", row, -80f, 0f);
-            user.score = Text(row.name + "Score", row, 60f, 0f);
-            user.photo = Make<MeshRenderer>(row.name + "Photo", row.transform);
-            user.photo.sharedMaterial = new Material(Shader.Find("Unlit/Texture"));
-            user.mineFlag = Text(row.name + "Mine", row, 130f, 0f, "you");
-            user.chellengeButton = Button(row.name + "Challenge", row, 190f, 0f);
-            user.challenge = user.chellengeButton;
-            return user;
-        }).ToArray();
-        return board;
     }
 
     // The menu cube before the cube camera, shown with the mission grid: its faces (the top one

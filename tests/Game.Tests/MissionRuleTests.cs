@@ -84,6 +84,7 @@ public class MissionRuleTests
             MissionTests.MissionAt(1).EndMission(true);
             Assert.Equal(0, stats.finalScore);
             Assert.Equal(best, MissionTests.MissionAt(1).highscores);
+            run.Do("dialog Later");
         }
     }
 
@@ -97,7 +98,7 @@ public class MissionRuleTests
             MissionTests.Brief(run, 1);
             run.Do("tap PlayMission", "wait 2");
             MissionTests.MissionAt(1).EndMission(true);
-            run.Do("quit");
+            run.Do("dialog Later", "quit");
         }
         using (Run run = new Run(prefs))
         {

@@ -188,6 +188,7 @@ public class MissionTests
             Assert.Equal((int)((stats.distanceInRun + stats.scoreByCoins) * 5), stats.finalScore);
             Assert.Equal(stats.finalScore, PlayerPrefs.GetInt("Mission1_Highscores"));
             Assert.Equal(3, MissionAt(1).raiting);
+            run.Do("dialog Later");
         }
     }
 
@@ -216,7 +217,7 @@ public class MissionTests
             string results = Finished(run, 1);
             Assert.Contains("text Score: " + Scenes.statistics.finalScore, results);
             Assert.Contains("text Multiplier: x2", results);
-            Assert.Contains("text ResultsFriends1Score: " + Scenes.statistics.finalScore, results);
+            Assert.Contains("text Row1Score: " + Scenes.statistics.finalScore, results);
             Assert.Contains("text ResultsStar1: -", results);
             Assert.True(PlayerData.coinsTotal >= 100);
             run.Do("tap Next");
@@ -345,7 +346,7 @@ public class MissionTests
             Assert.Equal(1, Scenes.dailyMission.dailyProgress);
             Assert.False(Scenes.dailyMission.missionAvailable);
             Assert.Contains("daily gift: next in 23:59", paid);
-            run.Do("tap Continue");
+            run.Do("tap Continue", "dialog Later");
             Assert.Equal("MissionFinished", State);
         }
     }
@@ -397,6 +398,7 @@ public class MissionTests
             run.Do("swipe up");
             WaitUntil(run, () => State == "MissionFinished");
             Assert.True(MissionAt(0).done);
+            run.Do("dialog Later");
         }
     }
 

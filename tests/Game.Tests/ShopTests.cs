@@ -157,6 +157,8 @@ public class ShopTests
         using (Run run = Started(6000))
         {
             CharacterManager manager = CharacterManager.Find();
+            Scenes.missionManager.JumpToMissionByIndex(1);
+            Scenes.missionManager.StartAvailable();
             UIStatesController.Find().Show("MissionDetails");
             string screen = run.Do("wait 0.5", "swipe left", "wait 0.2", "screen");
             Assert.Contains("text CharacterName: Blue runner", screen);

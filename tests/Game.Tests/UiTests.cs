@@ -56,7 +56,7 @@ public class UiTests
             string menu = run.Do("wait 0.1", "screen");
             Assert.Contains("text Record: 700", menu);
             Assert.Contains("button Play", menu);
-            Assert.Contains("text MissionsDone: 0/0", menu);
+            Assert.Contains("text MissionsDone: 0/5", menu);
             Assert.Contains("state Trophies", run.Do("tap TrophiesButton", "screen"));
             Scenes.ui.Back();
             Assert.Contains("state HUD", run.Do("wait 0.1", "tap Play", "screen"));
@@ -194,7 +194,7 @@ public class UiTests
             MissionManager.Find().activeMission = MissionManager.Find().missions[0];
             Scenes.ui.Show("MissionDetails");
             run.Do("wait 0.5");
-            Assert.Equal("mission_1 obstacles", Named<ObstaclePreview>("ObstaclePreview").preview.mainTexture.name);
+            Assert.Equal("Mission0 obstacles", Named<ObstaclePreview>("ObstaclePreview").preview.mainTexture.name);
         }
     }
 
