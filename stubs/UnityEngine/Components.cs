@@ -190,16 +190,17 @@ namespace UnityEngine
             List<Collider> all = Engine.FindAll(typeof(Collider)).Cast<Collider>().Where(c => c.enabled).ToList();
             List<Collider> moving = all.Where(Moving).ToList();
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
+            Dictionary<Collider, Bounds> bounds = all.ToDictionary(c => c, c => c.bounds);
             foreach (Collider a in moving)
             {
-                Bounds ab = a.bounds;
+                Bounds ab = bounds[a];
                 foreach (Collider b in all)
                 {
                     if (b == a || b.gameObject == a.gameObject || !(a.isTrigger || b.isTrigger) || (moving.Contains(b) && b.id < a.id))
                     {
                         continue;
                     }
-                    if (ab.Intersects(b.bounds))
+                    if (ab.Intersects(bounds[b]))
                     {
                         now.Add(a.id < b.id ? (a, b) : (b, a));
                     }

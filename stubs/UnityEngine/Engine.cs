@@ -19,6 +19,8 @@ namespace UnityEngine
         static readonly List<Object> destroyQueue = new List<Object>();
         static readonly List<KeyValuePair<Object, float>> timedDestroys = new List<KeyValuePair<Object, float>>();
         static readonly HashSet<Behaviour> live = new HashSet<Behaviour>();
+        // The live scripts in object order, made anew after any object or script comes or goes.
+        static List<MonoBehaviour> scripts;
         static readonly Queue<Action> posted = new Queue<Action>();
         static readonly MainThread mainThread = new MainThread();
         static bool loading;
@@ -37,6 +39,7 @@ namespace UnityEngine
             destroyQueue.Clear();
             timedDestroys.Clear();
             live.Clear();
+            scripts = null;
             posted.Clear();
             Social.Reset();
             loading = false;
@@ -66,6 +69,7 @@ namespace UnityEngine
         internal static void Register(GameObject go)
         {
             objects.Add(go);
+            scripts = null;
         }
 
         internal static List<GameObject> SceneObjects()
@@ -135,10 +139,12 @@ namespace UnityEngine
                     if (b != null && b.enabled && g.alive && !live.Contains(b))
                     {
                         live.Add(b);
+                        scripts = null;
                         Messages.Call(c, "OnEnable");
                     }
                     else if (b != null && !b.enabled && live.Remove(b))
                     {
+                        scripts = null;
                         Messages.Call(c, "OnDisable");
                     }
                 }
@@ -146,6 +152,7 @@ namespace UnityEngine
                 {
                     if (b != null && live.Remove(b))
                     {
+                        scripts = null;
                         Messages.Call(c, "OnDisable");
                     }
                     if (c is MonoBehaviour m)
@@ -192,6 +199,7 @@ namespace UnityEngine
             List<Component> all = go != null
                 ? go.transform.SelfAndDescendants().SelectMany(t => t.gameObject.components).ToList()
                 : comp != null ? new List<Component> { comp } : new List<Component>();
+            scripts = null;
             foreach (Component c in all)
             {
                 if (c is Behaviour b && live.Remove(b))
@@ -220,6 +228,7 @@ namespace UnityEngine
                 {
                     t.gameObject.destroyed = true;
                     objects.Remove(t.gameObject);
+                    scripts = null;
                 }
                 Transform p = go.transform.parent;
                 if (p != null)
@@ -336,24 +345,14 @@ namespace UnityEngine
             SendToAll("OnLevelWasLoaded", index);
         }
 
-        static List<MonoBehaviour> LiveScripts(bool started)
+        static IEnumerable<MonoBehaviour> LiveScripts(bool started)
         {
-            List<MonoBehaviour> list = new List<MonoBehaviour>();
-            foreach (GameObject go in objects.ToArray())
+            if (scripts == null)
             {
-                if (go.destroyed || !go.alive)
-                {
-                    continue;
-                }
-                foreach (Component c in go.components)
-                {
-                    if (c is MonoBehaviour m && live.Contains(m) && (!started || m.started))
-                    {
-                        list.Add(m);
-                    }
-                }
+                scripts = objects.Where(go => !go.destroyed && go.alive)
+                    .SelectMany(go => go.components.OfType<MonoBehaviour>().Where(m => live.Contains(m))).ToList();
             }
-            return list;
+            return scripts.Where(m => !started || m.started);
         }
 
         public static void SendToAll(string message, object value = null)
@@ -495,12 +494,12 @@ namespace UnityEngine
     static class Messages
     {
         internal static readonly object NoValue = new object();
-        static readonly Dictionary<string, MethodInfo> cache = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<(Type, string, Type), MethodInfo> cache = new Dictionary<(Type, string, Type), MethodInfo>();
         const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
         internal static MethodInfo Find(Type type, string name, object value)
         {
-            string key = type.FullName + ":" + name + ":" + (value == NoValue ? "-" : value == null ? "null" : value.GetType().FullName);
+            (Type, string, Type) key = (type, name, value == NoValue ? typeof(Messages) : value == null ? null : value.GetType());
             if (cache.TryGetValue(key, out MethodInfo found))
             {
                 return found;
@@ -533,9 +532,10 @@ namespace UnityEngine
                 return false;
             }
             object[] args = null;
-            if (m.GetParameters().Length == 1)
+            ParameterInfo[] parameters = m.GetParameters();
+            if (parameters.Length == 1)
             {
-                Type p = m.GetParameters()[0].ParameterType;
+                Type p = parameters[0].ParameterType;
                 args = new object[] { value == null || value == NoValue ? (p.IsValueType ? Activator.CreateInstance(p) : null) : value };
             }
             try
