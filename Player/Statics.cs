@@ -1,8 +1,9 @@
-// Gives the game's static fields back the values they had at the first start, as a new process on
+// Gives the static fields of the game and of the services' stand-ins back the values they had at the first start, as a new process on
 // the device would have them, so that each Game (a test, a run) starts afresh.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 
@@ -20,7 +21,9 @@ static class Statics
         if (initial == null)
         {
             initial = new List<KeyValuePair<FieldInfo, object>>();
-            foreach (Type type in typeof(global::MonoBehaviour).Assembly.GetTypes())
+            // The outside services' stand-ins start afresh too; the engine resets itself.
+            foreach (Type type in typeof(global::MonoBehaviour).Assembly.GetTypes()
+                .Concat(typeof(EtceteraAndroid).Assembly.GetTypes().Where(t => t.Namespace != "UnityEngine")))
             {
                 if (type.ContainsGenericParameters)
                 {
