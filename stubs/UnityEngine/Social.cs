@@ -25,7 +25,7 @@ namespace UnityEngine.SocialPlatforms
 namespace UnityEngine
 {
     // Progress is in percent, as in Unity: an achievement is completed at 100.
-    public static class Social
+    public static partial class Social
     {
         sealed class LocalUser : ILocalUser
         {
