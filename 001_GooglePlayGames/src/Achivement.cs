@@ -118,7 +118,7 @@ public class Achivement : MonoBehaviour
             {
                 // Server progress only ever raises local progress. Nothing is saved or reported
                 // here.
-                progress = Mathf.Max((float)achivementObj.percentCompleted, progress);
+                progress = Mathf.Max((float)achivementObj.percentCompleted / 100f, progress);
             }
         }
     }

@@ -1,25 +1,150 @@
 using System;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SocialPlatforms;
 using Xunit;
 
+/// <summary>
+/// Analytics, ads, achievements and the rate-me prompt (jobs L1-L6, M1, O1-O3, N5) through the Player's scenes.
+/// </summary>
 public class AnalyticsTests
 {
-    [Fact]
-    public void Explore()
+    // Scene 1 started, the notification question already answered.
+    internal static Run Started(int coins = 0)
     {
-        using (Run run = new Run())
+        Run run = new Run();
+        PlayerPrefs.SetInt("CoinsTotal", coins);
+        PlayerPrefs.SetInt("Shown", 1);
+        NotificationManager.TurnOn();
+        run.Do("wait 1");
+        return run;
+    }
+
+    internal static Achivement Achievement(string id)
+    {
+        return Scenes.achievements.achivements.First(a => a.achivementId == id);
+    }
+
+    internal static IAchievement[] OnService(Run run)
+    {
+        IAchievement[] all = null;
+        Social.LoadAchievements(a => all = a);
+        run.Do("wait 0.05");
+        return all;
+    }
+
+    static void WaitUntil(Run run, Func<bool> done, float seconds = 20)
+    {
+        for (float time = 0; time < seconds && !done(); time += 0.05f)
         {
-            run.Do("wait 0.5", "tap NotifyOk", "wait 0.5", "tap NotifyNo", "wait 0.5");
-            Mission m = Scenes.missionManager.missions[0];
-            MissionProgress mp = m.gameObject.AddComponent<MissionProgress>();
-            mp.mission = m; m.progress = mp;
+            run.Do("wait 0.05");
+        }
+        Assert.True(done());
+    }
+
+    [Fact]
+    public void TheLoaderListenersLiveOnInTheGameAndEachHearsAnEvent()
+    {
+        using (Run run = Started())
+        {
+            Assert.Equal(1, Application.loadedLevel);
+            GameObject services = GameObject.Find("Services");
+            Assert.NotNull(services.GetComponent<FluryAnalitycsProvider>());
+            Assert.NotNull(services.GetComponent<ZalroroAnalitycsProvider>());
+            string log = run.Do("tap TrophiesButton", "tap GoogleConnect", "wait 0.1");
+            Assert.Contains("Flurry event: Gpgs Login {", log);
+            Assert.Contains("Zalroro server: Goggle play services login", log);
+        }
+    }
+
+    [Fact]
+    public void FlurryLogsEachEventWithThePlayersProfile()
+    {
+        using (Run run = Started(120))
+        {
+            Assert.Contains("Flurry: session started", run.Log);
+            string log = run.Do("tap TrophiesButton", "tap GoogleConnect", "wait 0.1");
+            Assert.Contains("Flurry event: Gpgs Login {Time played so far=0, Max level reached=1, Game-age=", log);
+            Assert.Contains("Coin balance=120, Gender=, Lives count=10,", log);
+        }
+    }
+
+    [Fact]
+    public void ZalroroReportsCarryThePlayerStateAndFollowTheRateMeFlow()
+    {
+        using (Run run = Started(120))
+        {
+            RateMeDialog.ShowRateMe();
+            string shown = run.Log;
+            Assert.Contains("Zalroro server: RatingDialogShow  | ", shown);
+            Assert.Contains("Coin balance=120, Lives count=10, OS=Android", shown);
+            Assert.Contains("GameVersion=Beta1", shown);
+            Assert.Matches("FlowStep flow=Rate me, flowId=\\d+, step=open, stepNumber=1, previousStep=0, status=ok", shown);
+            string rated = run.Do("dialog Rate");
+            Assert.Contains("Zalroro server: RatingDialogYes", rated);
+            Assert.Matches("FlowStep flow=Rate me, flowId=\\d+, step=button clicked, stepNumber=2, previousStep=1, status=rate now", rated);
+        }
+    }
+
+    [Fact]
+    public void AnAdShowsWithTheInputOffAndGivesItBackWhenItEnds()
+    {
+        using (Run run = Started())
+        {
+            bool inputWhileShown = true;
+            Zalroro.Ads.Interstitials.Instance.OnShown += a => inputWhileShown = UIManager.enableInput;
+            Assert.Contains("gui button: Show ads", run.Do("screen"));
+            GUI.Press("Show ads");
+            Assert.Contains("Ads: Gameplay interstitial shown and closed", run.Do("wait 0.1"));
+            Assert.False(inputWhileShown);
+            Assert.True(UIManager.enableInput);
+        }
+    }
+
+    [Fact]
+    public void PickedCoinsRaiseTheAchievementKeptOnTheDeviceAndOnTheService()
+    {
+        using (Run run = Started())
+        {
+            PlayServicesController.ConnectOrShowAchivements();
+            run.Do("wait 0.1", "tap Play");
+            WaitUntil(run, () => Scenes.statistics.coinsInRun >= 5);
             run.Do("wait 0.1");
-            Scenes.missionManager.StartAvailable();
-            run.Do("tap Play", "wait 25", "screen");
-            Scenes.missionManager.Restart();
-            run.Do("wait 1");
-            System.IO.File.WriteAllText("/tmp/scratch/explore.txt", run.Log);
+            Assert.Equal(1f, PlayerPrefs.GetFloat("achievement_coins_5"));
+            Assert.Equal(100, OnService(run).First(a => a.id == "achievement_coins_5").percentCompleted);
+            Assert.Contains("Zalroro server: AchievementUnlocked achievement=achievement_coins_5", run.Log);
+        }
+    }
+
+    [Fact]
+    public void TheServicesAchievementStateRaisesTheLocalOne()
+    {
+        using (Run run = Started())
+        {
+            PlayServicesController.ConnectOrShowAchivements();
+            run.Do("wait 0.1");
+            Social.ReportProgress("achievement_first_mission", 100, null);
+            Social.ReportProgress("achievement_coins_50", 30, null);
+            run.Do("wait 0.05");
+            Scenes.achievements.UpdateAchivements(OnService(run));
+            Assert.Equal(1f, Achievement("achievement_first_mission").progress);
+            Assert.Equal(0.3f, Achievement("achievement_coins_50").progress, 3);
+            Assert.Equal(0f, Achievement("achievement_coins_5").progress);
+        }
+    }
+
+    [Fact]
+    public void TheGoogleButtonSignsInShowsTheAchievementsAndIsThenDisabled()
+    {
+        using (Run run = Started())
+        {
+            string screen = run.Do("tap TrophiesButton", "screen");
+            Assert.Contains("google play: signed out", screen);
+            Assert.Contains("button GoogleConnect\n", screen.Replace("\r", ""));
+            string log = run.Do("tap GoogleConnect", "wait 0.1", "screen");
+            Assert.Contains("Social: achievements UI shows", log);
+            Assert.Contains("google play: signed in as Local Player", log);
+            Assert.Contains("button GoogleConnect (disabled)", log);
         }
     }
 }
