@@ -22,7 +22,12 @@ public static partial class Scenes
     static partial void Analytics()
     {
         Make<StatisticCollector>("Statistic Collector");
-        missionManager.missions[0].gameObject.AddComponent<TutorialAnalytics>().mission = missionManager.missions[0];
+        // The tutorial is the first mission; its funnel reports the mission's progress.
+        Mission tutorial = missionManager.missions[0];
+        if (tutorial.GetComponent<MissionProgress>())
+        {
+            tutorial.gameObject.AddComponent<TutorialAnalytics>().mission = tutorial;
+        }
 
         achievements = Make<AchivementManager>("Achievements");
         Achivement first = Achievement<MissionCompleteEvent>("achievement_first_mission", "Finish the first mission", 0);
