@@ -49,7 +49,6 @@ public class StatisticCollector : MonoBehaviour
         statistic.time = Time.time - startTime;
         statistic.distance = (int)playerStatistics.distanceInRun;
         statistic.coins = playerStatistics.coinsInRun;
-        statistic.tasks = missionManager.lastMission.GetComponentsInChildren<Task>().Count(t => t.completed);
         completed = success;
         started = false;
         if (!success)
@@ -64,10 +63,12 @@ public class StatisticCollector : MonoBehaviour
         {
             return;
         }
+        Mission mission = MissionManager.Find().lastMission;
+        statistic.tasks = mission.GetComponentsInChildren<Task>().Count(t => t.completed);
         if (completed)
         {
             statistic.score = PlayerStatistics.Find().finalScore;
-            statistic.stars = MissionManager.Find().lastMission.starsInfo.GetRaiting(statistic.score);
+            statistic.stars = mission.starsInfo.GetRaiting(statistic.score);
         }
         EventDispatcher.CallEvent((completed ? AnalitycsEvents.LevelCompleted : AnalitycsEvents.LevelFailed).ToString(), statistic);
         ParseServer server = ParseServer.Find();
