@@ -3,13 +3,14 @@ using UnityEngine;
 
 /// <summary>
 /// Collects each run of a mission, reports its start and its end on the analytics bus and posts the
-/// finished run to the server. A run counts from the hero's start; a completed one is sent once the
-/// results are counted.
+/// finished run to the server. A run counts from the hero's start to the mission's end or the hero's
+/// last death; a completed one is sent once the results are counted.
 /// </summary>
 public class StatisticCollector : MonoBehaviour
 {
     private PlayerMissionStatistic statistic;
     private bool started;
+    private bool ended;
     private bool completed;
     private float startTime;
 
@@ -26,31 +27,43 @@ public class StatisticCollector : MonoBehaviour
         statistic = new PlayerMissionStatistic();
         statistic.levelIndex = missionManager.missions.IndexOf(missionManager.lastMission);
         statistic.mission = missionManager.lastMission.identifier;
+        started = ended = false;
     }
 
     void OnStartRun(object sender)
     {
-        if (statistic != null && !started)
+        if (statistic != null && !started && !ended)
         {
             started = true;
             startTime = Time.time;
+            Hero.Find().onDead += OnDead;
             EventDispatcher.CallEvent(AnalitycsEvents.LevelStated.ToString(), statistic);
         }
     }
 
+    // PlayerStatistics has moved the run's counts to PlayerData by now.
+    void OnDead(Hero hero)
+    {
+        End(false, PlayerData.lastScore, PlayerData.lastCoins);
+    }
+
     void OnMissionFinish(MissionManager missionManager, bool success)
     {
-        if (!started)
+        if (started)
         {
-            statistic = null;
-            return;
+            End(success, (int)PlayerStatistics.Find().distanceInRun, PlayerStatistics.Find().coinsInRun);
         }
-        PlayerStatistics playerStatistics = PlayerStatistics.Find();
-        statistic.time = Time.time - startTime;
-        statistic.distance = (int)playerStatistics.distanceInRun;
-        statistic.coins = playerStatistics.coinsInRun;
-        completed = success;
+    }
+
+    void End(bool success, int distance, int coins)
+    {
+        Hero.Find().onDead -= OnDead;
         started = false;
+        ended = true;
+        completed = success;
+        statistic.time = Time.time - startTime;
+        statistic.distance = distance;
+        statistic.coins = coins;
         if (!success)
         {
             SendStatistic();
@@ -59,7 +72,7 @@ public class StatisticCollector : MonoBehaviour
 
     public void SendStatistic()
     {
-        if (statistic == null || started)
+        if (statistic == null || !ended)
         {
             return;
         }
