@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// Collects each run of a mission, reports its start and its end on the analytics bus and posts the
-/// finished run to the server. A run counts from the hero's start to the mission's end or the hero's
-/// last death; a completed one is sent once the results are counted.
+/// finished run to the server. A run counts from the hero's start in a mission to the mission's end
+/// or the hero's last death; a completed one is sent once the results are counted.
 /// </summary>
 public class StatisticCollector : MonoBehaviour
 {
@@ -16,25 +16,20 @@ public class StatisticCollector : MonoBehaviour
 
     void Start()
     {
-        MissionManager missionManager = MissionManager.Find();
-        missionManager.onMissionStart += OnMissionStart;
-        missionManager.onMissionFinishResult += OnMissionFinish;
+        MissionManager.Find().onMissionFinishResult += OnMissionFinish;
         EventDispatcher.RegisterEvent("OnStartRun", this, OnStartRun);
-    }
-
-    void OnMissionStart(MissionManager missionManager)
-    {
-        statistic = new PlayerMissionStatistic();
-        statistic.levelIndex = missionManager.missions.IndexOf(missionManager.lastMission);
-        statistic.mission = missionManager.lastMission.identifier;
-        started = ended = false;
     }
 
     void OnStartRun(object sender)
     {
-        if (statistic != null && !started && !ended)
+        Mission mission = MissionManager.Find().activeMission;
+        if (!started && mission)
         {
+            statistic = new PlayerMissionStatistic();
+            statistic.levelIndex = MissionManager.Find().missions.IndexOf(mission);
+            statistic.mission = mission.identifier;
             started = true;
+            ended = false;
             startTime = Time.time;
             Hero.Find().onDead += OnDead;
             EventDispatcher.CallEvent(AnalitycsEvents.LevelStated.ToString(), statistic);
