@@ -59,6 +59,7 @@ public class StatisticCollector : MonoBehaviour
         statistic.time = Time.time - startTime;
         statistic.distance = distance;
         statistic.coins = coins;
+        statistic.tasks = MissionManager.Find().lastMission.GetComponentsInChildren<Task>().Count(t => t.completed);
         if (!success)
         {
             SendStatistic();
@@ -71,12 +72,10 @@ public class StatisticCollector : MonoBehaviour
         {
             return;
         }
-        Mission mission = MissionManager.Find().lastMission;
-        statistic.tasks = mission.GetComponentsInChildren<Task>().Count(t => t.completed);
         if (completed)
         {
             statistic.score = PlayerStatistics.Find().finalScore;
-            statistic.stars = mission.starsInfo.GetRaiting(statistic.score);
+            statistic.stars = MissionManager.Find().lastMission.starsInfo.GetRaiting(statistic.score);
         }
         EventDispatcher.CallEvent((completed ? AnalitycsEvents.LevelCompleted : AnalitycsEvents.LevelFailed).ToString(), statistic);
         ParseServer server = ParseServer.Find();
