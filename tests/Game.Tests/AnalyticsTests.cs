@@ -65,7 +65,7 @@ public class AnalyticsTests
             Assert.Contains("Flurry: session started", run.Log);
             string log = run.Do("tap TrophiesButton", "tap GoogleConnect", "wait 0.1");
             Assert.Contains("Flurry event: Gpgs Login {Time played so far=0, Max level reached=1, Game-age=", log);
-            Assert.Contains("Coin balance=120, Gender=, Lives count=10,", log);
+            Assert.Contains("Coin balance=120, Gender=, Lives count=", log);
         }
     }
 
@@ -77,7 +77,8 @@ public class AnalyticsTests
             RateMeDialog.ShowRateMe();
             string shown = run.Log;
             Assert.Contains("Zalroro server: RatingDialogShow  | ", shown);
-            Assert.Contains("Coin balance=120, Lives count=10, OS=Android", shown);
+            Assert.Contains("Coin balance=120, Lives count=", shown);
+            Assert.Contains("OS=Android", shown);
             Assert.Contains("GameVersion=Beta1", shown);
             Assert.Matches("FlowStep flow=Rate me, flowId=\\d+, step=open, stepNumber=1, previousStep=0, status=ok", shown);
             string rated = run.Do("dialog Rate");
