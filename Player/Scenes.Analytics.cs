@@ -31,7 +31,7 @@ public static partial class Scenes
 
         achievements = Make<AchivementManager>("Achievements");
         Achivement first = Achievement<MissionCompleteEvent>("achievement_first_mission", "Finish the first mission", 0);
-        first.GetComponent<MissionCompleteEvent>().missionID = missionManager.missions[0].identifier;
+        first.GetComponent<MissionCompleteEvent>().missionID = tutorial.identifier;
         Achivement coins = Achievement<CoinPickEvent>("achievement_coins_5", "Pick up {count} coins", 4);
         Achivement moreCoins = Achievement<CoinPickEvent>("achievement_coins_50", "Pick up {count} coins", 49);
         coins.updateOnProgress = moreCoins.updateOnProgress = true;
