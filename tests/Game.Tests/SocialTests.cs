@@ -1,0 +1,257 @@
+using System.Collections.Generic;
+using System.Linq;
+using Facebook;
+using Parse;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The social layer and the server (jobs J1-J9, K1-K4) and the resumed run (R3) through the Player's scenes.
+/// </summary>
+public class SocialTests
+{
+    internal const string Sam = "100000000000001";
+    internal const string Kim = "100000000000002";
+
+    internal static Run Started(Run run = null)
+    {
+        run = run ?? new Run();
+        run.Do("wait 0.5", "tap NotifyOk", "wait 0.5", "tap NotifyNo", "wait 0.5");
+        return run;
+    }
+
+    internal static Run LoggedIn()
+    {
+        Run run = Started();
+        run.Do("tap Connect", "wait 0.5", "tap FacebookOk", "wait 0.5");
+        Assert.True(SocialManager.IsLoggedIn());
+        return run;
+    }
+
+    internal static ParseObject Record(string user)
+    {
+        return ParseObject.GetQuery("FB").WhereEqualTo("UserID", user).FirstOrDefaultAsync().Result;
+    }
+
+    internal static List<Request> Mailbox(string user)
+    {
+        return ((List<object>)Record(user)["Messages"]).Select(m => Request.FromString((string)m)).ToList();
+    }
+
+    static Mission mission
+    {
+        get { return Scenes.missionManager.missions[0]; }
+    }
+
+    [Fact]
+    public void LoginFromTheMainMenuLoadsTheProfileAndTheFriendsWithPhotos()
+    {
+        using (Run run = Started())
+        {
+            Assert.Contains("facebook: logged out", run.Do("screen"));
+            string screen = run.Do("tap Connect", "screen");
+            Assert.Contains("Closing dialog FacebookLoading", screen);
+            Assert.Contains("state CubeSelect + FBSuccessLogin", screen);
+            Assert.Contains("facebook: Alex (100000000000000), friends Sam (photo), Kim (photo)\n", screen.Replace("\r", ""));
+            Assert.DoesNotContain("button Connect", run.Do("tap FacebookOk", "wait 0.5", "screen"));
+        }
+    }
+
+    [Fact]
+    public void TheSessionIsRestoredSilentlyAtTheNextLaunch()
+    {
+        string prefs;
+        using (Run first = LoggedIn())
+        {
+            prefs = first.prefs;
+            first.Do("quit");
+        }
+        using (Run second = new Run(prefs))
+        {
+            string screen = second.Do("wait 1", "screen");
+            Assert.Contains("facebook: Alex (100000000000000), friends Sam (photo), Kim (photo)", screen);
+            Assert.DoesNotContain("button Connect", screen);
+            Assert.Same(SocialManager.picture, Object.FindObjectsOfType<PlayerAvatar>()[0].playerAvatar.material.mainTexture);
+        }
+    }
+
+    [Fact]
+    public void LogoutFromTheSettingsClearsTheProfile()
+    {
+        using (Run run = LoggedIn())
+        {
+            Scenes.ui.Show("Settings", true);
+            Assert.Contains("text Lable: Log out of Facebook", run.Do("wait 0.5", "screen"));
+            string screen = run.Do("tap Facebook", "wait 0.5", "screen");
+            Assert.Contains("facebook: logged out", screen);
+            Assert.Contains("button Connect", screen);
+            Assert.Empty(SocialManager.friends);
+            Assert.Equal(0, PlayerPrefs.GetInt("SocialNetwork", -1));
+        }
+    }
+
+    // The first screen with a friends leaderboard (the mission details once the missions' screens are
+    // in), shown by its state for the mission just started, turned to the leaderboard's page.
+    static LeaderboardsController ShowLeaderboard(Run run)
+    {
+        Scenes.missionManager.StartAvailable();
+        mission.highscores = 450;
+        MissionInfoController screen = Scenes.ui.GetComponentsInChildren<MissionInfoController>(true)[0];
+        int index = System.Array.IndexOf(Scenes.ui.controllers, screen);
+        Scenes.ui.Show(Scenes.ui.states.First(s => s.indexes.Contains(index)).name);
+        screen.scroller.Next();
+        run.Do("wait 1");
+        return screen.leaderboards;
+    }
+
+    [Fact]
+    public void TheMissionLeaderboardListsTheFriendsScoresBestFirst()
+    {
+        using (Run run = LoggedIn())
+        {
+            UserView[] rows = ShowLeaderboard(run).rows;
+            Assert.Equal(new[] { "1", "Sam", "600", "2", "Alex", "450" }, new[] { rows[0].number.text, rows[0].nameLabel.text, rows[0].score.text, rows[1].number.text, rows[1].nameLabel.text, rows[1].score.text });
+            Assert.Equal(new[] { false, true }, new[] { rows[0].mineFlag.show, rows[1].mineFlag.show });
+            Assert.Same(SocialManager.friends[Sam].photo, rows[0].photo.material.mainTexture);
+            string screen = run.Do("screen");
+            Assert.Contains("text " + rows[0].nameLabel.name + ": Sam", screen);
+            Assert.Contains("button " + rows[0].chellengeButton.name, screen);
+            Assert.DoesNotContain("button " + rows[1].chellengeButton.name, screen);
+        }
+    }
+
+    [Fact]
+    public void AChallengedFriendGetsItInTheirMailboxOnce()
+    {
+        using (Run run = LoggedIn())
+        {
+            string challenge = ShowLeaderboard(run).rows[0].chellengeButton.name;
+            run.Do("tap " + challenge, "wait 0.5");
+            Assert.Contains("no visible " + challenge, run.Do("tap " + challenge, "wait 0.5"));
+            Request sent = Mailbox(Sam).Single();
+            Assert.Equal(Request.TYPE_MISSION_CHELLENGE, sent.type);
+            Assert.Equal("Alex laughts on your score at 1 mission!", sent.GetMessageText());
+            Assert.Empty(Mailbox(Kim));
+        }
+    }
+
+    [Fact]
+    public void AskingForALifeReachesTheFriendsWhoPlay()
+    {
+        using (Run run = LoggedIn())
+        {
+            run.Do("tap LivesButton", "wait 0.5", "tap AskLife", "wait 0.5");
+            foreach (string friend in new[] { Sam, Kim })
+            {
+                Assert.Equal("Alex ask you to send a life", Mailbox(friend).Single().GetMessageText());
+            }
+        }
+    }
+
+    [Fact]
+    public void ReceivedRequestsAreListedAnsweredAndRemoved()
+    {
+        using (Run run = LoggedIn())
+        {
+            Engine.Run(() =>
+            {
+                ParseServer.Find().SyncMyHighscores();
+                foreach (int type in new[] { Request.TYPE_ASK_LIFE, Request.TYPE_GIFT_LIFE })
+                {
+                    ParseServer.Find().SendRequest(new[] { Graph.MeId }, new Request { type = type, senderID = Sam, senderName = "Sam" }.ToString());
+                }
+                RequestManager.Find().GetRequests();
+            });
+            Assert.Contains("requests: Sam ask you to send a life | Sam gifts you a live", run.Do("screen"));
+            LivesController.Find().lives = 2;
+            Engine.Run(() => RequestManager.Find().ResponceRequests(new[] { 0, 1 }));
+            Assert.Equal(3, LivesController.Find().lives);
+            Assert.Equal(0, RequestManager.Find().count);
+            Assert.Empty(Mailbox(Graph.MeId));
+            Request answer = Mailbox(Sam).Single();
+            Assert.Equal(Request.TYPE_GIFT_LIFE, answer.type);
+            Assert.Equal(Graph.MeId, answer.senderID);
+        }
+    }
+
+    [Fact]
+    public void OpenGraphScoresArePostedAndReadBackIntoTheMissions()
+    {
+        using (Run run = LoggedIn())
+        {
+            mission.highscores = 700;
+            SocialManager.SendMyHighscores();
+            run.Do("wait 0.1");
+            mission.highscores = 100;
+            SocialManager.SendMyHighscores();
+            run.Do("wait 0.1");
+            mission.highscores = 50;
+            SocialManager.GetHighscores("me");
+            run.Do("wait 0.1");
+            Assert.Equal(100, mission.highscores);
+            Assert.DoesNotContain("Exception", run.Log);
+        }
+    }
+
+    [Fact]
+    public void MyHighscoresAreSyncedWithTheServer()
+    {
+        using (Run run = LoggedIn())
+        {
+            mission.highscores = 400;
+            Engine.Run(() => ParseServer.Find().SyncMyHighscores());
+            Assert.Equal(400L, ((Dictionary<string, object>)Record(Graph.MeId)["Highscores"])[mission.identifier]);
+            Assert.Empty((List<object>)Record(Graph.MeId)["Messages"]);
+        }
+    }
+
+    [Fact]
+    public void ScoresAndStatisticsArePosted()
+    {
+        using (Run run = LoggedIn())
+        {
+            mission.highscores = 250;
+            ParseServer.Find().PostMyScores();
+            ParseServer.Find().PostStatisitc("{\"runs\":3}");
+            Assert.Equal(250L, ((Dictionary<string, object>)Record(Graph.MeId)["Highscores"])[mission.identifier]);
+            Assert.Equal("{\"runs\":3}", ParseObject.GetQuery("Statistic").FirstAsync().Result["data"]);
+        }
+    }
+
+    [Fact]
+    public void AWebRequestCallsBackWithTheAnswerOrTheError()
+    {
+        using (Run run = Started())
+        {
+            List<string> got = new List<string>();
+            WWWRequest.Create("https://nowhere.invalid/x", (r, www) => got.Add(www.error)).StartRequest();
+            WWWRequest.Create("https://graph.facebook.com/me/objects/cube_runner:scoredata?access_token=x", (r, www) => got.Add(www.error)).StartRequest();
+            run.Do("wait 0.1");
+            Assert.Equal(new[] { "Could not resolve host: nowhere.invalid", "400 Bad Request: invalid OAuth access token" }, got);
+            Assert.Equal(2, WWWRequest.Find().GetComponents<WWWRequest>().Length);
+        }
+    }
+
+    // A mission start places the hero on its first block; the place he has run to is kept at the end.
+    [Fact]
+    public void ARunResumesWhereItWasLeft()
+    {
+        string prefs;
+        float distance;
+        using (Run first = Started())
+        {
+            prefs = first.prefs;
+            Scenes.missionManager.StartAvailable();
+            first.Do("tap Play", "wait 1.5");
+            Assert.Equal("Run", Scenes.heroStates.activeState.name);
+            distance = Hero.Find().movementState.distance;
+            first.Do("quit");
+        }
+        using (Run second = new Run(prefs))
+        {
+            second.Do("wait 1");
+            Assert.InRange(Hero.Find().movementState.distance - distance, -1f, 1f);
+            Assert.Equal(Scenes.missionManager.missions[0].startInfo.blockId, WorldEditor.Find().GetWorldBlockAtPoint(Hero.Find().movementState.block.position).indexInWorld);
+        }
+    }
+}
