@@ -85,4 +85,19 @@ public class AnalyticsRuleTests
             Assert.Null(EtceteraAndroid.alert);
         }
     }
+
+    [Fact]
+    public void ARunCountsFromTheHerosStartAndAGiveUpFailsItWithItsCountsOnce()
+    {
+        using (Run run = AnalyticsTests.Started())
+        {
+            run.Do("tap MissionsButton", "tap Mission0Button", "wait 1");
+            Scenes.missionManager.Restart();
+            run.Do("tap PlayMission", "wait 3", "tap Pause", "wait 0.5", "tap Home", "wait 1", "tap Yes", "wait 1");
+            Finder.Find<StatisticCollector>().SendStatistic();
+            Assert.Equal(1, Count(run.Log, "Zalroro server: LevelStarted"));
+            Assert.Equal(1, Count(run.Log, "Zalroro server: LevelFailed"));
+            Assert.Matches("Flurry event: Level Failed \\{levelIndex=0, mission=Mission0, time=[1-9][0-9.]*, distance=[1-9]\\d+, coins=0, score=0, stars=0, tasks=1,", run.Log);
+        }
+    }
 }

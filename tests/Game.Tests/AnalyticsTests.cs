@@ -42,6 +42,33 @@ public class AnalyticsTests
         Assert.True(done());
     }
 
+    // The tutorial run, played through its steps (a double tap, a lane change, a jump) or ended at once
+    // as its finish line would end it, to the counted results.
+    internal static void PlayTutorial(Run run, bool steps = false)
+    {
+        UIIndicator hint = MissionTests.Named<UIIndicator>("TutorialHint");
+        bool started = false, completed = false;
+        EventDispatcher.RegisterEvent(AnalitycsEvents.LevelStated.ToString(), hint, o => started = true);
+        EventDispatcher.RegisterEvent(AnalitycsEvents.LevelCompleted.ToString(), hint, o => completed = true);
+        run.Do("tap MissionsButton", "tap Mission0Button", "tap PlayMission");
+        MissionTests.WaitUntil(run, () => started);
+        if (steps)
+        {
+            MissionTests.WaitUntil(run, () => hint.state == 4);
+            run.Do("doubletap");
+            MissionTests.WaitUntil(run, () => hint.state == 2);
+            run.Do("wait 1", "swipe left", "wait 1");
+            MissionTests.WaitUntil(run, () => hint.state == 0);
+            run.Do("swipe up");
+        }
+        else
+        {
+            run.Do("wait 1");
+            MissionTests.MissionAt(0).EndMission(true);
+        }
+        MissionTests.WaitUntil(run, () => completed);
+    }
+
     [Fact]
     public void TheLoaderListenersLiveOnInTheGameAndEachHearsAnEvent()
     {
@@ -65,7 +92,7 @@ public class AnalyticsTests
             Assert.Contains("Flurry: session started", run.Log);
             string log = run.Do("tap TrophiesButton", "tap GoogleConnect", "wait 0.1");
             Assert.Contains("Flurry event: Gpgs Login {Time played so far=0, Max level reached=1, Game-age=", log);
-            Assert.Contains("Coin balance=120, Gender=, Lives count=", log);
+            Assert.Contains("Coin balance=120, Gender=, Lives count=10,", log);
         }
     }
 
@@ -103,17 +130,16 @@ public class AnalyticsTests
     }
 
     [Fact]
-    public void PickedCoinsRaiseTheAchievementKeptOnTheDeviceAndOnTheService()
+    public void AFinishedMissionCompletesItsAchievementOnTheDeviceAndOnTheService()
     {
         using (Run run = Started())
         {
             PlayServicesController.ConnectOrShowAchivements();
-            run.Do("wait 0.1", "tap Play");
-            WaitUntil(run, () => Scenes.statistics.coinsInRun >= 5);
             run.Do("wait 0.1");
-            Assert.Equal(1f, PlayerPrefs.GetFloat("achievement_coins_5"));
-            Assert.Equal(100, OnService(run).First(a => a.id == "achievement_coins_5").percentCompleted);
-            Assert.Contains("Zalroro server: AchievementUnlocked achievement=achievement_coins_5", run.Log);
+            PlayTutorial(run);
+            Assert.Equal(1f, PlayerPrefs.GetFloat("achievement_first_mission"));
+            Assert.Equal(100, OnService(run).First(a => a.id == "achievement_first_mission").percentCompleted);
+            Assert.Contains("Zalroro server: AchievementUnlocked achievement=achievement_first_mission", run.Log);
         }
     }
 
@@ -146,6 +172,58 @@ public class AnalyticsTests
             Assert.Contains("Social: achievements UI shows", log);
             Assert.Contains("google play: signed in as Local Player", log);
             Assert.Contains("button GoogleConnect (disabled)", log);
+        }
+    }
+
+    [Fact]
+    public void TheCoinsOfAFinishedMissionAreReportedAsWalletDeposits()
+    {
+        using (Run run = Started())
+        {
+            PlayTutorial(run);
+            Assert.Contains("Zalroro server: Wallet/operation=Deposite/amount=20/currency=Coins/source=Level completed/operationType=Coins for completed task/Result=Success ", run.Log);
+            Assert.Contains("Flurry event: Wallet Operation {operation=Deposite, amount=20, currency=Coins, source=Level completed,", run.Log);
+        }
+    }
+
+    [Fact]
+    public void AMissionRunIsReportedFromTheHerosStartToTheCountedResultsAndPosted()
+    {
+        using (Run run = Started())
+        {
+            PlayTutorial(run);
+            Assert.Contains("Flurry event: Level Started {levelIndex=0, mission=Mission0, time=0, distance=0,", run.Log);
+            Assert.Contains("Zalroro server: LevelStarted level=0 ", run.Log);
+            System.IO.File.WriteAllText("/tmp/scratch/l5.txt", run.Log);
+            Assert.Matches("Zalroro server: LevelCompleted level=0 \\| .*levelIndex=0, mission=Mission0, time=[1-9][0-9.]*, distance=[1-9]\\d+, coins=0, score=[1-9]\\d+, stars=\\d, tasks=1", run.Log);
+            string posted = Parse.ParseObject.GetQuery("Statistic").FindAsync().Result.Single()["data"].ToString();
+            Assert.StartsWith("{\"levelIndex\":0,\"mission\":\"Mission0\",\"time\":", posted);
+        }
+    }
+
+    [Fact]
+    public void TheTutorialFunnelGoesFromTheStartOverTheBlocksToTheFinish()
+    {
+        using (Run run = Started())
+        {
+            PlayTutorial(run, true);
+            string[] steps = run.Log.Split('\n').Where(l => l.StartsWith("Zalroro server: FlowStep flow=Tutorial")).ToArray();
+            Assert.Contains("step=start, stepNumber=1, previousStep=0", steps.First());
+            Assert.Contains(steps, l => l.Contains("step=progress, stepNumber=2, previousStep=1, status=ok, progress="));
+            Assert.Contains("step=finished, stepNumber=3, previousStep=2, status=success", steps.Last());
+            Assert.Contains("Flurry event: Tutorial Success", run.Log);
+        }
+    }
+
+    [Fact]
+    public void TheResultsOfAFinishedMissionAskForAReview()
+    {
+        using (Run run = Started())
+        {
+            PlayTutorial(run);
+            Assert.Contains("native dialog Do you like this game? | Please review the game if you do! | Rate | Later | Never", run.Do("screen"));
+            Assert.Contains("Flurry event: RateMe Rate", run.Do("dialog Rate"));
+            Assert.Equal(1, PlayerPrefs.GetInt("RateMeDone"));
         }
     }
 }
