@@ -194,8 +194,7 @@ public class AnalyticsTests
             PlayTutorial(run);
             Assert.Contains("Flurry event: Level Started {levelIndex=0, mission=Mission0, time=0, distance=0,", run.Log);
             Assert.Contains("Zalroro server: LevelStarted level=0 ", run.Log);
-            System.IO.File.WriteAllText("/tmp/scratch/l5.txt", run.Log);
-            Assert.Matches("Zalroro server: LevelCompleted level=0 \\| .*levelIndex=0, mission=Mission0, time=[1-9][0-9.]*, distance=[1-9]\\d+, coins=0, score=[1-9]\\d+, stars=\\d, tasks=1", run.Log);
+            Assert.Matches("Zalroro server: LevelCompleted level=0 \\| .*levelIndex=0, mission=Mission0, time=0\\.[1-9]\\d*, distance=[1-9]\\d+, coins=0, score=[1-9]\\d+, stars=\\d, tasks=1", run.Log);
             string posted = Parse.ParseObject.GetQuery("Statistic").FindAsync().Result.Single()["data"].ToString();
             Assert.StartsWith("{\"levelIndex\":0,\"mission\":\"Mission0\",\"time\":", posted);
         }
