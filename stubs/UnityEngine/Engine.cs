@@ -73,12 +73,13 @@ namespace UnityEngine
             return objects.Where(g => !g.destroyed && !g.isAsset).ToList();
         }
 
-        internal static List<Object> FindAll(Type type)
+        // Objects of active scene objects; with all, inactive ones and prefabs too.
+        internal static List<Object> FindAll(Type type, bool all = false)
         {
             List<Object> found = new List<Object>();
-            foreach (GameObject go in SceneObjects())
+            foreach (GameObject go in all ? objects.Where(g => !g.destroyed).ToList() : SceneObjects())
             {
-                if (!go.alive)
+                if (!all && !go.alive)
                 {
                     continue;
                 }

@@ -143,8 +143,14 @@ namespace UnityEngine
             {
                 return obj;
             }
-            string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
-            return File.Exists(file) ? new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) } : null;
+            string file = new[] { ".txt", ".csv" }.Select(e => Path.Combine(AppContext.BaseDirectory, "Resources", path + e)).FirstOrDefault(File.Exists);
+            return file != null ? new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) } : null;
+        }
+
+        // Every loaded object of the type: inactive ones and prefabs too.
+        public static T[] FindObjectsOfTypeAll<T>() where T : Object
+        {
+            return Engine.FindAll(typeof(T), true).Cast<T>().ToArray();
         }
 
         public static AsyncOperation UnloadUnusedAssets()
