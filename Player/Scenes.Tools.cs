@@ -25,6 +25,12 @@ public static partial class Scenes
         Make<FastMissionEdd>("FastMissionEdd");
         Make<ScoreTaskDebugGUI>("ScoreTaskDebugGUI");
         Make<TestGUI>("TestGUI");
+
+        Make<TestPoint>("TestPoint").transform.position = Vector3.up * (BlockSize + 5);
+        Make<TestNeighbours>("TestNeighbours").transform.position = GameObject.Find("WorldEditor").GetComponent<WorldEditor>().blocks[1].position;
+        SessionBuff session = Make<SessionBuff>("SessionBuff");
+        session.buff = GameObject.Find("Buffs/Shield").GetComponent<Buff>();
+        session.hero = hero;
     }
 
     static partial void ToolCommands(Dictionary<string, Action<Game, string>> commands)

@@ -29,8 +29,10 @@ namespace UnityEngine
             Console.WriteLine("Error: " + message);
         }
 
+        // A line in the scene view, recorded with the gizmos.
         public static void DrawLine(Vector3 start, Vector3 end)
         {
+            Gizmos.drawn.Add("debug line " + start + " " + end + " " + Color.white);
         }
     }
 
