@@ -3,6 +3,7 @@
 // and print what the gizmos draw.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -31,6 +32,37 @@ public static partial class Scenes
         SessionBuff session = Make<SessionBuff>("SessionBuff");
         session.buff = GameObject.Find("Buffs/Shield").GetComponent<Buff>();
         session.hero = hero;
+        // A spawner laid out over two objects, as a designer edits it, folded into one as it wakes.
+        GameObject folded = Make("Folded Spawner");
+        folded.AddComponent<FoldGameObject>();
+        ObjectSpawner spawner = Make<ObjectSpawner>("Spawner", folded.transform);
+        spawner.spawnerDelegate = spawner.gameObject.AddComponent<PointSpawnerDelegate>();
+        spawner.spawnerDelegate.height = 1;
+        spawner.mark = ObjectMark.Bonus;
+
+        foreach (Mission mission in missionManager.missions)
+        {
+            if (mission.GetComponent<BlockIdDependendSequence>())
+            {
+                mission.GetComponent<BlockIdDependendSequence>().data = DataFile("TextFiles/MissionsData/" + mission.name + "_SchemeData.txt");
+            }
+            if (mission.GetComponent<MissionProgress>())
+            {
+                mission.GetComponent<MissionProgress>().data = DataFile(mission.identifier + "_ProgressData.txt");
+            }
+        }
+        // The mission checker writes into the project's folder: it is there when the Player runs in one.
+        if (Directory.Exists("Assets/TextFiles/MissionsChecker"))
+        {
+            Make<SchemeDebugFlag>("SchemeDebugFlag");
+        }
+    }
+
+    // A design data file of the project, shipped beside the Player where the code names it (Assets/...).
+    static TextAsset DataFile(string path)
+    {
+        string file = Path.Combine(AppContext.BaseDirectory, "Assets", path);
+        return File.Exists(file) ? new TextAsset(File.ReadAllText(file)) { name = Path.GetFileNameWithoutExtension(file) } : null;
     }
 
     static partial void ToolCommands(Dictionary<string, Action<Game, string>> commands)

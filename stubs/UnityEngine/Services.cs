@@ -145,8 +145,8 @@ namespace UnityEngine
             {
                 return obj;
             }
-            string file = new[] { ".txt", ".csv" }.Select(e => Path.Combine(AppContext.BaseDirectory, "Resources", path + e)).FirstOrDefault(File.Exists);
-            return file != null ? new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) } : null;
+            string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
+            return File.Exists(file) ? new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) } : null;
         }
 
         // Every loaded object of the type: inactive ones and prefabs too.

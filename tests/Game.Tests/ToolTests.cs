@@ -1,0 +1,122 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The editor's tools and the debug panels (jobs S1-S6, T1-T6) through the Player's commands
+/// menu, gui, gizmos and screen.
+/// </summary>
+public class ToolTests
+{
+    static GameObject Find(string name)
+    {
+        return GameObject.Find(name);
+    }
+
+    [Fact]
+    public void TheCubeWorldIsClearedAndGeneratedFromItsMenu()
+    {
+        using (Run run = new Run())
+        {
+            run.Do("wait 0.1");
+            WorldEditor editor = WorldEditor.Find();
+            WorldBlock first = editor.blocks[0];
+            Vector3 corner = first.position;
+            Assert.Contains("WorldBlock.DeactivateImmediate", run.Do("menu WorldBlock[Top] Deactivate Immediate"));
+            Assert.Null(first.GetComponentInChildren<Block>());
+            run.Do("menu WorldBlock[Top] Activate");
+            Assert.Equal("StraightBlock", first.instance.name);
+            Assert.NotNull(first.GetComponentInChildren<Block>());
+
+            run.Do("menu WorldEditor Clear");
+            Assert.Equal(0, editor.transform.childCount);
+            Assert.Empty(editor.blocks);
+            run.Do("menu WorldEditor Generate", "menu WorldEditor SetIndices");
+            Assert.Equal(24, editor.blocks.Length);
+            Assert.Equal(corner, editor.blocks[0].position);
+            Assert.Equal(13, editor.blocks[13].indexInWorld);
+            Assert.Same(editor.blocks[5], editor.GetWorldBlockAtPoint(editor.blocks[5].position));
+        }
+    }
+
+    [Fact]
+    public void TheGizmosShowTheWorldAndTheMarkers()
+    {
+        using (Run run = new Run())
+        {
+            run.Do("wait 0.1");
+            string gizmos = run.Do("gizmos");
+            Assert.Contains("gizmo WorldEditor (WorldEditor): cube (0.0, 0.0, 0.0) size=(216.1, 216.1, 216.1)", gizmos);
+            Assert.Contains("gizmo TestPoint (TestPoint): sphere (0.0, 128.5, 0.0) r=1", gizmos);
+            Assert.Equal(4, gizmos.Split('\n').Count(l => l.StartsWith("gizmo TestNeighbours (TestNeighbours): debug line")));
+            Assert.Contains("gizmo Road Switcher (RoadSwitcher): wire sphere", gizmos);
+            Assert.Contains("gizmo Hero (LineCollider): wire cube", gizmos);
+            Assert.Contains("gizmo Hero (RollColliderChanger): wire cube (-61.8, 123.8, -111.1) size=(2.0, 1.2, 2.0)", run.Do("gizmos Hero"));
+        }
+    }
+
+    [Fact]
+    public void TheDebugPanelShowsTheRunAndSwitchesTheRenderPath()
+    {
+        using (Run run = WorldTests.StartRun())
+        {
+            string screen = run.Do("wait 1", "screen");
+            Assert.Contains("gui label: Current road: Road", screen);
+            Assert.Contains("gui label: Current Block Info: StraightBlock : 1", screen);
+            Assert.Contains("gui label: Scheme Info: easy_01(Clone) : 2", screen);
+            Assert.Contains("gui label: CurrentMission: Mission 1", screen);
+            run.Do("gui Render path UsePlayerSettings");
+            Assert.Equal(RenderingPath.VertexLit, UIManager.current.camera.renderingPath);
+            Assert.Contains("gui button: Render path VertexLit", run.Do("wait 0.1", "screen"));
+            Assert.Contains("Ads: Gameplay interstitial shown", run.Do("gui Show ads"));
+        }
+    }
+
+    [Fact]
+    public void TheBlocksListStepsThroughTheSchemes()
+    {
+        using (Run run = new Run())
+        {
+            Assert.Contains("gui label: Name: easy_01(Clone)| Entry point: 2", run.Do("wait 0.1", "screen"));
+            run.Do("menu BlocksList NextScheme", "wait 0.1");
+            Assert.Contains("gui label: Name: medium_01(Clone)| Entry point: 2", run.Do("screen"));
+            run.Do("gui >", "wait 0.1");
+            Assert.Contains("gui label: Name: easy_01(Clone)| Entry point: 2", run.Do("screen"));
+            Assert.Single(UnityEngine.Object.FindObjectsOfType<BlockScheme>(), s => s.transform.parent == null);
+        }
+    }
+
+    [Fact]
+    public void EffectsAreSpawnedAndTheRunAnimationSwitched()
+    {
+        using (Run run = new Run())
+        {
+            run.Do("wait 0.1", "gui Shield Hit");
+            Assert.Equal("Shield Hit", Find("EffectSpawner").transform.GetChild(0).name.Replace("(Clone)", ""));
+            Assert.True(Find("EffectSpawner").transform.GetChild(0).gameObject.activeSelf);
+            run.Do("gui Next", "gui Next");
+            Assert.Equal(2f, (float)Scenes.hero.view.GetComponent<Animator>().GetParameter("RunType"));
+            run.Do("gui Next");
+            Assert.Equal(0f, (float)Scenes.hero.view.GetComponent<Animator>().GetParameter("RunType"));
+        }
+    }
+
+    [Fact]
+    public void TheCountersFollowTheRunAndFinishEndsTheMission()
+    {
+        using (Run run = WorldTests.StartRun())
+        {
+            run.Do("wait 1", "swipe up", "wait 1");
+            string screen = run.Do("screen");
+            Assert.Contains("gui label: Jump count: 1", screen);
+            Assert.Contains("gui label: Combo score: 10", screen);
+            Assert.Contains("gui label: Distance mul: 1", screen);
+            run.Do("gui Reset", "wait 0.1");
+            Assert.Contains("gui label: Jump count: 0", run.Do("screen"));
+            run.Do("gui Finish", "wait 0.5");
+            Assert.True(Scenes.missionManager.missions[0].highscores > 0);
+        }
+    }
+}
