@@ -119,4 +119,44 @@ public class ToolTests
             Assert.True(Scenes.missionManager.missions[0].highscores > 0);
         }
     }
+
+    [Fact]
+    public void PrefabAndObjectHelpersFillTheirFields()
+    {
+        using (Run run = new Run())
+        {
+            run.Do("wait 0.1");
+            SchemeObject barrier = Resources.FindObjectsOfTypeAll<SchemeObject>().First(s => s.name == "Barrier");
+            barrier.lineColliders.Clear();
+            ObjectSpawner left = Find("Barrier Left").GetComponent<ObjectSpawner>();
+            left.roadName = "";
+            ShopTab items = Resources.FindObjectsOfTypeAll<ShopTab>().First(t => t.name == "ItemsPage");
+            int rows = items.tabRoot.GetComponentsInChildren<ShopItemButton>().Length;
+            run.Do("menu Barrier GetLineColliders", "menu Barrier Left GetRoadName", "menu Red Runner GenerateID", "menu Carousel Next", "menu ItemsPage Generate");
+            Assert.Equal("Collider", barrier.lineColliders.Single().name);
+            Assert.Equal("Road", left.roadName);
+            Assert.Equal("Red Runner".GetHashCode(), Resources.FindObjectsOfTypeAll<CharacterShopItem>()[0].id);
+            Assert.Contains("Shop.Redrunner.Name||Shop.Redrunner.Description", run.Do("menu Red Runner Form keys"));
+            Assert.Equal(1, Resources.FindObjectsOfTypeAll<CharacterRoulete>()[0].currentIndex);
+            Assert.Equal(2 * rows, items.tabRoot.GetComponentsInChildren<ShopItemButton>().Length);
+
+            GameObject folded = Find("Folded Spawner");
+            ObjectSpawnerDelegate point = folded.GetComponent<ObjectSpawner>().spawnerDelegate;
+            Assert.Same(folded, point.gameObject);
+            Assert.Equal(1f, point.height);
+            Assert.Null(folded.transform.GetChild(0).GetComponent<ObjectSpawner>());
+        }
+    }
+
+    [Fact]
+    public void MenuItemsChangeTheGameState()
+    {
+        using (Run run = new Run())
+        {
+            run.Do("wait 0.1", "menu SessionBuff Apply buff", "menu Lives Clear", "menu Slider OnInstantiate");
+            Assert.True(Scenes.hero.shielded);
+            Assert.Equal(0, Scenes.lives.lives);
+            Assert.Same(Scenes.hero.movement, Resources.FindObjectsOfTypeAll<AcrossMovingObstacle>()[0].target);
+        }
+    }
 }
