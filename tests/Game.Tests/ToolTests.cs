@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using Facebook;
 using UnityEngine;
 using Xunit;
 
@@ -153,10 +154,37 @@ public class ToolTests
     {
         using (Run run = new Run())
         {
-            run.Do("wait 0.1", "menu SessionBuff Apply buff", "menu Lives Clear", "menu Slider OnInstantiate");
+            run.Do("wait 0.1", "menu SessionBuff Apply buff", "menu Lives Clear", "menu Slider OnInstantiate", "menu DataPreloader ClearPlayerPrefs");
+            Assert.False(PlayerPrefs.HasKey("SocialNetwork"));
             Assert.True(Scenes.hero.shielded);
             Assert.Equal(0, Scenes.lives.lives);
             Assert.Same(Scenes.hero.movement, Resources.FindObjectsOfTypeAll<AcrossMovingObstacle>()[0].target);
+        }
+    }
+
+    [Fact]
+    public void TheSocialPanelsLogInListFriendsPostScoresAndSendARequest()
+    {
+        using (Run run = SocialTests.Started())
+        {
+            Assert.Contains("gui button: Login", run.Do("screen"));
+            run.Do("tap Connect", "wait 0.5", "tap FacebookOk", "wait 0.5");
+            Assert.Contains("gui label: Token: " + FB.AccessToken, run.Do("screen"));
+            Assert.Contains("gui label: Sam:" + SocialTests.Sam, run.Do("gui GetFriends", "wait 0.5", "screen"));
+            Assert.Contains("Social: record to missions directly", run.Do("gui PosScores", "wait 0.5", "gui GetScores", "wait 0.5"));
+            run.Do("gui Request Life test", "wait 0.5");
+            Assert.Equal(0, SocialTests.Mailbox(SocialTests.Sam).Single().type);
+        }
+    }
+
+    [Fact]
+    public void ThePlatformPanelOpensTheNativeDialogsAndShowsTheAnswer()
+    {
+        using (Run run = new Run())
+        {
+            Assert.Contains("native dialog Do you like this game?", run.Do("wait 0.5", "gui RateMe", "screen"));
+            Assert.Contains("gui label: Later", run.Do("dialog Later", "screen"));
+            Assert.Contains("native dialog Quit | Do you want to quit? | Yes | No", run.Do("gui QuitDialog", "screen"));
         }
     }
 }
