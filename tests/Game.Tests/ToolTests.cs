@@ -154,8 +154,10 @@ public class ToolTests
     {
         using (Run run = new Run())
         {
-            run.Do("wait 0.1", "menu SessionBuff Apply buff", "menu Lives Clear", "menu Slider OnInstantiate", "menu DataPreloader ClearPlayerPrefs");
-            Assert.False(PlayerPrefs.HasKey("SocialNetwork"));
+            run.Do("wait 0.1");
+            PlayerPrefs.SetString("SocialUser", SocialTests.Sam);
+            run.Do("menu SessionBuff Apply buff", "menu Lives Clear", "menu Slider OnInstantiate", "menu DataPreloader ClearPlayerPrefs");
+            Assert.False(PlayerPrefs.HasKey("SocialUser"));
             Assert.True(Scenes.hero.shielded);
             Assert.Equal(0, Scenes.lives.lives);
             Assert.Same(Scenes.hero.movement, Resources.FindObjectsOfTypeAll<AcrossMovingObstacle>()[0].target);
