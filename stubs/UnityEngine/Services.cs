@@ -29,8 +29,10 @@ namespace UnityEngine
             Console.WriteLine("Error: " + message);
         }
 
+        // A line in the scene view, recorded with the gizmos.
         public static void DrawLine(Vector3 start, Vector3 end)
         {
+            Gizmos.drawn.Add("debug line " + start + " " + end + " " + Color.white);
         }
     }
 
@@ -145,6 +147,12 @@ namespace UnityEngine
             }
             string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
             return File.Exists(file) ? new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) } : null;
+        }
+
+        // Every loaded object of the type: inactive ones and prefabs too.
+        public static T[] FindObjectsOfTypeAll<T>() where T : Object
+        {
+            return Engine.FindAll(typeof(T), true).Cast<T>().ToArray();
         }
 
         public static AsyncOperation UnloadUnusedAssets()
