@@ -298,11 +298,6 @@ public static partial class Scenes
     // inbox in the shield dialog), the shop.
     static void TopBar(UIDialog shieldDialog)
     {
-        // Until the social area's scene part (which holds the request inbox) is in the build.
-        if (typeof(Scenes).GetMethod("Social", BindingFlags.Static | BindingFlags.NonPublic) == null)
-        {
-            Make<RequestManager>("Requests");
-        }
         UpperButtons bar = UiScreen<UpperButtons>("TopBar", "CubeSelect");
         bar.lifesButton = Button("LivesButton", bar, -200f, 330f);
         bar.lifesText = Text("Lives", bar.lifesButton, 0f, 0f);

@@ -1,7 +1,7 @@
 // The social layer as the scenes hold it: scene 0's data preloader (saved data, the Facebook session);
 // scene 1's server and request objects, the Facebook connect button, dialogs and settings button, the
-// ask-for-a-life button, the connect button of the mission screens (and a mission info screen with the
-// friends leaderboard while they are missing), and the reserved start position of a run.
+// ask-for-a-life button, the connect button of the mission screens, the friends leaderboard they show,
+// and the reserved start position of a run.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -53,31 +53,10 @@ public static partial class Scenes
         buttons.settingsButtonDescriptionLogin = "Settings.Facebook.LoginDescription";
         buttons.settingsButtonDescriptionLogout = "Settings.Facebook.LogoutDescription";
 
-        if (ui.GetComponentsInChildren<MissionInfoController>(true).Length == 0)
-        {
-            MissionInfo();
-        }
         foreach (MissionInfoController screen in ui.GetComponentsInChildren<MissionInfoController>(true))
         {
             screen.facebookConnect = ConnectButton(screen.name + "Connect", screen, 150f, 380f);
         }
-    }
-
-    // The last mission's name, stars and friends leaderboard, while the missions' screens that show
-    // them are not in the scene.
-    static void MissionInfo()
-    {
-        MissionInfoController info = UiScreen<MissionInfoController>("MissionInfo", "Missions");
-        info.missionName = Text("MissionName", info, 0f, 350f);
-        info.taskViews = new TaskInfoView[0];
-        info.stars = Enumerable.Range(1, 3).Select(i => Indicator("Star" + i, info, "-", "*")).ToArray();
-        UILayer page = Layer("FriendsPage", info, 0f, 0f, 480f, 400f);
-        info.scroller = page.gameObject.AddComponent<PagesScroller>();
-        info.scroller.layer = page;
-        info.scroller.pages = new List<UILayer> { page };
-        info.leaderboards = FriendsLeaderboard(page);
-        UIBackButtonController back = info.gameObject.AddComponent<UIBackButtonController>();
-        back.back = Button("InfoBack", info, 150f, -350f);
     }
 
     // A leaderboard of four rows: place, name, score, photo, the player's flag and the challenge button.

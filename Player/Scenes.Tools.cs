@@ -32,6 +32,8 @@ public static partial class Scenes
         SessionBuff session = Make<SessionBuff>("SessionBuff");
         session.buff = GameObject.Find("Buffs/Shield").GetComponent<Buff>();
         session.hero = hero;
+        // Switched on by the designer who applies it: a shield never applied throws on its removal at death.
+        session.gameObject.SetActive(false);
         // A spawner laid out over two objects, as a designer edits it, folded into one as it wakes.
         GameObject folded = Make("Folded Spawner");
         folded.AddComponent<FoldGameObject>();

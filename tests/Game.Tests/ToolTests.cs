@@ -58,16 +58,27 @@ public class ToolTests
         }
     }
 
+    // A run of the first sprint, started from its briefing.
+    static Run MissionRun()
+    {
+        Run run = MissionTests.Started(1);
+        MissionTests.Brief(run, 1);
+        run.Do("tap PlayMission");
+        return run;
+    }
+
     [Fact]
     public void TheDebugPanelShowsTheRunAndSwitchesTheRenderPath()
     {
-        using (Run run = WorldTests.StartRun())
+        using (Run run = MissionRun())
         {
             string screen = run.Do("wait 1", "screen");
             Assert.Contains("gui label: Current road: Road", screen);
             Assert.Contains("gui label: Current Block Info: StraightBlock : 1", screen);
-            Assert.Contains("gui label: Scheme Info: easy_01(Clone) : 2", screen);
-            Assert.Contains("gui label: CurrentMission: Mission 1", screen);
+            Assert.Contains("gui label: CurrentMission: Mission1", screen);
+            MissionTests.WaitUntil(run, () => Scenes.hero.movementState.block.GetComponentInChildren<SchemeManager>().currentScheme);
+            BlockScheme scheme = Scenes.hero.movementState.block.GetComponentInChildren<SchemeManager>().currentScheme;
+            Assert.Contains("gui label: Scheme Info: " + scheme.name + " : " + scheme.enterPoint, run.Do("wait 0.1", "screen"));
             run.Do("gui Render path UsePlayerSettings");
             Assert.Equal(RenderingPath.VertexLit, UIManager.current.camera.renderingPath);
             Assert.Contains("gui button: Render path VertexLit", run.Do("wait 0.1", "screen"));
@@ -107,7 +118,7 @@ public class ToolTests
     [Fact]
     public void TheCountersFollowTheRunAndFinishEndsTheMission()
     {
-        using (Run run = WorldTests.StartRun())
+        using (Run run = MissionRun())
         {
             run.Do("wait 1", "swipe up", "wait 1");
             string screen = run.Do("screen");
@@ -117,7 +128,7 @@ public class ToolTests
             run.Do("gui Reset", "wait 0.1");
             Assert.Contains("gui label: Jump count: 0", run.Do("screen"));
             run.Do("gui Finish", "wait 0.5");
-            Assert.True(Scenes.missionManager.missions[0].highscores > 0);
+            Assert.True(MissionTests.MissionAt(1).highscores > 0);
         }
     }
 
