@@ -295,7 +295,8 @@ public static partial class Scenes
 
     static ConsumableShopItem Consumable(string name, string itemName, Buff buff)
     {
-        ConsumableShopItem item = Make(name).AddComponent<ConsumableShopItem>();
+        // On the buff of its name, as the power-ups: GameObject.Find(name) finds the item.
+        ConsumableShopItem item = (buff && buff.name == name ? buff.gameObject : Make(name)).AddComponent<ConsumableShopItem>();
         item.itemName = itemName;
         item.itemToUse = buff;
         item.icon = new Texture2D(64, 64) { name = itemName };

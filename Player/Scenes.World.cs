@@ -566,7 +566,7 @@ public static partial class Scenes
     {
         HUD hud = UiScreen<HUD>("HUD", "HUD", "InGame");
         hud.pauseButton = Button("Pause", hud, 200f, 360f);
-        hud.boostButton = Button("Boost", hud, -200f, -340f);
+        hud.boostButton = Button("HudBoost", hud, -200f, -340f);
         hud.fiveMulButton = Button("FiveMul", hud, 200f, -340f);
         swipe = Element<SwipeControl>("SwipeArea", hud, 0f, 0f);
         swipe.size = new Vector2(Screen.width, Screen.height);

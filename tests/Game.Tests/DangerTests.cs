@@ -276,7 +276,7 @@ public class DangerTests
         using (Run run = StartRunWith(() => Scenes.boostItem.count = 2))
         {
             BoostBuff boost = (BoostBuff)Scenes.boostItem.itemToUse;
-            run.Do("wait 1.5", "tap Boost", "wait 0.1");
+            run.Do("wait 1.5", "tap HudBoost", "wait 0.1");
             Assert.True(boost.isApplied);
             Assert.True(hero.shielded);
             Assert.Equal(1, Scenes.boostItem.count);
