@@ -74,6 +74,8 @@ public static partial class Scenes
         flash.effect.sharedMaterial = new Material(Shader.Find("Particles/Additive"));
         flash.sound = SoundClip("Coin", hero.transform);
         Make<CoinRotator>("Coin Rotator").speed = 180;
+        hero.gameObject.AddComponent<BonusPickEffect>().effect = Inactive(Make<ParticleSystem>("Bonus Pick Effect", hero.transform).gameObject);
+        hero.gameObject.AddComponent<BuffRemoveEffect>().effect = Inactive(Make<ParticleSystem>("Bonus Remove Effect", hero.transform).gameObject);
 
         // The world's coins spin, a plank in the middle lane of each block creaks under the hero
         // (the block's own lane check), and the bonus slots offer the buffs once a run has gone far.
@@ -81,6 +83,10 @@ public static partial class Scenes
         SchemeManager schemes = block.GetComponent<SchemeManager>();
         SchemeObject coin = schemes.schemes[0].GetComponentInChildren<RoadCurveBonusSpawnerDelegate>().bonusPrefab;
         coin.transform.Find("View").gameObject.AddComponent<CoinRotateBehaviour>();
+        // The coins' texture turns to its doubled colour while a coin multiplier runs.
+        MaterialColorChanger doubled = Make<MaterialColorChanger>("Coin Colour", buffs);
+        doubled.material = coin.transform.Find("View").GetComponent<Renderer>().sharedMaterial = new Material(Shader.Find("Unlit/Texture"));
+        doubled.buff = coins;
         BlockCollider plank = Make<BlockCollider>("Plank", block.transform);
         plank.block = block.GetComponent<Block>();
         plank.obstacle = Make<LineCollider>("Collider", plank.transform);
@@ -97,11 +103,15 @@ public static partial class Scenes
             { "Clover", Pickup<CloverBuff>("Clover Bonus") },
             { "Life", Bonus("Life Bonus", Make<LifeGetBuff>("Life", buffs)) },
             { "MagicBox", Pickup<MagicBox>("MagicBox Bonus") },
+            { "MagicBoxBuff", Bonus("MagicBox Buff Bonus", Make<MagicBoxBuff>("MagicBox", buffs)) },
             { "Coin", single },
             { "Magnet", Bonus("Magnet Bonus", magnet) },
             { "Shield", Bonus("Shield Bonus", shield) },
             { "Boost", Bonus("Boost Bonus", boost) }
         };
+        // The magic box spins, the life pulses.
+        pickups["MagicBoxBuff"].transform.Find("View").gameObject.AddComponent<RotationAnimation>().speed = 90;
+        pickups["Life"].transform.Find("View").gameObject.AddComponent<ScaleEffect>();
         RandomSequence random = Make<RandomSequence>("Buff Sequence", BonusScenario.Find().transform);
         random.prefabs = pickups.Values.Where(p => p != single).Select(p => p.gameObject).ToArray();
         random.condition = random.gameObject.AddComponent<DistanceCondition>();
@@ -156,6 +166,13 @@ public static partial class Scenes
         CircleTrigger circle = mine.gameObject.AddComponent<CircleTrigger>();
         circle.radius = 0.6f;
         circle.shift = Vector3.up * 0.3f;
+        ParticlesOnTrigger blast = mine.gameObject.AddComponent<ParticlesOnTrigger>();
+        blast.trigger = mine.GetComponent<Trigger>();
+        blast.effect = EffectPrefab("Mine Blast").GetComponent<Effect>();
+        AnimationOnTrigger burst = mine.gameObject.AddComponent<AnimationOnTrigger>();
+        burst.trigger = blast.trigger;
+        burst.animations = new[] { mine.transform.Find("View").gameObject.AddComponent<Animation>() };
+        burst.animations[0].clip = "MineBurst";
         PointSpawner(scheme.gameObject, "Mine", mine, ObjectMark.Obstacle, 2, 45);
         return scheme;
     }
@@ -217,6 +234,7 @@ public static partial class Scenes
             PointSpawner(scheme.gameObject, name, pickups[name], ObjectMark.Bonus, 1, distance);
             distance += 5;
         }
+        PointSpawner(scheme.gameObject, "MagicBoxBuff", pickups["MagicBoxBuff"], ObjectMark.Bonus, 0, 50);
         PointSpawner(scheme.gameObject, "Magnet", pickups["Magnet"], ObjectMark.Bonus, 1, 65);
         CoinRow(scheme, "Far Left Coins", coin, 0, 70, 78);
         CoinRow(scheme, "Far Right Coins", coin, 2, 70, 78);

@@ -4,7 +4,8 @@ using Xunit;
 
 /// <summary>
 /// The rules damage, revival and buffs rest on: the shield and the edge, off-centre hits,
-/// invincibility, the revive price, buff time standing still, the pot's arcs.
+/// invincibility, the revive price, buff time standing still, the pot's arcs; the buff effects, the
+/// mine's blast and the magic box (jobs E2, D2, E7).
 /// </summary>
 public class DangerRuleTests
 {
@@ -136,6 +137,53 @@ public class DangerRuleTests
             Assert.True(first > 1.5f);
             Assert.True(last < -1.5f);
             Assert.False(ball);
+        }
+    }
+
+    [Fact]
+    public void APickedBuffPlaysItsEffectAndTintsTheCoinsAndItsEndPlaysTheRemoval()
+    {
+        using (Run run = DangerTests.StartRunOn("pickups_01"))
+        {
+            GameObject pick = hero.transform.Find("Bonus Pick Effect").gameObject, removed = hero.transform.Find("Bonus Remove Effect").gameObject;
+            Material coins = UnityEngine.Object.FindObjectsOfType<Coin>()[0].transform.Find("View").GetComponent<Renderer>().sharedMaterial;
+            Assert.False(pick.activeSelf);
+            DangerTests.WaitUntil(run, () => PlayerStatistics.coinMultiplier == 2);
+            Assert.True(pick.activeSelf);
+            Assert.False(removed.activeSelf);
+            Assert.Equal(new Vector2(-0.25f, 0), coins.mainTextureOffset);
+            Buff shield = UnityEngine.Object.FindObjectsOfType<ShieldBuff>().First(b => b.name == "Shield");
+            DangerTests.WaitUntil(run, () => removed.activeSelf, 12);
+            Assert.True(shield.isOnCooldown);
+        }
+    }
+
+    [Fact]
+    public void TheMineBlastsAndBurstsWhenTheHeroComesNear()
+    {
+        using (Run run = DangerTests.StartRunOn("dangers_01"))
+        {
+            hero.damageCtrl.isInvinsible = true;
+            GameObject mine = null;
+            hero.onHitEx += (h, sender, type) => mine = sender.name == "Mine(Clone)" ? sender : mine;
+            DangerTests.WaitUntil(run, () => hero.movementState.block == DangerTests.BlockWithId(0) && hero.movement.absoluteDistance > 27);
+            run.Do("swipe right");
+            DangerTests.WaitUntil(run, () => mine, 3);
+            Assert.Contains(UnityEngine.Object.FindObjectsOfType<Effect>(), e => e.name.StartsWith("Mine Blast") && (e.transform.position - mine.transform.position).magnitude < 0.01f);
+            Assert.Equal("MineBurst", mine.transform.Find("View").GetComponent<Animation>().playing);
+        }
+    }
+
+    [Fact]
+    public void TheMagicBoxInTheLeftLaneGivesABox()
+    {
+        using (Run run = DangerTests.StartRunOn("pickups_01"))
+        {
+            int boxes = PlayerData.magicBoxesCount;
+            DangerTests.WaitUntil(run, () => hero.movementState.block == DangerTests.BlockWithId(0) && hero.movement.absoluteDistance > 42);
+            run.Do("swipe left");
+            DangerTests.WaitUntil(run, () => hero.movement.absoluteDistance > 53, 2);
+            Assert.Equal(boxes + 1, PlayerData.magicBoxesCount);
         }
     }
 }
