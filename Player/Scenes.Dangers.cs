@@ -109,7 +109,10 @@ public static partial class Scenes
             { "Shield", Bonus("Shield Bonus", shield) },
             { "Boost", Bonus("Boost Bonus", boost) }
         };
-        // The magic box spins, the life pulses.
+        // The magic box spins with rays behind it turned to the coming hero, the life pulses.
+        Transform rays = Make<MeshRenderer>("Rays", pickups["MagicBoxBuff"].transform).transform;
+        rays.localRotation = Quaternion.Euler(0, 180, 0);
+        rays.gameObject.AddComponent<GodsRaysRotator>();
         pickups["MagicBoxBuff"].transform.Find("View").gameObject.AddComponent<RotationAnimation>().speed = 90;
         pickups["Life"].transform.Find("View").gameObject.AddComponent<ScaleEffect>();
         RandomSequence random = Make<RandomSequence>("Buff Sequence", BonusScenario.Find().transform);
