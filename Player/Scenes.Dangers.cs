@@ -224,8 +224,9 @@ public static partial class Scenes
         return scheme;
     }
 
-    // In the middle lane: coins, the multipliers, speed-up and the currency pickups, then a
-    // magnet before coins in the side lanes, then a shield before a barrier.
+    // In the middle lane: coins, the multipliers, speed-up and the currency pickups with another
+    // magic box beside them in the left lane, a magnet before coins in the side lanes, then a shield
+    // before a barrier.
     static BlockScheme PickupScheme(Dictionary<string, SchemeObject> pickups, SchemeObject coin)
     {
         BlockScheme scheme = HardScheme("pickups_01");
