@@ -74,6 +74,8 @@ public static partial class Scenes
         flash.effect.sharedMaterial = new Material(Shader.Find("Particles/Additive"));
         flash.sound = SoundClip("Coin", hero.transform);
         Make<CoinRotator>("Coin Rotator").speed = 180;
+        hero.gameObject.AddComponent<BonusPickEffect>().effect = Inactive(Make<ParticleSystem>("Bonus Pick Effect", hero.transform).gameObject);
+        hero.gameObject.AddComponent<BuffRemoveEffect>().effect = Inactive(Make<ParticleSystem>("Bonus Remove Effect", hero.transform).gameObject);
 
         // The world's coins spin, a plank in the middle lane of each block creaks under the hero
         // (the block's own lane check), and the bonus slots offer the buffs once a run has gone far.
@@ -81,6 +83,10 @@ public static partial class Scenes
         SchemeManager schemes = block.GetComponent<SchemeManager>();
         SchemeObject coin = schemes.schemes[0].GetComponentInChildren<RoadCurveBonusSpawnerDelegate>().bonusPrefab;
         coin.transform.Find("View").gameObject.AddComponent<CoinRotateBehaviour>();
+        // The coins' texture turns to its doubled colour while a coin multiplier runs.
+        MaterialColorChanger doubled = Make<MaterialColorChanger>("Coin Colour", buffs);
+        doubled.material = coin.transform.Find("View").GetComponent<Renderer>().sharedMaterial = new Material(Shader.Find("Unlit/Texture"));
+        doubled.buff = coins;
         BlockCollider plank = Make<BlockCollider>("Plank", block.transform);
         plank.block = block.GetComponent<Block>();
         plank.obstacle = Make<LineCollider>("Collider", plank.transform);
@@ -97,11 +103,18 @@ public static partial class Scenes
             { "Clover", Pickup<CloverBuff>("Clover Bonus") },
             { "Life", Bonus("Life Bonus", Make<LifeGetBuff>("Life", buffs)) },
             { "MagicBox", Pickup<MagicBox>("MagicBox Bonus") },
+            { "MagicBoxBuff", Bonus("MagicBox Buff Bonus", Make<MagicBoxBuff>("MagicBox", buffs)) },
             { "Coin", single },
             { "Magnet", Bonus("Magnet Bonus", magnet) },
             { "Shield", Bonus("Shield Bonus", shield) },
             { "Boost", Bonus("Boost Bonus", boost) }
         };
+        // The magic box spins with rays behind it turned to the coming hero, the life pulses.
+        Transform rays = Make<MeshRenderer>("Rays", pickups["MagicBoxBuff"].transform).transform;
+        rays.localRotation = Quaternion.Euler(0, 180, 0);
+        rays.gameObject.AddComponent<GodsRaysRotator>();
+        pickups["MagicBoxBuff"].transform.Find("View").gameObject.AddComponent<RotationAnimation>().speed = 90;
+        pickups["Life"].transform.Find("View").gameObject.AddComponent<ScaleEffect>();
         RandomSequence random = Make<RandomSequence>("Buff Sequence", BonusScenario.Find().transform);
         random.prefabs = pickups.Values.Where(p => p != single).Select(p => p.gameObject).ToArray();
         random.condition = random.gameObject.AddComponent<DistanceCondition>();
@@ -156,6 +169,13 @@ public static partial class Scenes
         CircleTrigger circle = mine.gameObject.AddComponent<CircleTrigger>();
         circle.radius = 0.6f;
         circle.shift = Vector3.up * 0.3f;
+        ParticlesOnTrigger blast = mine.gameObject.AddComponent<ParticlesOnTrigger>();
+        blast.trigger = mine.GetComponent<Trigger>();
+        blast.effect = EffectPrefab("Mine Blast").GetComponent<Effect>();
+        AnimationOnTrigger burst = mine.gameObject.AddComponent<AnimationOnTrigger>();
+        burst.trigger = blast.trigger;
+        burst.animations = new[] { mine.transform.Find("View").gameObject.AddComponent<Animation>() };
+        burst.animations[0].clip = "MineBurst";
         PointSpawner(scheme.gameObject, "Mine", mine, ObjectMark.Obstacle, 2, 45);
         return scheme;
     }
@@ -204,8 +224,9 @@ public static partial class Scenes
         return scheme;
     }
 
-    // In the middle lane: coins, the multipliers, speed-up and the currency pickups, then a
-    // magnet before coins in the side lanes, then a shield before a barrier.
+    // In the middle lane: coins, the multipliers, speed-up and the currency pickups with another
+    // magic box beside them in the left lane, a magnet before coins in the side lanes, then a shield
+    // before a barrier.
     static BlockScheme PickupScheme(Dictionary<string, SchemeObject> pickups, SchemeObject coin)
     {
         BlockScheme scheme = HardScheme("pickups_01");
@@ -217,6 +238,7 @@ public static partial class Scenes
             PointSpawner(scheme.gameObject, name, pickups[name], ObjectMark.Bonus, 1, distance);
             distance += 5;
         }
+        PointSpawner(scheme.gameObject, "MagicBoxBuff", pickups["MagicBoxBuff"], ObjectMark.Bonus, 0, 50);
         PointSpawner(scheme.gameObject, "Magnet", pickups["Magnet"], ObjectMark.Bonus, 1, 65);
         CoinRow(scheme, "Far Left Coins", coin, 0, 70, 78);
         CoinRow(scheme, "Far Right Coins", coin, 2, 70, 78);
