@@ -88,14 +88,57 @@ public static partial class Scenes
         mission.gameObject.AddComponent<SprintMission>().sequence = mission.GetComponent<BlockIdDependendSequence>();
         mission.GetComponent<SprintMission>().mission = mission;
         TaskManager tasks = mission.GetComponentInChildren<TaskManager>();
-        Count<CoinPickEvent>(tasks, 50, CompareFunc.Greater, 4);
-        Count<DistanceIncreaseEvent>(tasks, 50, CompareFunc.Greater, star - 1);
-        Count<HitEvent>(tasks, 100, CompareFunc.Less, 1);
+        if (id == "Mission3")
+        {
+            AirTasks(tasks);
+        }
+        else if (id == "Mission5")
+        {
+            SurvivalTasks(tasks);
+        }
+        else
+        {
+            Count<CoinPickEvent>(tasks, 50, CompareFunc.Greater, 4);
+            Count<DistanceIncreaseEvent>(tasks, 50, CompareFunc.Greater, star - 1);
+            Count<HitEvent>(tasks, 100, CompareFunc.Less, 1);
+        }
         return mission;
     }
 
+    // Over two edges: five take-offs, five seconds on the ground (a landing or a shift pad under
+    // the feet starts them over, time in the air stands still), three pickups caught in the air.
+    static void AirTasks(TaskManager tasks)
+    {
+        Count<GroundLeaveEvent>(tasks, 50, CompareFunc.Greater, 4);
+        TimerTask ground = TaskOf<TimerTask>(tasks, 50);
+        ground.time = 5;
+        ground.condition = ground.gameObject.AddComponent<NotGrounded>();
+        ground.gameObject.AddComponent<GroundLandEvent>().task = ground;
+        LineShiftObstacleEvent shift = ground.gameObject.AddComponent<LineShiftObstacleEvent>();
+        shift.task = ground;
+        shift.condition = ground.gameObject.AddComponent<Grounded>();
+        CountTask pickups = Count<ItemPickEvent>(tasks, 100, CompareFunc.Greater, 2);
+        pickups.GetComponent<TaskEvent>().condition = pickups.gameObject.AddComponent<NotGrounded>();
+    }
+
+    // At most one death, two deaths cheated (a revive or an obstacle taken by the shield), a
+    // power-up picked while the magnet is on.
+    static void SurvivalTasks(TaskManager tasks)
+    {
+        Count<DieEvent>(tasks, 50, CompareFunc.Less, 2);
+        CountTask cheats = Count<SaveMeEvent>(tasks, 50, CompareFunc.Greater, 1);
+        HitWithShieldEvent shield = cheats.gameObject.AddComponent<HitWithShieldEvent>();
+        shield.task = cheats;
+        shield.condition = cheats.gameObject.AddComponent<ShieldHitedCondition>();
+        CountTask powerup = Count<PowerupPickEvent>(tasks, 100, CompareFunc.Greater, 0);
+        BuffActiveCondition magnet = powerup.gameObject.AddComponent<BuffActiveCondition>();
+        magnet.buffName = "Magnet";
+        powerup.GetComponent<TaskEvent>().condition = magnet;
+    }
+
     // The chaser closes in on hits and falls back over time; the tasks: jumps in the middle lane,
-    // a lane kept for five seconds, the gate on block 0 (Mission4: a boost used, which needs one).
+    // a lane kept for five seconds, the gate on block 0 (Mission4: the shop tasks, see ShopTasks,
+    // and a boost used, which needs one).
     static Mission Escape(string id, float win, RandomSequence bonuses)
     {
         Mission mission = MissionOf(id, new[] { 1, 0, 5, 4, 9, 8, 13, 12 }, 12, 3000, bonuses);
@@ -107,6 +150,15 @@ public static partial class Scenes
         Engine.MakePrefab(escape.chaserPrefab.gameObject);
         mission.gameObject.AddComponent<MagicBoxReward>().mission = mission;
         TaskManager tasks = mission.GetComponentInChildren<TaskManager>();
+        if (id == "Mission4")
+        {
+            CountTask buys = TaskOf<CountTask>(tasks, 50);
+            buys.compare = CompareFunc.Greater;
+            buys.target = 2;
+            TaskOf<CountTask>(tasks, 100).compare = CompareFunc.Greater;
+            Count<BuffPickEvent>(tasks, 100, CompareFunc.Greater, 0).GetComponent<BuffPickEvent>().buffName = "Boost";
+            return mission;
+        }
         CountTask jumps = Count<StateEnterEvent>(tasks, 50, CompareFunc.Greater, 1);
         jumps.GetComponent<StateEnterEvent>().stateName = "Jump";
         CompoundCondition middleJump = jumps.gameObject.AddComponent<CompoundCondition>();
@@ -116,14 +168,7 @@ public static partial class Scenes
         TimerTask lane = TaskOf<TimerTask>(tasks, 50);
         lane.time = 5;
         lane.gameObject.AddComponent<SwipeEvent>().task = lane;
-        if (id == "Mission4")
-        {
-            Count<BuffPickEvent>(tasks, 100, CompareFunc.Greater, 0).GetComponent<BuffPickEvent>().buffName = "Boost";
-        }
-        else
-        {
-            Count<TriggerEnterEvent>(tasks, 100, CompareFunc.Greater, 0).GetComponent<TriggerEnterEvent>().triggerTag = "gate";
-        }
+        Count<TriggerEnterEvent>(tasks, 100, CompareFunc.Greater, 0).GetComponent<TriggerEnterEvent>().triggerTag = "gate";
         return mission;
     }
 
@@ -242,10 +287,41 @@ public static partial class Scenes
             require.text = "Buy a boost in the shop";
             require.GetComponent<Task>().requirements = new TaskRequirement[] { require };
         }
+        Mission shopping = missionManager.missions[4];
+        shopping.onStart += m => ShopTasks(shopping.GetComponentInChildren<TaskManager>().tasks);
         TutorialHud();
         MissionScreens();
         MenuCube();
         Daily();
+    }
+
+    // The boost escape's shop tasks: three purchases (a boost, a power-up level, a runner), every
+    // power-up maxed out. The shop's items come after the missions in the scene: the tasks take
+    // them when their mission first starts, before they wake.
+    static void ShopTasks(Task[] tasks)
+    {
+        if (tasks[1].GetComponent<AllUpgradesEvent>())
+        {
+            return;
+        }
+        GameObject buys = tasks[0].gameObject;
+        buys.AddComponent<ConsumablePurchaseEvent>().item = boostItem;
+        foreach (UpgradeableShopItem item in powerups)
+        {
+            buys.AddComponent<UpgradablePurchaseEvent>().item = item;
+        }
+        foreach (CharacterShopItem item in UnityEngine.Object.FindObjectsOfType<CharacterShopItem>())
+        {
+            buys.AddComponent<CharacterPurchaseEvent>().item = item;
+        }
+        tasks[1].gameObject.AddComponent<AllUpgradesEvent>().upgradables = powerups;
+        foreach (Task task in tasks.Take(2))
+        {
+            foreach (TaskEvent e in task.GetComponents<TaskEvent>())
+            {
+                e.task = task;
+            }
+        }
     }
 
     // On the HUD: the tutorial's hint (jump, roll, swipe left or right, double tap, nothing) with an

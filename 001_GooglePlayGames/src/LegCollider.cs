@@ -66,6 +66,7 @@ public class LegCollider : MonoBehaviour
 
     public static bool isGroundedPhys = false;
     float flightTimer;
+    bool wasGrounded = true;
 
     void FixedUpdate() {
 
@@ -84,6 +85,12 @@ public class LegCollider : MonoBehaviour
         if (!isGroundedPhys)
         {
             height = 0f;
+        }
+
+        if (isGrounded != wasGrounded)
+        {
+            wasGrounded = !wasGrounded;
+            (wasGrounded ? onGroundEnter : onGroundLeave)();
         }
 
     }
