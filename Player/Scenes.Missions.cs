@@ -121,15 +121,15 @@ public static partial class Scenes
         pickups.GetComponent<TaskEvent>().condition = pickups.gameObject.AddComponent<NotGrounded>();
     }
 
-    // At most one death, two deaths cheated (a revive or an obstacle taken by the shield), a
-    // power-up picked while the magnet is on.
+    // At most one death, where a death through a shield bubble (a fall from the edge, which the
+    // shield does not stop) counts twice; a revive; a power-up picked while the magnet is on.
     static void SurvivalTasks(TaskManager tasks)
     {
-        Count<DieEvent>(tasks, 50, CompareFunc.Less, 2);
-        CountTask cheats = Count<SaveMeEvent>(tasks, 50, CompareFunc.Greater, 1);
-        HitWithShieldEvent shield = cheats.gameObject.AddComponent<HitWithShieldEvent>();
-        shield.task = cheats;
-        shield.condition = cheats.gameObject.AddComponent<ShieldHitedCondition>();
+        CountTask deaths = Count<DieEvent>(tasks, 50, CompareFunc.Less, 2);
+        HitWithShieldEvent shield = deaths.gameObject.AddComponent<HitWithShieldEvent>();
+        shield.task = deaths;
+        shield.condition = deaths.gameObject.AddComponent<ShieldHitedCondition>();
+        Count<SaveMeEvent>(tasks, 50, CompareFunc.Greater, 0);
         CountTask powerup = Count<PowerupPickEvent>(tasks, 100, CompareFunc.Greater, 0);
         BuffActiveCondition magnet = powerup.gameObject.AddComponent<BuffActiveCondition>();
         magnet.buffName = "Magnet";

@@ -206,4 +206,31 @@ public class MissionRuleTests
             Assert.True(maxed.completed);
         }
     }
+
+    [Fact]
+    public void DeathsWithAShieldCountTwiceAndRevivesAndPowerUpsUnderTheMagnetCount()
+    {
+        using (Run run = MissionTests.Started(5))
+        {
+            Hero hero = Hero.Find();
+            MissionTests.Brief(run, 5);
+            run.Do("tap PlayMission", "wait 1");
+            Task[] tasks = MissionTests.TasksOf(5);
+            GameObject magnet = MissionTests.Named<RandomSequence>("Buff Sequence").prefabs.First(p => p.name == "Magnet Bonus");
+            for (int i = 0; i < 2; i++)
+            {
+                UnityEngine.Object.Instantiate(magnet).GetComponent<Item>().OnEnter(null, hero.gameObject);
+            }
+            Assert.Equal(1, ((CountTask)tasks[2]).counter);
+            Scenes.cloverKeeper.count = 1;
+            hero.DealDamage((int)HeroDeathState.Types.FallFromEdge, 100);
+            run.Do("wait 2.1", "tap SaveMe", "wait 0.1");
+            Assert.Equal(1, ((CountTask)tasks[0]).counter);
+            Assert.True(tasks[1].completed);
+            Assert.True(hero.shielded);
+            hero.DealDamage((int)HeroDeathState.Types.FallFromEdge, 100);
+            Assert.Equal(3, ((CountTask)tasks[0]).counter);
+            Assert.True(tasks[0].failed);
+        }
+    }
 }
