@@ -82,8 +82,8 @@ public class TimerTask : Task
 	{
 		var state = Finder.Find<HeroStateController>().GetActiveState().name;
 
-		// Time does not run while movement is blocked or the hero is idle or dead.
-		obj.isPaused = !Movement.canMove || state == "Idle" || state == "Death";
+		// Time does not run while the condition holds, movement is blocked or the hero is idle or dead.
+		obj.isPaused = condition && condition.IsSaisfied() || !Movement.canMove || state == "Idle" || state == "Death";
 	}
 
 

@@ -4,11 +4,19 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules the missions rest on: task counting and reset, compound conditions, the score
-/// multiplier, unlocking, the route, the daily streak window, the tutorial's time ramp and input.
+/// The rules the missions rest on: task counting and reset, the task event sources under their
+/// conditions, compound conditions, the score multiplier, unlocking, the route, the daily streak
+/// window, the tutorial's time ramp and input.
 /// </summary>
 public class MissionRuleTests
 {
+    // A magnet pickup from the road's power-ups taken by the hero.
+    static void PickMagnet()
+    {
+        GameObject magnet = MissionTests.Named<RandomSequence>("Buff Sequence").prefabs.First(p => p.name == "Magnet Bonus");
+        UnityEngine.Object.Instantiate(magnet).GetComponent<Item>().OnEnter(null, Hero.Find().gameObject);
+    }
+
     [Fact]
     public void CountTasksCountCompleteFailOnOverrunAndResetWhenTheMissionFails()
     {
@@ -216,11 +224,8 @@ public class MissionRuleTests
             MissionTests.Brief(run, 5);
             run.Do("tap PlayMission", "wait 1");
             Task[] tasks = MissionTests.TasksOf(5);
-            GameObject magnet = MissionTests.Named<RandomSequence>("Buff Sequence").prefabs.First(p => p.name == "Magnet Bonus");
-            for (int i = 0; i < 2; i++)
-            {
-                UnityEngine.Object.Instantiate(magnet).GetComponent<Item>().OnEnter(null, hero.gameObject);
-            }
+            PickMagnet();
+            PickMagnet();
             Assert.Equal(1, ((CountTask)tasks[2]).counter);
             Scenes.cloverKeeper.count = 1;
             hero.DealDamage((int)HeroDeathState.Types.FallFromEdge, 100);
@@ -231,6 +236,35 @@ public class MissionRuleTests
             hero.DealDamage((int)HeroDeathState.Types.FallFromEdge, 100);
             Assert.Equal(3, ((CountTask)tasks[0]).counter);
             Assert.True(tasks[0].failed);
+        }
+    }
+
+    [Fact]
+    public void TakeOffsLandingsPadsAndPickupsInTheAirCount()
+    {
+        using (Run run = MissionTests.Started(3))
+        {
+            Hero hero = Hero.Find();
+            MissionTests.Brief(run, 3);
+            Task[] tasks = MissionTests.TasksOf(3);
+            Task ground = tasks[1];
+            run.Do("tap PlayMission", "wait 1");
+            PickMagnet();
+            MissionTests.WaitUntil(run, () => ground.GetProgress() == "1");
+            run.Do("swipe up", "wait 0.2");
+            PickMagnet();
+            run.Do("wait 0.5");
+            Assert.Equal("1", ground.GetProgress());
+            MissionTests.WaitUntil(run, () => ground.GetProgress() == "4", 2);
+            Assert.Equal(1, ((CountTask)tasks[0]).counter);
+            Assert.Equal(1, ((CountTask)tasks[2]).counter);
+            MissionTests.WaitUntil(run, () => MissionTests.HeroBlock() == 0 && hero.movementState.distance > 25);
+            run.Do("swipe left");
+            Assert.NotEqual("4", ground.GetProgress());
+            MissionTests.WaitUntil(run, () => hero.movementState.distance > 42, 2);
+            Assert.Equal(1, hero.movement.line);
+            Assert.Equal("4", ground.GetProgress());
+            Assert.False(ground.completed);
         }
     }
 }
