@@ -76,6 +76,20 @@ public static partial class Scenes
         return mission;
     }
 
+    // A mission's own bonuses beside the road's: the road's pickup on every other block (sprints)
+    // or every ten seconds (escapes).
+    static T Bonuses<T>(Mission mission, RandomSequence road) where T : BonusCondition
+    {
+        RandomSequence own = Make<RandomSequence>("Bonuses", mission.transform);
+        own.prefabs = road.prefabs;
+        own.priority = 1;
+        own.interrupt = false;
+        mission.GetComponent<MissionScenario>().bonuses = own;
+        T condition = own.gameObject.AddComponent<T>();
+        own.condition = condition;
+        return condition;
+    }
+
     static WorldBlockScheme Row(string mission, int block, string scheme)
     {
         return new WorldBlockScheme { blockId = block, entryPoint = BlockSide.S, schemeName = scheme, difficulty = scheme == "easy_01" ? SchemeDifficulty.EASY : scheme == "medium_01" ? SchemeDifficulty.MEDIUM : SchemeDifficulty.MISSION, missionName = mission };
@@ -88,6 +102,7 @@ public static partial class Scenes
         Mission mission = MissionOf(id, route, route[route.Length - 1], star, bonuses);
         mission.gameObject.AddComponent<SprintMission>().sequence = mission.GetComponent<BlockIdDependendSequence>();
         mission.GetComponent<SprintMission>().mission = mission;
+        Bonuses<BlockCountCondition>(mission, bonuses).countToSpawn = 2;
         TaskManager tasks = mission.GetComponentInChildren<TaskManager>();
         if (id == "Mission3")
         {
@@ -150,6 +165,7 @@ public static partial class Scenes
         Make<MeshRenderer>("View", escape.chaserPrefab.transform);
         Engine.MakePrefab(escape.chaserPrefab.gameObject);
         mission.gameObject.AddComponent<MagicBoxReward>().mission = mission;
+        Bonuses<TimeCondition>(mission, bonuses).time = 10;
         TaskManager tasks = mission.GetComponentInChildren<TaskManager>();
         if (id == "Mission4")
         {

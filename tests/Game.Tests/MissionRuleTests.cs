@@ -240,7 +240,7 @@ public class MissionRuleTests
     }
 
     [Fact]
-    public void TakeOffsLandingsPadsAndPickupsInTheAirCount()
+    public void TakeOffsLandingsPadsAndPickupsInTheAirCountAndASprintsBonusComesEveryOtherBlock()
     {
         using (Run run = MissionTests.Started(3))
         {
@@ -248,7 +248,9 @@ public class MissionRuleTests
             MissionTests.Brief(run, 3);
             Task[] tasks = MissionTests.TasksOf(3);
             Task ground = tasks[1];
+            RandomSequence bonuses = (RandomSequence)MissionTests.MissionAt(3).GetComponent<MissionScenario>().bonuses;
             run.Do("tap PlayMission", "wait 1");
+            Assert.NotNull(bonuses.GetNext(Vector3.zero));
             PickMagnet();
             MissionTests.WaitUntil(run, () => ground.GetProgress() == "1");
             run.Do("swipe up", "wait 0.2");
@@ -259,6 +261,7 @@ public class MissionRuleTests
             Assert.Equal(1, ((CountTask)tasks[0]).counter);
             Assert.Equal(1, ((CountTask)tasks[2]).counter);
             MissionTests.WaitUntil(run, () => MissionTests.HeroBlock() == 0 && hero.movementState.distance > 25);
+            Assert.Null(bonuses.GetNext(Vector3.zero));
             run.Do("swipe left");
             Assert.NotEqual("4", ground.GetProgress());
             MissionTests.WaitUntil(run, () => hero.movementState.distance > 42, 2);
