@@ -4,11 +4,19 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules the missions rest on: task counting and reset, compound conditions, the score
-/// multiplier, unlocking, the route, the daily streak window, the tutorial's time ramp and input.
+/// The rules the missions rest on: task counting and reset, the task event sources under their
+/// conditions, compound conditions, the score multiplier, unlocking, the route, the daily streak
+/// window, the tutorial's time ramp and input.
 /// </summary>
 public class MissionRuleTests
 {
+    // A magnet pickup from the road's power-ups taken by the hero.
+    static void PickMagnet()
+    {
+        GameObject magnet = MissionTests.Named<RandomSequence>("Buff Sequence").prefabs.First(p => p.name == "Magnet Bonus");
+        UnityEngine.Object.Instantiate(magnet).GetComponent<Item>().OnEnter(null, Hero.Find().gameObject);
+    }
+
     [Fact]
     public void CountTasksCountCompleteFailOnOverrunAndResetWhenTheMissionFails()
     {
@@ -176,6 +184,90 @@ public class MissionRuleTests
             Assert.True(Scenes.swipe.gameObject.activeSelf);
             run.Do("swipe left");
             Assert.Equal(0, Hero.Find().movement.line);
+        }
+    }
+
+    [Fact]
+    public void ShopTasksCountABoughtRunnerBoostAndLevelAndTheLastPowerUpMaxedOut()
+    {
+        using (Run run = MissionTests.Started(4))
+        {
+            PlayerData.coinsTotal = 20000;
+            MissionTests.Brief(run, 4);
+            CountTask buys = (CountTask)MissionTests.TasksOf(4)[0];
+            CountTask maxed = (CountTask)MissionTests.TasksOf(4)[1];
+            run.Do("wait 0.5", "swipe left", "wait 0.2", "tap SelectCharacter", "wait 0.2");
+            Assert.Equal(1, buys.counter);
+            run.Do("tap MissionDetailsTask3Require", "tap MissionDetailsToShop", "wait 0.2", "tap Buy Boost", "wait 0.2");
+            Assert.Equal(2, buys.counter);
+            foreach (UpgradeableShopItem item in Scenes.powerups.Skip(1))
+            {
+                item.level = item.maxLevel - 1;
+            }
+            for (int i = 0; i < 4; i++)
+            {
+                run.Do("tap Buy Magnet", "wait 0.2");
+            }
+            Assert.Equal(6, buys.counter);
+            Assert.True(buys.completed);
+            Assert.Equal(1, maxed.counter);
+            Assert.True(maxed.completed);
+        }
+    }
+
+    [Fact]
+    public void DeathsWithAShieldCountTwiceAndRevivesAndPowerUpsUnderTheMagnetCount()
+    {
+        using (Run run = MissionTests.Started(5))
+        {
+            Hero hero = Hero.Find();
+            MissionTests.Brief(run, 5);
+            run.Do("tap PlayMission", "wait 1");
+            Task[] tasks = MissionTests.TasksOf(5);
+            PickMagnet();
+            PickMagnet();
+            Assert.Equal(1, ((CountTask)tasks[2]).counter);
+            Scenes.cloverKeeper.count = 1;
+            hero.DealDamage((int)HeroDeathState.Types.FallFromEdge, 100);
+            run.Do("wait 2.1", "tap SaveMe", "wait 0.1");
+            Assert.Equal(1, ((CountTask)tasks[0]).counter);
+            Assert.True(tasks[1].completed);
+            Assert.True(hero.shielded);
+            hero.DealDamage((int)HeroDeathState.Types.FallFromEdge, 100);
+            Assert.Equal(3, ((CountTask)tasks[0]).counter);
+            Assert.True(tasks[0].failed);
+        }
+    }
+
+    [Fact]
+    public void TakeOffsLandingsPadsAndPickupsInTheAirCountAndASprintsBonusComesEveryOtherBlock()
+    {
+        using (Run run = MissionTests.Started(3))
+        {
+            Hero hero = Hero.Find();
+            MissionTests.Brief(run, 3);
+            Task[] tasks = MissionTests.TasksOf(3);
+            Task ground = tasks[1];
+            RandomSequence bonuses = (RandomSequence)MissionTests.MissionAt(3).GetComponent<MissionScenario>().bonuses;
+            run.Do("tap PlayMission", "wait 1");
+            Assert.NotNull(bonuses.GetNext(Vector3.zero));
+            PickMagnet();
+            MissionTests.WaitUntil(run, () => ground.GetProgress() == "1");
+            run.Do("swipe up", "wait 0.2");
+            PickMagnet();
+            run.Do("wait 0.5");
+            Assert.Equal("1", ground.GetProgress());
+            MissionTests.WaitUntil(run, () => ground.GetProgress() == "4", 2);
+            Assert.Equal(1, ((CountTask)tasks[0]).counter);
+            Assert.Equal(1, ((CountTask)tasks[2]).counter);
+            MissionTests.WaitUntil(run, () => MissionTests.HeroBlock() == 0 && hero.movementState.distance > 25);
+            Assert.Null(bonuses.GetNext(Vector3.zero));
+            run.Do("swipe left");
+            Assert.NotEqual("4", ground.GetProgress());
+            MissionTests.WaitUntil(run, () => hero.movementState.distance > 42, 2);
+            Assert.Equal(1, hero.movement.line);
+            Assert.Equal("4", ground.GetProgress());
+            Assert.False(ground.completed);
         }
     }
 }
