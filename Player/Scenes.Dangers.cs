@@ -28,17 +28,17 @@ public static partial class Scenes
 
         icon = Engine.MakePrefab(Make<MeshRenderer>("Buff Icon").gameObject);
         Transform buffs = Make("Buffs").transform;
-        MagnetBuff magnet = BuffOf<MagnetBuff>("Magnet", buffs, 8);
+        MagnetBuff magnet = BuffOf<MagnetBuff>("Magnet Buff", buffs, 8);
         magnet.coinView = Engine.MakePrefab(Make<MeshRenderer>("Coin View").gameObject);
         magnet.coinView.AddComponent<Attractor>().time = magnet.attractTime;
-        ShieldBuff shield = BuffOf<ShieldBuff>("Shield", buffs, 10);
+        ShieldBuff shield = BuffOf<ShieldBuff>("Shield Buff", buffs, 10);
         shield.shieldEffect = ShieldPrefab();
         shield.effect = EffectPrefab("Shield Hit");
         shield.shieldRemoved = SoundClip("Shield Removed", shield.transform);
-        BoostBuff boost = BuffOf<BoostBuff>("Boost", buffs, 5);
+        BoostBuff boost = BuffOf<BoostBuff>("Boost Buff", buffs, 5);
         boost.effect = EffectPrefab("Boost Hit");
-        MultiplierCoinsBuff coins = BuffOf<MultiplierCoinsBuff>("CoinsX2", buffs, 8);
-        MultiplierDistanceBuff distance = BuffOf<MultiplierDistanceBuff>("DistanceX2", buffs, 8);
+        MultiplierCoinsBuff coins = BuffOf<MultiplierCoinsBuff>("2x Coins Buff", buffs, 8);
+        MultiplierDistanceBuff distance = BuffOf<MultiplierDistanceBuff>("2x Distance Buff", buffs, 8);
         SpeedUp speedUp = BuffOf<SpeedUp>("SpeedUp", buffs, 5);
         MultiplierCoinsBuff five = BuffOf<MultiplierCoinsBuff>("CoinsX5", buffs, 5);
         five.multiplier = 5;
@@ -317,8 +317,7 @@ public static partial class Scenes
 
     static ConsumableShopItem Consumable(string name, string itemName, Buff buff)
     {
-        // On the buff of its name, as the power-ups: GameObject.Find(name) finds the item.
-        ConsumableShopItem item = (buff && buff.name == name ? buff.gameObject : Make(name)).AddComponent<ConsumableShopItem>();
+        ConsumableShopItem item = Make(name).AddComponent<ConsumableShopItem>();
         item.itemName = itemName;
         item.itemToUse = buff;
         item.icon = new Texture2D(64, 64) { name = itemName };

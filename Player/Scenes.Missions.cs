@@ -148,7 +148,7 @@ public static partial class Scenes
         Count<SaveMeEvent>(tasks, 50, CompareFunc.Greater, 0);
         CountTask powerup = Count<PowerupPickEvent>(tasks, 100, CompareFunc.Greater, 0);
         BuffActiveCondition magnet = powerup.gameObject.AddComponent<BuffActiveCondition>();
-        magnet.buffName = "Magnet";
+        magnet.buffName = "Magnet Buff";
         powerup.GetComponent<TaskEvent>().condition = magnet;
     }
 
@@ -173,7 +173,7 @@ public static partial class Scenes
             buys.compare = CompareFunc.Greater;
             buys.target = 2;
             TaskOf<CountTask>(tasks, 100).compare = CompareFunc.Greater;
-            Count<BuffPickEvent>(tasks, 100, CompareFunc.Greater, 0).GetComponent<BuffPickEvent>().buffName = "Boost";
+            Count<BuffPickEvent>(tasks, 100, CompareFunc.Greater, 0).GetComponent<BuffPickEvent>().buffName = "Boost Buff";
             return mission;
         }
         CountTask jumps = Count<StateEnterEvent>(tasks, 50, CompareFunc.Greater, 1);

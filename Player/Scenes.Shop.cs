@@ -46,10 +46,10 @@ public static partial class Scenes
 
         powerups = new[]
         {
-            Powerup<MagnetBuff>("Magnet", "Magnet", items, coins),
-            Powerup<MultiplierDistanceBuff>("2x Distance", "DistanceX2", items, coins),
-            Powerup<MultiplierCoinsBuff>("2x Coins", "CoinsX2", items, coins),
-            Powerup<ShieldBuff>("Shield", "Shield", items, coins)
+            Powerup<MagnetBuff>("Magnet", "Magnet Buff", items, coins),
+            Powerup<MultiplierDistanceBuff>("2x Distance", "2x Distance Buff", items, coins),
+            Powerup<MultiplierCoinsBuff>("2x Coins", "2x Coins Buff", items, coins),
+            Powerup<ShieldBuff>("Shield", "Shield Buff", items, coins)
         };
 
         coinPacks = new ConsumableShopItem[] { Pack<CoinsShopItem>("Coins Small", 1000, 0.99f, items), Pack<CoinsShopItem>("Coins Medium", 5000, 3.99f, items), Pack<CoinsShopItem>("Coins Large", 15000, 9.99f, items) };
@@ -99,13 +99,13 @@ public static partial class Scenes
         return money;
     }
 
-    // A power-up: its levels bought with coins, beside the buff the pickups apply (the dangers' one
-    // when the scene has it) when that buff carries the power-up's name.
+    // A power-up: its levels bought with coins for the buff the pickups apply (the dangers' one when
+    // the scene has it).
     static UpgradeableShopItem Powerup<T>(string name, string buffName, Transform parent, CurrencyPackManager packs) where T : Buff
     {
         GameObject found = GameObject.Find(buffName);
         T buff = found ? found.GetComponent<T>() : null;
-        UpgradeableShopItem item = buff && buffName == name ? buff.gameObject.AddComponent<UpgradeableShopItem>() : Make<UpgradeableShopItem>(name, parent);
+        UpgradeableShopItem item = Make<UpgradeableShopItem>(name, parent);
         item.itemName = name;
         item.purchaseSound = SoundClip(name + " Sound", item.transform);
         item.itemToUse = buff ? buff : item.gameObject.AddComponent<T>();

@@ -30,7 +30,7 @@ public static partial class Scenes
         Make<TestPoint>("TestPoint").transform.position = Vector3.up * (BlockSize + 5);
         Make<TestNeighbours>("TestNeighbours").transform.position = GameObject.Find("WorldEditor").GetComponent<WorldEditor>().blocks[1].position;
         SessionBuff session = Make<SessionBuff>("SessionBuff");
-        session.buff = GameObject.Find("Buffs/Shield").GetComponent<Buff>();
+        session.buff = GameObject.Find("Buffs/Shield Buff").GetComponent<Buff>();
         session.hero = hero;
         // Switched on by the designer who applies it: a shield never applied throws on its removal at death.
         session.gameObject.SetActive(false);

@@ -152,7 +152,7 @@ public class DangerRuleTests
             Assert.True(pick.activeSelf);
             Assert.False(removed.activeSelf);
             Assert.Equal(new Vector2(-0.25f, 0), coins.mainTextureOffset);
-            Buff shield = UnityEngine.Object.FindObjectsOfType<ShieldBuff>().First(b => b.name == "Shield");
+            Buff shield = UnityEngine.Object.FindObjectsOfType<ShieldBuff>().First(b => b.name == "Shield Buff");
             DangerTests.WaitUntil(run, () => removed.activeSelf, 12);
             Assert.True(shield.isOnCooldown);
         }
