@@ -173,7 +173,8 @@ public static partial class Scenes
 
     // Barriers to jump in the side lanes with a pad before the left one that shifts the hero to
     // the middle, an arch to roll under, a low box, coins in the middle lane arcing over a sheep pad
-    // and a ramp (easy) or a slowing pad (medium), and a bonus slot.
+    // and a ramp (easy) or a slowing pad and a zone before the edge that locks the pause (medium),
+    // and a bonus slot.
     static BlockScheme SchemePrefab(string name, SchemeDifficulty difficulty, float barrier, float arch, bool ramp)
     {
         GameObject go = Make(name);
@@ -203,6 +204,9 @@ public static partial class Scenes
         else
         {
             PointSpawner(go, "Slow Pad", PadPrefab<SpeedUpdater>("Slow Pad"), ObjectMark.Obstacle, 1, 15);
+            SchemeObject pauseLock = PadPrefab<PauseLockTrigger>("Pause Lock");
+            pauseLock.GetComponent<BoxCollider>().size = new Vector3(4, 1, 1);
+            PointSpawner(go, "Pause Lock", pauseLock, ObjectMark.Obstacle, 1, 105);
         }
         RoadCurveBonusSpawnerDelegate coins = SpawnerOf<RoadCurveBonusSpawnerDelegate>(go, "Coins", ObjectMark.Coin);
         coins.from = arch - 40;
@@ -326,6 +330,7 @@ public static partial class Scenes
         hero.view = heroView;
         hero.attractorTarget = heroView;
         Animator animator = heroView.gameObject.AddComponent<Animator>();
+        heroView.gameObject.AddComponent<AnimatorPause>();
         GameObject body = Make<MeshRenderer>("Body", heroView).gameObject;
         body.transform.localPosition = Vector3.up;
         body.AddComponent<RootMotionCompence>();
@@ -543,16 +548,15 @@ public static partial class Scenes
         statistics.movementState = movementState;
         Make<ObstacleRemover>("Obstacle Remover");
 
+        // Holding builds the bonus up; each brake takes a step off it, a bigger step off a smaller bonus.
         starter = Make<SpeedupStarter>("Speedup");
         starter.curve = speed;
-        StepSpeedup step = starter.gameObject.AddComponent<StepSpeedup>();
-        step.curve = AnimationCurve.Linear(0, 0, 1, 1);
-        starter.activeSpeedup = step;
-        TimeBreak brake = starter.gameObject.AddComponent<TimeBreak>();
+        IncreasingSpeedup increasing = starter.gameObject.AddComponent<IncreasingSpeedup>();
+        increasing.curve = AnimationCurve.Linear(0, 0, 3, 3);
+        starter.activeSpeedup = increasing;
+        StepBreak brake = starter.gameObject.AddComponent<StepBreak>();
         brake.starter = starter;
-        brake.waitingTime = 2;
-        brake.time = 1;
-        brake.curve = AnimationCurve.Linear(0, 1, 1, 0);
+        brake.stepBreak = 0.8f;
         starter.activeBreak = brake;
         StateChangeInput rollBrake = starter.gameObject.AddComponent<StateChangeInput>();
         rollBrake.starter = starter;
@@ -590,7 +594,6 @@ public static partial class Scenes
         doubleTap.swipeCtrl = swipe;
         doubleTap.starter = starter;
         doubleTap.isBreak = true;
-        ((StepSpeedup)starter.activeSpeedup).swiper = swipe;
     }
 
     static partial void WorldCommands(Dictionary<string, Action<Game, string>> commands)

@@ -107,4 +107,53 @@ public class WorldRuleTests
             Assert.Equal("Death", Scenes.heroStates.activeState.name);
         }
     }
+
+    [Fact]
+    public void PausingTheAppFreezesTheHerosAnimator()
+    {
+        using (Run run = WorldTests.StartRun())
+        {
+            Animator animator = Scenes.hero.view.GetComponent<Animator>();
+            run.Do("wait 1", "pause");
+            Assert.False(animator.enabled);
+            run.Do("resume");
+            Assert.True(animator.enabled);
+        }
+    }
+
+    [Fact]
+    public void ALockZoneBeforeTheEdgeDisablesThePauseButtonUntilItGoes()
+    {
+        using (Run run = MissionTests.Started(1))
+        {
+            MissionTests.Brief(run, 1);
+            run.Do("tap PlayMission");
+            UIButton pause = HUD.Find().pauseButton;
+            Assert.False(pause.disable);
+            MissionTests.WaitUntil(run, () => pause.disable);
+            Assert.Equal(0, MissionTests.HeroBlock());
+            string screen = run.Do("tap Pause", "screen");
+            Assert.Contains("button Pause (disabled)", screen);
+            Assert.DoesNotContain("state PauseScreen", screen);
+            UnityEngine.Object.FindObjectsOfType<PauseLockTrigger>()[0].gameObject.SetActive(false);
+            Assert.False(pause.disable);
+        }
+    }
+
+    [Fact]
+    public void HoldingBuildsTheSpeedUpAndEachBrakeTakesAStepOff()
+    {
+        using (Run run = WorldTests.StartRun())
+        {
+            run.Do("wait 2", "hold 1", "wait 0.6");
+            float one = SpeedCurve.additionalSpeed;
+            run.Do("hold 1", "wait 0.6");
+            float two = SpeedCurve.additionalSpeed;
+            Assert.Equal(2 * one, two, 1);
+            run.Do("doubletap", "wait 0.6");
+            Assert.Equal(two * (1 - 1 / two / 0.8f), SpeedCurve.additionalSpeed, 2);
+            run.Do("doubletap", "wait 0.6");
+            Assert.Equal(0, SpeedCurve.additionalSpeed);
+        }
+    }
 }
