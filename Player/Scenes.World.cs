@@ -43,11 +43,18 @@ public static partial class Scenes
         Resources.Register(blockPrefab.name, blockPrefab);
         WorldEditor editor = BuildCube();
 
+        // The sky around the cube comes from the resources, as the scene leaves it out.
+        GameObject sky = Make("Sky");
+        Make<MeshRenderer>("Dome", sky.transform).transform.localScale = Vector3.one * 1000;
+        Resources.Register(sky.name, Engine.MakePrefab(sky));
+        Make<ResourceObjectLoader>("Sky Loader").resource = sky.name;
+
         GameObject world = Make("World Resources");
         world.AddComponent<WorldBlockGenerator>().blocks = new[] { blockPrefab };
         world.AddComponent<ResourceLoader>().bundleContainer = world.AddComponent<BundleContainer>();
         world.AddComponent<PoolObjectsProvider>();
         world.AddComponent<DistanceDisablePool>();
+        world.AddComponent<BlockChangeHelper>();
         SchemeScenario scenario = world.AddComponent<SchemeScenario>();
         CyclicSequence sequence = world.AddComponent<CyclicSequence>();
         sequence.schemes = new[] { SchemeDifficulty.EASY, SchemeDifficulty.MEDIUM };
@@ -70,6 +77,16 @@ public static partial class Scenes
         missionManager = Make<MissionManager>("Missions");
         missionManager.statisitc = statistics;
         BuildMissions(blockPrefab, random);
+        // The checkpoint block gives a bonus from the start; each mission pre-pools its route's schemes.
+        BlockDependendBonusSequence checkpointBonus = Make<BlockDependendBonusSequence>("Checkpoint Bonus", world.transform);
+        checkpointBonus.priority = 1;
+        checkpointBonus.interrupt = false;
+        checkpointBonus.bonusMap = new[] { new BlockDependendBonusSequence.BonusToBlockMapElement { blockID = 0, scheme = "checkpoint_01", prefabs = random.prefabs } };
+        bonuses.AddSequence(checkpointBonus);
+        foreach (Mission mission in missionManager.missions)
+        {
+            mission.gameObject.AddComponent<SchemePrepare>().mission = mission;
+        }
 
         setup.hero = hero;
         setup.stateController = heroStates;
@@ -173,8 +190,9 @@ public static partial class Scenes
 
     // Barriers to jump in the side lanes with a pad before the left one that shifts the hero to
     // the middle, an arch to roll under, a low box, coins in the middle lane arcing over a sheep pad
-    // and a ramp (easy) or a slowing pad and a zone before the edge that locks the pause (medium),
-    // and a bonus slot.
+    // and a ramp (easy) or a slowing pad, a pad that puts every lane in the middle one before the
+    // lanes close, a pad where the hero balances on the single lane, a zone before the edge that
+    // locks the pause and a mission entry (medium), and a bonus slot.
     static BlockScheme SchemePrefab(string name, SchemeDifficulty difficulty, float barrier, float arch, bool ramp)
     {
         GameObject go = Make(name);
@@ -204,9 +222,23 @@ public static partial class Scenes
         else
         {
             PointSpawner(go, "Slow Pad", PadPrefab<SpeedUpdater>("Slow Pad"), ObjectMark.Obstacle, 1, 15);
+            SchemeObject funnel = PadPrefab<LineSetter>("Funnel");
+            funnel.GetComponent<BoxCollider>().size = new Vector3(4, 1, 1);
+            PointSpawner(go, "Funnel", funnel, ObjectMark.Obstacle, 1, 95);
+            SchemeObject balance = PadPrefab<AnimationForce>("Balance Pad");
+            balance.GetComponent<AnimationForce>().state = "Balance";
+            PointSpawner(go, "Balance Pad", balance, ObjectMark.Obstacle, 1, 101);
             SchemeObject pauseLock = PadPrefab<PauseLockTrigger>("Pause Lock");
             pauseLock.GetComponent<BoxCollider>().size = new Vector3(4, 1, 1);
             PointSpawner(go, "Pause Lock", pauseLock, ObjectMark.Obstacle, 1, 105);
+        }
+        if (difficulty == SchemeDifficulty.MEDIUM)
+        {
+            MissionEntrySpawnDelegate entry = SpawnerOf<MissionEntrySpawnDelegate>(go, "Mission Entry", ObjectMark.Obstacle);
+            entry.prefab = PadPrefab<MissionPicker>("Mission Entry");
+            entry.prefab.GetComponent<BoxCollider>().size = new Vector3(4, 1, 1);
+            entry.missionId = "Mission3";
+            entry.length = 115;
         }
         RoadCurveBonusSpawnerDelegate coins = SpawnerOf<RoadCurveBonusSpawnerDelegate>(go, "Coins", ObjectMark.Coin);
         coins.from = arch - 40;

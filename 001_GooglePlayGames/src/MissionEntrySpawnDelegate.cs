@@ -14,7 +14,7 @@ public class MissionEntrySpawnDelegate : ObjectSpawnerDelegate
         // Any earlier instance is removed so respawning leaves just one.
         if (objectInstance) objectInstance.Remove();
 
-        objectInstance = prefab.Instantiate(position, rotation);
+        objectInstance = prefab.Instantiate(position, rotation, this);
 
         MissionPicker missionPicker = objectInstance.GetComponent<MissionPicker>();
 

@@ -156,4 +156,68 @@ public class WorldRuleTests
             Assert.Equal(0, SpeedCurve.additionalSpeed);
         }
     }
+
+    [Fact]
+    public void APadBeforeTheClosingLanesPutsTheHeroInTheMiddleLane()
+    {
+        using (Run run = MissionTests.Started(1))
+        {
+            MissionTests.Brief(run, 1);
+            run.Do("tap PlayMission");
+            Movement movement = Hero.Find().movement;
+            MissionTests.WaitUntil(run, () => MissionTests.HeroBlock() == 0 && movement.absoluteDistance > 60);
+            run.Do("swipe right");
+            Assert.Equal(2, movement.line);
+            MissionTests.WaitUntil(run, () => movement.absoluteDistance > 96);
+            Assert.Equal(1, movement.line);
+        }
+    }
+
+    [Fact]
+    public void TheBonusSlotOfTheCheckpointBlockHoldsABonusFromTheMissionsStart()
+    {
+        using (Run run = MissionTests.Started(1))
+        {
+            BonusScenario.Find().bonusSequences.RemoveAll(s => s is DailyTaskBonusSequence); // the daily challenge's parts come first
+            MissionTests.Brief(run, 1);
+            run.Do("tap PlayMission", "wait 0.5");
+            BlockScheme scheme = WorldEditor.Find().GetBlockWithWorldID(0).GetComponentInChildren<SchemeManager>().currentScheme;
+            Assert.Equal("CoinBonus(Clone)", scheme.transform.Find("Bonus").GetComponent<BonusSpawnerDelegate>().instance.name);
+        }
+    }
+
+    [Fact]
+    public void AMissionEntryOnAFreeRunsMediumBlockStartsItsMission()
+    {
+        using (Run run = WorldTests.StartRun())
+        {
+            MissionTests.FaceJump(run);
+            MissionTests.WaitUntil(run, () => Scenes.missionManager.lastMission && Scenes.missionManager.lastMission.identifier == "Mission3");
+        }
+    }
+
+    [Fact]
+    public void TheSkyIsLoadedFromTheResourcesAtTheCentre()
+    {
+        using (Run run = new Run())
+        {
+            run.Do("wait 0.5");
+            GameObject sky = GameObject.Find("Sky(Clone)");
+            Assert.True(sky && sky.transform.position == Vector3.zero);
+        }
+    }
+
+    [Fact]
+    public void APadOnTheSingleLaneMakesTheHeroBalanceForAWhile()
+    {
+        using (Run run = MissionTests.Started(1))
+        {
+            MissionTests.Brief(run, 1);
+            run.Do("tap PlayMission");
+            Animator animator = Scenes.hero.view.GetComponent<Animator>();
+            MissionTests.WaitUntil(run, () => Equals(animator.GetParameter("Balance"), true));
+            Assert.Equal(0, MissionTests.HeroBlock());
+            MissionTests.WaitUntil(run, () => Equals(animator.GetParameter("Balance"), false), 5);
+        }
+    }
 }
