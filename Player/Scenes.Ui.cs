@@ -63,6 +63,9 @@ public static partial class Scenes
         stats.maxCoinsLabel = Text("MaxCoins", stats, 0f, 310f);
         stats.scoreLabel = Text("LastScore", stats, 0f, 270f);
         stats.coinsLabel = Text("LastCoins", stats, 0f, 230f);
+        ShowStateAniamtion popIn = stats.gameObject.AddComponent<ShowStateAniamtion>();
+        popIn.view = stats.view;
+        popIn.animations = new[] { Grow(stats.highscoreLabel, 0.5f, 1f) };
         HighScores();
         UISettingsPanel sound = UiScreen<UISettingsPanel>("SoundPanel", "Trophies");
         sound.soundButton = Button("Sound", sound, 150f, -350f);
@@ -87,6 +90,7 @@ public static partial class Scenes
 
         UIQuestion question = UiDialog<UIQuestion>("QuestionDialog", "Question");
         question.label = Text("Question", question, 0f, 100f, "Are you sure?");
+        question.gameObject.AddComponent<ElementShowSound>().soundClip = SoundClip("QuestionSound", question.transform);
         ButtonsLocator answers = Element<UIContainer>("Answers", question, 0f, -100f).gameObject.AddComponent<ButtonsLocator>();
         question.agreeButton = TextButton("Yes", answers, "Yes");
         question.close = TextButton("No", answers, "No");
@@ -149,11 +153,15 @@ public static partial class Scenes
         return bar;
     }
 
-    // The high scores screen: its pages swiped on a layer, a scrolled list with its scroll bar, a grid.
+    // The high scores screen: its pages swiped on a layer, a scrolled list with its scroll bar, a grid,
+    // sparkles as it shows.
     static void HighScores()
     {
         HighScoresScreen scores = UiScreen<HighScoresScreen>("HighScores", "Trophies");
         scores.button = Button("MagicBox", scores, 0f, -250f);
+        Effect sparkles = Make<Effect>("Sparkles");
+        sparkles.gameObject.AddComponent<ParticleSystem>();
+        scores.gameObject.AddComponent<OnShowEffect>().effects = new[] { Engine.MakePrefab(sparkles.gameObject).GetComponent<Effect>() };
         UILayer layer = Layer("Pages", scores, 0f, 0f, 480f, 400f);
         PagesScroller pages = layer.gameObject.AddComponent<PagesScroller>();
         pages.layer = layer;

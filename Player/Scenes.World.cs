@@ -188,11 +188,11 @@ public static partial class Scenes
         return Engine.MakePrefab(view);
     }
 
-    // Barriers to jump in the side lanes with a pad before the left one that shifts the hero to
-    // the middle, an arch to roll under, a low box, coins in the middle lane arcing over a sheep pad
-    // and a ramp (easy) or a slowing pad, a pad that puts every lane in the middle one before the
-    // lanes close, a pad where the hero balances on the single lane, a zone before the edge that
-    // locks the pause and a mission entry (medium), and a bonus slot.
+    // Humming barriers to jump in the side lanes with a pad before the left one that shifts the
+    // hero to the middle, an arch to roll under, a low box, coins in the middle lane arcing over a
+    // sheep pad and a ramp (easy) or a slowing pad, a pad that puts every lane in the middle one
+    // before the lanes close, a pad where the hero balances on the single lane, a zone before the
+    // edge that locks the pause and a mission entry (medium), and a bonus slot.
     static BlockScheme SchemePrefab(string name, SchemeDifficulty difficulty, float barrier, float arch, bool ramp)
     {
         GameObject go = Make(name);
@@ -200,6 +200,9 @@ public static partial class Scenes
         scheme.enterPoint = (int)BlockSide.S;
         scheme.difficulty = difficulty;
         SchemeObject barrierPrefab = ObstaclePrefab("Barrier", 0, 1);
+        barrierPrefab.gameObject.AddComponent<AudioSource>().clip = new AudioClip { name = "Barrier Hum" };
+        barrierPrefab.audio.loop = true;
+        barrierPrefab.gameObject.AddComponent<ObstacleSundController>();
         PointSpawner(go, "Barrier Left", barrierPrefab, ObjectMark.Obstacle, 0, barrier);
         PointSpawner(go, "Barrier Right", barrierPrefab, ObjectMark.Obstacle, 2, barrier);
         PointSpawner(go, "Shift Pad", PadPrefab<LineShifter>("Shift Pad"), ObjectMark.Obstacle, 0, barrier - 10);
@@ -370,6 +373,7 @@ public static partial class Scenes
         Make<MeshRenderer>("Shadow", heroRoot).gameObject.AddComponent<Shadow>();
         WaterDeathSplash splash = go.AddComponent<WaterDeathSplash>();
         splash.effect = Make<ParticleSystem>("Splash", heroRoot).gameObject;
+        splash.effect.AddComponent<EnableSound>().sound = SoundClip("Splash Sound", heroRoot);
         splash.effect.SetActive(false);
         WinParticles win = go.AddComponent<WinParticles>();
         win.effect = Make<ParticleSystem>("Win Particles", heroRoot).gameObject;
@@ -596,8 +600,9 @@ public static partial class Scenes
         rollBrake.stateName = "Roll";
     }
 
-    // The in-game screen over the run (states HUD and InGame) with its buttons and the swipe area
-    // that turns touches into the hero's moves; the start screen with the play button.
+    // The in-game screen over the run (states HUD and InGame) with its buttons, a marker kept over the
+    // hero and the swipe area that turns touches into the hero's moves; the start screen with the
+    // play button.
     static partial void Hud()
     {
         HUD hud = UiScreen<HUD>("HUD", "HUD", "InGame");
@@ -608,6 +613,10 @@ public static partial class Scenes
         swipe.size = new Vector2(Screen.width, Screen.height);
         swipe.depth = 10;
         swipe.pauseBtn = hud.pauseButton;
+        SceneObjectToUIPlacer marker = Element<UIView>("HeroMarker", hud, 0f, 0f).gameObject.AddComponent<SceneObjectToUIPlacer>();
+        marker.view = marker.GetComponent<UIView>();
+        marker.target = heroView;
+        marker.objCam = mainCamera;
         StartScreen start = UiScreen<StartScreen>("StartScreen", "CubeSelect");
         start.playButton = Button("Play", start, 0f, -200f);
         start.missionButton = Button("MissionsButton", start, -150f, -300f);
@@ -619,6 +628,7 @@ public static partial class Scenes
         lines.inputController = swipe;
         lines.stateController = heroStates;
         lines.swipeSound = SoundClip("Swipe", go.transform);
+        go.AddComponent<LineSwipeSound>().sound = lines.swipeSound;
         HoldInput hold = go.AddComponent<HoldInput>();
         hold.swiper = swipe;
         hold.starter = starter;

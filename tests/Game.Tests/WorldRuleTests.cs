@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -218,6 +219,21 @@ public class WorldRuleTests
             MissionTests.WaitUntil(run, () => Equals(animator.GetParameter("Balance"), true));
             Assert.Equal(0, MissionTests.HeroBlock());
             MissionTests.WaitUntil(run, () => Equals(animator.GetParameter("Balance"), false), 5);
+        }
+    }
+
+    [Fact]
+    public void TheHudsMarkerStaysOverTheHero()
+    {
+        using (Run run = WorldTests.StartRun())
+        {
+            run.Do("wait 2", "swipe left", "wait 0.5");
+            UIView marker = UnityEngine.Object.FindObjectsOfType<UIView>().First(v => v.name == "HeroMarker");
+            Assert.True(marker.onScreen);
+            Vector3 hero = Scenes.mainCamera.WorldToViewportPoint(Scenes.hero.view.position);
+            Vector3 shown = UIManager.current.camera.WorldToViewportPoint(marker.position);
+            Assert.Equal(hero.x, shown.x, 2);
+            Assert.Equal(hero.y, shown.y, 2);
         }
     }
 }
