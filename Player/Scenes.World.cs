@@ -43,11 +43,18 @@ public static partial class Scenes
         Resources.Register(blockPrefab.name, blockPrefab);
         WorldEditor editor = BuildCube();
 
+        // The sky around the cube comes from the resources, as the scene leaves it out.
+        GameObject sky = Make("Sky");
+        Make<MeshRenderer>("Dome", sky.transform).transform.localScale = Vector3.one * 1000;
+        Resources.Register(sky.name, Engine.MakePrefab(sky));
+        Make<ResourceObjectLoader>("Sky Loader").resource = sky.name;
+
         GameObject world = Make("World Resources");
         world.AddComponent<WorldBlockGenerator>().blocks = new[] { blockPrefab };
         world.AddComponent<ResourceLoader>().bundleContainer = world.AddComponent<BundleContainer>();
         world.AddComponent<PoolObjectsProvider>();
         world.AddComponent<DistanceDisablePool>();
+        world.AddComponent<BlockChangeHelper>();
         SchemeScenario scenario = world.AddComponent<SchemeScenario>();
         CyclicSequence sequence = world.AddComponent<CyclicSequence>();
         sequence.schemes = new[] { SchemeDifficulty.EASY, SchemeDifficulty.MEDIUM };
@@ -70,6 +77,16 @@ public static partial class Scenes
         missionManager = Make<MissionManager>("Missions");
         missionManager.statisitc = statistics;
         BuildMissions(blockPrefab, random);
+        // The checkpoint block gives a bonus from the start; each mission pre-pools its route's schemes.
+        BlockDependendBonusSequence checkpointBonus = Make<BlockDependendBonusSequence>("Checkpoint Bonus", world.transform);
+        checkpointBonus.priority = 1;
+        checkpointBonus.interrupt = false;
+        checkpointBonus.bonusMap = new[] { new BlockDependendBonusSequence.BonusToBlockMapElement { blockID = 0, scheme = "checkpoint_01", prefabs = random.prefabs } };
+        bonuses.AddSequence(checkpointBonus);
+        foreach (Mission mission in missionManager.missions)
+        {
+            mission.gameObject.AddComponent<SchemePrepare>().mission = mission;
+        }
 
         setup.hero = hero;
         setup.stateController = heroStates;
@@ -171,9 +188,11 @@ public static partial class Scenes
         return Engine.MakePrefab(view);
     }
 
-    // Barriers to jump in the side lanes with a pad before the left one that shifts the hero to
-    // the middle, an arch to roll under, a low box, coins in the middle lane arcing over a sheep pad
-    // and a ramp (easy) or a slowing pad (medium), and a bonus slot.
+    // Humming barriers to jump in the side lanes with a pad before the left one that shifts the
+    // hero to the middle, an arch to roll under, a low box, coins in the middle lane arcing over a
+    // sheep pad and a ramp (easy) or a slowing pad, a pad that puts every lane in the middle one
+    // before the lanes close, a pad where the hero balances on the single lane, a zone before the
+    // edge that locks the pause and a mission entry (medium), and a bonus slot.
     static BlockScheme SchemePrefab(string name, SchemeDifficulty difficulty, float barrier, float arch, bool ramp)
     {
         GameObject go = Make(name);
@@ -181,6 +200,9 @@ public static partial class Scenes
         scheme.enterPoint = (int)BlockSide.S;
         scheme.difficulty = difficulty;
         SchemeObject barrierPrefab = ObstaclePrefab("Barrier", 0, 1);
+        barrierPrefab.gameObject.AddComponent<AudioSource>().clip = new AudioClip { name = "Barrier Hum" };
+        barrierPrefab.audio.loop = true;
+        barrierPrefab.gameObject.AddComponent<ObstacleSundController>();
         PointSpawner(go, "Barrier Left", barrierPrefab, ObjectMark.Obstacle, 0, barrier);
         PointSpawner(go, "Barrier Right", barrierPrefab, ObjectMark.Obstacle, 2, barrier);
         PointSpawner(go, "Shift Pad", PadPrefab<LineShifter>("Shift Pad"), ObjectMark.Obstacle, 0, barrier - 10);
@@ -203,6 +225,23 @@ public static partial class Scenes
         else
         {
             PointSpawner(go, "Slow Pad", PadPrefab<SpeedUpdater>("Slow Pad"), ObjectMark.Obstacle, 1, 15);
+            SchemeObject funnel = PadPrefab<LineSetter>("Funnel");
+            funnel.GetComponent<BoxCollider>().size = new Vector3(4, 1, 1);
+            PointSpawner(go, "Funnel", funnel, ObjectMark.Obstacle, 1, 95);
+            SchemeObject balance = PadPrefab<AnimationForce>("Balance Pad");
+            balance.GetComponent<AnimationForce>().state = "Balance";
+            PointSpawner(go, "Balance Pad", balance, ObjectMark.Obstacle, 1, 101);
+            SchemeObject pauseLock = PadPrefab<PauseLockTrigger>("Pause Lock");
+            pauseLock.GetComponent<BoxCollider>().size = new Vector3(4, 1, 1);
+            PointSpawner(go, "Pause Lock", pauseLock, ObjectMark.Obstacle, 1, 105);
+        }
+        if (difficulty == SchemeDifficulty.MEDIUM)
+        {
+            MissionEntrySpawnDelegate entry = SpawnerOf<MissionEntrySpawnDelegate>(go, "Mission Entry", ObjectMark.Obstacle);
+            entry.prefab = PadPrefab<MissionPicker>("Mission Entry");
+            entry.prefab.GetComponent<BoxCollider>().size = new Vector3(4, 1, 1);
+            entry.missionId = "Mission3";
+            entry.length = 115;
         }
         RoadCurveBonusSpawnerDelegate coins = SpawnerOf<RoadCurveBonusSpawnerDelegate>(go, "Coins", ObjectMark.Coin);
         coins.from = arch - 40;
@@ -326,6 +365,7 @@ public static partial class Scenes
         hero.view = heroView;
         hero.attractorTarget = heroView;
         Animator animator = heroView.gameObject.AddComponent<Animator>();
+        heroView.gameObject.AddComponent<AnimatorPause>();
         GameObject body = Make<MeshRenderer>("Body", heroView).gameObject;
         body.transform.localPosition = Vector3.up;
         body.AddComponent<RootMotionCompence>();
@@ -333,6 +373,7 @@ public static partial class Scenes
         Make<MeshRenderer>("Shadow", heroRoot).gameObject.AddComponent<Shadow>();
         WaterDeathSplash splash = go.AddComponent<WaterDeathSplash>();
         splash.effect = Make<ParticleSystem>("Splash", heroRoot).gameObject;
+        splash.effect.AddComponent<EnableSound>().sound = SoundClip("Splash Sound", heroRoot);
         splash.effect.SetActive(false);
         WinParticles win = go.AddComponent<WinParticles>();
         win.effect = Make<ParticleSystem>("Win Particles", heroRoot).gameObject;
@@ -543,16 +584,15 @@ public static partial class Scenes
         statistics.movementState = movementState;
         Make<ObstacleRemover>("Obstacle Remover");
 
+        // Holding builds the bonus up; each brake takes a step off it, a bigger step off a smaller bonus.
         starter = Make<SpeedupStarter>("Speedup");
         starter.curve = speed;
-        StepSpeedup step = starter.gameObject.AddComponent<StepSpeedup>();
-        step.curve = AnimationCurve.Linear(0, 0, 1, 1);
-        starter.activeSpeedup = step;
-        TimeBreak brake = starter.gameObject.AddComponent<TimeBreak>();
+        IncreasingSpeedup increasing = starter.gameObject.AddComponent<IncreasingSpeedup>();
+        increasing.curve = AnimationCurve.Linear(0, 0, 3, 3);
+        starter.activeSpeedup = increasing;
+        StepBreak brake = starter.gameObject.AddComponent<StepBreak>();
         brake.starter = starter;
-        brake.waitingTime = 2;
-        brake.time = 1;
-        brake.curve = AnimationCurve.Linear(0, 1, 1, 0);
+        brake.stepBreak = 0.8f;
         starter.activeBreak = brake;
         StateChangeInput rollBrake = starter.gameObject.AddComponent<StateChangeInput>();
         rollBrake.starter = starter;
@@ -560,8 +600,9 @@ public static partial class Scenes
         rollBrake.stateName = "Roll";
     }
 
-    // The in-game screen over the run (states HUD and InGame) with its buttons and the swipe area
-    // that turns touches into the hero's moves; the start screen with the play button.
+    // The in-game screen over the run (states HUD and InGame) with its buttons, a marker kept over the
+    // hero and the swipe area that turns touches into the hero's moves; the start screen with the
+    // play button.
     static partial void Hud()
     {
         HUD hud = UiScreen<HUD>("HUD", "HUD", "InGame");
@@ -572,6 +613,10 @@ public static partial class Scenes
         swipe.size = new Vector2(Screen.width, Screen.height);
         swipe.depth = 10;
         swipe.pauseBtn = hud.pauseButton;
+        SceneObjectToUIPlacer marker = Element<UIView>("HeroMarker", hud, 0f, 0f).gameObject.AddComponent<SceneObjectToUIPlacer>();
+        marker.view = marker.GetComponent<UIView>();
+        marker.target = heroView;
+        marker.objCam = mainCamera;
         StartScreen start = UiScreen<StartScreen>("StartScreen", "CubeSelect");
         start.playButton = Button("Play", start, 0f, -200f);
         start.missionButton = Button("MissionsButton", start, -150f, -300f);
@@ -583,6 +628,7 @@ public static partial class Scenes
         lines.inputController = swipe;
         lines.stateController = heroStates;
         lines.swipeSound = SoundClip("Swipe", go.transform);
+        go.AddComponent<LineSwipeSound>().sound = lines.swipeSound;
         HoldInput hold = go.AddComponent<HoldInput>();
         hold.swiper = swipe;
         hold.starter = starter;
@@ -590,7 +636,6 @@ public static partial class Scenes
         doubleTap.swipeCtrl = swipe;
         doubleTap.starter = starter;
         doubleTap.isBreak = true;
-        ((StepSpeedup)starter.activeSpeedup).swiper = swipe;
     }
 
     static partial void WorldCommands(Dictionary<string, Action<Game, string>> commands)

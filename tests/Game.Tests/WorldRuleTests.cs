@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -105,6 +106,134 @@ public class WorldRuleTests
             Assert.Equal("Roll", Scenes.heroStates.activeState.name);
             hero.DealDamage(0, 1);
             Assert.Equal("Death", Scenes.heroStates.activeState.name);
+        }
+    }
+
+    [Fact]
+    public void PausingTheAppFreezesTheHerosAnimator()
+    {
+        using (Run run = WorldTests.StartRun())
+        {
+            Animator animator = Scenes.hero.view.GetComponent<Animator>();
+            run.Do("wait 1", "pause");
+            Assert.False(animator.enabled);
+            run.Do("resume");
+            Assert.True(animator.enabled);
+        }
+    }
+
+    [Fact]
+    public void ALockZoneBeforeTheEdgeDisablesThePauseButtonUntilItGoes()
+    {
+        using (Run run = MissionTests.Started(1))
+        {
+            MissionTests.Brief(run, 1);
+            run.Do("tap PlayMission");
+            UIButton pause = HUD.Find().pauseButton;
+            Assert.False(pause.disable);
+            MissionTests.WaitUntil(run, () => pause.disable);
+            Assert.Equal(0, MissionTests.HeroBlock());
+            string screen = run.Do("tap Pause", "screen");
+            Assert.Contains("button Pause (disabled)", screen);
+            Assert.DoesNotContain("state PauseScreen", screen);
+            UnityEngine.Object.FindObjectsOfType<PauseLockTrigger>()[0].gameObject.SetActive(false);
+            Assert.False(pause.disable);
+        }
+    }
+
+    [Fact]
+    public void HoldingBuildsTheSpeedUpAndEachBrakeTakesAStepOff()
+    {
+        using (Run run = WorldTests.StartRun())
+        {
+            run.Do("wait 2", "hold 1", "wait 0.6");
+            float one = SpeedCurve.additionalSpeed;
+            run.Do("hold 1", "wait 0.6");
+            float two = SpeedCurve.additionalSpeed;
+            Assert.Equal(2 * one, two, 1);
+            run.Do("doubletap", "wait 0.6");
+            Assert.Equal(two * (1 - 1 / two / 0.8f), SpeedCurve.additionalSpeed, 2);
+            run.Do("doubletap", "wait 0.6");
+            Assert.Equal(0, SpeedCurve.additionalSpeed);
+        }
+    }
+
+    [Fact]
+    public void APadBeforeTheClosingLanesPutsTheHeroInTheMiddleLane()
+    {
+        using (Run run = MissionTests.Started(1))
+        {
+            MissionTests.Brief(run, 1);
+            run.Do("tap PlayMission");
+            Movement movement = Hero.Find().movement;
+            MissionTests.WaitUntil(run, () => MissionTests.HeroBlock() == 0 && movement.absoluteDistance > 60);
+            run.Do("swipe right");
+            Assert.Equal(2, movement.line);
+            MissionTests.WaitUntil(run, () => movement.absoluteDistance > 96);
+            Assert.Equal(1, movement.line);
+        }
+    }
+
+    [Fact]
+    public void TheBonusSlotOfTheCheckpointBlockHoldsABonusFromTheMissionsStart()
+    {
+        using (Run run = MissionTests.Started(1))
+        {
+            BonusScenario.Find().bonusSequences.RemoveAll(s => s is DailyTaskBonusSequence); // the daily challenge's parts come first
+            MissionTests.Brief(run, 1);
+            run.Do("tap PlayMission", "wait 0.5");
+            BlockScheme scheme = WorldEditor.Find().GetBlockWithWorldID(0).GetComponentInChildren<SchemeManager>().currentScheme;
+            Assert.Equal("CoinBonus(Clone)", scheme.transform.Find("Bonus").GetComponent<BonusSpawnerDelegate>().instance.name);
+        }
+    }
+
+    [Fact]
+    public void AMissionEntryOnAFreeRunsMediumBlockStartsItsMission()
+    {
+        using (Run run = WorldTests.StartRun())
+        {
+            MissionTests.FaceJump(run);
+            MissionTests.WaitUntil(run, () => Scenes.missionManager.lastMission && Scenes.missionManager.lastMission.identifier == "Mission3");
+        }
+    }
+
+    [Fact]
+    public void TheSkyIsLoadedFromTheResourcesAtTheCentre()
+    {
+        using (Run run = new Run())
+        {
+            run.Do("wait 0.5");
+            GameObject sky = GameObject.Find("Sky(Clone)");
+            Assert.True(sky && sky.transform.position == Vector3.zero);
+        }
+    }
+
+    [Fact]
+    public void APadOnTheSingleLaneMakesTheHeroBalanceForAWhile()
+    {
+        using (Run run = MissionTests.Started(1))
+        {
+            MissionTests.Brief(run, 1);
+            run.Do("tap PlayMission");
+            Animator animator = Scenes.hero.view.GetComponent<Animator>();
+            MissionTests.WaitUntil(run, () => Equals(animator.GetParameter("Balance"), true));
+            Assert.Equal(0, MissionTests.HeroBlock());
+            MissionTests.WaitUntil(run, () => Equals(animator.GetParameter("Balance"), false), 5);
+        }
+    }
+
+    [Fact]
+    public void TheHudsMarkerStaysOverTheHero()
+    {
+        using (Run run = WorldTests.StartRun())
+        {
+            run.Do("wait 2", "swipe left", "wait 0.5");
+            UIView marker = UnityEngine.Object.FindObjectsOfType<UIView>().First(v => v.name == "HeroMarker");
+            Assert.True(marker.onScreen);
+            Vector3 hero = Scenes.mainCamera.WorldToViewportPoint(Scenes.hero.view.position);
+            Vector3 shown = UIManager.current.camera.WorldToViewportPoint(marker.position);
+            Assert.Equal(hero.x, shown.x, 2);
+            Assert.Equal(hero.y, shown.y, 2);
         }
     }
 }
