@@ -587,12 +587,14 @@ public static partial class Scenes
         // Holding builds the bonus up; each brake takes a step off it, a bigger step off a smaller bonus.
         starter = Make<SpeedupStarter>("Speedup");
         starter.curve = speed;
-        IncreasingSpeedup increasing = starter.gameObject.AddComponent<IncreasingSpeedup>();
-        increasing.curve = AnimationCurve.Linear(0, 0, 3, 3);
-        starter.activeSpeedup = increasing;
-        StepBreak brake = starter.gameObject.AddComponent<StepBreak>();
+        StepSpeedup step = starter.gameObject.AddComponent<StepSpeedup>();
+        step.curve = AnimationCurve.Linear(0, 0, 1, 1);
+        starter.activeSpeedup = step;
+        TimeBreak brake = starter.gameObject.AddComponent<TimeBreak>();
         brake.starter = starter;
-        brake.stepBreak = 0.8f;
+        brake.waitingTime = 2;
+        brake.time = 1;
+        brake.curve = AnimationCurve.Linear(0, 1, 1, 0);
         starter.activeBreak = brake;
         StateChangeInput rollBrake = starter.gameObject.AddComponent<StateChangeInput>();
         rollBrake.starter = starter;
@@ -636,6 +638,7 @@ public static partial class Scenes
         doubleTap.swipeCtrl = swipe;
         doubleTap.starter = starter;
         doubleTap.isBreak = true;
+        ((StepSpeedup)starter.activeSpeedup).swiper = swipe;
     }
 
     static partial void WorldCommands(Dictionary<string, Action<Game, string>> commands)

@@ -142,23 +142,6 @@ public class WorldRuleTests
     }
 
     [Fact]
-    public void HoldingBuildsTheSpeedUpAndEachBrakeTakesAStepOff()
-    {
-        using (Run run = WorldTests.StartRun())
-        {
-            run.Do("wait 2", "hold 1", "wait 0.6");
-            float one = SpeedCurve.additionalSpeed;
-            run.Do("hold 1", "wait 0.6");
-            float two = SpeedCurve.additionalSpeed;
-            Assert.Equal(2 * one, two, 1);
-            run.Do("doubletap", "wait 0.6");
-            Assert.Equal(two * (1 - 1 / two / 0.8f), SpeedCurve.additionalSpeed, 2);
-            run.Do("doubletap", "wait 0.6");
-            Assert.Equal(0, SpeedCurve.additionalSpeed);
-        }
-    }
-
-    [Fact]
     public void APadBeforeTheClosingLanesPutsTheHeroInTheMiddleLane()
     {
         using (Run run = MissionTests.Started(1))
