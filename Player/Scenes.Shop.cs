@@ -321,6 +321,9 @@ public static partial class Scenes
         string[] names = { "Red Runner", "Blue Runner", "Green Runner" };
         int[] prices = { 0, 5000, 10000 };
         roulette.characterViews = new Transform[names.Length];
+        // A holder on the hero that follows the bone of the look worn.
+        ActiveBoneFollow follow = Make<ActiveBoneFollow>("Bone Follower", hero.view);
+        follow.bones = new Transform[names.Length];
         for (int i = 0; i < names.Length; i++)
         {
             CharacterShopItem item = Item<CharacterShopItem>(names[i], names[i], items);
@@ -328,6 +331,8 @@ public static partial class Scenes
             item.purchased = i == 0;
             Priced(item, prices[i], coinsDialog, packs);
             GameObject look = Make<MeshRenderer>(names[i] + " Look", hero.view).gameObject;
+            follow.bones[i] = Make(names[i] + " Hips", look.transform).transform;
+            follow.bones[i].localPosition = Vector3.up;
             manager.characters.Add(new CharacterInfo { name = names[i], character = look, shopItem = item, purchased = i == 0 });
             roulette.characterViews[i] = Make<MeshRenderer>(names[i] + " View", roulette.transform).transform;
         }
