@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using UnityEngine;
 
@@ -603,15 +602,6 @@ public static partial class Scenes
         parts.interrupt = false;
         parts.controller = dailyTask;
         parts.bonusesToPick = Enumerable.Range(0, 3).Select(i => DailyPart(i)).ToArray();
-        // The HUD's note of the parts picked (a copy of the icon a part, the done view when all are
-        // in), hidden until shown; nothing in the game calls it yet.
-        UIDailyTaskMessage message = Element<UIDailyTaskMessage>("DailyTaskMessage", ui.GetComponentInChildren<HUD>(), 0f, 200f);
-        typeof(UIElement).GetField("visible", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(message, false);
-        message.templateView = Element<UIView>("DailyTaskIcon", message, 0f, 0f);
-        message.templateView.size = new Vector2(60f, 60f);
-        message.defaultTexture = new Texture2D(64, 64) { name = "Daily Part" };
-        message.taskCompletedView = Layer("DailyTaskDone", message, 0f, 0f, 200f, 60f);
-        message.itemViewPairs = parts.bonusesToPick.Select(p => new UIDailyTaskMessage.ItemViewPair { key = p.GetComponent<Item>(), value = new Texture2D(64, 64) { name = p.name } }).ToList();
         DailyTaskScenarioHelper helper = dailyTask.gameObject.AddComponent<DailyTaskScenarioHelper>();
         helper.scenario = bonusScenario;
         helper.sequence = parts;

@@ -630,7 +630,6 @@ public static partial class Scenes
         lines.inputController = swipe;
         lines.stateController = heroStates;
         lines.swipeSound = SoundClip("Swipe", go.transform);
-        go.AddComponent<LineSwipeSound>().sound = lines.swipeSound;
         HoldInput hold = go.AddComponent<HoldInput>();
         hold.swiper = swipe;
         hold.starter = starter;
