@@ -409,11 +409,6 @@ namespace UnityEngine
             layerWeights[layerIndex] = weight;
         }
 
-        public float GetLayerWeight(int layerIndex)
-        {
-            return layerWeights.TryGetValue(layerIndex, out float w) ? w : layerIndex == 0 ? 1f : 0f;
-        }
-
         public void CrossFade(string stateName, float transitionDuration)
         {
             currentState = stateName;

@@ -5,8 +5,6 @@ namespace UnityEngine
 {
     public struct Quaternion
     {
-        public const float kEpsilon = 1E-06f;
-
         public float x;
         public float y;
         public float z;
@@ -47,76 +45,6 @@ namespace UnityEngine
         }
 
         public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
-
-        public Vector3 eulerAngles
-        {
-            get
-            {
-                Vector3 e = MathInternal.QuaternionToEulerRad(MathInternal.NormalizeSafe(this)) * Mathf.Rad2Deg;
-                return MakePositive(e);
-            }
-            set
-            {
-                this = Euler(value);
-            }
-        }
-
-        public Quaternion normalized { get { return Normalize(this); } }
-
-        public void Set(float newX, float newY, float newZ, float newW)
-        {
-            x = newX;
-            y = newY;
-            z = newZ;
-            w = newW;
-        }
-
-        public void Normalize()
-        {
-            this = Normalize(this);
-        }
-
-        public void SetFromToRotation(Vector3 fromDirection, Vector3 toDirection)
-        {
-            this = FromToRotation(fromDirection, toDirection);
-        }
-
-        public void SetLookRotation(Vector3 view)
-        {
-            this = LookRotation(view, Vector3.up);
-        }
-
-        public void SetLookRotation(Vector3 view, Vector3 up)
-        {
-            this = LookRotation(view, up);
-        }
-
-        public void ToAngleAxis(out float angle, out Vector3 axis)
-        {
-            Quaternion q = MathInternal.NormalizeSafe(this);
-            float w = Math.Min(1f, Math.Max(-1f, q.w));
-            angle = 2f * MathF.Acos(w);
-            if (Math.Abs(angle) < 0.000001f)
-            {
-                axis = new Vector3(1f, 0f, 0f);
-            }
-            else
-            {
-                float div = 1f / MathF.Sqrt(1f - q.w * q.w);
-                axis = new Vector3(q.x * div, q.y * div, q.z * div);
-            }
-            angle *= Mathf.Rad2Deg;
-        }
-
-        public static Quaternion Normalize(Quaternion q)
-        {
-            float mag = MathF.Sqrt(Dot(q, q));
-            if (mag < Mathf.Epsilon)
-            {
-                return identity;
-            }
-            return new Quaternion(q.x / mag, q.y / mag, q.z / mag, q.w / mag);
-        }
 
         public static Quaternion Euler(float x, float y, float z)
         {
@@ -238,17 +166,6 @@ namespace UnityEngine
                     (a.w * sinaomt + tmp.w * sinat) * sinadiv);
             }
             return LerpUnclamped(a, tmp, t);
-        }
-
-        public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
-        {
-            float angle = Angle(from, to);
-            if (angle == 0f)
-            {
-                return to;
-            }
-            float t = Math.Min(1f, maxDegreesDelta / angle);
-            return SlerpUnclamped(from, to, t);
         }
 
         public static Quaternion operator *(Quaternion lhs, Quaternion rhs)

@@ -172,9 +172,7 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
@@ -200,11 +198,6 @@ namespace UnityEngine
             keyFrames.Clear();
             current = new Touch[0];
             key = KeyCode.None;
-        }
-
-        public static int pendingFrames
-        {
-            get { return Math.Max(touchFrames.Count, keyFrames.Count); }
         }
 
         public static void QueueTouch(Touch touch)
