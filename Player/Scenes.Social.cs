@@ -2,10 +2,8 @@
 // scene 1's server and request objects, the Facebook connect button, dialogs and settings button, the
 // ask-for-a-life button, the connect button of the mission screens, the friends leaderboard they show,
 // and the reserved start position of a run.
-using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Parse;
 using UnityEngine;
 
 public static partial class Scenes
@@ -23,7 +21,6 @@ public static partial class Scenes
         parse.markers = Object.FindObjectsOfType<MarkerContainer>().FirstOrDefault();
         social.AddComponent<Leaderboards>();
         social.AddComponent<RequestManager>();
-        FriendsOnServer();
 
         StartInfoReserver reserver = Make<StartInfoReserver>("StartInfoReserver");
         reserver.hero = hero;
@@ -96,25 +93,6 @@ public static partial class Scenes
         MeshRenderer photo = Make<MeshRenderer>("Photo", parent.transform);
         photo.material = new Material(Shader.Find("Unlit/Texture"));
         return photo;
-    }
-
-    // The game's server as the friends' own devices left it: each friend who plays has a record with
-    // scores on every mission (the first friend better than the second) and an empty mailbox.
-    static void FriendsOnServer()
-    {
-        int score = 900;
-        foreach (Dictionary<string, object> friend in Facebook.Graph.people.Skip(1).Where(p => p.ContainsKey("installed")))
-        {
-            score -= 300;
-            if (ParseObject.GetQuery("FB").WhereEqualTo("UserID", friend["id"]).FirstOrDefaultAsync().Result == null)
-            {
-                ParseObject record = new ParseObject("FB");
-                record["UserID"] = friend["id"];
-                record["Highscores"] = missionManager.missions.ToDictionary(m => m.identifier, m => score);
-                record["Messages"] = new string[0];
-                record.SaveAsync();
-            }
-        }
     }
 
     static partial void DescribeSocial(StringBuilder text)

@@ -7,16 +7,31 @@ namespace Facebook
 {
     public static class Graph
     {
-        public const string MeId = "100000000000000";
-
         // The user signed in on this device comes first; "installed" is only present for friends who play the game.
-        public static readonly List<Dictionary<string, object>> people = new List<Dictionary<string, object>>
+        // The people are kept in the graph's file, written with these four when it has none.
+        public static List<Dictionary<string, object>> people
         {
-            Person(MeId, "Alex", "Carter", "male", "04/12/1990", true),
-            Person("100000000000001", "Sam", "Lee", "female", "09/30/1988", true),
-            Person("100000000000002", "Kim", "Park", "female", "01/15/1995", true),
-            Person("100000000000003", "Dan", "Moss", "male", "07/02/1992", false)
-        };
+            get
+            {
+                if (!server.Data.ContainsKey("people"))
+                {
+                    server.Data["people"] = new List<object>
+                    {
+                        Person("100000000000000", "Alex", "Carter", "male", "04/12/1990", true),
+                        Person("100000000000001", "Sam", "Lee", "female", "09/30/1988", true),
+                        Person("100000000000002", "Kim", "Park", "female", "01/15/1995", true),
+                        Person("100000000000003", "Dan", "Moss", "male", "07/02/1992", false)
+                    };
+                    server.Save();
+                }
+                return server.List("people").Cast<Dictionary<string, object>>().ToList();
+            }
+        }
+
+        public static string MeId
+        {
+            get { return (string)people[0]["id"]; }
+        }
 
         internal static readonly JsonFile server = new JsonFile(".facebook.json");
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Facebook;
 using Parse;
@@ -13,16 +14,25 @@ public class SocialTests
     internal const string Sam = "100000000000001";
     internal const string Kim = "100000000000002";
 
+    // The friends' records on the server as their own devices left them: Sam's scores above Kim's.
     internal static Run Started(Run run = null)
     {
         run = run ?? new Run();
         run.Do("wait 0.5", "tap NotifyOk", "wait 0.5", "tap NotifyNo", "wait 0.5");
+        foreach (string friend in new[] { Sam, Kim }.Where(f => Record(f) == null))
+        {
+            ParseObject record = new ParseObject("FB");
+            record["UserID"] = friend;
+            record["Highscores"] = Scenes.missionManager.missions.ToDictionary(m => m.identifier, m => friend == Sam ? 600 : 300);
+            record["Messages"] = new string[0];
+            record.SaveAsync();
+        }
         return run;
     }
 
-    internal static Run LoggedIn()
+    internal static Run LoggedIn(Run run = null)
     {
-        Run run = Started();
+        run = Started(run);
         run.Do("tap Connect", "wait 0.5", "tap FacebookOk", "wait 0.5");
         Assert.True(SocialManager.IsLoggedIn());
         return run;
@@ -107,14 +117,18 @@ public class SocialTests
     [Fact]
     public void TheMissionLeaderboardListsTheFriendsScoresBestFirst()
     {
-        using (Run run = LoggedIn())
+        // A friend added to the graph's file, with his score in the server's file.
+        string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + System.Guid.NewGuid() + ".json");
+        File.WriteAllText(Path.ChangeExtension(prefs, ".facebook.json"), "{\"people\":[{\"id\":\"1\",\"first_name\":\"Alex\"},{\"id\":\"9\",\"first_name\":\"Lou\",\"installed\":true}]}");
+        File.WriteAllText(Path.ChangeExtension(prefs, ".parse.json"), "{\"FB\":[{\"objectId\":\"9\",\"UserID\":\"9\",\"Highscores\":{\"Mission0\":600}}]}");
+        using (Run run = LoggedIn(new Run(prefs)))
         {
             UserView[] rows = ShowLeaderboard(run).rows;
-            Assert.Equal(new[] { "1", "Sam", "600", "2", "Alex", "450" }, new[] { rows[0].number.text, rows[0].nameLabel.text, rows[0].score.text, rows[1].number.text, rows[1].nameLabel.text, rows[1].score.text });
+            Assert.Equal(new[] { "1", "Lou", "600", "2", "Alex", "450" }, new[] { rows[0].number.text, rows[0].nameLabel.text, rows[0].score.text, rows[1].number.text, rows[1].nameLabel.text, rows[1].score.text });
             Assert.Equal(new[] { false, true }, new[] { rows[0].mineFlag.show, rows[1].mineFlag.show });
-            Assert.Same(SocialManager.friends[Sam].photo, rows[0].photo.material.mainTexture);
+            Assert.Same(SocialManager.friends["9"].photo, rows[0].photo.material.mainTexture);
             string screen = run.Do("screen");
-            Assert.Contains("text " + rows[0].nameLabel.name + ": Sam", screen);
+            Assert.Contains("text " + rows[0].nameLabel.name + ": Lou", screen);
             Assert.Contains("button " + rows[0].chellengeButton.name, screen);
             Assert.DoesNotContain("button " + rows[1].chellengeButton.name, screen);
         }
