@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -89,10 +90,18 @@ public class RequestManager : MonoBehaviour
         {
             FBResult login = (FBResult)result;
             if (SocialManager.IsLoggedIn())
-                Sent(request, to, "success", string.Empty);
+                StartCoroutine(SentNamed(request, to));
             else
                 Login(string.IsNullOrEmpty(login.Error) ? "cancel" : "error", login.Error);
         });
+    }
+
+    // The player's name comes with the profile, after the login has answered.
+    IEnumerator SentNamed(Request request, string[] to)
+    {
+        while (string.IsNullOrEmpty(SocialManager.name))
+            yield return null;
+        Sent(request, to, "success", string.Empty);
     }
 
     void Sent(Request request, string[] to, string login, string error)

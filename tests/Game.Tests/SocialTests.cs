@@ -150,15 +150,16 @@ public class SocialTests
     }
 
     [Fact]
-    public void AskingForALifeReachesTheFriendsWhoPlay()
+    public void AskingForALifeLogsInAndReachesTheFriendsWhoPlay()
     {
-        using (Run run = LoggedIn())
+        using (Run run = Started())
         {
+            ParseObject sam = Record(Sam);
+            sam["Messages"] = new[] { new Request { type = Request.TYPE_GIFT_LIFE, senderID = Kim, senderName = "Kim" }.ToString() };
+            sam.SaveAsync();
             run.Do("tap LivesButton", "wait 0.5", "tap AskLife", "wait 0.5");
-            foreach (string friend in new[] { Sam, Kim })
-            {
-                Assert.Equal("Alex ask you to send a life", Mailbox(friend).Single().GetMessageText());
-            }
+            Assert.Equal(new[] { "Kim gifts you a live", "Alex ask you to send a life" }, Mailbox(Sam).Select(r => r.GetMessageText()));
+            Assert.Equal("Alex ask you to send a life", Mailbox(Kim).Single().GetMessageText());
         }
     }
 
