@@ -464,9 +464,7 @@ public class SocialManager
 
         if (string.IsNullOrEmpty(description))
         {
-            // Throws when no score object is found, because user stays empty and the indexer needs
-            // an existing key.
-            Debug.Log("Social: NoScoreData for user " + friends[user]);
+            Debug.Log("Social: NoScoreData for user " + user);
         }
         else
         {

@@ -194,6 +194,7 @@ public class SocialTests
     {
         using (Run run = LoggedIn())
         {
+            Assert.Contains("Social: NoScoreData for user", run.Do("gui GetScores", "wait 0.1"));
             mission.highscores = 700;
             SocialManager.SendMyHighscores();
             run.Do("wait 0.1");
