@@ -579,6 +579,9 @@ public static partial class Scenes
         MainMenu menu = UiScreen<MainMenu>("MainMenu", "CubeSelect");
         menu.cubeSelectButton = Button("Cube", menu, 0f, 100f);
         menu.settings = Button("SettingsButton", menu, 180f, 350f);
+        menu.facebook = Button("FacebookButton", menu, -180f, 200f);
+        menu.messages = Button("MessagesButton", menu, -180f, 200f);
+        menu.character = Button("CharacterButton", menu, 180f, -100f);
         DilyMisisonMainMenuBtn gift = Button("DailyGift", menu, -150f, -200f).gameObject.AddComponent<DilyMisisonMainMenuBtn>();
         gift.btn = gift.GetComponent<UIButton>();
         gift.timer = Text("DailyGiftTimer", gift, 0f, -40f);

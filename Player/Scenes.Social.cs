@@ -43,6 +43,7 @@ public static partial class Scenes
         UIButton settingsFacebook = ui.GetComponentsInChildren<SettingsDialog>(true)[0].facebook;
         FacebookButtons buttons = settingsFacebook.gameObject.AddComponent<FacebookButtons>();
         buttons.settingsButton = settingsFacebook;
+        buttons.loginButton = ui.GetComponentsInChildren<MainMenu>(true)[0].facebook;
         Text("Lable", settingsFacebook, 0f, 0f);
         Text("Lable2", settingsFacebook, 0f, -30f);
         buttons.settingsButtonLableLogin = "Settings.Facebook.Login";

@@ -16,6 +16,9 @@ public class FacebookButtons : MonoBehaviour {
 	void Start () {
 		settingsButton.onClicked += HandleLogoutButtononClicked;
 		settingsButton.onShow += HandleSettingsButtononShow;
+		if (loginButton) {
+			loginButton.onClicked += HandleLoginButtononClicked;
+		}
 
 		ChangeSettingsButtonContent ();
 	}

@@ -65,9 +65,9 @@ public class MainMenu : UIController
 	void Update ()
 	{
 		if (view.show && facebook) {
-			// The facebook button shows only after social data loads; messages appear when
+			// The facebook button shows until social data loads; messages appear when
 			// facebook is hidden or its object is inactive.
-			facebook.show = SocialManager.isLoaded;
+			facebook.show = !SocialManager.isLoaded;
 			messages.show = !facebook.show || !facebook.gameObject.activeSelf;
 		}
 	}

@@ -58,12 +58,13 @@ public class SocialTests
     {
         using (Run run = Started())
         {
-            Assert.Contains("facebook: logged out", run.Do("screen"));
-            string screen = run.Do("tap Connect", "screen");
+            Assert.Contains("button FacebookButton", run.Do("screen"));
+            string screen = run.Do("tap FacebookButton", "screen");
             Assert.Contains("Closing dialog FacebookLoading", screen);
             Assert.Contains("state CubeSelect + FBSuccessLogin", screen);
             Assert.Contains("facebook: Alex (100000000000000), friends Sam (photo), Kim (photo)\n", screen.Replace("\r", ""));
-            Assert.DoesNotContain("button Connect", run.Do("tap FacebookOk", "wait 0.5", "screen"));
+            Assert.Contains("button MessagesButton", run.Do("tap FacebookOk", "wait 0.5", "screen"));
+            Assert.DoesNotContain("button FacebookButton", run.Do("screen"));
         }
     }
 
@@ -94,7 +95,7 @@ public class SocialTests
             Assert.Contains("text Lable: Log out of Facebook", run.Do("wait 0.5", "screen"));
             string screen = run.Do("tap Facebook", "wait 0.5", "screen");
             Assert.Contains("facebook: logged out", screen);
-            Assert.Contains("button Connect", screen);
+            Assert.Contains("button FacebookButton", screen);
             Assert.Empty(SocialManager.friends);
             Assert.Equal(0, PlayerPrefs.GetInt("SocialNetwork", -1));
         }
