@@ -79,6 +79,8 @@ public static partial class Scenes
         obstacles.obstacleInfos = missionManager.missions.Select(m => new ObstaclePreview.ObstacleInfo { texture = new Texture2D(256, 256) { name = m.identifier + " obstacles" }, missions = new[] { m.identifier } }).ToArray();
         UIBackButtonController magicBox = UiScreen<UIBackButtonController>("MagicBoxScreen", "MagicBoxScreen");
         magicBox.back = Button("Back", magicBox, 0f, -350f);
+        UIBackButtonController trophiesBack = UiScreen<UIBackButtonController>("TrophiesBackPanel", "Trophies");
+        trophiesBack.back = Button("TrophiesBack", trophiesBack, -200f, 380f);
 
         SettingsDialog settings = UiDialog<SettingsDialog>("SettingsDialog", "Settings");
         settings.close = Button("Close", settings, 180f, 300f);

@@ -58,7 +58,7 @@ public class UiTests
             Assert.Contains("button Play", menu);
             Assert.Contains("text MissionsDone: 0/5", menu);
             Assert.Contains("state Trophies", run.Do("tap TrophiesButton", "screen"));
-            Scenes.ui.Back();
+            run.Do("tap TrophiesBack");
             Assert.Contains("state HUD", run.Do("wait 0.1", "tap Play", "screen"));
         }
     }
