@@ -180,7 +180,7 @@ public static partial class Scenes
         Material row = new Material(Shader.Find("Unlit/Texture"));
         for (int i = 0; i < 8; i++)
         {
-            Text("Score" + (i + 1), list, 0f, 80f - 50f * i, (i + 1) + ". " + (1000 - 100 * i)).gameObject.AddComponent<MeshRenderer>().sharedMaterial = row;
+            Text("Score" + (i + 1), list, 0f, 80f - 50f * i).gameObject.AddComponent<MeshRenderer>().sharedMaterial = row;
         }
         ScrollHelper clip = register.pages[0].gameObject.AddComponent<ScrollHelper>();
         clip.shader = Shader.Find("Custom/Clipped");
