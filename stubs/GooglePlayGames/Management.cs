@@ -24,6 +24,7 @@ namespace UnityEngine
             }
             string id = reset.Groups[1].Value;
             bool occurred = reported.Remove(id);
+            service.Save();
             return "{\"kind\":\"gamesManagement#achievementResetResponse\",\"definitionId\":\"" + id + "\",\"currentState\":\"REVEALED\",\"updateOccurred\":" + (occurred ? "true" : "false") + "}";
         }
     }

@@ -41,7 +41,6 @@ namespace UnityEngine
             live.Clear();
             scripts = null;
             posted.Clear();
-            Social.Reset();
             loading = false;
             pendingLoad = null;
             pendingLevel = -1;

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using MiniJSON;
 using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine.SocialPlatforms
@@ -24,7 +25,8 @@ namespace UnityEngine.SocialPlatforms
 
 namespace UnityEngine
 {
-    // Progress is in percent, as in Unity: an achievement is completed at 100.
+    // Progress is in percent, as in Unity: an achievement is completed at 100. The sign-in is kept on the
+    // device (PlayerPrefs), the service's progress in a file beside the PlayerPrefs file.
     public static partial class Social
     {
         sealed class LocalUser : ILocalUser
@@ -39,13 +41,16 @@ namespace UnityEngine
                 get { return authenticated ? "Local Player" : ""; }
             }
 
-            public bool authenticated { get; set; }
+            public bool authenticated
+            {
+                get { return PlayerPrefs.GetInt(SignInKey, 0) == 1; }
+            }
 
             public void Authenticate(Action<bool> callback)
             {
                 Engine.Post(() =>
                 {
-                    authenticated = true;
+                    PlayerPrefs.SetInt(SignInKey, 1);
                     callback?.Invoke(true);
                 });
             }
@@ -62,13 +67,13 @@ namespace UnityEngine
             }
         }
 
+        const string SignInKey = "Social.SignedIn";
         static readonly LocalUser user = new LocalUser();
-        static readonly Dictionary<string, double> reported = new Dictionary<string, double>();
+        static readonly JsonFile service = new JsonFile(".playgames.json");
 
-        internal static void Reset()
+        static Dictionary<string, object> reported
         {
-            user.authenticated = false;
-            reported.Clear();
+            get { return service.Data; }
         }
 
         public static ILocalUser localUser
@@ -82,16 +87,17 @@ namespace UnityEngine
             bool ok = user.authenticated;
             if (ok)
             {
-                double old;
+                object old;
                 reported.TryGetValue(achievementID, out old);
-                reported[achievementID] = Math.Max(old, progress);
+                reported[achievementID] = Math.Max(Convert.ToDouble(old), progress);
+                service.Save();
             }
             Engine.Post(() => callback?.Invoke(ok));
         }
 
         public static void LoadAchievements(Action<IAchievement[]> callback)
         {
-            IAchievement[] all = reported.Select(p => (IAchievement)new Achievement { id = p.Key, percentCompleted = p.Value }).ToArray();
+            IAchievement[] all = reported.Select(p => (IAchievement)new Achievement { id = p.Key, percentCompleted = Convert.ToDouble(p.Value) }).ToArray();
             Engine.Post(() => callback?.Invoke(user.authenticated ? all : new IAchievement[0]));
         }
 
@@ -102,7 +108,7 @@ namespace UnityEngine
                 Debug.LogError("Social: ShowAchievementsUI can only be called after authentication.");
                 return;
             }
-            Debug.Log("Social: achievements UI shows " + reported.Count + " achievements, " + reported.Count(p => p.Value >= 100) + " completed");
+            Debug.Log("Social: achievements UI shows " + reported.Count + " achievements, " + reported.Count(p => Convert.ToDouble(p.Value) >= 100) + " completed");
         }
     }
 }

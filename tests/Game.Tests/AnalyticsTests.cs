@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
@@ -10,9 +11,9 @@ using Xunit;
 public class AnalyticsTests
 {
     // Scene 1 started, the notification question already answered.
-    internal static Run Started(int coins = 0)
+    internal static Run Started(int coins = 0, string prefs = null)
     {
-        Run run = new Run();
+        Run run = new Run(prefs);
         PlayerPrefs.SetInt("CoinsTotal", coins);
         PlayerPrefs.SetInt("Shown", 1);
         NotificationManager.TurnOn();
@@ -144,16 +145,14 @@ public class AnalyticsTests
     }
 
     [Fact]
-    public void TheServicesAchievementStateRaisesTheLocalOne()
+    public void TheServicesAchievementStateRaisesTheLocalOneAtSignIn()
     {
-        using (Run run = Started())
+        // The service's file kept from an earlier install, the device's PlayerPrefs new.
+        string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
+        File.WriteAllText(Path.ChangeExtension(prefs, ".playgames.json"), "{\"achievement_first_mission\":100,\"achievement_coins_50\":30}");
+        using (Run run = Started(0, prefs))
         {
-            PlayServicesController.ConnectOrShowAchivements();
-            run.Do("wait 0.1");
-            Social.ReportProgress("achievement_first_mission", 100, null);
-            Social.ReportProgress("achievement_coins_50", 30, null);
-            run.Do("wait 0.05");
-            Scenes.achievements.UpdateAchivements(OnService(run));
+            run.Do("tap TrophiesButton", "tap GoogleConnect", "wait 0.1");
             Assert.Equal(1f, Achievement("achievement_first_mission").progress);
             Assert.Equal(0.3f, Achievement("achievement_coins_50").progress, 3);
             Assert.Equal(0f, Achievement("achievement_coins_5").progress);
