@@ -1,7 +1,9 @@
 // Analytics, ads and achievements as the scenes hold them: scene 0's services that live on (the
 // Flurry and Zalroro listeners, billing and ads), scene 1's run statistics, tutorial funnel,
 // achievements and the Google connect button on the trophies screen.
+using System;
 using System.Globalization;
+using System.IO;
 using System.Text;
 using UnityEngine;
 
@@ -38,6 +40,7 @@ public static partial class Scenes
         moreCoins.prevAchievement = coins;
         moreCoins.prevProgress = 0.1f;
         achievements.achivements = new[] { first, coins, moreCoins };
+        achievements.achievemtsData = new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "Achievements.csv")));
 
         googlePlay = UiScreen<UIController>("GooglePlay", "Trophies");
         UIButton connect = Button("GoogleConnect", googlePlay, 0f, -350f);

@@ -44,14 +44,8 @@ public static partial class Scenes
 
         foreach (Mission mission in missionManager.missions)
         {
-            if (mission.GetComponent<BlockIdDependendSequence>())
-            {
-                mission.GetComponent<BlockIdDependendSequence>().data = DataFile("TextFiles/MissionsData/" + mission.name + "_SchemeData.txt");
-            }
-            if (mission.GetComponent<MissionProgress>())
-            {
-                mission.GetComponent<MissionProgress>().data = DataFile(mission.identifier + "_ProgressData.txt");
-            }
+            mission.GetComponent<BlockIdDependendSequence>().data = DataFile("TextFiles/MissionsData/" + mission.name + "_SchemeData.txt");
+            mission.GetComponent<MissionProgress>().data = DataFile(mission.identifier + "_ProgressData.txt");
         }
         // The mission checker writes into the project's folder: it is there when the Player runs in one.
         if (Directory.Exists("Assets/TextFiles/MissionsChecker"))
@@ -60,11 +54,11 @@ public static partial class Scenes
         }
     }
 
-    // A design data file of the project, shipped beside the Player where the code names it (Assets/...).
+    // A design data file of the project, in the current folder's Assets where the design tools write it.
     static TextAsset DataFile(string path)
     {
-        string file = Path.Combine(AppContext.BaseDirectory, "Assets", path);
-        return File.Exists(file) ? new TextAsset(File.ReadAllText(file)) { name = Path.GetFileNameWithoutExtension(file) } : null;
+        string file = Path.Combine("Assets", path);
+        return File.Exists(file) ? new TextAsset(File.ReadAllText(file)) : null;
     }
 
     static partial void ToolCommands(Dictionary<string, Action<Game, string>> commands)

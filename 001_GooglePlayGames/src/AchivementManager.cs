@@ -32,7 +32,7 @@ public class AchivementManager : MonoBehaviour
                 var achivementObj = new GameObject(string.Format("achievement{0}_{1}", counter, achivementId));
                 var achivement = achivementObj.AddComponent<Achivement>();
                 achivement.achivementId = description;
-                achivementObj.AddComponent<CountTask>();
+                achivement.task = achivementObj.AddComponent<CountTask>();
                 achivementObj.transform.parent = this.transform;
             }
         }

@@ -14,7 +14,7 @@ public class Task : MonoBehaviour
 
 	public bool failed;
 
-	public string description;
+	public string description = string.Empty;
 
 	public string initialDescription;
 

@@ -172,6 +172,39 @@ public class ToolTests
             Assert.True(Scenes.hero.shielded);
             Assert.Equal(0, Scenes.lives.lives);
             Assert.Same(Scenes.hero.movement, Resources.FindObjectsOfTypeAll<AcrossMovingObstacle>()[0].target);
+            run.Do("menu Achievements GenerateAchievements", "wait 0.1");
+            Achivement[] generated = Scenes.achievements.achivements.Skip(3).ToArray();
+            Assert.Equal(new[] { "achievement_first_mission", "achievement_coins_5", "achievement_coins_50" }, generated.Select(a => a.achivementId));
+            Assert.All(generated, a => Assert.IsType<CountTask>(a.task));
+            Assert.DoesNotContain("Exception", run.Log);
+        }
+    }
+
+    // The mission's route table saved, a row added to the file by hand, loaded and saved again.
+    [Fact]
+    public void TheMissionDataFilesKeepARowAddedByHand()
+    {
+        string folder = Environment.CurrentDirectory;
+        Environment.CurrentDirectory = Directory.CreateTempSubdirectory().FullName;
+        try
+        {
+            string table = "Assets/TextFiles/MissionsData/Mission1_SchemeData.txt";
+            Directory.CreateDirectory(Path.GetDirectoryName(table));
+            using (Run run = new Run())
+            {
+                run.Do("wait 0.1", "menu Mission1 SaveData");
+            }
+            File.AppendAllText(table, "4\tmedium_01\tMEDIUM\tMission1\n");
+            using (Run run = new Run())
+            {
+                run.Do("wait 0.1", "menu Mission1 LoadData", "menu Mission1 SaveData", "menu Mission1 GenerateEmptyData");
+            }
+            Assert.EndsWith("5\teasy_01\tEASY\tMission1\n4\tmedium_01\tMEDIUM\tMission1\n", File.ReadAllText(table));
+            Assert.EndsWith("4\tmedium_01\t0\n", File.ReadAllText("Assets/Mission1_ProgressData.txt"));
+        }
+        finally
+        {
+            Environment.CurrentDirectory = folder;
         }
     }
 
