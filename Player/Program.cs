@@ -76,6 +76,10 @@ public class Game
         {
             text.AppendLine("gui " + drawn);
         }
+        foreach (Material drawn in Graphics.drawn)
+        {
+            text.AppendLine("image effect " + drawn.shader.name);
+        }
         return text.ToString();
     }
 }

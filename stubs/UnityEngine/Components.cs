@@ -591,8 +591,12 @@ namespace UnityEngine
 
     public static class Graphics
     {
+        // The materials the image effects drew with in the last frame.
+        public static List<Material> drawn { get; } = new List<Material>();
+
         public static void Blit(Texture source, RenderTexture dest, Material mat)
         {
+            drawn.Add(mat);
         }
     }
 }

@@ -462,6 +462,7 @@ namespace UnityEngine
                 }
             }
             Broadcast("LateUpdate");
+            Render();
             GUI.BeginFrame();
             Broadcast("OnGUI");
             while (destroyQueue.Count > 0)
@@ -477,6 +478,16 @@ namespace UnityEngine
             else if (pendingLevel >= 0)
             {
                 DoLoad();
+            }
+        }
+
+        // Each enabled camera renders: the enabled scripts on it get OnRenderImage, as image effects do.
+        static void Render()
+        {
+            Graphics.drawn.Clear();
+            foreach (MonoBehaviour m in LiveScripts(false).Where(m => m.gameObject.GetComponents<Camera>().Any(live.Contains)).ToList())
+            {
+                Messages.Call(m, "OnRenderImage", new RenderTexture(), null);
             }
         }
 
@@ -539,6 +550,26 @@ namespace UnityEngine
                 Type p = parameters[0].ParameterType;
                 args = new object[] { value == null || value == NoValue ? (p.IsValueType ? Activator.CreateInstance(p) : null) : value };
             }
+            Invoke(m, c, args);
+            return true;
+        }
+
+        // A message with two arguments (OnRenderImage).
+        internal static void Call(Component c, string name, object first, object second)
+        {
+            for (Type t = c.GetType(); t != null; t = t.BaseType)
+            {
+                MethodInfo m = t.GetMethods(Flags).FirstOrDefault(x => x.Name == name && x.GetParameters().Length == 2);
+                if (m != null)
+                {
+                    Invoke(m, c, new[] { first, second });
+                    return;
+                }
+            }
+        }
+
+        static void Invoke(MethodInfo m, Component c, object[] args)
+        {
             try
             {
                 m.Invoke(c, args);
@@ -549,7 +580,6 @@ namespace UnityEngine
                 string where = inner.StackTrace == null ? "" : inner.StackTrace.Split('\n')[0].Trim();
                 Debug.LogError(inner.GetType().Name + ": " + inner.Message + " " + where);
             }
-            return true;
         }
 
         static bool Deliver(GameObject go, string name, object value)

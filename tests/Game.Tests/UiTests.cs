@@ -39,8 +39,9 @@ public class UiTests
             NotificationManager.TurnOn();
             run.Do("wait 1");
             Assert.Equal(66.67f, Named<Camera>("CubeCamera").fieldOfView, 2);
+            Assert.Contains("image effect Hidden/Sepiatone Effect", run.Do("screen"));
             Camera camera = UIManager.current.camera;
-            run.Do("tap Play", "wait 1");
+            Assert.DoesNotContain("image effect", run.Do("tap Play", "wait 1", "screen"));
             Assert.Equal(RenderingPath.VertexLit, camera.renderingPath);
             run.Do("tap Pause");
             Assert.Equal(RenderingPath.Forward, camera.renderingPath);
