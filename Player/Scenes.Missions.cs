@@ -21,6 +21,7 @@ public static partial class Scenes
     static Transform tutorialSteps;
     static Transform[] cubeFaces;
     static RotateToMarker cubeRotator;
+    static UIView finishedTasks;
 
     // The missions in play order, the tutorial first; sprints are won at the last block of their
     // route, escapes by outrunning the chaser. Built with the world, before the screens that list
@@ -411,11 +412,30 @@ public static partial class Scenes
         finished.menuButton = Button("Menu", finished, -180f, -380f);
         finished.restart = Button("Replay", finished, 0f, -380f);
         finished.next = Button("PlayNext", finished, 180f, -380f);
+        // The task rows scale in once the finish animation has played.
+        finishedTasks = Element<UIView>("FinishedTasks", finished, 0f, 0f);
+        AspectedScaleAnimatin scaleIn = finishedTasks.gameObject.AddComponent<AspectedScaleAnimatin>();
+        scaleIn.view = finished.view;
+        scaleIn.scaleCurve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
         finished.taskViews = Enumerable.Range(1, 3).Select(i => new MissionFinishedDialog.TaskView
         {
-            label = Text("FinishedTask" + i, finished, -50f, 140f - 40f * i),
-            indicator = At(Indicator("FinishedTask" + i + "State", finished, "-", "done"), 150f, 140f - 40f * i)
+            label = Text("FinishedTask" + i, finishedTasks, -50f, 140f - 40f * i),
+            indicator = At(Indicator("FinishedTask" + i + "State", finishedTasks, "-", "done"), 150f, 140f - 40f * i)
         }).ToArray();
+        // A completed task's bonus flies as coins from its reward over to the coins won.
+        GameObject coin = Engine.MakePrefab(Make<MeshRenderer>("FlyingCoin").gameObject);
+        Transform arc = Make("CoinsArc", results.transform).transform;
+        arc.localPosition = new Vector3(100f, 300f, 0f);
+        foreach (TaskInfoView task in results.taskViews)
+        {
+            task.movingObjectAnim = task.gameObject.AddComponent<MovingObjectsAnimation>();
+            task.movingObjectAnim.startPoint = task.reward.transform;
+            task.movingObjectAnim.middlePoint = arc;
+            task.movingObjectAnim.endPoint = results.coins.transform;
+            task.movingObjectAnim.objectSpawn = new Interval(0.05f, 0.1f);
+            task.movingObjectAnim.objectSample = coin;
+            task.movingObjectAnim.lifetime = 0.5f;
+        }
         UIBackButtonController last = UiScreen<UIBackButtonController>("LastMission", "LastMission");
         Text("LastMissionText", last, 0f, 100f, "Every mission is done");
         last.back = Button("LastBack", last, 0f, -100f);
@@ -677,6 +697,11 @@ public static partial class Scenes
             Transform face = cubeFaces.FirstOrDefault(f => f.GetComponent<MarkersHide>().isShown);
             text.AppendLine(string.Format(CultureInfo.InvariantCulture, "cube: {0} face shown, route {1:0.00}", face ? face.name : "no", cubeRoute.routeMaterial.GetFloat("_Progress")));
             text.AppendLine("markers: " + string.Join(", ", markers.markers.Select(m => m.mission.identifier + (m.locked.activeSelf ? " locked" : m.mission.raiting > 0 ? " " + new string('*', m.mission.raiting) : " open") + (markers.currentMarker.transform.parent == m.transform ? " (next)" : "") + (dailyMission.presentMarker.activeSelf && dailyMission.presentMarker.transform.parent == m.transform ? " (gift)" : ""))));
+        }
+        if (finishedTasks.onScreen)
+        {
+            text.AppendLine(string.Format(CultureInfo.InvariantCulture, "results: tasks at scale {0:0.00}, coins flying at {1}", finishedTasks.transform.localScale.x,
+                string.Join(" ", UnityEngine.Object.FindObjectsOfType<MeshRenderer>().Where(r => r.name == "FlyingCoin(Clone)").Select(r => r.transform.position))));
         }
         text.AppendLine("daily gift: " + (dailyMission.missionAvailable ? "available" : "next in " + dailyMission.timeToNextDailyMissoin) + ", streak " + dailyMission.dailyProgress
             + "; daily challenge: " + dailyTask.completedParts.Count(p => p) + "/3 parts");

@@ -232,7 +232,19 @@ public class MissionTests
     {
         using (Run run = Started(1))
         {
-            string finished = Finished(run, 1);
+            Brief(run, 1);
+            run.Do("tap PlayMission", "wait 1");
+            MissionAt(1).EndMission(true);
+            WaitUntil(run, () => State == "MissionFinished");
+            Transform rows = Named<UIView>("FinishedTasks").transform;
+            Assert.Equal(0f, rows.localScale.x);
+            WaitUntil(run, () => UnityEngine.Object.FindObjectsOfType<MeshRenderer>().Any(r => r.name == "FlyingCoin(Clone)"));
+            Transform coin = UnityEngine.Object.FindObjectsOfType<MeshRenderer>().First(r => r.name == "FlyingCoin(Clone)").transform;
+            Vector3 from = coin.position;
+            run.Do("wait 0.1");
+            Assert.NotEqual(from, coin.position);
+            string finished = Results(run);
+            WaitUntil(run, () => rows.localScale.x == 1f, 1);
             Assert.Contains("text FinishedTask3: Hits allowed: 0", finished);
             Assert.Contains("text FinishedTask3State: done", finished);
             run.Do("tap Replay", "wait 0.5");
