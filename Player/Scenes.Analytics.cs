@@ -26,10 +26,7 @@ public static partial class Scenes
         Make<StatisticCollector>("Statistic Collector");
         // The tutorial is the first mission; its funnel reports the mission's progress.
         Mission tutorial = missionManager.missions[0];
-        if (tutorial.GetComponent<MissionProgress>())
-        {
-            tutorial.gameObject.AddComponent<TutorialAnalytics>().mission = tutorial;
-        }
+        tutorial.gameObject.AddComponent<TutorialAnalytics>().mission = tutorial;
 
         achievements = Make<AchivementManager>("Achievements");
         Achivement first = Achievement<MissionCompleteEvent>("achievement_first_mission", "Finish the first mission", 0);

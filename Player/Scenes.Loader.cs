@@ -3,7 +3,7 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-    static partial void LoaderScreen(ref bool loader)
+    static partial void LoaderScreen()
     {
         Make<EtceteraActionManager>("EtceteraActionManager");
         Loader loading = Make<Loader>("Loader");
@@ -20,6 +20,5 @@ public static partial class Scenes
             t.Remove();
             loading.Load();
         };
-        loader = true;
     }
 }

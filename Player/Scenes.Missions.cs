@@ -294,18 +294,11 @@ public static partial class Scenes
     static partial void Missions()
     {
         Make<CheckPointInfo>("Checkpoint Info");
-        Make<FastMissionEdd>("Fast Mission End");
-        ConsumableShopItem boost = UnityEngine.Object.FindObjectsOfType<ConsumableShopItem>().FirstOrDefault(i => i.name == "Boost");
-        if (boost)
-        {
-            ItemCounRequirement require = missionManager.missions[4].GetComponentInChildren<TaskManager>().tasks[2].gameObject.AddComponent<ItemCounRequirement>();
-            require.item = boost;
-            require.count = 1;
-            require.text = "Buy a boost in the shop";
-            require.GetComponent<Task>().requirements = new TaskRequirement[] { require };
-        }
-        Mission shopping = missionManager.missions[4];
-        shopping.onStart += m => ShopTasks(shopping.GetComponentInChildren<TaskManager>().tasks);
+        ItemCounRequirement require = missionManager.missions[4].GetComponentInChildren<TaskManager>().tasks[2].gameObject.AddComponent<ItemCounRequirement>();
+        require.item = boostItem;
+        require.count = 1;
+        require.text = "Buy a boost in the shop";
+        require.GetComponent<Task>().requirements = new TaskRequirement[] { require };
         TutorialHud();
         MissionScreens();
         MenuCube();
@@ -313,14 +306,9 @@ public static partial class Scenes
     }
 
     // The boost escape's shop tasks: three purchases (a boost, a power-up level, a runner), every
-    // power-up maxed out. The shop's items come after the missions in the scene: the tasks take
-    // them when their mission first starts, before they wake.
+    // power-up maxed out; wired by the shop, whose items come after the missions in the scene.
     static void ShopTasks(Task[] tasks)
     {
-        if (tasks[1].GetComponent<AllUpgradesEvent>())
-        {
-            return;
-        }
         GameObject buys = tasks[0].gameObject;
         buys.AddComponent<ConsumablePurchaseEvent>().item = boostItem;
         foreach (UpgradeableShopItem item in powerups)
@@ -645,13 +633,10 @@ public static partial class Scenes
         }).ToArray();
         challenge.daily = At(Indicator("ChallengeDay", challenge, "day 1", "day 2", "day 3"), 0f, -370f);
         GameObject bar = GameObject.Find("DailyTaskBar");
-        if (bar)
-        {
-            DailyTaskView barView = bar.AddComponent<DailyTaskView>();
-            barView.bar = bar.GetComponent<UIFadingBar>();
-            barView.globalState = Indicator("DailyTaskDone", barView.bar, "", "done");
-            barView.itemsStates = Enumerable.Range(1, 3).Select(i => Indicator("DailyTaskPart" + i, barView.bar, "", "+")).ToArray();
-        }
+        DailyTaskView barView = bar.AddComponent<DailyTaskView>();
+        barView.bar = bar.GetComponent<UIFadingBar>();
+        barView.globalState = Indicator("DailyTaskDone", barView.bar, "", "done");
+        barView.itemsStates = Enumerable.Range(1, 3).Select(i => Indicator("DailyTaskPart" + i, barView.bar, "", "+")).ToArray();
     }
 
     // A pickup on the road's bonus slot: a trigger the hero sets off.

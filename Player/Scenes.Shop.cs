@@ -66,18 +66,13 @@ public static partial class Scenes
         {
             gameOver.shopPacks.AddRange(cloverPacks);
         }
-
-        // Until scene 0's services (which hold the billing) are in the build.
-        if (!UnityEngine.Object.FindObjectsOfType<AndroidBillingManager>().Any())
-        {
-            Make<AndroidBillingManager>("Billing");
-        }
         ShopScreen();
         ListShop(items);
         Balance();
         Lives();
         TopBar(shieldDialog);
         Characters(items, coins);
+        ShopTasks(missionManager.missions[4].GetComponentInChildren<TaskManager>().tasks);
     }
 
     static T Item<T>(string name, string itemName, Transform parent) where T : ShopItemBase

@@ -27,7 +27,6 @@ public static partial class Scenes
 
         StartInfoReserver reserver = Make<StartInfoReserver>("StartInfoReserver");
         reserver.hero = hero;
-        reserver.cameraController = Object.FindObjectsOfType<CameraController>().FirstOrDefault();
         reserver.info = new StartInfo();
 
         UIController panel = UiScreen<UIController>("FacebookPanel", "CubeSelect");

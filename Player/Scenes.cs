@@ -29,16 +29,11 @@ public static partial class Scenes
     {
         LoaderServices();
         Preloader();
-        bool loader = false;
-        LoaderScreen(ref loader);
-        if (!loader)
-        {
-            Application.LoadLevelAsync(1);
-        }
+        LoaderScreen();
     }
 
     // Scene 1: the Initializer first, its Initialize components beside it (added by World() in the
-    // order of jobs.md A.1), then the rest.
+    // order they set the world up, from the block prefabs to the hero's first block), then the rest.
     public static void BuildGame()
     {
         GameObject initializer = Make("Initializer");
@@ -56,7 +51,7 @@ public static partial class Scenes
 
     static partial void LoaderServices();
     static partial void Preloader();
-    static partial void LoaderScreen(ref bool loader);
+    static partial void LoaderScreen();
     static partial void World();
     static partial void Ui();
     static partial void Hud();

@@ -5,7 +5,7 @@ using UnityEngine.SocialPlatforms;
 using Xunit;
 
 /// <summary>
-/// Analytics, ads, achievements and the rate-me prompt (jobs L1-L6, M1, O1-O3, N5) through the Player's scenes.
+/// Analytics, ads, achievements and the rate-me prompt through the Player's scenes.
 /// </summary>
 public class AnalyticsTests
 {

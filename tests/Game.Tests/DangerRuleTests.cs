@@ -5,7 +5,7 @@ using Xunit;
 /// <summary>
 /// The rules damage, revival and buffs rest on: the shield and the edge, off-centre hits,
 /// invincibility, the revive price, buff time standing still, the pot's arcs; the buff effects, the
-/// mine's blast and the magic box (jobs E2, D2, E7).
+/// mine's blast and the magic box.
 /// </summary>
 public class DangerRuleTests
 {

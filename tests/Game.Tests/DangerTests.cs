@@ -4,8 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Obstacles, damage, death and revival, pickups and buffs (jobs D1-D7, E1-E7) through the
-/// Player's scene 1.
+/// Obstacles, damage, death and revival, pickups and buffs through the Player's scene 1.
 /// </summary>
 public class DangerTests
 {

@@ -4,8 +4,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Missions and tasks, the daily gift and challenge, the tutorial and the language file (jobs F1-F12,
-/// G1-G4, P1-P4, N6) through the Player's scene 1.
+/// Missions and tasks, the daily gift and challenge, the tutorial and the language file through the
+/// Player's scene 1.
 /// </summary>
 public class MissionTests
 {

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The shop, currencies, billing, characters (jobs H1-H10) and lives (I1-I4) through the Player's scene 1.
+/// The shop, currencies, billing, characters and lives through the Player's scene 1.
 /// </summary>
 public class ShopTests
 {

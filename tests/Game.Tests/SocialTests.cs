@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The social layer and the server (jobs J1-J9, K1-K4) and the resumed run (R3) through the Player's scenes.
+/// The social layer (Facebook, friends, leaderboards, requests), the server and the resumed run through the Player's scenes.
 /// </summary>
 public class SocialTests
 {

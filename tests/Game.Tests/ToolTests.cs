@@ -6,8 +6,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The editor's tools and the debug panels (jobs S1-S6, T1-T6) through the Player's commands
-/// menu, gui, gizmos and screen.
+/// The editor's tools and the debug panels through the Player's commands menu, gui, gizmos and
+/// screen.
 /// </summary>
 public class ToolTests
 {

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The world and the run (jobs B1-B7, C1-C8, C10-C13) through the Player's scene 1.
+/// The world and the run through the Player's scene 1.
 /// </summary>
 public class WorldTests
 {
