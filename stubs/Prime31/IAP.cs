@@ -25,8 +25,10 @@ public static class IAP
         payNext = true;
     }
 
+    // Each game's billing starts unpaid, whatever a test asked before it.
     public static void init(string androidPublicKey)
     {
+        payNext = false;
         Debug.Log("IAP: billing service connected");
     }
 

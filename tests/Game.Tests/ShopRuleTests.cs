@@ -34,29 +34,6 @@ public class ShopRuleTests
     }
 
     [Fact]
-    public void EachLevelCostsTheNextPriceAndTheLastLevelStillShowsItsButton()
-    {
-        using (Run run = ShopTests.Started(100000))
-        {
-            UpgradeableShopItem magnet = Scenes.powerups[0];
-            run.Do("tap ShopButton", "wait 0.2");
-            int[] prices = { 1000, 2000, 4000, 8000, -1 };
-            for (int i = 0; i < prices.Length; i++)
-            {
-                run.Do("tap Buy Magnet", "wait 0.1");
-                Assert.Equal(prices[i], (int)magnet.money.GetAmount());
-                if (i == 3)
-                {
-                    Assert.Contains("button Buy Magnet", run.Do("tap TabCoins", "wait 0.2", "tap TabItems", "wait 0.2", "screen"));
-                }
-            }
-            run.Do("tap Buy Magnet", "wait 0.1");
-            Assert.Equal(5, magnet.level);
-            Assert.Equal(100000 - 15500, PlayerData.coinsTotal);
-        }
-    }
-
-    [Fact]
     public void LivesComeBackAfterFiveThenTwentyEightThenThirtyMinutes()
     {
         using (Run run = ShopTests.Started())

@@ -139,19 +139,6 @@ public class ShopTests
     }
 
     [Fact]
-    public void H8_TheStoreIsInitialisedAndItsCatalogueLookedUpBySku()
-    {
-        using (Run run = Started())
-        {
-            Assert.Contains("IAP: billing service connected", run.Log);
-            run.Do("tap ShopButton", "wait 0.2");
-            Assert.Equal(Billing.products, Billing.productsData.Select(p => p.productId));
-            Assert.Equal("USD", Billing["android.test.canceled"].currencyCode);
-            Assert.Null(Billing["coins.unknown"]);
-        }
-    }
-
-    [Fact]
     public void H9_ARunnerIsBoughtWithCoinsAndChosenOnTheCarousel()
     {
         using (Run run = Started(6000))

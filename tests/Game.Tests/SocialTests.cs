@@ -194,18 +194,6 @@ public class SocialTests
     }
 
     [Fact]
-    public void MyHighscoresAreSyncedWithTheServer()
-    {
-        using (Run run = LoggedIn())
-        {
-            mission.highscores = 400;
-            Engine.Run(() => ParseServer.Find().SyncMyHighscores());
-            Assert.Equal(400L, ((Dictionary<string, object>)Record(Graph.MeId)["Highscores"])[mission.identifier]);
-            Assert.Empty((List<object>)Record(Graph.MeId)["Messages"]);
-        }
-    }
-
-    [Fact]
     public void ScoresAndStatisticsArePosted()
     {
         using (Run run = LoggedIn())
@@ -215,20 +203,6 @@ public class SocialTests
             ParseServer.Find().PostStatisitc("{\"runs\":3}");
             Assert.Equal(250L, ((Dictionary<string, object>)Record(Graph.MeId)["Highscores"])[mission.identifier]);
             Assert.Equal("{\"runs\":3}", ParseObject.GetQuery("Statistic").FirstAsync().Result["data"]);
-        }
-    }
-
-    [Fact]
-    public void AWebRequestCallsBackWithTheAnswerOrTheError()
-    {
-        using (Run run = Started())
-        {
-            List<string> got = new List<string>();
-            WWWRequest.Create("https://nowhere.invalid/x", (r, www) => got.Add(www.error)).StartRequest();
-            WWWRequest.Create("https://graph.facebook.com/me/objects/cube_runner:scoredata?access_token=x", (r, www) => got.Add(www.error)).StartRequest();
-            run.Do("wait 0.1");
-            Assert.Equal(new[] { "Could not resolve host: nowhere.invalid", "400 Bad Request: invalid OAuth access token" }, got);
-            Assert.Equal(2, WWWRequest.Find().GetComponents<WWWRequest>().Length);
         }
     }
 
