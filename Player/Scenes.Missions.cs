@@ -21,6 +21,7 @@ public static partial class Scenes
     static Transform tutorialSteps;
     static Transform[] cubeFaces;
     static RotateToMarker cubeRotator;
+    static UIView finishedTasks;
 
     // The missions in play order, the tutorial first; sprints are won at the last block of their
     // route, escapes by outrunning the chaser. Built with the world, before the screens that list
@@ -293,18 +294,11 @@ public static partial class Scenes
     static partial void Missions()
     {
         Make<CheckPointInfo>("Checkpoint Info");
-        Make<FastMissionEdd>("Fast Mission End");
-        ConsumableShopItem boost = UnityEngine.Object.FindObjectsOfType<ConsumableShopItem>().FirstOrDefault(i => i.name == "Boost");
-        if (boost)
-        {
-            ItemCounRequirement require = missionManager.missions[4].GetComponentInChildren<TaskManager>().tasks[2].gameObject.AddComponent<ItemCounRequirement>();
-            require.item = boost;
-            require.count = 1;
-            require.text = "Buy a boost in the shop";
-            require.GetComponent<Task>().requirements = new TaskRequirement[] { require };
-        }
-        Mission shopping = missionManager.missions[4];
-        shopping.onStart += m => ShopTasks(shopping.GetComponentInChildren<TaskManager>().tasks);
+        ItemCounRequirement require = missionManager.missions[4].GetComponentInChildren<TaskManager>().tasks[2].gameObject.AddComponent<ItemCounRequirement>();
+        require.item = boostItem;
+        require.count = 1;
+        require.text = "Buy a boost in the shop";
+        require.GetComponent<Task>().requirements = new TaskRequirement[] { require };
         TutorialHud();
         MissionScreens();
         MenuCube();
@@ -312,14 +306,9 @@ public static partial class Scenes
     }
 
     // The boost escape's shop tasks: three purchases (a boost, a power-up level, a runner), every
-    // power-up maxed out. The shop's items come after the missions in the scene: the tasks take
-    // them when their mission first starts, before they wake.
+    // power-up maxed out; wired by the shop, whose items come after the missions in the scene.
     static void ShopTasks(Task[] tasks)
     {
-        if (tasks[1].GetComponent<AllUpgradesEvent>())
-        {
-            return;
-        }
         GameObject buys = tasks[0].gameObject;
         buys.AddComponent<ConsumablePurchaseEvent>().item = boostItem;
         foreach (UpgradeableShopItem item in powerups)
@@ -411,11 +400,30 @@ public static partial class Scenes
         finished.menuButton = Button("Menu", finished, -180f, -380f);
         finished.restart = Button("Replay", finished, 0f, -380f);
         finished.next = Button("PlayNext", finished, 180f, -380f);
+        // The task rows scale in once the finish animation has played.
+        finishedTasks = Element<UIView>("FinishedTasks", finished, 0f, 0f);
+        AspectedScaleAnimatin scaleIn = finishedTasks.gameObject.AddComponent<AspectedScaleAnimatin>();
+        scaleIn.view = finished.view;
+        scaleIn.scaleCurve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
         finished.taskViews = Enumerable.Range(1, 3).Select(i => new MissionFinishedDialog.TaskView
         {
-            label = Text("FinishedTask" + i, finished, -50f, 140f - 40f * i),
-            indicator = At(Indicator("FinishedTask" + i + "State", finished, "-", "done"), 150f, 140f - 40f * i)
+            label = Text("FinishedTask" + i, finishedTasks, -50f, 140f - 40f * i),
+            indicator = At(Indicator("FinishedTask" + i + "State", finishedTasks, "-", "done"), 150f, 140f - 40f * i)
         }).ToArray();
+        // A completed task's bonus flies as coins from its reward over to the coins won.
+        GameObject coin = Engine.MakePrefab(Make<MeshRenderer>("FlyingCoin").gameObject);
+        Transform arc = Make("CoinsArc", results.transform).transform;
+        arc.localPosition = new Vector3(100f, 300f, 0f);
+        foreach (TaskInfoView task in results.taskViews)
+        {
+            task.movingObjectAnim = task.gameObject.AddComponent<MovingObjectsAnimation>();
+            task.movingObjectAnim.startPoint = task.reward.transform;
+            task.movingObjectAnim.middlePoint = arc;
+            task.movingObjectAnim.endPoint = results.coins.transform;
+            task.movingObjectAnim.objectSpawn = new Interval(0.05f, 0.1f);
+            task.movingObjectAnim.objectSample = coin;
+            task.movingObjectAnim.lifetime = 0.5f;
+        }
         UIBackButtonController last = UiScreen<UIBackButtonController>("LastMission", "LastMission");
         Text("LastMissionText", last, 0f, 100f, "Every mission is done");
         last.back = Button("LastBack", last, 0f, -100f);
@@ -628,13 +636,10 @@ public static partial class Scenes
         }).ToArray();
         challenge.daily = At(Indicator("ChallengeDay", challenge, "day 1", "day 2", "day 3"), 0f, -370f);
         GameObject bar = GameObject.Find("DailyTaskBar");
-        if (bar)
-        {
-            DailyTaskView barView = bar.AddComponent<DailyTaskView>();
-            barView.bar = bar.GetComponent<UIFadingBar>();
-            barView.globalState = Indicator("DailyTaskDone", barView.bar, "", "done");
-            barView.itemsStates = Enumerable.Range(1, 3).Select(i => Indicator("DailyTaskPart" + i, barView.bar, "", "+")).ToArray();
-        }
+        DailyTaskView barView = bar.AddComponent<DailyTaskView>();
+        barView.bar = bar.GetComponent<UIFadingBar>();
+        barView.globalState = Indicator("DailyTaskDone", barView.bar, "", "done");
+        barView.itemsStates = Enumerable.Range(1, 3).Select(i => Indicator("DailyTaskPart" + i, barView.bar, "", "+")).ToArray();
     }
 
     // A pickup on the road's bonus slot: a trigger the hero sets off.
@@ -680,6 +685,11 @@ public static partial class Scenes
             Transform face = cubeFaces.FirstOrDefault(f => f.GetComponent<MarkersHide>().isShown);
             text.AppendLine(string.Format(CultureInfo.InvariantCulture, "cube: {0} face shown, route {1:0.00}", face ? face.name : "no", cubeRoute.routeMaterial.GetFloat("_Progress")));
             text.AppendLine("markers: " + string.Join(", ", markers.markers.Select(m => m.mission.identifier + (m.locked.activeSelf ? " locked" : m.mission.raiting > 0 ? " " + new string('*', m.mission.raiting) : " open") + (markers.currentMarker.transform.parent == m.transform ? " (next)" : "") + (dailyMission.presentMarker.activeSelf && dailyMission.presentMarker.transform.parent == m.transform ? " (gift)" : ""))));
+        }
+        if (finishedTasks.onScreen)
+        {
+            text.AppendLine(string.Format(CultureInfo.InvariantCulture, "results: tasks at scale {0:0.00}, coins flying at {1}", finishedTasks.transform.localScale.x,
+                string.Join(" ", UnityEngine.Object.FindObjectsOfType<MeshRenderer>().Where(r => r.name == "FlyingCoin(Clone)").Select(r => r.transform.position))));
         }
         text.AppendLine("daily gift: " + (dailyMission.missionAvailable ? "available" : "next in " + dailyMission.timeToNextDailyMissoin) + ", streak " + dailyMission.dailyProgress
             + "; daily challenge: " + dailyTask.completedParts.Count(p => p) + "/3 parts");

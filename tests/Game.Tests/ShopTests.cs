@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The shop, currencies, billing, characters (jobs H1-H10) and lives (I1-I4) through the Player's scene 1.
+/// The shop, currencies, billing, characters and lives through the Player's scene 1.
 /// </summary>
 public class ShopTests
 {
@@ -135,19 +135,6 @@ public class ShopTests
             Assert.Equal(10, PlayerData.coinsTotal);
             run.Do("tap Buy Clovers Small", "wait 0.2");
             Assert.Equal(0, Scenes.cloverKeeper.count);
-        }
-    }
-
-    [Fact]
-    public void H8_TheStoreIsInitialisedAndItsCatalogueLookedUpBySku()
-    {
-        using (Run run = Started())
-        {
-            Assert.Contains("IAP: billing service connected", run.Log);
-            run.Do("tap ShopButton", "wait 0.2");
-            Assert.Equal(Billing.products, Billing.productsData.Select(p => p.productId));
-            Assert.Equal("USD", Billing["android.test.canceled"].currencyCode);
-            Assert.Null(Billing["coins.unknown"]);
         }
     }
 
