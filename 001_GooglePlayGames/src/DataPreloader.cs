@@ -7,11 +7,16 @@ public class DataPreloader : MonoBehaviour
 {
     void Awake()
     {
+        PlayerData.Load();
         SocialManager.LoadSocialNetworkStatus();
         SocialManager.Init();
-        PlayerData.Load();
         EventDispatcher.RegisterEvent(InitialSetup.ON_INITIALIZE, this, e => HandleInitialSetuponInitialize((InitialSetup)e));
         StartInfoReserver.onDestroy += HandleStartInfoReserveronDestroy;
+        // Counts the seconds played, a second at a time; PlayerData.Save adds them to the total.
+        Timer timer = gameObject.AddComponent<Timer>();
+        timer.realtime = true;
+        timer.SetTime(1f);
+        timer.onTimeUp += t => PlayerData.timeInSecondsThis++;
 
         // The preloader lives across scene loads, so its OnDestroy save runs at shutdown.
         DontDestroyOnLoad(this.gameObject);

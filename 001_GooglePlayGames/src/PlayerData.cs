@@ -31,7 +31,7 @@ public class PlayerData
     public static string startInfo;
 
     /// <summary>
-    /// Total play time in seconds: the loaded total plus the seconds counted this session.
+    /// Total play time in seconds: the saved total plus the seconds counted since it was saved.
     /// </summary>
     public static double nowSecondsTotal
     {
@@ -56,6 +56,8 @@ public class PlayerData
         PlayerPrefs.SetInt("Lives", lives);
         // Stored as a string because the total is a ulong, which PlayerPrefs has no setter for.
         PlayerPrefs.SetString("SecondsInGame", (timeInSeconds + timeInSecondsThis).ToString());
+        timeInSeconds += timeInSecondsThis;
+        timeInSecondsThis = 0;
         PlayerPrefs.Save();
     }
     public static void Load()
@@ -80,7 +82,7 @@ public class PlayerData
         // The first-run date is written only once, so later loads keep the earliest value.
         if (!PlayerPrefs.HasKey("FirstRun"))
         {
-            PlayerPrefs.SetString("FirstRun", firstRunDate.ToString());
+            PlayerPrefs.SetString("FirstRun", DateTime.Now.ToString());
             PlayerPrefs.Save();
         }
 

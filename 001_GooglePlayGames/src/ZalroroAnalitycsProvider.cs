@@ -408,6 +408,7 @@ public class ZalroroAnalitycsProvider : AnaliticsListener
 
 	public override void SocialLogin (object sender)
 	{
+		FormGMAUX();
 		if(ENABLE_LOG)
 			Debug.Log(LOG_PREFIX + "InitSocial: " + FormGMAUXParamsLogString());
 

@@ -85,14 +85,22 @@ public class AnalyticsTests
     }
 
     [Fact]
-    public void FlurryLogsEachEventWithThePlayersProfile()
+    public void FlurryLogsEachEventWithThePlayersProfileItsAgeAndTimePlayedOverARestart()
     {
+        string prefs;
         using (Run run = Started(120))
         {
             Assert.Contains("Flurry: session started", run.Log);
             string log = run.Do("tap TrophiesButton", "tap GoogleConnect", "wait 0.1");
-            Assert.Contains("Flurry event: Gpgs Login {Time played so far=0, Max level reached=1, Game-age=", log);
+            Assert.Matches("Flurry event: Gpgs Login \\{Time played so far=\\d+, Max level reached=1, Game-age=0,", log);
             Assert.Contains("Coin balance=120, Gender=, Lives count=10,", log);
+            Assert.Equal(DateTime.Today, DateTime.Parse(PlayerPrefs.GetString("FirstRun")).Date);
+            run.Do("wait 2", "quit");
+            prefs = run.prefs;
+        }
+        using (Run run = new Run(prefs))
+        {
+            Assert.Matches("Flurry event: SocialLoginStart \\{Time played so far=[1-9]\\d*, Game-age=0, Coin balance=120,", run.Log);
         }
     }
 
