@@ -49,9 +49,6 @@ public class CharacterManager : MonoBehaviour
     void Start()
     {
        
-        // Selecting index 0 before Load assumes the first character is purchased and activates it
-        // before the saved choice applies.
-        SetSelected(0);
         Load();
         SetSelected(selectedCharacter);
     }

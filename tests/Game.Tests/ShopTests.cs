@@ -152,8 +152,9 @@ public class ShopTests
     }
 
     [Fact]
-    public void H9_ARunnerIsBoughtWithCoinsAndChosenOnTheCarousel()
+    public void H9_ARunnerIsBoughtWithCoinsAndChosenOnTheCarouselAndStaysChosenAfterARestart()
     {
+        string prefs;
         using (Run run = Started(6000))
         {
             CharacterManager manager = CharacterManager.Find();
@@ -174,6 +175,15 @@ public class ShopTests
             run.Do("swipe left", "wait 0.2", "tap SelectCharacter", "wait 0.5");
             Assert.Equal(1, manager.selectedCharacter);
             Assert.Equal("CoinsDialog", State);
+            run.Do("quit");
+            prefs = run.prefs;
+        }
+        using (Run run = new Run(prefs))
+        {
+            run.Do("wait 1");
+            Assert.Equal(1, CharacterManager.Find().selectedCharacter);
+            Assert.True(CharacterManager.Find().characters[1].character.activeSelf);
+            Assert.Equal(1, PlayerPrefs.GetInt("Blue Runner"));
         }
     }
 
