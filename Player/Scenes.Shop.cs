@@ -73,7 +73,6 @@ public static partial class Scenes
             Make<AndroidBillingManager>("Billing");
         }
         ShopScreen();
-        ListShop(items);
         Balance();
         Lives();
         TopBar(shieldDialog);
@@ -239,38 +238,6 @@ public static partial class Scenes
             rows[i].button.name = "Buy " + all[i].name;
         }
         return page;
-    }
-
-    // The older shop: a list of price tags copied from templates (kept off the screen) for the
-    // items of its manager.
-    static void ListShop(Transform items)
-    {
-        ShopScreen shop = UiScreen<ShopScreen>("ListShop", "ListShop");
-        shop.balance = Text("ListBalance", shop, 150f, 370f);
-        shop.shopListOrigin = new Vector3(0f, 250f, 0f);
-        ConsumableShopItemLong saver = Item<ConsumableShopItemLong>("Saver", "Saver", items);
-        saver.itemToUse = saver.gameObject.AddComponent<SpeedUp>();
-        Priced(saver, 200, null, null);
-        shop.shopItemManager = shop.gameObject.AddComponent<ShopItemManager>();
-        shop.shopItemManager.shopItems = new ShopItemBase[] { boostItem, saver, powerups[0] };
-        shop.shopItemManager.shopIndicatorInfo = new[] { (IngameCurrency)boostItem.money, (IngameCurrency)saver.money, (IngameCurrency)powerups[0].money };
-
-        UIConsumablePriceTag consumable = Layer<UIConsumablePriceTag>("ConsumableTag", shop, 1000f, 0f, 440f, 100f);
-        consumable.itemName = Text("TagName", consumable, -100f, 20f);
-        consumable.itemCount = Text("TagCount", consumable, -100f, -20f);
-        consumable.itemPrice = Text("TagPrice", consumable, 100f, 20f);
-        consumable.purchaseButton = Button("ConsumableBuy", consumable, 160f, -20f);
-        UIConsumablePriceTagLong longTag = Layer<UIConsumablePriceTagLong>("LongTag", shop, 1000f, 0f, 440f, 140f);
-        longTag.itemName = Text("TagName", longTag, -100f, 40f);
-        longTag.itemCount = Text("TagCount", longTag, -100f, 0f);
-        longTag.itemLongDescription = Text("TagDescription", longTag, -100f, -40f);
-        longTag.itemPrice = Text("TagPrice", longTag, 100f, 40f);
-        longTag.purchaseButton = Button("LongBuy", longTag, 160f, -20f);
-        UIUpgradeablePriceTag upgrade = Layer<UIUpgradeablePriceTag>("UpgradeTag", shop, 1000f, 0f, 440f, 100f);
-        upgrade.tagName = Text("TagName", upgrade, -100f, 20f);
-        upgrade.upgradeProgress = Element<UILinearProgressBar>("TagLevel", upgrade, -100f, -20f);
-        upgrade.purchaseButton = Button("UpgradeBuy", upgrade, 160f, -20f);
-        shop.orderedPriceTagTemplates = new List<UIPriceTagBase> { longTag, consumable, upgrade };
     }
 
     // The balances over the menu and the shop, with the button to the coin packs.

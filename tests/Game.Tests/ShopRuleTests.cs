@@ -109,20 +109,4 @@ public class ShopRuleTests
             Assert.Equal(5, PlayerPrefs.GetInt("CloverKeeper count"));
         }
     }
-
-    [Fact]
-    public void TheListShopShowsEachItemOnceEachTimeItAppears()
-    {
-        using (Run run = ShopTests.Started(1000))
-        {
-            UIStatesController ui = UIStatesController.Find();
-            ui.Show("ListShop");
-            run.Do("wait 0.2");
-            ui.Show("CubeSelect");
-            run.Do("wait 0.5");
-            ui.Show("ListShop");
-            string screen = run.Do("wait 0.2", "screen");
-            Assert.Equal(3, screen.Split('\n').Count(l => l.StartsWith("text TagName")));
-        }
-    }
 }

@@ -188,25 +188,15 @@ public class ShopTests
     }
 
     [Fact]
-    public void H10_TheListShopShowsPriceTagsAndTheBalancesFollowPurchases()
+    public void H10_TheBalancesFollowPurchasesAndGetCoinsOpensThePacks()
     {
         using (Run run = Started(1000))
         {
             Assert.Contains("text Coins: 1000", run.Do("screen"));
-            UIStatesController.Find().Show("ListShop");
-            string screen = run.Do("wait 0.2", "screen");
-            Assert.Contains("text ListBalance: 1000", screen);
-            Assert.Contains("text TagDescription: Runs faster on the next run", screen);
-            run.Do("tap LongBuy", "wait 0.2", "tap ConsumableBuy", "wait 0.2");
-            Assert.Equal(1, Scenes.boostItem.count);
-            Assert.Equal(500, PlayerData.coinsTotal);
-            screen = run.Do("screen");
-            Assert.Contains("text ListBalance: 500", screen);
-            Assert.Equal(3, screen.Split('\n').Count(l => l.StartsWith("text TagName")));
-            UIStatesController.Find().Show("CubeSelect");
-            screen = run.Do("wait 0.2", "tap GetCoins", "wait 0.2", "screen");
+            Assert.Contains("text Coins: 700", run.Do("tap ShopButton", "wait 0.2", "tap Buy Boost", "wait 0.2", "screen"));
+            string screen = run.Do("tap ShopBack", "wait 0.5", "tap GetCoins", "wait 0.2", "screen");
             Assert.Contains("text TabCoinsState: on", screen);
-            Assert.Contains("text Coins: 500", screen);
+            Assert.Contains("text Coins: 700", screen);
         }
     }
 
