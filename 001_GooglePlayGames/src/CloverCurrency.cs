@@ -145,9 +145,9 @@ public class CloverCurrency : Currency {
 		{
 			_data.Add("level", (item as UpgradeableShopItem).level.ToString());
 		}
-		_data.Add("currencyType", "Coins");
+		_data.Add("currencyType", "Clover");
 		_data.Add("currencyNeed", price.ToString());
-		_data.Add("currencyCount", PlayerData.coinsTotal.ToString());
+		_data.Add("currencyCount", cloverItem.count.ToString());
 		_data.Add("status", can ? "success" : "not enought currency");
 		
 		EventDispatcher.CallEvent(AnalitycsEvents.InGamePurchaseFinished.ToString(), _data);

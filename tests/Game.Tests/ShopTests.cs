@@ -102,7 +102,8 @@ public class ShopTests
         {
             Scenes.cloverKeeper.count = 3;
             Scenes.lives.lives = 3;
-            run.Do("tap ShopButton", "wait 0.2", "tap Buy Lives", "wait 0.2");
+            string log = run.Do("tap ShopButton", "wait 0.2", "tap Buy Lives", "wait 0.2");
+            Assert.Contains("In Game Purchase Finished {name=Lives, count=0, currencyType=Clover, currencyNeed=1, currencyCount=2,", log);
             Assert.Equal(2, Scenes.cloverKeeper.count);
             Assert.Equal(4, Scenes.lives.lives);
         }
