@@ -95,6 +95,7 @@ public class CharacterSelectScreen : UIController
         // A second SetTarget with the same index restarts the turn from the current rotation.
         roulette.SetTarget(roulette.currentIndex);
         characterRouleteRoot.SetActive(true);
+        EventDispatcher.CallEvent(AnalitycsEvents.ShopOpened.ToString(), new System.Collections.Generic.Dictionary<string, string> { { "source", (rootControler as UIStatesController).lastState }, { "type", "CharacterSelect" } });
         base.ViewDidAppear();
     }
 

@@ -58,6 +58,14 @@ public class EtceteraActionManager : MonoBehaviour
 		EventDispatcher.CallEvent("RATE_NEVER", gameObject);
 	}
 
+	void OnApplicationPause(bool paused)
+	{
+		if (!paused)
+		{
+			EventDispatcher.CallEvent("APP_RESUME", gameObject);
+		}
+	}
+
 	/// <summary>
 	/// Button titles must match the ones passed in ShowQuitDialog exactly.
 	/// </summary>

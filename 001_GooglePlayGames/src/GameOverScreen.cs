@@ -120,6 +120,7 @@ public class GameOverScreen : UIAnimatedController {
 	public override void ViewDidAppear ()
 	{
 		base.ViewDidAppear ();
+		EventDispatcher.CallEvent(AnalitycsEvents.ShopOpened.ToString(), new System.Collections.Generic.Dictionary<string, string> { { "source", (rootControler as UIStatesController).lastState }, { "type", "GameOver" } });
 		if (timer) timer.Remove();
 		cloverNeed.text = saveMe.countNeed.ToString();		
 		// A free run from the start screen has no mission to show the progress of.

@@ -190,6 +190,7 @@ public class LivesController : MonoBehaviour {
             {
                 this.dialogCloseCallback = dialogCallback;
                 UIDialog.onClose += this.HandleUIDialogonClose;
+                EventDispatcher.CallEvent(AnalitycsEvents.ShopOpened.ToString(), new Dictionary<string, string> { { "source", UIStatesController.Find().LastActive }, { "type", this.livesDialog.dialogStateName } });
                 this.livesDialog.Show();
             }
 

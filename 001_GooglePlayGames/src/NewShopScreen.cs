@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Collections.Generic;
 
 public class NewShopScreen : UIAnimatedController {
 
@@ -23,6 +24,7 @@ public class NewShopScreen : UIAnimatedController {
 	public override void ViewDidAppear ()
 	{
 		Debug.Log("Shop sender " + UIStatesController.Find().lastState);
+		EventDispatcher.CallEvent(AnalitycsEvents.ShopOpened.ToString(), new Dictionary<string, string> { { "source", UIStatesController.Find().lastState }, { "type", "Shop" } });
 		base.ViewDidAppear ();
 		// Opens whichever tab was stored in the static TabController.tab before the shop was
 		// shown.

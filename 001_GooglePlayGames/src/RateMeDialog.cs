@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Asks for a store review until the player rates the game or declines for good, and reports the
-/// prompt and the answer (the native RATE_* events) as the RateUsDialog analytics events.
+/// prompt, the answer (the native RATE_* events) and the return from the store as the RateUs
+/// analytics events.
 /// </summary>
 public static class RateMeDialog
 {
@@ -25,6 +26,14 @@ public static class RateMeDialog
     static void Rate(object sender)
     {
         Answered(AnalitycsEvents.RateUsDialogRate, true);
+        EventDispatcher.RegisterEvent("APP_RESUME", typeof(RateMeDialog), Returned);
+    }
+
+    // The game comes back to the foreground from the store.
+    static void Returned(object sender)
+    {
+        EventDispatcher.UnregisterEvent("APP_RESUME", typeof(RateMeDialog), Returned);
+        EventDispatcher.CallEvent(AnalitycsEvents.RateUsReturn.ToString(), "ok");
     }
 
     static void Later(object sender)

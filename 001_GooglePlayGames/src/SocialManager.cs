@@ -355,6 +355,7 @@ public class SocialManager
         // Keeps the id of the created object so the next SendMyHighscores updates it instead of
         // creating another.
         myHighscoresId = dict["id"].ToString();
+        EventDispatcher.CallEvent(AnalitycsEvents.SocialSendPost.ToString(), null);
 
     }
 

@@ -30,12 +30,14 @@ public class UpperButtons : UIController {
 
 	void HandleLifesButtononClicked (UIButton obj)
 	{
+		EventDispatcher.CallEvent(AnalitycsEvents.ShopOpened.ToString(), new Dictionary<string, string> { { "source", (rootControler as UIStatesController).LastActive }, { "type", "LifesDialog" } });
 		(rootControler as UIStatesController).Show("LifesDialog", true);
 	}
 
 	void HandleShieldButtonOnClicked (UIButton obj)
 	{
 		accepted.Clear();
+		EventDispatcher.CallEvent(AnalitycsEvents.ShopOpened.ToString(), new Dictionary<string, string> { { "source", (rootControler as UIStatesController).LastActive }, { "type", "ShieldDialog" } });
 		(rootControler as UIStatesController).Show("ShieldDialog", true);
 	}
 

@@ -119,6 +119,7 @@ public class AnalyticsTests
             string rated = run.Do("dialog Rate");
             Assert.Contains("Zalroro server: RatingDialogYes", rated);
             Assert.Matches("FlowStep flow=Rate me, flowId=\\d+, step=button clicked, stepNumber=2, previousStep=1, status=rate now", rated);
+            Assert.Matches("FlowStep flow=Rate me, flowId=\\d+, step=return to the game, stepNumber=3, previousStep=2, status=ok", run.Do("pause", "resume"));
         }
     }
 

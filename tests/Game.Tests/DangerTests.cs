@@ -155,6 +155,7 @@ public class DangerTests
             Assert.Contains("text CloverPrice: 1", screen);
             Assert.Contains("text CloversHeld: 1", screen);
             run.Do("tap SaveMe");
+            Assert.DoesNotContain("not in a started flow", run.Log);
             Assert.True(hero.alive);
             Assert.Equal("InGame", UIStatesController.Find().currentState.name);
             Assert.Equal(0, Scenes.cloverKeeper.count);

@@ -64,7 +64,10 @@ public class ShopTests
     {
         using (Run run = Started(400))
         {
-            run.Do("tap ShopButton", "wait 0.2", "tap Buy Boost", "wait 0.2");
+            string log = run.Do("tap ShopButton", "wait 0.2", "tap Buy Boost", "wait 0.2");
+            Assert.Matches("FlowStep flow=Purchase, flowId=\\d+, step=open, stepNumber=1, previousStep=0, status=ok", log);
+            Assert.Contains("step=transaction completed, stepNumber=4, previousStep=2, status=success", log);
+            Assert.DoesNotContain("not in a started flow", log);
             Assert.Equal(100, PlayerData.coinsTotal);
             Assert.Equal(1, PlayerPrefs.GetInt("Boost count"));
             run.Do("tap Buy Boost", "wait 0.5");
@@ -176,6 +179,7 @@ public class ShopTests
             run.Do("swipe left", "wait 0.2", "tap SelectCharacter", "wait 0.5");
             Assert.Equal(1, manager.selectedCharacter);
             Assert.Equal("CoinsDialog", State);
+            Assert.DoesNotContain("not in a started flow", run.Log);
             run.Do("quit");
             prefs = run.prefs;
         }
@@ -258,7 +262,7 @@ public class ShopTests
             string screen = run.Do("wait 0.1", "screen");
             Assert.Contains("text Lives: 3", screen);
             Assert.Contains("text LivesTimer: 04:5", screen);
-            run.Do("tap LivesButton", "wait 0.5");
+            Assert.Contains("Flurry event: Shop Opened {source=CubeSelect, type=LifesDialog,", run.Do("tap LivesButton", "wait 0.5"));
             Assert.Equal("LifesDialog", State);
             Scenes.lives.GetLives(5);
             Assert.Contains("lives 5 (refill FULL)", run.Do("screen"));

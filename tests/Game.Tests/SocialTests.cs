@@ -189,6 +189,7 @@ public class SocialTests
             SocialManager.GetHighscores("me");
             run.Do("wait 0.1");
             Assert.Equal(100, mission.highscores);
+            Assert.Contains("Zalroro server: SocialShareNoDialog network=Facebook", run.Log);
             Assert.DoesNotContain("Exception", run.Log);
         }
     }
