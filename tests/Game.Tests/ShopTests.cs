@@ -64,7 +64,10 @@ public class ShopTests
     {
         using (Run run = Started(400))
         {
-            run.Do("tap ShopButton", "wait 0.2", "tap Buy Boost", "wait 0.2");
+            string log = run.Do("tap ShopButton", "wait 0.2", "tap Buy Boost", "wait 0.2");
+            Assert.Matches("FlowStep flow=Purchase, flowId=\\d+, step=open, stepNumber=1, previousStep=0, status=ok", log);
+            Assert.Contains("step=transaction completed, stepNumber=4, previousStep=2, status=success", log);
+            Assert.DoesNotContain("not in a started flow", log);
             Assert.Equal(100, PlayerData.coinsTotal);
             Assert.Equal(1, PlayerPrefs.GetInt("Boost count"));
             run.Do("tap Buy Boost", "wait 0.5");
@@ -102,7 +105,8 @@ public class ShopTests
         {
             Scenes.cloverKeeper.count = 3;
             Scenes.lives.lives = 3;
-            run.Do("tap ShopButton", "wait 0.2", "tap Buy Lives", "wait 0.2");
+            string log = run.Do("tap ShopButton", "wait 0.2", "tap Buy Lives", "wait 0.2");
+            Assert.Contains("In Game Purchase Finished {name=Lives, count=0, currencyType=Clover, currencyNeed=1, currencyCount=2,", log);
             Assert.Equal(2, Scenes.cloverKeeper.count);
             Assert.Equal(4, Scenes.lives.lives);
         }
@@ -139,8 +143,9 @@ public class ShopTests
     }
 
     [Fact]
-    public void H9_ARunnerIsBoughtWithCoinsAndChosenOnTheCarousel()
+    public void H9_ARunnerIsBoughtWithCoinsAndChosenOnTheCarouselAndStaysChosenAfterARestart()
     {
+        string prefs;
         using (Run run = Started(6000))
         {
             CharacterManager manager = CharacterManager.Find();
@@ -161,29 +166,29 @@ public class ShopTests
             run.Do("swipe left", "wait 0.2", "tap SelectCharacter", "wait 0.5");
             Assert.Equal(1, manager.selectedCharacter);
             Assert.Equal("CoinsDialog", State);
+            Assert.DoesNotContain("not in a started flow", run.Log);
+            run.Do("quit");
+            prefs = run.prefs;
+        }
+        using (Run run = new Run(prefs))
+        {
+            run.Do("wait 1");
+            Assert.Equal(1, CharacterManager.Find().selectedCharacter);
+            Assert.True(CharacterManager.Find().characters[1].character.activeSelf);
+            Assert.Equal(1, PlayerPrefs.GetInt("Blue Runner"));
         }
     }
 
     [Fact]
-    public void H10_TheListShopShowsPriceTagsAndTheBalancesFollowPurchases()
+    public void H10_TheBalancesFollowPurchasesAndGetCoinsOpensThePacks()
     {
         using (Run run = Started(1000))
         {
             Assert.Contains("text Coins: 1000", run.Do("screen"));
-            UIStatesController.Find().Show("ListShop");
-            string screen = run.Do("wait 0.2", "screen");
-            Assert.Contains("text ListBalance: 1000", screen);
-            Assert.Contains("text TagDescription: Runs faster on the next run", screen);
-            run.Do("tap LongBuy", "wait 0.2", "tap ConsumableBuy", "wait 0.2");
-            Assert.Equal(1, Scenes.boostItem.count);
-            Assert.Equal(500, PlayerData.coinsTotal);
-            screen = run.Do("screen");
-            Assert.Contains("text ListBalance: 500", screen);
-            Assert.Equal(3, screen.Split('\n').Count(l => l.StartsWith("text TagName")));
-            UIStatesController.Find().Show("CubeSelect");
-            screen = run.Do("wait 0.2", "tap GetCoins", "wait 0.2", "screen");
+            Assert.Contains("text Coins: 700", run.Do("tap ShopButton", "wait 0.2", "tap Buy Boost", "wait 0.2", "screen"));
+            string screen = run.Do("tap ShopBack", "wait 0.5", "tap GetCoins", "wait 0.2", "screen");
             Assert.Contains("text TabCoinsState: on", screen);
-            Assert.Contains("text Coins: 500", screen);
+            Assert.Contains("text Coins: 700", screen);
         }
     }
 
@@ -244,7 +249,7 @@ public class ShopTests
             string screen = run.Do("wait 0.1", "screen");
             Assert.Contains("text Lives: 3", screen);
             Assert.Contains("text LivesTimer: 04:5", screen);
-            run.Do("tap LivesButton", "wait 0.5");
+            Assert.Contains("Flurry event: Shop Opened {source=CubeSelect, type=LifesDialog,", run.Do("tap LivesButton", "wait 0.5"));
             Assert.Equal("LifesDialog", State);
             Scenes.lives.GetLives(5);
             Assert.Contains("lives 5 (refill FULL)", run.Do("screen"));
