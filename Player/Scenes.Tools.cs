@@ -54,10 +54,11 @@ public static partial class Scenes
         }
     }
 
-    // A design data file of the project, in the current folder's Assets where the design tools write it.
+    // A design data file of the project, in the current folder's Assets where the design tools write it; its folder is made as the project has it.
     static TextAsset DataFile(string path)
     {
         string file = Path.Combine("Assets", path);
+        Directory.CreateDirectory(Path.GetDirectoryName(file));
         return File.Exists(file) ? new TextAsset(File.ReadAllText(file)) : null;
     }
 
