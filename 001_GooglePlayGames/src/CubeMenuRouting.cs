@@ -167,6 +167,7 @@ public class CubeMenuRouting : MonoBehaviour {
 	void OnEnable()
 	{
 		cam.renderingPath = RenderingPath.Forward;
+		ForceUpdateRoute();
 	}
 
 	void OnDisable()

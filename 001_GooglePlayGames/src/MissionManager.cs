@@ -86,6 +86,8 @@ public class MissionManager : MonoBehaviour, IMissionListener
         for(int i = 0; i < missions.Count; i++)
         {
             missions[i].AddListener(this);
+            // Unlocks and saves once the mission has stored its new highscore.
+            missions[i].onDone += (m) => { CorrectData(); Save(); };
         }
 
         EventDispatcher.RegisterEvent("ON_INITIALIZE", this, (o) => { onMissionListUpdated(this); });
@@ -209,8 +211,6 @@ public class MissionManager : MonoBehaviour, IMissionListener
             PlayerData.lastCoins = statisitc.coinsInRun;
             PlayerData.lastScore = (int)statisitc.distanceInRun;
             onMissionFinish(this);
-
-            CorrectData();
         }
 
         onMissionFinishResult(this, success);

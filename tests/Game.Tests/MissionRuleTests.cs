@@ -115,6 +115,8 @@ public class MissionRuleTests
             string grid = run.Do("tap MissionsButton", "screen");
             Assert.Contains("button Mission2Button" + Environment.NewLine, grid);
             Assert.Contains("button Mission3Button (disabled)", grid);
+            Assert.Contains("route 0.40", grid);
+            Assert.Contains("Mission2 open (next), Mission3 locked", grid);
         }
     }
 

@@ -303,7 +303,7 @@ public class MissionTests
         using (Run run = Started(4))
         {
             string cube = run.Do("tap MissionsButton", "screen");
-            Assert.Contains("cube: Top face shown, route 0.00", cube);
+            Assert.Contains("cube: Top face shown, route 0.80", cube);
             Assert.Contains("Mission3 ***, Mission4 open (next), Mission5 locked", cube);
             run.Do("tap SelectBack");
             Finished(run, 4);
