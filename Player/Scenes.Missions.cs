@@ -406,6 +406,7 @@ public static partial class Scenes
         results.restartBtn = Button("Restart", buttons, -100f, -300f);
         results.shopScroller = results.scroller;
         results.scoreLoop = Make<AudioSource>("ScoreLoop", results.transform);
+        results.coinSpeed = 0.2f;
         finished.results = results;
         finished.animationController = finished.gameObject.AddComponent<Animation>();
         finished.menuButton = Button("Menu", finished, -180f, -380f);

@@ -214,12 +214,17 @@ public class MissionTests
     {
         using (Run run = Started(1))
         {
-            string results = Finished(run, 1);
+            Brief(run, 1);
+            run.Do("tap PlayMission", "wait 1");
+            Scenes.statistics.coinsInRun = 7;
+            MissionAt(1).EndMission(true);
+            string results = Results(run);
             Assert.Contains("text Score: " + Scenes.statistics.finalScore, results);
             Assert.Contains("text Multiplier: x2", results);
             Assert.Contains("text Row1Score: " + Scenes.statistics.finalScore, results);
             Assert.Contains("text ResultsStar1: -", results);
-            Assert.True(PlayerData.coinsTotal >= 100);
+            Assert.Equal(107, PlayerData.coinsTotal);
+            Assert.Contains("text CoinsWon: 107", results);
             run.Do("tap Next");
             Assert.Same(MissionAt(2), Scenes.missionManager.activeMission);
             WaitUntil(run, () => State == "MissionDetails", 3);
