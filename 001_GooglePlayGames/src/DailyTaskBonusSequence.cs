@@ -40,7 +40,7 @@ public class DailyTaskBonusSequence : BonusSequence
                 }
             }
 
-            return bonusesToPick[currentBonusIndex];
+            return controller.completedParts[currentBonusIndex] ? null : bonusesToPick[currentBonusIndex];
         }
     }
 
@@ -50,7 +50,13 @@ public class DailyTaskBonusSequence : BonusSequence
 
     public override GameObject GetNext(Vector3 position)
     {
-        return currentBonus;
+        GameObject bonus = currentBonus;
+        // With every part taken the sequence is finished.
+        if (!bonus)
+        {
+            onFinish(this);
+        }
+        return bonus;
     }
 
     public void Setup()

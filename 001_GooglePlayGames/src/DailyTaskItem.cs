@@ -12,6 +12,7 @@ public class DailyTaskItem : TriggerListener
         {
             // The index must be inside completedParts, or this throws.
             controller.completedParts[index] = true;
+            controller.Refresh();
         }
     }
 }

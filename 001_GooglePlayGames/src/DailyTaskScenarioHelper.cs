@@ -11,7 +11,7 @@ public class DailyTaskScenarioHelper : MonoBehaviour {
     public BonusSequence sequence;
 
 	// Use this for initialization
-	void Start () {
+	void Awake () {
         DailyTaskTimedController.Find().onAvailable += HandleDailyTaskTimedControlleronAvailable;
         DailyTaskTimedController.Find().onCompleted += HandleDailyTaskTimedControlleronCompleted;
 	}

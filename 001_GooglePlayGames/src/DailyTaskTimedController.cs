@@ -80,10 +80,11 @@ public class DailyTaskTimedController : MonoBehaviour {
 
     void Start()
     {
-        // A due or past time clears every part and announces availability.
+        // A due or past time clears the parts of a completed challenge and announces availability.
         if (nextTime.CompareTo(DateTime.Now) <= 0)
         {
-            for (int i = 0; i < completedParts.Length; i++)
+            bool completed = isCompleted;
+            for (int i = 0; completed && i < completedParts.Length; i++)
             {
                 completedParts[i] = false;
             }

@@ -121,6 +121,24 @@ public class MissionRuleTests
     }
 
     [Fact]
+    public void TheThirdPartCompletesTheChallengeAndGivesTheSlotsBackUntilTheNextDay()
+    {
+        using (Run run = MissionTests.Started())
+        {
+            DailyTaskTimedController daily = Scenes.dailyTask;
+            daily.completedParts[0] = daily.completedParts[1] = true;
+            GameObject[] parts = MissionTests.Named<DailyTaskBonusSequence>("Daily Parts").bonusesToPick;
+            UnityEngine.Object.Instantiate(parts[2]).GetComponent<DailyTaskItem>().OnEnter(null, Hero.Find().gameObject);
+            Assert.True(daily.nextTime > DateTime.Now.AddHours(23));
+            Vector3 ahead = Hero.Find().position + Hero.Find().forward * 3000;
+            Assert.Contains(BonusScenario.Find().GetNextBonus(ahead), MissionTests.Named<RandomSequence>("Buff Sequence").prefabs);
+            daily.nextTime = DateTime.Now;
+            run.Do("wait 0.1");
+            Assert.Same(parts[0], BonusScenario.Find().GetNextBonus(ahead));
+        }
+    }
+
+    [Fact]
     public void LeavingTheRouteFailsTheMission()
     {
         using (Run run = MissionTests.Started(1))

@@ -357,15 +357,26 @@ public class MissionTests
     }
 
     [Fact]
-    public void TheDailyChallengePartsArePickedOnTheRoad()
+    public void TheDailyChallengePartsArePickedOnTheRoadAndKeptOverARestart()
     {
+        string prefs;
         using (Run run = Started(1))
         {
+            prefs = run.prefs;
             Brief(run, 1);
             run.Do("tap PlayMission");
             WaitUntil(run, () => Scenes.dailyTask.completedParts[0]);
             Assert.Contains("daily challenge: 1/3 parts", run.Do("screen"));
             Assert.False(Scenes.dailyTask.completedParts[1]);
+            run.Do("tap Pause", "tap Home", "tap Yes", "quit");
+        }
+        using (Run run = new Run(prefs))
+        {
+            run.Do("wait 1");
+            Assert.True(Scenes.dailyTask.completedParts[0]);
+            Brief(run, 1);
+            run.Do("tap PlayMission");
+            WaitUntil(run, () => Scenes.dailyTask.completedParts[1]);
         }
     }
 
