@@ -612,9 +612,9 @@ public static partial class Scenes
         challenge.taskController = dailyTask;
         challenge.dailyTaskCompleteState = At(Indicator("ChallengeState", challenge, "collect the three parts", "challenge done"), 0f, -250f);
         challenge.progressIndicators = Enumerable.Range(1, 3).Select(i => At(Indicator("ChallengePart" + i, challenge, "-", "+"), -150f + 50f * i, -290f)).ToArray();
-        challenge.timeLeft = Text("ChallengeNext", challenge, -120f, -330f);
-        challenge.toReset = Text("ChallengeReset", challenge, 120f, -330f);
-        challenge.reward = challenge.gameObject.AddComponent<DailyChallengeRewardManager>();
+        challenge.timeLeft = Text("ChallengeNext", challenge.dailyTaskCompleteState.states[1], -120f, -80f);
+        challenge.toReset = Text("ChallengeReset", challenge.dailyTaskCompleteState.states[0], 120f, -80f);
+        challenge.reward = dailyTask.gameObject.AddComponent<DailyChallengeRewardManager>();
         challenge.reward.taskController = dailyTask;
         challenge.reward.rewards = new DailyChelengeReward[0];
         challenge.reward.days = Enumerable.Range(1, 3).Select(i =>

@@ -32,6 +32,9 @@ public class DailyChallengeRewardManager : MonoBehaviour
 	void Awake ()
 	{
 		Load ();
+		taskController.onReset += HandleDailyTaskTimedControlleronReset;
+		taskController.onAvailable += HandleDailyTaskTimedControlleronAvailable;
+		taskController.onCompleted += HandleDailyTaskTimedControlleronCompleted;
 	}
 
 	void Start ()

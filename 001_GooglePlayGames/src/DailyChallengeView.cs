@@ -18,6 +18,8 @@ public class DailyChallengeView : UIController
 		if (!taskController) {
 			taskController = Finder.Find<DailyTaskTimedController> ();
 		}
+		taskController.onCompleted += HandleDailyTaskTimedControlleronCompleted;
+		taskController.onReset += HandleDailyTaskTimedControlleronReset;
 	}
 
 	void HandleDailyTaskTimedControlleronCompleted (DailyTaskTimedController obj)

@@ -18,6 +18,7 @@ public class DailyTaskView : MonoBehaviour
 	{
 		// Subscribe to show bar event
 		bar.onShowBar += HandleBarOnShow;
+		DailyTaskTimedController.Find ().onRefresh += (controller) => bar.Show ();
 	}
 
 	void HandleBarOnShow (UIFadingBar obj)

@@ -393,6 +393,14 @@ public class MissionTests
             Assert.Contains("text ChallengeDay1Today: today", view);
             Assert.Contains("text ChallengeReset: 23:59:", view);
             Assert.False(Named<DailyTaskController>("Daily Task").enabled);
+            view = run.Do("menu Daily Task Objective", "wait 0.1", "screen");
+            Assert.Contains("text ChallengeState: challenge done", view);
+            Assert.Contains("text ChallengeNext: 23:59:", view);
+            Assert.Contains("text ChallengeDay: day 2", view);
+            Assert.True(Named<UIFadingBar>("DailyTaskBar").showBar);
+            Scenes.dailyTask.nextTime = DateTime.Now;
+            run.Do("wait 0.1");
+            Assert.Contains("text ChallengeDay2Today: today", run.Do("screen"));
         }
     }
 
