@@ -406,6 +406,7 @@ public static partial class Scenes
         results.restartBtn = Button("Restart", buttons, -100f, -300f);
         results.shopScroller = results.scroller;
         results.scoreLoop = Make<AudioSource>("ScoreLoop", results.transform);
+        // The picked coins are counted up before the score's count-up hands on to the task bonuses.
         results.coinSpeed = 0.2f;
         finished.results = results;
         finished.animationController = finished.gameObject.AddComponent<Animation>();
@@ -614,6 +615,7 @@ public static partial class Scenes
         challenge.progressIndicators = Enumerable.Range(1, 3).Select(i => At(Indicator("ChallengePart" + i, challenge, "-", "+"), -150f + 50f * i, -290f)).ToArray();
         challenge.timeLeft = Text("ChallengeNext", challenge.dailyTaskCompleteState.states[1], -120f, -80f);
         challenge.toReset = Text("ChallengeReset", challenge.dailyTaskCompleteState.states[0], 120f, -80f);
+        // Beside the challenge, so the days move on before the view reads them.
         challenge.reward = dailyTask.gameObject.AddComponent<DailyChallengeRewardManager>();
         challenge.reward.taskController = dailyTask;
         challenge.reward.rewards = new DailyChelengeReward[0];
