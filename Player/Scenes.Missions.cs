@@ -395,6 +395,8 @@ public static partial class Scenes
         results.restartBtn = Button("Restart", buttons, -100f, -300f);
         results.shopScroller = results.scroller;
         results.scoreLoop = Make<AudioSource>("ScoreLoop", results.transform);
+        // The picked coins are counted up before the score's count-up hands on to the task bonuses.
+        results.coinSpeed = 0.2f;
         finished.results = results;
         finished.animationController = finished.gameObject.AddComponent<Animation>();
         finished.menuButton = Button("Menu", finished, -180f, -380f);
@@ -622,9 +624,10 @@ public static partial class Scenes
         challenge.taskController = dailyTask;
         challenge.dailyTaskCompleteState = At(Indicator("ChallengeState", challenge, "collect the three parts", "challenge done"), 0f, -250f);
         challenge.progressIndicators = Enumerable.Range(1, 3).Select(i => At(Indicator("ChallengePart" + i, challenge, "-", "+"), -150f + 50f * i, -290f)).ToArray();
-        challenge.timeLeft = Text("ChallengeNext", challenge, -120f, -330f);
-        challenge.toReset = Text("ChallengeReset", challenge, 120f, -330f);
-        challenge.reward = challenge.gameObject.AddComponent<DailyChallengeRewardManager>();
+        challenge.timeLeft = Text("ChallengeNext", challenge.dailyTaskCompleteState.states[1], -120f, -80f);
+        challenge.toReset = Text("ChallengeReset", challenge.dailyTaskCompleteState.states[0], 120f, -80f);
+        // Beside the challenge, so the days move on before the view reads them.
+        challenge.reward = dailyTask.gameObject.AddComponent<DailyChallengeRewardManager>();
         challenge.reward.taskController = dailyTask;
         challenge.reward.rewards = new DailyChelengeReward[0];
         challenge.reward.days = Enumerable.Range(1, 3).Select(i =>

@@ -214,12 +214,17 @@ public class MissionTests
     {
         using (Run run = Started(1))
         {
-            string results = Finished(run, 1);
+            Brief(run, 1);
+            run.Do("tap PlayMission", "wait 1");
+            Scenes.statistics.coinsInRun = 7;
+            MissionAt(1).EndMission(true);
+            string results = Results(run);
             Assert.Contains("text Score: " + Scenes.statistics.finalScore, results);
             Assert.Contains("text Multiplier: x2", results);
             Assert.Contains("text Row1Score: " + Scenes.statistics.finalScore, results);
             Assert.Contains("text ResultsStar1: -", results);
-            Assert.True(PlayerData.coinsTotal >= 100);
+            Assert.Equal(107, PlayerData.coinsTotal);
+            Assert.Contains("text CoinsWon: 107", results);
             run.Do("tap Next");
             Assert.Same(MissionAt(2), Scenes.missionManager.activeMission);
             WaitUntil(run, () => State == "MissionDetails", 3);
@@ -315,7 +320,7 @@ public class MissionTests
         using (Run run = Started(4))
         {
             string cube = run.Do("tap MissionsButton", "screen");
-            Assert.Contains("cube: Top face shown, route 0.00", cube);
+            Assert.Contains("cube: Top face shown, route 0.80", cube);
             Assert.Contains("Mission3 ***, Mission4 open (next), Mission5 locked", cube);
             run.Do("tap SelectBack");
             Finished(run, 4);
@@ -364,15 +369,26 @@ public class MissionTests
     }
 
     [Fact]
-    public void TheDailyChallengePartsArePickedOnTheRoad()
+    public void TheDailyChallengePartsArePickedOnTheRoadAndKeptOverARestart()
     {
+        string prefs;
         using (Run run = Started(1))
         {
+            prefs = run.prefs;
             Brief(run, 1);
             run.Do("tap PlayMission");
             WaitUntil(run, () => Scenes.dailyTask.completedParts[0]);
             Assert.Contains("daily challenge: 1/3 parts", run.Do("screen"));
             Assert.False(Scenes.dailyTask.completedParts[1]);
+            run.Do("tap Pause", "tap Home", "tap Yes", "quit");
+        }
+        using (Run run = new Run(prefs))
+        {
+            run.Do("wait 1");
+            Assert.True(Scenes.dailyTask.completedParts[0]);
+            Brief(run, 1);
+            run.Do("tap PlayMission");
+            WaitUntil(run, () => Scenes.dailyTask.completedParts[1]);
         }
     }
 
@@ -389,6 +405,14 @@ public class MissionTests
             Assert.Contains("text ChallengeDay1Today: today", view);
             Assert.Contains("text ChallengeReset: 23:59:", view);
             Assert.False(Named<DailyTaskController>("Daily Task").enabled);
+            view = run.Do("menu Daily Task Objective", "wait 0.1", "screen");
+            Assert.Contains("text ChallengeState: challenge done", view);
+            Assert.Contains("text ChallengeNext: 23:59:", view);
+            Assert.Contains("text ChallengeDay: day 2", view);
+            Assert.True(Named<UIFadingBar>("DailyTaskBar").showBar);
+            Scenes.dailyTask.nextTime = DateTime.Now;
+            run.Do("wait 0.1");
+            Assert.Contains("text ChallengeDay2Today: today", run.Do("screen"));
         }
     }
 
