@@ -10,7 +10,10 @@ public class DataPreloader : MonoBehaviour
         SocialManager.LoadSocialNetworkStatus();
         SocialManager.Init();
         PlayerData.Load();
-        EventDispatcher.RegisterEvent(InitialSetup.ON_INITIALIZE, this, e => HandleInitialSetuponInitialize((InitialSetup)e));
+        // The saved spot resumes the scene's first start only; mission starts keep their own.
+        System.Action<object> onInitialize = null;
+        onInitialize = e => { EventDispatcher.UnregisterEvent(InitialSetup.ON_INITIALIZE, this, onInitialize); HandleInitialSetuponInitialize((InitialSetup)e); };
+        EventDispatcher.RegisterEvent(InitialSetup.ON_INITIALIZE, this, onInitialize);
         StartInfoReserver.onDestroy += HandleStartInfoReserveronDestroy;
 
         // The preloader lives across scene loads, so its OnDestroy save runs at shutdown.

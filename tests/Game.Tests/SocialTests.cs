@@ -252,6 +252,8 @@ public class SocialTests
             second.Do("wait 1");
             Assert.InRange(Hero.Find().movementState.distance - distance, -1f, 1f);
             Assert.Equal(Scenes.missionManager.missions[0].startInfo.blockId, WorldEditor.Find().GetWorldBlockAtPoint(Hero.Find().movementState.block.position).indexInWorld);
+            second.Do("tap NotifyNo", "wait 0.5", "tap MissionsButton", "tap Mission0Button");
+            Assert.True(Hero.Find().movementState.distance < 20);
         }
     }
 }
