@@ -74,7 +74,7 @@ public class CheckPointInfo : MonoBehaviour
 			}
 		}
 
-		state = Finder.Find<HeroStateController>().activeState;
+		state = Finder.Find<HeroStateController>().initialState;
 	}	
 
 	[ContextMenu("Set")]
@@ -93,14 +93,6 @@ public class CheckPointInfo : MonoBehaviour
 		// road.
 		hero.movementState.SetInitialBlock(block);
 
-		hero.road = road;
-
-		hero.movement.distance = progress;
-
-		hero.movement.line = line;
-
-		hero.movement.ForceLine(line);
-
 		// The speed curve restarts from its beginning.
 		SpeedCurve.Find().time = 0;
 
@@ -111,6 +103,15 @@ public class CheckPointInfo : MonoBehaviour
 		// A mission is started only when none is active, so a different active mission is kept.
 		if (!missionManager.activeMission)
 			missionManager.StartMission(missionID);
+
+		// The road is set after the resets, which turn its face jump off.
+		hero.road = road;
+
+		hero.movement.distance = progress;
+
+		hero.movement.line = line;
+
+		hero.movement.ForceLine(line);
 
 
 		if (missionManager.activeMission)

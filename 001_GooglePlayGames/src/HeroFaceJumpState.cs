@@ -21,6 +21,7 @@ public class HeroFaceJumpState : HeroState {
         HeroState.onStarted += HandleHeroStateonStarted;
 
         Hero.Find().onDie += (a, b) => { Time.timeScale = 1; };
+        Hero.Find().onReset += (a) => { if (timeIn) timeIn.Stop(); Time.timeScale = 1; };
 
     }
 

@@ -68,8 +68,8 @@ public class MissionDetails : MissionInfoController
 	{
 		// Resets the hero's lane offset to 1 before the briefing is shown.
 		Hero.Find ().movementState.currentOffset = 1;	
-		Mission selectedMission = MissionManager.Find ().activeMission;
 		Finder.Find<CheckPointInfo> ().SetCheckpoint ();
+		Mission selectedMission = MissionManager.Find ().activeMission;
 		// Below three stars the target is the next star's score, e.g. rating 1 shows twoStarScore.
 		if (selectedMission.raiting < 3) {
 			targetStar.SetState (Mathf.Clamp (selectedMission.raiting, 0, 2));

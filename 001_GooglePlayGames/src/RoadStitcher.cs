@@ -43,11 +43,11 @@ public class RoadStitcher : MonoBehaviour
 
         if (newStitchType == StitchType.Border)
         {
-            // Border stitches announce the hero crossing to the next road so a face jump can be
-            // turned on while on this road.
+            // Border stitches ahead of the hero announce the crossing to the next road so a face
+            // jump can be turned on while on this road.
             road.onEnter += (Road enteredRoad, Movement enteringMovement) =>
             {
-                if (enteringMovement.isHeroMovement)
+                if (enteringMovement.isHeroMovement && direction == enteringMovement.direction)
                 {
                     onFaceJumpEnable(road, direction, toStitch.road, -toStitch.direction);
                 }

@@ -129,6 +129,9 @@ public class MissionRuleTests
             Assert.Null(Scenes.missionManager.activeMission);
             Assert.False(MissionTests.MissionAt(1).done);
             Assert.Equal(0, ((CountTask)MissionTests.TasksOf(1)[1]).counter);
+            run.Do("tap Pause", "tap Home", "tap Yes");
+            Assert.Same(MissionTests.MissionAt(1), Scenes.missionManager.activeMission);
+            Assert.DoesNotContain("Exception", run.Log);
         }
     }
 

@@ -287,13 +287,15 @@ public class MissionTests
             WaitUntil(run, () => HeroBlock() == 0 && Distance > 40);
             CheckPointInfo checkpoint = Named<CheckPointInfo>("Checkpoint Info");
             Assert.Equal(0, checkpoint.blockID);
-            run.Do("tap Pause", "tap Home", "tap Yes");
+            run.Do("tap Pause", "tap Home", "tap Yes", "wait 1");
             Assert.Equal(0, HeroBlock());
             Assert.True(Distance < 10);
             Assert.Equal(checkpoint.counters[1], ((CountTask)TasksOf(1)[1]).counter);
             run.Do("tap PlayMission", "wait 1");
             Assert.Equal(0, HeroBlock());
             Assert.True(Hero.Find().alive);
+            FaceJump(run);
+            Assert.Equal("FaceJump", Scenes.heroStates.activeState.name);
         }
     }
 
