@@ -68,6 +68,10 @@ public class MissionDetails : MissionInfoController
 	{
 		// Resets the hero's lane offset to 1 before the briefing is shown.
 		Hero.Find ().movementState.currentOffset = 1;	
+		// A free run leaves no checkpoint; its briefing is the available mission's.
+		if (Finder.Find<CheckPointInfo> ().missionID == null) {
+			MissionManager.Find ().StartAvailable ();
+		}
 		Finder.Find<CheckPointInfo> ().SetCheckpoint ();
 		Mission selectedMission = MissionManager.Find ().activeMission;
 		// Below three stars the target is the next star's score, e.g. rating 1 shows twoStarScore.

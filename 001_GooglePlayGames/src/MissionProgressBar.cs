@@ -7,7 +7,8 @@ public class MissionProgressBar : MonoBehaviour {
 
     void OnShow()
     {
-        // Reads progress each time the bar is shown, so it needs an active mission at that moment.
-        bar.progress = MissionManager.Find().activeMission.progress.GetProgress();
+        // Reads progress each time the bar is shown; a free run has no mission to show it of.
+        if (MissionManager.Find().activeMission)
+            bar.progress = MissionManager.Find().activeMission.progress.GetProgress();
     }
 }

@@ -180,6 +180,8 @@ public class DangerTests
             Assert.Equal(coins, PlayerData.coinsTotal);
             Assert.Equal(4, Scenes.lives.lives);
             Assert.Equal(1, Scenes.saveMe.countNeed);
+            Assert.Contains("state CubeSelect", run.Do("wait 0.5", "back", "tap SelectBack", "screen"));
+            Assert.DoesNotContain("Exception", run.Log);
         }
     }
 

@@ -82,6 +82,7 @@ public class UiTests
             Assert.False(BonusBarController.Find().bars[1].view.onScreen);
             Assert.Contains("state PauseScreen", run.Do("tap Pause", "screen"));
             Assert.False(bar.view.onScreen);
+            Assert.DoesNotContain("Exception", run.Log);
         }
     }
 
