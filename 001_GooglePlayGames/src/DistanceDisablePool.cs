@@ -53,5 +53,8 @@ public class DistanceDisablePool : MonoBehaviour
 
     void ProcessCurrentBlockSet()
     {
+        // The hero already stands on his first block, placed before this pool existed.
+        MovementState movement = Finder.Find<MovementState>();
+        if (movement.block) OnMovementBlockChange(movement, null, movement.block);
     }
 }

@@ -74,7 +74,8 @@ public class WorldTests
             Assert.Equal(new[] { "Road", "Bypass" }, Array.ConvertAll(block.roads, r => r.name));
             Assert.Empty(block.roads[0].curve.controlPoints);
             Assert.Equal(Scenes.BlockSize, block.roads[0].GetLength(), 2);
-            Assert.False(block.activator.poolInstance);
+            Assert.True(BlockWithId(1).activator.poolInstance);
+            Assert.False(BlockWithId(10).activator.poolInstance);
         }
     }
 
