@@ -16,7 +16,9 @@ public class PauseLockTrigger : TriggerListener
 	/// </summary>
 	private void OnDisable()
 	{
-		HUD.Find().pauseButton.disable = false;
+		// At quit the HUD may be gone before the pad.
+		if (HUD.Find())
+			HUD.Find().pauseButton.disable = false;
 	}
 
     #endregion

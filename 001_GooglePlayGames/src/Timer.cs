@@ -40,6 +40,8 @@ public class Timer : MonoBehaviour
 
     public void Remove()
     {
+        // Stops at once; the object itself goes at the frame's end.
+        enabled = false;
         Destroy(gameObject);
     }
 
