@@ -10,7 +10,10 @@ public class DataPreloader : MonoBehaviour
         PlayerData.Load();
         SocialManager.LoadSocialNetworkStatus();
         SocialManager.Init();
-        EventDispatcher.RegisterEvent(InitialSetup.ON_INITIALIZE, this, e => HandleInitialSetuponInitialize((InitialSetup)e));
+        // The saved spot resumes the scene's first start only; mission starts keep their own.
+        System.Action<object> onInitialize = null;
+        onInitialize = e => { EventDispatcher.UnregisterEvent(InitialSetup.ON_INITIALIZE, this, onInitialize); HandleInitialSetuponInitialize((InitialSetup)e); };
+        EventDispatcher.RegisterEvent(InitialSetup.ON_INITIALIZE, this, onInitialize);
         StartInfoReserver.onDestroy += HandleStartInfoReserveronDestroy;
         // Counts the seconds played, a second at a time; PlayerData.Save adds them to the total.
         Timer timer = gameObject.AddComponent<Timer>();
