@@ -255,6 +255,7 @@ public static partial class Scenes
         swipe.pause = swipe.gameObject.AddComponent<ActionPause>();
         swipe.direction = -1;
         StateTutorial jump = Make<StateTutorial>("Jump Step", tutorialSteps);
+        jump.pause = jump.gameObject.AddComponent<ActionPause>();
         jump.stateName = "Jump";
         PointSpawner(go, "Boost Step", StepPad(boost, 20), ObjectMark.Obstacle, 1, 10);
         PointSpawner(go, "Swipe Step", StepPad(swipe, 12), ObjectMark.Obstacle, 1, 40);

@@ -24,17 +24,20 @@ public class StateTutorial : TutorialElement {
 	{
 		base.PlayTutorial ();
 		if(pause) pause.Pause();
+		HeroState.onStarted += HandleonStarted;
 	}
 
 	void HandleonStarted (HeroState obj)
 	{
 		if(obj.name == stateName){
+			if(pause) pause.Play();
 			StopTutorial();
 		}
 	}
 
 	public override void StopTutorial ()
 	{
+		HeroState.onStarted -= HandleonStarted;
 		// Input is unlocked before the stop event is sent to listeners.
 		SwipeControl.move = MoveTypes.All;
 		base.StopTutorial ();

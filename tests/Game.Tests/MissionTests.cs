@@ -395,6 +395,8 @@ public class MissionTests
             Assert.True(Time.timeScale > 0.9f);
             Assert.Equal(0, Hero.Find().movement.line);
             WaitUntil(run, () => hint.state == 0);
+            run.Do("wait 1");
+            Assert.Equal(0f, Time.timeScale);
             run.Do("swipe up");
             WaitUntil(run, () => State == "MissionFinished");
             Assert.True(MissionAt(0).done);
