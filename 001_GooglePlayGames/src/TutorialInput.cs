@@ -12,8 +12,8 @@ public class TutorialInput : MonoBehaviour , IMissionListener {
 		mission.AddListener(this);
 		swipeControl = Finder.Find<SwipeControl>();
 		EventDispatcher.RegisterEvent(TutorialElement.ON_PLAY, this, (object a) => swipeControl.gameObject.SetActive(true));
-		// Steps also stop on every birth and reset; input stays off only while this mission runs.
-		EventDispatcher.RegisterEvent(TutorialElement.ON_STOP, this, (object a) => swipeControl.gameObject.SetActive(MissionManager.Find().activeMission != mission));
+		// Steps also stop on every birth and reset; input stays off only while this mission runs unwon.
+		EventDispatcher.RegisterEvent(TutorialElement.ON_STOP, this, (object a) => swipeControl.gameObject.SetActive(MissionManager.Find().activeMission != mission || mission.highscores > 0));
 	}
 
 	#region IMissionListener implementation
@@ -25,7 +25,7 @@ public class TutorialInput : MonoBehaviour , IMissionListener {
 
 	public void OnMissionStart (Mission sender)
 	{
-		swipeControl.gameObject.SetActive(false);
+		swipeControl.gameObject.SetActive(mission.highscores > 0);
 	}
 
 	public void OnMisssionUpdate (Mission sender, float deltaTime)

@@ -188,6 +188,19 @@ public class MissionRuleTests
     }
 
     [Fact]
+    public void AWonTutorialPlayedAgainTakesSwipesFromTheStart()
+    {
+        using (Run run = MissionTests.Started(1))
+        {
+            MissionTests.Brief(run, 0);
+            run.Do("tap PlayMission", "wait 1");
+            Assert.True(Scenes.swipe.gameObject.activeSelf);
+            run.Do("swipe left");
+            Assert.Equal(0, Hero.Find().movement.line);
+        }
+    }
+
+    [Fact]
     public void ShopTasksCountABoughtRunnerBoostAndLevelAndTheLastPowerUpMaxedOut()
     {
         using (Run run = MissionTests.Started(4))
