@@ -1,6 +1,6 @@
 // Scene 1's dangers and rewards: the buffs and the consumables that apply them (clovers, boosts,
 // the 5x multiplier), revival and lives, the pickups on the road, and the hard schemes with water,
-// trigger, moving and lobbing obstacles that a block takes when it is given one by name.
+// trigger, moving and lobbing obstacles that a block takes when the scheme cycle comes to HARD.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -145,8 +145,9 @@ public static partial class Scenes
         gameOver.giveupButton = Button("GiveUp", gameOver, 0f, -150f);
     }
 
-    // Water in the left lane (whose victims are put back in the middle lane when saved), a log
-    // that the hero's body touches in the middle lane, a mine that goes off nearby in the right lane.
+    // Past where a face jump lands: water in the left lane (whose victims are put back in the middle
+    // lane when saved), a log that the hero's body touches in the middle lane; then a mine that goes
+    // off nearby in the right lane.
     static BlockScheme DangerScheme()
     {
         BlockScheme scheme = HardScheme("dangers_01");
@@ -157,14 +158,14 @@ public static partial class Scenes
         LineCollider pond = Make<LineCollider>("Collider", water.transform);
         pond.lineObjectData = new LineObjectData { length = 4, height = 0.2f };
         water.lineColliders.Add(pond);
-        PointSpawner(scheme.gameObject, "Water", water, ObjectMark.Obstacle, 0, 25);
+        PointSpawner(scheme.gameObject, "Water", water, ObjectMark.Obstacle, 0, 35);
         SchemeObject log = SchemeObjectOf<Obstacle>("Log", 1);
         BoxCollider box = log.gameObject.AddComponent<BoxCollider>();
         box.isTrigger = true;
         box.center = Vector3.up * 0.5f;
         box.size = new Vector3(1, 1, 0.5f);
         log.gameObject.AddComponent<TriggerHelper>();
-        PointSpawner(scheme.gameObject, "Log", log, ObjectMark.Obstacle, 1, 25);
+        PointSpawner(scheme.gameObject, "Log", log, ObjectMark.Obstacle, 1, 35);
         SchemeObject mine = SchemeObjectOf<Obstacle>("Mine", 0.3f);
         CircleTrigger circle = mine.gameObject.AddComponent<CircleTrigger>();
         circle.radius = 0.6f;

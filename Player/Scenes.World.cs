@@ -57,7 +57,7 @@ public static partial class Scenes
         world.AddComponent<BlockChangeHelper>();
         SchemeScenario scenario = world.AddComponent<SchemeScenario>();
         CyclicSequence sequence = world.AddComponent<CyclicSequence>();
-        sequence.schemes = new[] { SchemeDifficulty.EASY, SchemeDifficulty.MEDIUM };
+        sequence.schemes = new[] { SchemeDifficulty.EASY, SchemeDifficulty.MEDIUM, SchemeDifficulty.HARD, SchemeDifficulty.MEDIUM };
         scenario.sequence = sequence;
         MissionManagerPostprocessor postprocessor = world.AddComponent<MissionManagerPostprocessor>();
         postprocessor.worldBlockInfo = new List<WorldBlockScheme>();

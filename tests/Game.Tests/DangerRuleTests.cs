@@ -104,7 +104,8 @@ public class DangerRuleTests
             run.Do("swipe up", "wait 0.1");
             Assert.Equal("FaceJump", Scenes.heroStates.activeState.name);
             float progress = buff.progress;
-            run.Do("wait 0.3");
+            DangerTests.WaitUntil(run, () => DangerTests.OnHardBlock(5), 2);
+            run.Do("swipe right");
             Assert.Equal("FaceJump", Scenes.heroStates.activeState.name);
             Assert.Equal(progress, buff.progress);
             DangerTests.WaitUntil(run, () => Scenes.heroStates.activeState.name == "Run", 5);
@@ -123,9 +124,10 @@ public class DangerRuleTests
     {
         using (Run run = DangerTests.StartRunOn("movers_01"))
         {
-            Road road = DangerTests.BlockWithId(0).roads[0];
+            Road road = DangerTests.BlockWithId(5).roads[0];
             Vector3 pot = road.GetPointByDistance(110, 1);
             Vector3 right = road.GetRotationByDistance(110) * Vector3.right;
+            DangerTests.WaitUntil(run, () => !UnityEngine.Object.FindObjectsOfType<StackingBall>().Any(), 3);
             DangerTests.WaitUntil(run, () => UnityEngine.Object.FindObjectsOfType<StackingBall>().Any(), 3);
             StackingBall ball = UnityEngine.Object.FindObjectsOfType<StackingBall>()[0];
             float first = Vector3.Dot(ball.transform.position - pot, right), last = first;
@@ -166,7 +168,7 @@ public class DangerRuleTests
             hero.damageCtrl.isInvinsible = true;
             GameObject mine = null;
             hero.onHitEx += (h, sender, type) => mine = sender.name == "Mine(Clone)" ? sender : mine;
-            DangerTests.WaitUntil(run, () => hero.movementState.block == DangerTests.BlockWithId(0) && hero.movement.absoluteDistance > 27);
+            DangerTests.WaitUntil(run, () => DangerTests.OnHardBlock(27));
             run.Do("swipe right");
             DangerTests.WaitUntil(run, () => mine, 3);
             Assert.Contains(UnityEngine.Object.FindObjectsOfType<Effect>(), e => e.name.StartsWith("Mine Blast") && (e.transform.position - mine.transform.position).magnitude < 0.01f);
@@ -180,7 +182,7 @@ public class DangerRuleTests
         using (Run run = DangerTests.StartRunOn("pickups_01"))
         {
             int boxes = PlayerData.magicBoxesCount;
-            DangerTests.WaitUntil(run, () => hero.movementState.block == DangerTests.BlockWithId(0) && hero.movement.absoluteDistance > 42);
+            DangerTests.WaitUntil(run, () => DangerTests.OnHardBlock(42));
             run.Do("swipe left");
             DangerTests.WaitUntil(run, () => hero.movement.absoluteDistance > 53, 2);
             Assert.Equal(boxes + 1, PlayerData.magicBoxesCount);

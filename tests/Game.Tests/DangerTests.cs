@@ -33,22 +33,25 @@ public class DangerTests
         Assert.True(done());
     }
 
-    // Block 0, the next block of the run, takes the named hard scheme, as a mission's table
-    // gives a block its scheme.
+    // Block 5, past the face jump, is the run's first hard block: the seed set at the start makes
+    // the game's pick among the hard schemes the named one.
     internal static Run StartRunOn(string scheme)
     {
         Run run = WorldTests.StartRun();
-        MissionManagerPostprocessor table = UnityEngine.Object.FindObjectsOfType<MissionManagerPostprocessor>()[0];
-        table.worldBlockInfo.Clear();
-        table.worldBlockInfo.Add(new WorldBlockScheme { blockId = 0, schemeName = scheme, difficulty = SchemeDifficulty.HARD });
-        BlockWithId(0).Init(BlockWithId(1));
-        Assert.Equal(scheme, BlockWithId(0).currentSchemeName);
+        UnityEngine.Random.seed = Array.IndexOf(new[] { "pickups_01", "movers_01", "dangers_01" }, scheme);
+        MissionTests.FaceJump(run);
+        Assert.Equal(scheme, BlockWithId(5).currentSchemeName);
         return run;
+    }
+
+    internal static bool OnHardBlock(float distance)
+    {
+        return hero.movementState.block == BlockWithId(5) && hero.movement.absoluteDistance > distance;
     }
 
     static GameObject Spawned(string name)
     {
-        Transform spawner = BlockWithId(0).GetComponentInChildren<SchemeManager>().currentScheme.transform.Find(name);
+        Transform spawner = BlockWithId(5).GetComponentInChildren<SchemeManager>().currentScheme.transform.Find(name);
         return spawner.GetComponent<ObjectSpawnerDelegate>().instance.gameObject;
     }
 
@@ -99,12 +102,12 @@ public class DangerTests
             hero.damageCtrl.isInvinsible = true;
             string hits = "";
             hero.onHitEx += (h, sender, type) => hits += sender.name + " ";
-            WaitUntil(run, () => OnBlockZero(7));
-            Assert.True(BlockWithId(0).transform.Find("Plank/Creak").GetComponent<AudioSource>().isPlaying);
-            WaitUntil(run, () => OnBlockZero(27));
+            WaitUntil(run, () => OnHardBlock(7));
+            Assert.True(BlockWithId(5).transform.Find("Plank/Creak").GetComponent<AudioSource>().isPlaying);
+            WaitUntil(run, () => OnHardBlock(37));
             Assert.Equal("Log(Clone) ", hits);
             run.Do("swipe right");
-            WaitUntil(run, () => OnBlockZero(50), 3);
+            WaitUntil(run, () => OnHardBlock(50), 3);
             Assert.Equal("Log(Clone) Mine(Clone) ", hits);
             Assert.Equal(1, hero.hp);
         }
@@ -132,7 +135,7 @@ public class DangerTests
     {
         using (Run run = StartRunOn("dangers_01"))
         {
-            WaitUntil(run, () => OnBlockZero(3));
+            WaitUntil(run, () => OnHardBlock(20));
             run.Do("swipe left");
             WaitUntil(run, () => !hero.alive, 2);
             Assert.Equal((int)HeroDeathState.Types.FallToWater, HeroDeathState.type);
@@ -191,9 +194,9 @@ public class DangerTests
             GameObject runner = Spawned("Runner"), slider = Spawned("Slider"), hit = null;
             hero.onHitEx += (h, sender, type) => hit = sender;
             Vector3 start = runner.transform.position;
-            WaitUntil(run, () => OnBlockZero(24));
+            WaitUntil(run, () => OnHardBlock(24));
             run.Do("swipe right");
-            WaitUntil(run, () => OnBlockZero(45), 2);
+            WaitUntil(run, () => OnHardBlock(45), 2);
             Assert.True(hero.alive);
             Assert.True(Vector3.Distance(start, runner.transform.position) > 10);
             Vector3 lane = hero.road.GetPointByDistance(80, 1);
@@ -210,10 +213,13 @@ public class DangerTests
     {
         using (Run run = StartRunOn("pickups_01"))
         {
-            WaitUntil(run, () => OnBlockZero(20));
-            Assert.Equal(5, Scenes.statistics.coinsInRun);
-            Vector3 left = hero.road.GetPointByDistance(13, 0);
-            Assert.Equal(5, UnityEngine.Object.FindObjectsOfType<Coin>().Count(c => (c.transform.position - left).magnitude < 4 && Mathf.Abs(Vector3.Dot(c.transform.position - left, hero.right)) < 0.1f));
+            WaitUntil(run, () => OnHardBlock(58));
+            int coins = Scenes.statistics.coinsInRun;
+            run.Do("swipe left");
+            WaitUntil(run, () => OnHardBlock(80), 2);
+            Assert.Equal(coins + 5 * PlayerStatistics.coinMultiplier, Scenes.statistics.coinsInRun);
+            Vector3 right = hero.road.GetPointByDistance(73, 2);
+            Assert.Equal(5, UnityEngine.Object.FindObjectsOfType<Coin>().Count(c => (c.transform.position - right).magnitude < 4 && Mathf.Abs(Vector3.Dot(c.transform.position - right, hero.right)) < 0.1f));
         }
     }
 
@@ -247,9 +253,9 @@ public class DangerTests
     {
         using (Run run = StartRunOn("pickups_01"))
         {
-            WaitUntil(run, () => OnBlockZero(62));
+            WaitUntil(run, () => OnHardBlock(62));
             int coins = Scenes.statistics.coinsInRun;
-            WaitUntil(run, () => OnBlockZero(82), 2);
+            WaitUntil(run, () => OnHardBlock(82), 2);
             Assert.True(CoinPhysicSolver.magnet);
             Assert.Equal(coins + 10 * PlayerStatistics.coinMultiplier, Scenes.statistics.coinsInRun);
         }
@@ -261,9 +267,9 @@ public class DangerTests
         using (Run run = StartRunOn("pickups_01"))
         {
             GameObject barrier = Spawned("Barrier");
-            WaitUntil(run, () => OnBlockZero(100));
+            WaitUntil(run, () => OnHardBlock(100));
             Assert.True(hero.shielded);
-            WaitUntil(run, () => OnBlockZero(115), 2);
+            WaitUntil(run, () => OnHardBlock(115), 2);
             Assert.True(hero.alive);
             Assert.False(hero.shielded);
             Assert.False(barrier.activeSelf);
@@ -295,7 +301,7 @@ public class DangerTests
     {
         using (Run run = StartRunOn("pickups_01"))
         {
-            WaitUntil(run, () => OnBlockZero(37));
+            WaitUntil(run, () => OnHardBlock(37));
             Assert.Equal(2, PlayerStatistics.coinMultiplier);
             Assert.Equal(2, PlayerStatistics.distanceMultiplier);
             Assert.Equal(10, SpeedCurve.growScale);
@@ -310,7 +316,7 @@ public class DangerTests
             Scenes.lives.lives = 3;
             int boxes = PlayerData.magicBoxesCount;
             int coins = PlayerData.coinsTotal;
-            WaitUntil(run, () => OnBlockZero(60));
+            WaitUntil(run, () => OnHardBlock(60));
             Assert.Equal(1, Scenes.cloverKeeper.count);
             Assert.Equal(4, Scenes.lives.lives);
             Assert.Equal(boxes + 1, PlayerData.magicBoxesCount);

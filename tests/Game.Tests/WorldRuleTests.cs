@@ -92,6 +92,7 @@ public class WorldRuleTests
             Assert.Equal("FallBeforeRoll", Scenes.heroStates.activeState.name);
             run.Do("wait 0.6");
             Assert.Equal("Roll", Scenes.heroStates.activeState.name);
+            UnityEngine.Random.seed = 0; // the game then picks the pickups for block 5, whose middle lane is clear where the roll ends
             HeroFaceJumpState faceJump = Scenes.heroStates.GetComponentInChildren<HeroFaceJumpState>();
             while (hero.movement.road != WorldEditor.Find().GetBlockWithWorldID(0).roads[0] || faceJump.distanceFromEdge > 4)
             {

@@ -102,7 +102,7 @@ public class WorldTests
             Assert.Equal((int)BlockSide.S, BlockWithId(0).entryPoint);
             Assert.Null(SchemeOf(5));
             RunToBlockZero(run);
-            Assert.NotNull(SchemeOf(5));
+            Assert.Equal(SchemeDifficulty.HARD, SchemeOf(5).difficulty);
             Assert.True(BlockWithId(5).activator.poolInstance);
             FaceJump(run);
             WaitUntil(run, () => HeroBlock() == 4);
@@ -148,9 +148,10 @@ public class WorldTests
             Vector3 up = BlockWithId(0).up;
             Assert.Equal(10, FindCoins(spawner).Length);
             Assert.True(Vector3.Dot(FindCoins(spawner)[5] - FindCoins(spawner)[0], up) > 1.5f);
-            BonusScenario.Find().bonusSequences.RemoveAll(s => s is DailyTaskBonusSequence); // the daily challenge's parts take bonus slots
-            RunToBlockZero(run);
-            Assert.Equal("CoinBonus(Clone)", SchemeOf(5).transform.Find("Bonus").GetComponent<BonusSpawnerDelegate>().instance.name);
+            // The daily challenge's parts and, this far on, the buffs take bonus slots; block 5's hard scheme has none.
+            BonusScenario.Find().bonusSequences.RemoveAll(s => s is DailyTaskBonusSequence || s.name == "Buff Sequence");
+            FaceJump(run);
+            Assert.Equal("CoinBonus(Clone)", SchemeOf(4).transform.Find("Bonus").GetComponent<BonusSpawnerDelegate>().instance.name);
         }
     }
 
