@@ -29,10 +29,11 @@ public static partial class Scenes
         coinsDialog = UiDialog<UIDialog>("CoinsDialog", "CoinsDialog");
         cloverDialog = UiDialog<UIDialog>("CloverDialog", "CloverDialog");
 
-        // The keepers of clovers and boosts are the dangers' objects; the shop adds the boosts'
-        // price. Clovers are only sold in packs: their row shows the count.
+        // The keepers of clovers, boosts and multipliers are the dangers' objects; the shop adds the
+        // boosts' and multipliers' prices. Clovers are only sold in packs: their row shows the count.
         cloverKeeper.money = cloverKeeper.gameObject.AddComponent<Currency>();
         Priced(boostItem, 300, coinsDialog, coins);
+        Priced(multiplierItem, 500, coinsDialog, coins);
         lifeItem = Item<ConsumableShopItem>("Lives", "Life", items);
         lifeItem.itemToUse = lifeItem.gameObject.AddComponent<LifeGetBuff>();
         lifeItem.useOnPurchase = true;
@@ -161,7 +162,7 @@ public static partial class Scenes
         ShopItemButton row = RowPrefab();
         tabs.tabs.states = new UIElement[]
         {
-            ShopList("ItemsPage", tabs.tabs, label, row, Category("Consumables", boostItem, lifeItem), Category("Power-ups", powerups)),
+            ShopList("ItemsPage", tabs.tabs, label, row, Category("Consumables", boostItem, multiplierItem, lifeItem), Category("Power-ups", powerups)),
             ShopList("CoinsPage", tabs.tabs, label, row, Category("Coins", coinPacks), Category("Clovers", new ShopItemBase[] { cloverKeeper }.Concat(cloverPacks).ToArray()))
         };
     }

@@ -56,11 +56,11 @@ public class DangerTests
     }
 
     // Past the first start's dialogs; the play button starts the run once the counts are set.
-    static Run StartRunWith(Action counts)
+    static Run StartRunWith(Action<Run> counts)
     {
         Run run = new Run();
         run.Do("wait 0.5", "tap NotifyOk", "wait 0.5", "tap NotifyNo", "wait 0.5");
-        counts();
+        counts(run);
         run.Do("tap Play");
         return run;
     }
@@ -226,8 +226,9 @@ public class DangerTests
     [Fact]
     public void AMultiplierBuffRunsOnTheHudBarThenCoolsDown()
     {
-        using (Run run = StartRunWith(() => Scenes.multiplierItem.count = 1))
+        using (Run run = StartRunWith(r => { PlayerData.coinsTotal = 500; r.Do("tap ShopButton", "wait 0.2", "tap Buy Multiplier", "wait 0.2", "tap ShopBack", "wait 0.5"); }))
         {
+            Assert.Equal(0, PlayerData.coinsTotal);
             run.Do("wait 1.5", "tap FiveMul");
             MultiplierCoinsBuff five = (MultiplierCoinsBuff)Scenes.multiplierItem.itemToUse;
             Assert.True(five.isApplied);
@@ -279,7 +280,7 @@ public class DangerTests
     [Fact]
     public void ABoostRunsFasterFromTheHudButtonOrADoubleTap()
     {
-        using (Run run = StartRunWith(() => Scenes.boostItem.count = 2))
+        using (Run run = StartRunWith(r => Scenes.boostItem.count = 2))
         {
             BoostBuff boost = (BoostBuff)Scenes.boostItem.itemToUse;
             run.Do("wait 1.5", "tap HudBoost", "wait 0.1");
