@@ -64,7 +64,7 @@ public class UIStatesController : UIController
                 dialogs.Add(state);
                 return;
             }
-            if (currentState.name != null)
+            if (currentState.name != null && currentState.name != stateName)
             {
                 history.Add(currentState.name);
             }

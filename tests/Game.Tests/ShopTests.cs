@@ -186,9 +186,11 @@ public class ShopTests
         {
             Assert.Contains("text Coins: 1000", run.Do("screen"));
             Assert.Contains("text Coins: 700", run.Do("tap ShopButton", "wait 0.2", "tap Buy Boost", "wait 0.2", "screen"));
-            string screen = run.Do("tap ShopBack", "wait 0.5", "tap GetCoins", "wait 0.2", "screen");
+            string screen = run.Do("tap GetCoins", "wait 0.2", "screen");
             Assert.Contains("text TabCoinsState: on", screen);
             Assert.Contains("text Coins: 700", screen);
+            run.Do("tap ShopBack", "wait 0.5");
+            Assert.Equal("CubeSelect", State);
         }
     }
 
