@@ -385,7 +385,8 @@ public static partial class Scenes
 
         heroStates = Make<HeroStateController>("States", heroRoot);
         heroStates.states = new List<HeroState>();
-        HeroIdleState idle = AddState<HeroIdleState>("Idle", 1);
+        // The start's wait is above the move states: a swipe during it is played when it ends.
+        HeroIdleState idle = AddState<HeroIdleState>("Idle", 3);
         HeroRun run = AddState<HeroRun>("Run", 1);
         HeroJumpState jump = AddState<HeroJumpState>("Jump", 2);
         HeroFallState fall = AddState<HeroFallState>("Fall", 1);

@@ -19,6 +19,9 @@ public class MissionPicker : TriggerListener
         {
             // Unknown ids are ignored by StartMission.
             manager.StartMission(missionId);
+
+            // The start's hero reset turns the face jump off; the hero stays on this road, so he enters it again.
+            Hero.Find().road.Enter(Hero.Find().movement);
         }
     }
 }

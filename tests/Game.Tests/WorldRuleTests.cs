@@ -178,6 +178,13 @@ public class WorldRuleTests
         {
             MissionTests.FaceJump(run);
             MissionTests.WaitUntil(run, () => Scenes.missionManager.lastMission && Scenes.missionManager.lastMission.identifier == "Mission3");
+            // A jump in the start's wait comes after it, too far from the edge, which is armed again:
+            // slow motion, then the fall.
+            Assert.Equal("Idle", Scenes.heroStates.activeState.name);
+            run.Do("swipe up");
+            MissionTests.WaitUntil(run, () => Time.timeScale < 1);
+            MissionTests.WaitUntil(run, () => !Hero.Find().alive);
+            Assert.Equal((int)HeroDeathState.Types.FallFromEdge, HeroDeathState.type);
         }
     }
 
