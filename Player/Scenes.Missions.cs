@@ -53,7 +53,8 @@ public static partial class Scenes
         mission.localize = true;
         mission.startInfo = new StartInfo { blockId = route[0], roadName = "Road", progress = 0.1f, direction = 1, line = 1 };
         BlockIdDependendSequence table = mission.gameObject.AddComponent<BlockIdDependendSequence>();
-        table.blocks = route.Select((block, i) => Row(id, block, block == 0 ? "checkpoint_01" : i % 2 == 0 ? "easy_01" : "medium_01")).ToArray();
+        // Mission3 keeps off medium_01, whose entry pad starts Mission3 from a free run.
+        table.blocks = route.Select((block, i) => Row(id, block, block == 0 ? "checkpoint_01" : i % 2 == 0 || id == "Mission3" ? "easy_01" : "medium_01")).ToArray();
         mission.entryBlock = table.blocks[0];
         mission.endBlock = Row(id, end, "easy_01");
         mission.starsInfo = new StarsInfo { oneStarScore = star, twoStarScore = star * 2, threeStarScore = star * 3 };

@@ -22,6 +22,8 @@ public class HeroFaceJumpState : HeroState {
 
         Hero.Find().onDie += (a, b) => { Time.timeScale = 1; };
         Hero.Find().onReset += (a) => { if (timeIn) timeIn.Stop(); Time.timeScale = 1; };
+        // The first road was entered at the scene's setup, before the face jump listened; the hero enters it again.
+        Hero.Find().road.Enter(Hero.Find().movement);
 
     }
 

@@ -55,7 +55,8 @@ public class InitialSetup : MonoBehaviour
 		line = startInfo.line;
 
         hero.movementState.direction = direction;
-		hero.movementState.road = road;
+		// Entered through the hero, so the road's edge and bypass are armed as at any road change.
+		hero.road = road;
 		// progress is a 0..1 fraction of the road; for example 0.5 on a 200-unit road gives
 		// distance 100.
 		hero.movementState.distance = progress * road.GetLength();
