@@ -14,6 +14,12 @@ public class RequestManager : MonoBehaviour
     // The mailbox as stored; requests holds one of each set of equal requests.
     List<Request> received = new List<Request>();
 
+    void Awake()
+    {
+        EventDispatcher.RegisterEvent(SocialManager.FRIENDS_LOADED, this, e => GetRequests());
+        EventDispatcher.RegisterEvent(SocialManager.LOGGED_OUT, this, e => OnRequests(new string[0]));
+    }
+
     public static RequestManager Find()
     {
         return Finder.Find<RequestManager>();

@@ -89,8 +89,18 @@ public class SocialTests
     [Fact]
     public void LogoutFromTheSettingsClearsTheProfile()
     {
-        using (Run run = LoggedIn())
+        using (Run run = Started())
         {
+            // A gift in the mailbox is listed from the login on; the avatar shows the picture.
+            ParseObject me = new ParseObject("FB");
+            me["UserID"] = Graph.MeId;
+            me["Highscores"] = Scenes.missionManager.missions.ToDictionary(m => m.identifier, m => 0);
+            me["Messages"] = new[] { new Request { type = Request.TYPE_GIFT_LIFE, senderID = Sam, senderName = "Sam" }.ToString() };
+            me.SaveAsync();
+            LoggedIn(run);
+            Renderer avatar = Object.FindObjectsOfType<PlayerAvatar>()[0].playerAvatar;
+            Assert.Same(SocialManager.picture, avatar.material.mainTexture);
+            Assert.Equal(1, RequestManager.Find().count);
             Scenes.ui.Show("Settings", true);
             Assert.Contains("text Lable: Log out of Facebook", run.Do("wait 0.5", "screen"));
             string screen = run.Do("tap Facebook", "wait 0.5", "screen");
@@ -98,6 +108,8 @@ public class SocialTests
             Assert.Contains("button FacebookButton", screen);
             Assert.Empty(SocialManager.friends);
             Assert.Equal(0, PlayerPrefs.GetInt("SocialNetwork", -1));
+            Assert.Null(avatar.material.mainTexture);
+            Assert.Equal(0, RequestManager.Find().count);
         }
     }
 
