@@ -488,6 +488,7 @@ public class SocialManager
                         if (mission.highscores < h)
                         {
                             mission.highscores = h;
+                            mission.UpdateRaiting();
                         }
                     }
                 }

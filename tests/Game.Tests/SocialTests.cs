@@ -208,16 +208,17 @@ public class SocialTests
         using (Run run = LoggedIn())
         {
             Assert.Contains("Social: NoScoreData for user", run.Do("gui GetScores", "wait 0.1"));
-            mission.highscores = 700;
+            mission.highscores = 7000;
             SocialManager.SendMyHighscores();
             run.Do("wait 0.1");
-            mission.highscores = 100;
+            mission.highscores = 3000;
             SocialManager.SendMyHighscores();
             run.Do("wait 0.1");
             mission.highscores = 50;
             SocialManager.GetHighscores("me");
             run.Do("wait 0.1");
-            Assert.Equal(100, mission.highscores);
+            Assert.Equal(3000, mission.highscores);
+            Assert.Equal(2, mission.raiting);
             Assert.Contains("Zalroro server: SocialShareNoDialog network=Facebook", run.Log);
             Assert.DoesNotContain("Exception", run.Log);
         }
