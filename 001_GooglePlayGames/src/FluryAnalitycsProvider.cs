@@ -267,8 +267,9 @@ public class FluryAnalitycsProvider : AnaliticsListener
 	}
 
 	/// <summary>
-	/// Flattens an event payload into string pairs. Null gives an empty dictionary; string/object
-	/// dictionaries are copied key by key; any other object contributes its public instance fields.
+	/// Flattens an event payload into string pairs. Null gives an empty dictionary; string/object,
+	/// string/string and string/double dictionaries are copied key by key; any other object
+	/// contributes its public instance fields.
 	/// </summary>
 	private Dictionary<string, string> DataToFluryDictionary(object data)
 	{
@@ -292,6 +293,14 @@ public class FluryAnalitycsProvider : AnaliticsListener
 					foreach (string current2 in dictionary3.Keys)
 					{
 						dictionary.Add(current2, dictionary3[current2]);
+					}
+				}
+				else if (data is Dictionary<string, double>)
+				{
+					Dictionary<string, double> dictionary4 = data as Dictionary<string, double>;
+					foreach (string current3 in dictionary4.Keys)
+					{
+						dictionary.Add(current3, dictionary4[current3].ToString());
 					}
 				}
 				else

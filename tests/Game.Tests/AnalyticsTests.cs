@@ -219,6 +219,7 @@ public class AnalyticsTests
             Assert.Contains(steps, l => l.Contains("step=progress, stepNumber=2, previousStep=1, status=ok, progress="));
             Assert.Contains("step=finished, stepNumber=3, previousStep=2, status=success", steps.Last());
             Assert.Contains("Flurry event: Tutorial Success", run.Log);
+            Assert.Matches("Flurry event: Tutorial Progress \\{progress=[\\d.]+, time=[1-9]", run.Log);
         }
     }
 
