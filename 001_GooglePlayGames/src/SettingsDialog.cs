@@ -13,7 +13,6 @@ public class SettingsDialog : UIDialog
 	protected override void Start ()
 	{
 		base.Start ();
-		close.onClicked += HandleCloseOnClicked;
 		sounds.onClick += HandleSoundsOnClick;
 		music.onClick += MusicOnOnClick;
 		privacy.onClicked += HandlePrivacyOnClicked;
@@ -44,11 +43,11 @@ public class SettingsDialog : UIDialog
 		PlayerData.music = (PlayerData.music == 1) ? 0 : 1;
 	}
 
-	void HandleCloseOnClicked (UIButton obj)
+	public override void Close ()
 	{
-		// Preferences changed by the toggles are written out only when the close button is
-		// pressed.
+		// Preferences changed by the toggles are written out however the dialog closes.
 		PlayerData.Save ();
+		base.Close ();
 	}
 
 	void HandleSoundsOnClick (ButtonSwitcher obj)
@@ -56,6 +55,7 @@ public class SettingsDialog : UIDialog
 		// Flips the sound flag and stores the new value in player data in one step.
 		bool enabled = SoundClipWrap.enableSounds = !SoundClipWrap.enableSounds;
 		PlayerData.sound = enabled ? 1 : 0;
+		Finder.Find<AudioListener>().enabled = enabled;
 	}
 
 	public override void ViewDidAppear ()

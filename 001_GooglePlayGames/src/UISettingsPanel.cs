@@ -28,9 +28,11 @@ public class UISettingsPanel : UIController {
 	void HandleSoundButtononClicked (UIButton obj)
 	{
 		listener.enabled = !listener.enabled;
+		SoundClipWrap.enableSounds = listener.enabled;
 		// PlayerData.sound is set to 1 or 0 inside the call, so the stored setting and the
 		// indicator change together.
 		soundState.SetState(PlayerData.sound = listener.enabled ? 1 : 0);
+		PlayerData.Save();
 	}
 
 	void UnsubscribeFromEvents () {

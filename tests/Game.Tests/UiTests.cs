@@ -148,12 +148,17 @@ public class UiTests
             Assert.Contains("text MusicState: off", screen);
             Assert.Contains("text NotificationsState: off", screen);
             Assert.False(Scenes.click.audio.enabled);
+            Assert.False(Finder.Find<AudioListener>().enabled);
             Assert.False(MusicHelper.Find().music.enabled);
             run.Do("tap Close", "wait 0.5");
             Assert.Equal(0, PlayerPrefs.GetInt("Sound", 1));
             Assert.Equal(0, PlayerPrefs.GetInt("Music", 1));
             Assert.False(NotificationManager.Enabled);
             Assert.Contains("state CubeSelect\n", run.Do("screen").Replace("\r", ""));
+            Scenes.ui.Show("Trophies");
+            run.Do("wait 0.5", "tap Sound", "wait 0.1");
+            Assert.True(Scenes.click.audio.enabled);
+            Assert.Equal(1, PlayerPrefs.GetInt("Sound", 0));
         }
     }
 
@@ -176,9 +181,10 @@ public class UiTests
         using (Run run = Started())
         {
             Scenes.ui.Show("Settings", true);
-            string screen = run.Do("wait 0.5", "back", "wait 0.5", "screen");
+            string screen = run.Do("wait 0.5", "tap Music", "back", "wait 0.5", "screen");
             Assert.Contains("state CubeSelect\n", screen.Replace("\r", ""));
             Assert.DoesNotContain("native dialog", screen);
+            Assert.Equal(0, PlayerPrefs.GetInt("Music", 1));
         }
     }
 
