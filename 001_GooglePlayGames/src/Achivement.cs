@@ -116,10 +116,10 @@ public class Achivement : MonoBehaviour
             }
             else
             {
-                // Server progress only ever raises local progress. Nothing is saved or reported
-                // here.
+                // Server progress only ever raises local progress. Nothing is reported here.
                 progress = Mathf.Max((float)achivementObj.percentCompleted / 100f, progress);
             }
+            Save();
         }
     }
 
@@ -143,8 +143,7 @@ public class Achivement : MonoBehaviour
 
     private void Load()
     {
-        // The assignment yields the stored float, so lastProgress bypasses the getter's clamping.
-        lastProgress = progress = PlayerPrefs.GetFloat(achivementId, 0);
+        progress = PlayerPrefs.GetFloat(achivementId, 0);
         if (progress == 1)
         {
             onAchieved();
@@ -160,12 +159,13 @@ public class Achivement : MonoBehaviour
             {
                 if (suc)
                 {
-                    // This is raised on every successful report, not only at completion.
-                    onAchieved();
-                    if (progress == 1)
+                    // lastProgress is the progress last reported, so completion is told once.
+                    if (progress == 1 && changed)
                     {
+                        onAchieved();
                         EventDispatcher.CallEvent(AnalitycsEvents.GpgsAchivementOpened.ToString(), new Dictionary<string, string> { { "achivement", achivementId } });
                     }
+                    lastProgress = progress;
                 }
             });
     }

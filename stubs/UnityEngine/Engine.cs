@@ -41,6 +41,7 @@ namespace UnityEngine
             live.Clear();
             scripts = null;
             posted.Clear();
+            Social.Reset();
             loading = false;
             pendingLoad = null;
             pendingLevel = -1;

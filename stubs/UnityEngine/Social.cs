@@ -25,8 +25,8 @@ namespace UnityEngine.SocialPlatforms
 
 namespace UnityEngine
 {
-    // Progress is in percent, as in Unity: an achievement is completed at 100. The sign-in is kept on the
-    // device (PlayerPrefs), the service's progress in a file beside the PlayerPrefs file.
+    // Progress is in percent, as in Unity: an achievement is completed at 100. The sign-in lasts until the
+    // app ends, as the plugin's does; the service's progress is kept in a file beside the PlayerPrefs file.
     public static partial class Social
     {
         sealed class LocalUser : ILocalUser
@@ -41,16 +41,13 @@ namespace UnityEngine
                 get { return authenticated ? "Local Player" : ""; }
             }
 
-            public bool authenticated
-            {
-                get { return PlayerPrefs.GetInt(SignInKey, 0) == 1; }
-            }
+            public bool authenticated { get; set; }
 
             public void Authenticate(Action<bool> callback)
             {
                 Engine.Post(() =>
                 {
-                    PlayerPrefs.SetInt(SignInKey, 1);
+                    authenticated = true;
                     callback?.Invoke(true);
                 });
             }
@@ -67,9 +64,13 @@ namespace UnityEngine
             }
         }
 
-        const string SignInKey = "Social.SignedIn";
         static readonly LocalUser user = new LocalUser();
         static readonly JsonFile service = new JsonFile(".playgames.json");
+
+        internal static void Reset()
+        {
+            user.authenticated = false;
+        }
 
         static Dictionary<string, object> reported
         {

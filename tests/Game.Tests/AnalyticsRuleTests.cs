@@ -41,7 +41,7 @@ public class AnalyticsRuleTests
         {
             PlayServicesController.ConnectOrShowAchivements();
             run.Do("wait 0.1");
-            for (int coin = 1; coin <= 5; coin++)
+            for (int coin = 1; coin <= 6; coin++)
             {
                 EventDispatcher.CallEvent("COIN_PICK", null);
                 run.Do("wait 0.05");
@@ -52,8 +52,8 @@ public class AnalyticsRuleTests
                 }
             }
             Assert.True(AnalyticsTests.OnService(run).First(a => a.id == "achievement_coins_50").percentCompleted >= 10);
-            Assert.True(PlayerPrefs.GetFloat("achievement_coins_50") >= 0.1f);
-            Assert.Contains("Zalroro server: AchievementUnlocked achievement=achievement_coins_5 ", run.Log);
+            Assert.Equal(0.12f, PlayerPrefs.GetFloat("achievement_coins_50"), 3);
+            Assert.Equal(1, Count(run.Log, "Zalroro server: AchievementUnlocked achievement=achievement_coins_5 "));
         }
     }
 

@@ -149,7 +149,7 @@ public class AnalyticsTests
             PlayTutorial(run);
             Assert.Equal(1f, PlayerPrefs.GetFloat("achievement_first_mission"));
             Assert.Equal(100, OnService(run).First(a => a.id == "achievement_first_mission").percentCompleted);
-            Assert.Contains("Zalroro server: AchievementUnlocked achievement=achievement_first_mission", run.Log);
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(run.Log, "AchievementUnlocked achievement=achievement_first_mission"));
         }
     }
 
@@ -165,6 +165,12 @@ public class AnalyticsTests
             Assert.Equal(1f, Achievement("achievement_first_mission").progress);
             Assert.Equal(0.3f, Achievement("achievement_coins_50").progress, 3);
             Assert.Equal(0f, Achievement("achievement_coins_5").progress);
+            run.Do("quit");
+        }
+        using (Run run = new Run(prefs))
+        {
+            Assert.Contains("button GoogleConnect\n", run.Do("wait 1", "tap TrophiesButton", "wait 0.5", "screen").Replace("\r", ""));
+            Assert.Equal(1f, Achievement("achievement_first_mission").progress);
         }
     }
 
