@@ -193,6 +193,7 @@ public static partial class Scenes
         bar.yMax = 100f;
         bar.deltaFactor = 1f;
         bar.scroler = list;
+        list.bar = bar;
 
         UIGrid grid = Element<UIGrid>("TrophyGrid", register.pages[1], 0f, 0f);
         grid.size = new Vector2(300f, 200f);

@@ -8,6 +8,7 @@ public class UITouchScroller : MonoBehaviour
     public Vector2 size;
     public Interval yArea = new Interval(0f, 0f);
     public UILayer layer;
+    public UIScrollBar bar;
     Vector2 last;
 
     void Start()
@@ -32,5 +33,10 @@ public class UITouchScroller : MonoBehaviour
         Vector3 p = localPosition;
         p.y = Mathf.Clamp(p.y + delta.y, yArea.min, yArea.max);
         localPosition = p;
+        if (bar)
+        {
+            // The handle is at its top (1) while the list is at yArea.min.
+            bar.SetState(0f, (yArea.max - p.y) / (yArea.max - yArea.min));
+        }
     }
 }

@@ -264,6 +264,7 @@ public class UiTests
             Touch("ScrollBar", TouchPhase.Ended);
             run.Do("wait 0.1");
             Assert.Equal(100f, Named<UITouchScroller>("ScoreList").localPosition.y, 1);
+            Assert.Equal(0f, Named<UIView>("Handle").localPosition.y, 1);
             PagesScroller pages = Named<PagesScroller>("Pages");
             Touch("Pages", TouchPhase.Began);
             Touch("Pages", TouchPhase.Moved, -100f);
