@@ -20,9 +20,8 @@ public class AllUpgradesEvent : TaskEvent
 
 		foreach (var up in upgradables) 
 		{
-			// An item counts as maxed from maxLevel-1 on, so level 4 with maxLevel 5 already
-			// passes.
-			result &= up.level >= up.maxLevel-1;
+			// An item counts as maxed at maxLevel, e.g. level 5 of 5.
+			result &= up.level >= up.maxLevel;
 		}
 
 		if (result)

@@ -14,6 +14,12 @@ public class DistanceIncreaseEvent : TaskEvent
         statistics = Finder.Find<PlayerStatistics>();
     }
 
+    void Start()
+    {
+        // A death clears the run distance, so counting starts again from 0.
+        Hero.Find().onDead += (Hero a) => { last = 0; };
+    }
+
 	void FixedUpdate () 
 	{
         // Whole units only, and nothing is counted after the hero dies.

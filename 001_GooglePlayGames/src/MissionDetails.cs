@@ -72,7 +72,10 @@ public class MissionDetails : MissionInfoController
 		if (Finder.Find<CheckPointInfo> ().missionID == null) {
 			MissionManager.Find ().StartAvailable ();
 		}
-		Finder.Find<CheckPointInfo> ().SetCheckpoint ();
+		// Back from the shop the checkpoint is kept as it is, with the purchases made there.
+		if (!screensToShop.Contains ((rootControler as UIStatesController).lastState)) {
+			Finder.Find<CheckPointInfo> ().SetCheckpoint ();
+		}
 		Mission selectedMission = MissionManager.Find ().activeMission;
 		// Below three stars the target is the next star's score, e.g. rating 1 shows twoStarScore.
 		if (selectedMission.raiting < 3) {

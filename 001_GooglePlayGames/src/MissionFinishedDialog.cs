@@ -83,9 +83,7 @@ public class MissionFinishedDialog : UIController
 
 		MissionManager missionManager = Finder.Find<MissionManager> ();
 		// Next is disabled once no mission follows.
-		if (missionManager.currentMissionID >= missionManager.missions.Count) {
-			next.disable = true;
-		}
+		next.disable = missionManager.currentMissionID >= missionManager.missions.Count - 1;
 
 		AspectedScaleAnimatin[] animatins = GetComponentsInChildren<AspectedScaleAnimatin>();
 

@@ -139,8 +139,9 @@ public class ResultsScreeen : MissionInfoController {
         {
             for (int i = 0; i < stars.Length; i++)
             {
-                stars[i].SetState(MissionManager.Find().lastMission.raiting >= i ? 1 : 0);
+                stars[i].SetState(MissionManager.Find().lastMission.raiting > i ? 1 : 0);
             }
+            multiplier.SetState(PlayerStatistics.Find().tasksMulIndex);
             return;
         }
         mission = MissionManager.Find().lastMission;

@@ -75,10 +75,10 @@ public class TaskManager : MonoBehaviour, IMissionListener
 
 			for (int i = 0; i < tasks.Length; i++) 
 			{
-				// Records each task shown during a successful run under the mission identifier and
-				// task index.
+				// Records whether each task shown during a successful run was completed, under the
+				// mission identifier and task index.
 				if (tasks[i].gameObject.activeSelf)
-				PlayerPrefs.SetInt(mission.identifier+"_Task"+i.ToString(),1);
+				PlayerPrefs.SetInt(mission.identifier+"_Task"+i.ToString(),tasks[i].completed ? 1 : 0);
 
 				if (tasks[i].completed)
 				{

@@ -76,6 +76,8 @@ public class TimerTask : Task
 		failed = false;
 		
 		base.Reset();
+
+		description = descriptionReserve.Replace (COUNT_SYMBOL, GetProgress());
 	}
 
 	void HandleonTimerUpdate (Timer obj)

@@ -228,23 +228,26 @@ public class MissionRuleTests
     {
         using (Run run = MissionTests.Started(4))
         {
-            PlayerData.coinsTotal = 20000;
+            PlayerData.coinsTotal = 30000;
             MissionTests.Brief(run, 4);
             CountTask buys = (CountTask)MissionTests.TasksOf(4)[0];
             CountTask maxed = (CountTask)MissionTests.TasksOf(4)[1];
             run.Do("wait 0.5", "swipe left", "wait 0.2", "tap SelectCharacter", "wait 0.2");
             Assert.Equal(1, buys.counter);
-            run.Do("tap MissionDetailsTask3Require", "tap MissionDetailsToShop", "wait 0.2", "tap Buy Boost", "wait 0.2");
-            Assert.Equal(2, buys.counter);
             foreach (UpgradeableShopItem item in Scenes.powerups.Skip(1))
             {
-                item.level = item.maxLevel - 1;
+                item.level = item.maxLevel;
             }
+            run.Do("tap MissionDetailsTask3Require", "tap MissionDetailsToShop", "wait 0.2");
             for (int i = 0; i < 4; i++)
             {
                 run.Do("tap Buy Magnet", "wait 0.2");
             }
-            Assert.Equal(6, buys.counter);
+            Assert.False(maxed.completed);
+            run.Do("tap ShopBack", "wait 0.5", "tap MissionDetailsTask3Require", "tap MissionDetailsToShop", "wait 0.2");
+            Assert.Equal(5, buys.counter);
+            run.Do("tap Buy Boost", "wait 0.2", "tap Buy Magnet", "wait 0.2");
+            Assert.Equal(7, buys.counter);
             Assert.True(buys.completed);
             Assert.Equal(1, maxed.counter);
             Assert.True(maxed.completed);

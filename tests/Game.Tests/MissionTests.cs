@@ -252,6 +252,7 @@ public class MissionTests
             WaitUntil(run, () => rows.localScale.x == 1f, 1);
             Assert.Contains("text FinishedTask3: Hits allowed: 0", finished);
             Assert.Contains("text FinishedTask3State: done", finished);
+            Assert.Contains("text FinishedTask1State: -", finished);
             run.Do("tap Replay", "wait 0.5");
             Assert.Equal("InGame", State);
             Assert.Same(MissionAt(1), Scenes.missionManager.activeMission);
@@ -272,6 +273,8 @@ public class MissionTests
             run.Do("wait 1", "swipe right");
             WaitUntil(run, () => HeroBlock() == 0 && Distance > 32);
             Assert.True(tasks[2].completed);
+            Hero.Find().DealDamage((int)HeroDeathState.Types.FallFromEdge, 100);
+            Assert.Contains("text MissionDetailsTask2Text: Keep your lane: 5 s", run.Do("wait 2.1", "tap GiveUp", "wait 1", "screen"));
         }
     }
 
@@ -311,8 +314,25 @@ public class MissionTests
             run.Do("tap PlayMission", "wait 1");
             Assert.Equal(0, HeroBlock());
             Assert.True(Hero.Find().alive);
+            Assert.True(((CountTask)TasksOf(1)[1]).counter > checkpoint.counters[1]);
             FaceJump(run);
             Assert.Equal("FaceJump", Scenes.heroStates.activeState.name);
+        }
+    }
+
+    [Fact]
+    public void TheLastMissionsResultsOfferNoNextMissionAndRedrawAfterTheLastMissionScreen()
+    {
+        using (Run run = Started(5))
+        {
+            string results = Finished(run, 5);
+            Assert.Contains("button PlayNext (disabled)", results);
+            Assert.Contains("text ResultsStar1: -", results);
+            Assert.Contains("text Multiplier: x2", results);
+            Assert.Contains("state LastMission", run.Do("tap Next", "wait 1", "screen"));
+            string redrawn = run.Do("tap LastBack", "wait 1", "screen");
+            Assert.Contains("text ResultsStar1: -", redrawn);
+            Assert.Contains("text Multiplier: x2", redrawn);
         }
     }
 
