@@ -243,7 +243,8 @@ public static partial class Scenes
 
     // Mission schemes have the MISSION difficulty, so that only a mission's table picks them.
     // The tutorial's block: the steps' long trigger pads in the lane the hero runs, a barrier in
-    // the middle lane after the lane change, a box in the left lane to jump, the finish line.
+    // the middle lane after the lane change, a box in the left lane to jump, the finish line. The
+    // obstacles lie within a hit's push-back (10) of their step's pad, so a hit plays the step again.
     static BlockScheme TutorialScheme()
     {
         GameObject go = Make("tutorial_01");
@@ -260,7 +261,7 @@ public static partial class Scenes
         jump.stateName = "Jump";
         PointSpawner(go, "Boost Step", StepPad(boost, 20), ObjectMark.Obstacle, 1, 10);
         PointSpawner(go, "Swipe Step", StepPad(swipe, 12), ObjectMark.Obstacle, 1, 40);
-        PointSpawner(go, "Barrier", ObstaclePrefab("Barrier", 0, 1), ObjectMark.Obstacle, 1, 62);
+        PointSpawner(go, "Barrier", ObstaclePrefab("Barrier", 0, 1), ObjectMark.Obstacle, 1, 56);
         PointSpawner(go, "Jump Step", StepPad(jump, 10), ObjectMark.Obstacle, 0, 72);
         PointSpawner(go, "Box", ObstaclePrefab("Box", 0, 0.5f), ObjectMark.Obstacle, 0, 86);
         SchemeObject finish = PadPrefab<MissionFinisher>("Finish");

@@ -3,17 +3,19 @@ using UnityEngine;
 public class DebugGUI : MonoBehaviour {
 
     int lastFrames;
+    float lastTime;
     float fps;
 
     /// <summary>
-    /// Divides the frames since the last sample by one frame's deltaTime, so the result scales with
-    /// the frame gap; 21 frames at 0.016 s reads about 1312.
+    /// Divides the frames since the last sample by the real time since it.
     /// </summary>
     float RecalculateFramerate()
     {
         var lFrameCount = Time.frameCount - lastFrames;
         lastFrames = Time.frameCount;
-        return lFrameCount / Time.deltaTime;
+        var lTime = Time.realtimeSinceStartup - lastTime;
+        lastTime = Time.realtimeSinceStartup;
+        return lFrameCount / lTime;
     }
     void OnGUI()
     {

@@ -16,10 +16,9 @@ public class SettingStatePanel : MonoBehaviour {
 		int missionsDone = 0;
 		int speedStar = 0;
 		foreach(Mission ms in Finder.Find<MissionManager>().missions){
-			// Ratings are summed for every mission, tutorial included, though done counts skip the
-			// tutorial.
-			speedStar += ms.raiting;
-			if(ms.done && ms.identifier != "Tutorial"){
+			// The tutorial ("Mission0", as InputBlock names it) is left out of the stars and the done count.
+			if(ms.identifier != "Mission0") speedStar += ms.raiting;
+			if(ms.done && ms.identifier != "Mission0"){
 				missionsDone ++;
 			}
 		}

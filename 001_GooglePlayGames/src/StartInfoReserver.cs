@@ -32,16 +32,16 @@ public class StartInfo
     }
 
     /// <summary>
-    /// Valid only with a positive block id, a road name, progress within 0..1, a nonzero direction,
-    /// and line equal to 1 or 2.
+    /// Valid only with a block id of 0 or more, a road name, progress within 0..1, a nonzero direction,
+    /// and line 0, 1 or 2.
     /// </summary>
     public bool IsValid()
     {
-        bool val = blockId > 0 &&
+        bool val = blockId >= 0 &&
                 !string.IsNullOrEmpty(roadName) &&
                 progress >= 0 && progress <= 1 &&
                 direction != 0 &&
-                line > 0 && line < 3;
+                line >= 0 && line < 3;
         
         return val;
     }
@@ -68,6 +68,9 @@ public class StartInfoReserver : MonoBehaviour
     {
         Hero.Find().movementState.onBlockChange += HandleMovementonBlockChange;
         Hero.Find().movementState.onRoadChange += HandleMovementonRoadChange;
+        // The start block and road were set before this subscribed.
+        HandleMovementonBlockChange(Hero.Find().movementState, null, Hero.Find().movementState.block);
+        HandleMovementonRoadChange(Hero.Find().movementState);
     }
 
     /// <summary>

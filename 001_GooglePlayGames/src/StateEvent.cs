@@ -4,11 +4,17 @@ public class StateEvent : ComboEvent
 {
     public string stateName;
 
-    void Start()
+    void OnEnable()
     {
         HeroState.onStarted += HandleHeroStateonStarted;
 
         Finder.Find<LineSwipeInput>().onSwipe += HandleonSwipe;
+    }
+
+    void OnDisable()
+    {
+        HeroState.onStarted -= HandleHeroStateonStarted;
+        Finder.Find<LineSwipeInput>().onSwipe -= HandleonSwipe;
     }
 
     void HandleonSwipe(int obj)
@@ -22,7 +28,7 @@ public class StateEvent : ComboEvent
         {
             DoCombo(stateName);
         }
-        else if(obj.name != "Idle" && obj.name != "Fall" && obj.name != "Run")
+        else if(obj.name != "Idle" && obj.name != "Fall" && obj.name != "FallBeforeRoll" && obj.name != "Run")
         {
             combo.ResetCombo();
         }

@@ -61,8 +61,8 @@ public class TutorialDeathPrevent : MonoBehaviour, IMissionListener {
 	}
 
 	/// <summary>
-	/// Stops movement, plays the death state for DEATH_TIME, then pushes the hero back at speed -10
-	/// for another DEATH_TIME before restoring input.
+	/// Stops movement, plays the death state for DEATH_TIME, then restores input and pushes the hero
+	/// back at speed -10 for another DEATH_TIME (into the step before the hit, which plays again).
 	/// </summary>
 	void PlayDeath(){
 		Movement.canMove = false;
@@ -74,6 +74,7 @@ public class TutorialDeathPrevent : MonoBehaviour, IMissionListener {
 			hited = false;
 			obj.Remove();
 			Movement.canMove = true;
+			SwipeControl.move = MoveTypes.All;
 			// Speed progression is held off so the negative speed is not overwritten.
 			Finder.Find<SpeedCurve>().enabled = false;
 			Hero.Find().movement.speed = -10;
@@ -83,7 +84,6 @@ public class TutorialDeathPrevent : MonoBehaviour, IMissionListener {
 				Finder.Find<SpeedCurve>().enabled = true;
 				// Distance in run is reset to the value saved when the step began.
 				PlayerStatistics.Find().distanceInRun = score;
-				SwipeControl.move = MoveTypes.All;
 			};
 		};
 	}

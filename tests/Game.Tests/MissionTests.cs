@@ -480,7 +480,7 @@ public class MissionTests
     {
         using (Run run = Started())
         {
-            Tutorial(run, 2);
+            UIIndicator hint = Tutorial(run, 2);
             run.Do("wait 1", "swipe right", "swipe left");
             WaitUntil(run, () => Scenes.heroStates.activeState.name == "DeathTutorial");
             float distance = Distance;
@@ -489,6 +489,13 @@ public class MissionTests
             run.Do("wait 0.3");
             Assert.True(Distance < distance);
             Assert.True(TasksOf(0)[2].failed);
+            // Pushed back into the swipe step, which plays again and takes the swipe.
+            run.Do("wait 1");
+            Assert.Equal(0f, Time.timeScale);
+            Assert.Equal(2, hint.state);
+            run.Do("swipe left", "wait 1");
+            Assert.Equal(0, Hero.Find().movement.line);
+            Assert.True(Time.timeScale > 0.9f);
         }
     }
 

@@ -224,7 +224,8 @@ public class SocialTests
         }
     }
 
-    // A mission start places the hero on its first block; the place he has run to is kept at the end.
+    // The place he has run to on the start block, in the left lane, is kept at the end; a mission
+    // start places the hero on its first block.
     [Fact]
     public void ARunResumesWhereItWasLeft()
     {
@@ -233,8 +234,7 @@ public class SocialTests
         using (Run first = Started())
         {
             prefs = first.prefs;
-            Scenes.missionManager.StartAvailable();
-            first.Do("tap Play", "wait 1.5");
+            first.Do("tap Play", "wait 1", "swipe left", "wait 0.5");
             Assert.Equal("Run", Scenes.heroStates.activeState.name);
             distance = Hero.Find().movementState.distance;
             first.Do("quit");
@@ -243,6 +243,7 @@ public class SocialTests
         {
             second.Do("wait 1");
             Assert.InRange(Hero.Find().movementState.distance - distance, -1f, 1f);
+            Assert.Equal(0, Hero.Find().movementState.line);
             Assert.Equal(Scenes.missionManager.missions[0].startInfo.blockId, WorldEditor.Find().GetWorldBlockAtPoint(Hero.Find().movementState.block.position).indexInWorld);
             second.Do("tap NotifyNo", "wait 0.5", "tap MissionsButton", "tap Mission0Button");
             Assert.True(Hero.Find().movementState.distance < 20);

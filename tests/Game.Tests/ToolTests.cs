@@ -76,6 +76,7 @@ public class ToolTests
             Assert.Contains("gui label: Current road: Road", screen);
             Assert.Contains("gui label: Current Block Info: StraightBlock : 1", screen);
             Assert.Contains("gui label: CurrentMission: Mission1", screen);
+            Assert.Matches(@"gui label: FPS: (59\.9\d*|60(\.0\d*)?)\s", screen);
             MissionTests.WaitUntil(run, () => Scenes.hero.movementState.block.GetComponentInChildren<SchemeManager>().currentScheme);
             BlockScheme scheme = Scenes.hero.movementState.block.GetComponentInChildren<SchemeManager>().currentScheme;
             Assert.Contains("gui label: Scheme Info: " + scheme.name + " : " + scheme.enterPoint, run.Do("wait 0.1", "screen"));

@@ -51,13 +51,14 @@ public class UiTests
     [Fact]
     public void TheStartScreenLeadsToTheTrophiesAndToARun()
     {
-        using (Run run = Started())
+        using (Run run = MissionTests.Started(2))
         {
             PlayerData.highscore = 700;
             string menu = run.Do("wait 0.1", "screen");
             Assert.Contains("text Record: 700", menu);
             Assert.Contains("button Play", menu);
-            Assert.Contains("text MissionsDone: 0/5", menu);
+            Assert.Contains("text MissionsDone: 1/5", menu);
+            Assert.Contains("text Stars: 3/15", menu);
             Assert.Contains("state Trophies", run.Do("tap TrophiesButton", "screen"));
             run.Do("tap TrophiesBack");
             Assert.Contains("state HUD", run.Do("wait 0.1", "tap Play", "screen"));

@@ -382,7 +382,8 @@ public class WorldTests
         using (Run run = StartRun())
         {
             Assert.Contains("gui label: Combo score: 10", run.Do("wait 2", "swipe up", "wait 1.5", "screen"));
-            Assert.Contains("gui label: Combo score: 20", run.Do("swipe down", "wait 0.2", "screen"));
+            Assert.Contains("gui label: Combo score: 30", run.Do("swipe down", "wait 0.2", "screen"));
+            Assert.Contains("gui label: Combo score: 130", run.Do("wait 0.6", "swipe up", "wait 1", "swipe down", "wait 0.3", "screen"));
         }
     }
 }
