@@ -81,7 +81,7 @@ public class HeroFaceJumpState : HeroState {
             }
 
             // Slow motion begins within slowDistance of the edge.
-            if (timeIn && distanceFromEdge <= slowDistance && !timeIn.isPlaying)
+            if (timeIn && distanceFromEdge <= slowDistance && !timeIn.isPlaying && Movement.canMove)
             {
                 timeIn.Play();
             }

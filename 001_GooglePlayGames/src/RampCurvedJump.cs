@@ -9,6 +9,11 @@ public class RampCurvedJump : Movement
     public float time;
     public float maxTime = 3f;
 
+    public override void Init()
+    {
+        this.time = 0f;
+    }
+
     public override bool Move(float deltaTime)
     {
         if (!canMove)

@@ -45,7 +45,7 @@ public class StatusBar : UIController {
 
 	void FixedUpdate() {
 		multiplyer.text = "x" + Finder.Find<PlayerStatistics> ().multiplyerValue.ToString ();
-		multiplyerTimer.isPaused = Finder.Find<PlayerStatistics> ().multiplyer <= 1;
+		multiplyerTimer.isPaused = Finder.Find<PlayerStatistics> ().multiplyerValue <= 1;
 		if (multiplyerTimer.isPaused)
 			multiplyer.alpha = 1f;
 	}

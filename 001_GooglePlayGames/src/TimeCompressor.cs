@@ -28,7 +28,8 @@ public class TimeCompressor : MonoBehaviour
 
     void Update()
     {
-        if (isPlaying)
+        // A paused run keeps its time scale; the easing goes on after it.
+        if (isPlaying && Movement.canMove)
         {
             timer += Time.unscaledDeltaTime;
             Time.timeScale = Mathf.Lerp(from, timeScale, timer / duration);

@@ -32,6 +32,15 @@ public class UIQuestion : UIDialog {
 		onCloseEx (this, false);
 	}
 
+	void Update ()
+	{
+		// The back key answers no, as the close button does.
+		if (UIStatesController.IsBackButton (view)) {
+			Close ();
+			HandleCloseonClicked (close);
+		}
+	}
+
 	void HandleAgreeButtonOnClicked (UIButton obj)
 	{
 		lastResponce = true;

@@ -73,6 +73,8 @@ public class UiTests
             Assert.Contains("state HUD", hud);
             Assert.Contains("button Pause", hud);
             Assert.Matches("text Distance: [1-9]", hud);
+            Assert.Contains("text Multiplier: x1", hud);
+            Assert.Equal(1f, Finder.Find<StatusBar>().multiplyer.alpha);
             Assert.True(Hero.Find().alive);
             Buff buff = new GameObject("Magnet").AddComponent<Buff>();
             buff.progress = 0.5f;
@@ -99,6 +101,10 @@ public class UiTests
             Scenes.ui.Show("Question", true);
             Assert.Contains("text Question: Are you sure?", run.Do("wait 0.5", "screen"));
             run.Do("tap No", "wait 0.5");
+            Assert.False(answer);
+            answer = null;
+            Scenes.ui.Show("Question", true);
+            run.Do("wait 0.5", "back", "wait 0.5");
             Assert.False(answer);
             Time.timeScale = 0f;
             Movement.canMove = false;

@@ -143,6 +143,17 @@ public class WorldRuleTests
     }
 
     [Fact]
+    public void PausingInTheSlowMotionBeforeTheEdgeStopsTime()
+    {
+        using (Run run = WorldTests.StartRun())
+        {
+            TimeCompressor slow = Scenes.heroStates.GetComponentInChildren<HeroFaceJumpState>().timeIn;
+            MissionTests.WaitUntil(run, () => slow.isPlaying);
+            Assert.Contains("time scale 0.00", run.Do("tap Pause", "wait 2", "screen"));
+        }
+    }
+
+    [Fact]
     public void APadBeforeTheClosingLanesPutsTheHeroInTheMiddleLane()
     {
         using (Run run = MissionTests.Started(1))
@@ -178,6 +189,23 @@ public class WorldRuleTests
         {
             MissionTests.FaceJump(run);
             MissionTests.WaitUntil(run, () => Scenes.missionManager.lastMission && Scenes.missionManager.lastMission.identifier == "Mission3");
+        }
+    }
+
+    [Fact]
+    public void ARampCutShortByGivingUpLeavesTheNextRampWholeFromItsStart()
+    {
+        using (Run run = MissionTests.Started(3))
+        {
+            MissionTests.Brief(run, 3);
+            run.Do("tap PlayMission");
+            for (int i = 0; i < 2; i++)
+            {
+                MissionTests.FaceJump(run);
+                MissionTests.WaitUntil(run, () => Scenes.heroStates.activeState.name == "RampJump");
+                Assert.True(Scenes.heroStates.activeState.GetComponent<RampCurvedJump>().time < 0.2f);
+                run.Do("wait 0.5", "tap Pause", "tap Home", "tap Yes", "wait 1", "tap PlayMission");
+            }
         }
     }
 
