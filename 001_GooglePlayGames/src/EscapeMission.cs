@@ -51,7 +51,7 @@ public class EscapeMission : MissionBehaviour
 
 	void Subscribe()
 	{
-		hero.onDie+= HandleOnDie;
+		hero.onDead+= HandleOnDie;
 
 		hero.onHit += HandleHeroOnHit;
 
@@ -65,7 +65,7 @@ public class EscapeMission : MissionBehaviour
 
 	void Unsubscribe()
 	{
-		hero.onDie-= HandleOnDie;
+		hero.onDead-= HandleOnDie;
 
 		hero.onHit -= HandleHeroOnHit;
 
@@ -77,13 +77,16 @@ public class EscapeMission : MissionBehaviour
 		chaser.distanceToPlayer -= distanceDecrease;
 	}
 
-	void HandleOnDie (Hero arg1, int arg2)
+	void HandleOnDie (Hero arg1)
 	{
 		mission.EndMission(false);
 	}
 
 	public override void OnMisssionUpdate (Mission sender, float deltaTime)
 	{
+		// The chaser waits while the hero can't move: dead with Save Me offered, or off the run.
+		if (!Movement.canMove) return;
+
 		// Grows by distanceIncrease per second, e.g. 0.5 × 2 s gives 1.
 		chaser.distanceToPlayer += distanceIncrease * deltaTime;
 

@@ -44,7 +44,8 @@ public class StatisticCollector : MonoBehaviour
 
     void OnMissionFinish(MissionManager missionManager, bool success)
     {
-        if (started)
+        // A mission ended by the hero's last death is left to OnDead, which has the run's counts.
+        if (started && PlayerStatistics.Find().enabled)
         {
             End(success, (int)PlayerStatistics.Find().distanceInRun, PlayerStatistics.Find().coinsInRun);
         }

@@ -169,7 +169,16 @@ public class MissionTests
             float before = chaser.distanceToPlayer;
             WaitUntil(run, () => Distance > 20);
             Assert.True(chaser.distanceToPlayer < before - 1.5f);
+            Scenes.cloverKeeper.count = 1;
+            Hero.Find().DealDamage((int)HeroDeathState.Types.FallFromEdge, 100);
+            before = chaser.distanceToPlayer;
+            run.Do("wait 5");
+            Assert.Equal(before, chaser.distanceToPlayer);
+            run.Do("tap SaveMe");
+            Assert.Same(MissionAt(2), Scenes.missionManager.activeMission);
             Assert.Contains("text Percents: 14%", run.Do("tap Pause", "screen"));
+            run.Do("tap Home", "wait 0.5", "tap Yes");
+            Assert.Matches("Level Failed \\{levelIndex=2, mission=Mission2, time=[0-9.]+, distance=[1-9]", run.Log);
         }
     }
 
