@@ -4,7 +4,7 @@ using System;
 
 /// <summary>
 /// Gives one gifted mission per hoursToNext window and counts a streak of completions;
-/// dailyProgress indexes rewards and lastCompleteTime is kept in PlayerPrefs.
+/// dailyProgress is the streak day (day 1 pays rewards[0]) and lastCompleteTime is kept in PlayerPrefs.
 /// </summary>
 public class DailyMissionController : MonoBehaviour
 {
@@ -39,7 +39,7 @@ public class DailyMissionController : MonoBehaviour
     {
         get
         {
-            return rewards[Mathf.Clamp(dailyProgress,0,rewards.Length-1)];
+            return rewards[Mathf.Clamp(dailyProgress-1,0,rewards.Length-1)];
         }
     }
 
@@ -152,7 +152,7 @@ public class DailyMissionController : MonoBehaviour
         // The time is stamped before saving, so availability is counted from this completion.
         lastCompleteTime = DateTime.Now;
         
-        ApplyReward(dailyProgress);
+        ApplyReward(dailyProgress - 1);
         Save();
     }
 

@@ -166,13 +166,13 @@ public class MissionRuleTests
             daily.lastCompleteTime = DateTime.Now.AddHours(-47);
             daily.CompleteDailyMission();
             Assert.Equal(3, daily.dailyProgress);
-            Assert.Equal(300, PlayerData.coinsTotal);
+            Assert.Equal(200, PlayerData.coinsTotal);
             Assert.Equal(1, GameObject.Find("CloverKeeper").GetComponent<ConsumableShopItem>().count);
             Assert.False(daily.missionAvailable);
             daily.lastCompleteTime = DateTime.Now.AddHours(-49);
             daily.CompleteDailyMission();
             Assert.Equal(1, daily.dailyProgress);
-            Assert.Equal(500, PlayerData.coinsTotal);
+            Assert.Equal(300, PlayerData.coinsTotal);
             daily.lastCompleteTime = DateTime.Now.AddHours(-24);
             Assert.True(daily.missionAvailable);
         }

@@ -369,7 +369,7 @@ public class MissionTests
             MissionAt(1).EndMission(true);
             WaitUntil(run, () => Named<UIButton>("Continue").onScreen);
             string paid = run.Do("screen");
-            Assert.Contains("text GiftCoins: 200", paid);
+            Assert.Contains("text GiftCoins: 100", paid);
             Assert.Contains("text GiftDay1State: got", paid);
             Assert.Equal(1, Scenes.dailyMission.dailyProgress);
             Assert.False(Scenes.dailyMission.missionAvailable);
