@@ -59,14 +59,16 @@ public class DailyMissionCompleteScreen : UIController
         // Cleared so that showing the screen again cannot pay out twice.
         completed = false;
         base.ViewDidAppear();
+        // Past the last cell, today is the last cell, as the last reward keeps being paid.
+        int today = Mathf.Min(dailyCtrl.dailyProgress, dayElements.Length) - 1;
         for (int i = 0; i < dayElements.Length; i++)
         {
             // Days before today are received, later ones unreceived; today's cell starts
             // unreceived and then flips after the timer.
-            if (i < dailyCtrl.dailyProgress - 1)
+            if (i < today)
             {
                 dayElements[i].Set(DayElement.RECIEVED);
-            }else if (i > dailyCtrl.dailyProgress-1)
+            }else if (i > today)
             {
                 dayElements[i].Set(DayElement.UNRECIEVED);
             }else

@@ -175,6 +175,10 @@ public class MissionRuleTests
             Assert.Equal(300, PlayerData.coinsTotal);
             daily.lastCompleteTime = DateTime.Now.AddHours(-24);
             Assert.True(daily.missionAvailable);
+            daily.dailyProgress = 5;
+            DailyMissionCompleteScreen.completed = true;
+            Scenes.ui.Show("DailyMissionComplete", false);
+            MissionTests.WaitUntil(run, () => MissionTests.Named<UIButton>("Continue").onScreen, 2);
         }
     }
 
