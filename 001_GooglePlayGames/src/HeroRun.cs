@@ -7,7 +7,7 @@ public class HeroRun : HeroState {
 
 	public override void InitState ()
 	{
-		SpeedCurve.growScale = 1f;
+		SpeedCurve.growScale = Mathf.Max(SpeedCurve.growScale, 1f); // a speed-up keeps its scale
 		base.InitState ();
 	}
 	

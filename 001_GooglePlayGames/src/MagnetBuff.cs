@@ -16,12 +16,15 @@ public class MagnetBuff : Buff
 
     public override void Apply(Hero hero)
     {
+        // Registered on a fresh apply only; a repeat pickup restarts the timer, one during cooldown is ignored.
+        if (!isApplied && !isOnCooldown)
+        {
+            CoinPhysicSolver.magnet = true;
+
+            EventDispatcher.RegisterEvent("COIN_PICK",this,OnCoinPick);
+        }
+
         base.Apply(hero);
-
-        CoinPhysicSolver.magnet = true;
-
-        // Registered on every Apply, even a repeat pickup that only resets the timer.
-        EventDispatcher.RegisterEvent("COIN_PICK",this,OnCoinPick);
     }
 
     void OnCoinPick(object sender)

@@ -13,8 +13,9 @@ public static class MoveBackProcessor
         Timer timer = Timer.Create(hero.backTime);
         timer.OnTick += (t, dt) =>
         {
-            // While running, the run's own advance is taken back too.
-            float back = (speed + (Movement.canMove && hero.alive ? hero.movementState.speed : 0)) * dt;
+            // While running, the run's own advance is taken back too; the idle after a revive does not advance.
+            bool running = Movement.canMove && hero.alive && !(Finder.Find<HeroStateController>().activeState is HeroIdleState);
+            float back = (speed + (running ? hero.movementState.speed : 0)) * dt;
             hero.movementState.distance = Mathf.Max(0, hero.movementState.distance - back);
         };
         timer.onTimeUp += t => t.Remove();

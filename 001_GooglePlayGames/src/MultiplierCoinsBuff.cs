@@ -1,29 +1,33 @@
 using UnityEngine;
 
 /// <summary>
-/// Replaces the coin multiplier for the duration and restores the saved value on removal.
+/// Multiplies the coin multiplier for the duration, e.g. 5 with multiplier 2 gives 10, and divides
+/// it back out on removal.
 /// </summary>
 public class MultiplierCoinsBuff : Buff
 {
 
     public int multiplier = 2;
-    private int multiplierOriginal = 1;
     public override void Apply(Hero hero)
     {
+        // Only a fresh apply multiplies; a repeat pickup restarts the timer, one during cooldown is ignored.
+        if (!isApplied && !isOnCooldown)
+        {
+            PlayerStatistics.coinMultiplier *= multiplier;
+        }
+
         base.Apply(hero);
-
-        // Saved on every Apply; a repeat pickup while active saves the boosted value, which Remove
-        // then restores.
-        multiplierOriginal = PlayerStatistics.coinMultiplier;
-        PlayerStatistics.coinMultiplier = multiplier;
-
     }
 
     public override void Remove()
     {
         base.Remove();
 
-        PlayerStatistics.coinMultiplier = multiplierOriginal;
+        // The final death removes again while cooling down; only a running buff divides.
+        if (isApplied)
+        {
+            PlayerStatistics.coinMultiplier /= multiplier;
+        }
     }
 
 }

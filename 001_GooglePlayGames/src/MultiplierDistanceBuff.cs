@@ -11,8 +11,9 @@ public class MultiplierDistanceBuff : Buff
     public override void Apply(Hero hero)
     {
 
-        // Saved only on first apply so a repeat pickup does not stack or lose the original.
-        if (!isApplied)
+        // Saved only on first apply so a repeat pickup does not stack or lose the original; one
+        // during cooldown is ignored.
+        if (!isApplied && !isOnCooldown)
         {
             multiplierOriginal = PlayerStatistics.distanceMultiplier;
             PlayerStatistics.distanceMultiplier = multiplierOriginal * multiplier;

@@ -10,10 +10,12 @@ public class SpeedUp : Buff
     private float reservedScale;
     public override void Apply(Hero hero)
     {
-        // Saved before base.Apply on every call, so a repeat pickup while active saves the boosted
-        // value.
-        reservedScale = SpeedCurve.growScale;
-        SpeedCurve.growScale = growScale;
+        // Saved and set on a fresh apply only; a repeat pickup restarts the timer, one during cooldown is ignored.
+        if (!isApplied && !isOnCooldown)
+        {
+            reservedScale = SpeedCurve.growScale;
+            SpeedCurve.growScale = growScale;
+        }
 
         base.Apply(hero);
 

@@ -161,6 +161,29 @@ public class DangerRuleTests
     }
 
     [Fact]
+    public void APickupWhileItsBuffCoolsDownChangesNothing()
+    {
+        using (Run run = WorldTests.StartRun())
+        {
+            Buff[] buffs = new[] { "2x Coins Buff", "2x Distance Buff", "Magnet Buff", "SpeedUp" }.Select(n => GameObject.Find("Buffs/" + n).GetComponent<Buff>()).ToArray();
+            foreach (Buff buff in buffs)
+            {
+                buff.Apply(hero);
+                run.Do("wait 1");
+            }
+            DangerTests.WaitUntil(run, () => buffs.All(b => b.isOnCooldown));
+            foreach (Buff buff in buffs)
+            {
+                buff.Apply(hero);
+            }
+            Assert.Equal(1, PlayerStatistics.coinMultiplier);
+            Assert.Equal(1, PlayerStatistics.distanceMultiplier);
+            Assert.Equal(1, SpeedCurve.growScale);
+            Assert.False(CoinPhysicSolver.magnet);
+        }
+    }
+
+    [Fact]
     public void TheMineBlastsAndBurstsWhenTheHeroComesNear()
     {
         using (Run run = DangerTests.StartRunOn("dangers_01"))

@@ -143,6 +143,12 @@ public class DangerTests
             Assert.Equal("HUD", UIStatesController.Find().currentState.name);
             run.Do("wait 0.2");
             Assert.Equal("GameOver", UIStatesController.Find().currentState.name);
+            // A revive from the water puts the hero back over backTime, the idle adding nothing.
+            Scenes.cloverKeeper.count = 1;
+            float distance = hero.movementState.distance;
+            run.Do("tap SaveMe", "wait 0.5");
+            Assert.Equal("Idle", Scenes.heroStates.activeState.name);
+            Assert.InRange(hero.movementState.distance, distance - hero.backDistance, distance - hero.backDistance / 2);
         }
     }
 
@@ -304,10 +310,17 @@ public class DangerTests
     {
         using (Run run = StartRunOn("pickups_01"))
         {
+            WaitUntil(run, () => OnHardBlock(20));
+            Buff five = Scenes.multiplierItem.itemToUse;
+            five.Apply(hero);
             WaitUntil(run, () => OnHardBlock(37));
-            Assert.Equal(2, PlayerStatistics.coinMultiplier);
+            Assert.Equal(10, PlayerStatistics.coinMultiplier);
             Assert.Equal(2, PlayerStatistics.distanceMultiplier);
             Assert.Equal(10, SpeedCurve.growScale);
+            run.Do("swipe up", "wait 2");
+            Assert.Equal(10, SpeedCurve.growScale);
+            WaitUntil(run, () => five.isOnCooldown);
+            Assert.Equal(2, PlayerStatistics.coinMultiplier);
         }
     }
 
