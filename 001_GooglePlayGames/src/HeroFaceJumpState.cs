@@ -20,7 +20,7 @@ public class HeroFaceJumpState : HeroState {
     {
         HeroState.onStarted += HandleHeroStateonStarted;
 
-        Hero.Find().onDie += (a, b) => { Time.timeScale = 1; };
+        Hero.Find().onDie += (a, b) => { if (timeIn) timeIn.Stop(); Time.timeScale = 1; };
         Hero.Find().onReset += (a) => { if (timeIn) timeIn.Stop(); Time.timeScale = 1; };
         // The first road was entered at the scene's setup, before the face jump listened; the hero enters it again.
         Hero.Find().road.Enter(Hero.Find().movement);

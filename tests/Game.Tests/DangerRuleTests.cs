@@ -166,10 +166,11 @@ public class DangerRuleTests
         using (Run run = WorldTests.StartRun())
         {
             Buff[] buffs = new[] { "2x Coins Buff", "2x Distance Buff", "Magnet Buff", "SpeedUp" }.Select(n => GameObject.Find("Buffs/" + n).GetComponent<Buff>()).ToArray();
+            // The speed-up lasts 5 s, the others 8 s: started 3 s later, all four cool down together.
             foreach (Buff buff in buffs)
             {
+                run.Do(buff is SpeedUp ? "wait 3" : "wait 0");
                 buff.Apply(hero);
-                run.Do("wait 1");
             }
             DangerTests.WaitUntil(run, () => buffs.All(b => b.isOnCooldown));
             foreach (Buff buff in buffs)

@@ -211,7 +211,10 @@ public class WorldRuleTests
                 MissionTests.FaceJump(run);
                 MissionTests.WaitUntil(run, () => Scenes.heroStates.activeState.name == "RampJump");
                 Assert.True(Scenes.heroStates.activeState.GetComponent<RampCurvedJump>().time < 0.2f);
-                run.Do("wait 0.5", "tap Pause", "tap Home", "tap Yes", "wait 1", "tap PlayMission");
+                // A jump cuts the ramp short; off the ramp the hero falls to his death and gives up.
+                run.Do("wait 0.5", "swipe up", "wait 0.1", "swipe left");
+                MissionTests.WaitUntil(run, () => UIStatesController.Find().currentState.name == "GameOver");
+                run.Do("tap GiveUp", "wait 1", "tap PlayMission");
             }
         }
     }

@@ -294,6 +294,11 @@ public class WorldTests
             Assert.Equal(0, HeroBlock());
             Assert.Equal((int)HeroDeathState.Types.FallFromEdge, HeroDeathState.type);
             Assert.Equal("Death", Scenes.heroStates.activeState.name);
+            // The slow motion ends with the death: revived at the edge, the hero runs on at full time.
+            Scenes.cloverKeeper.count = 1;
+            WaitUntil(run, () => UIStatesController.Find().currentState.name == "GameOver");
+            run.Do("wait 0.5", "tap SaveMe", "wait 1");
+            Assert.Equal(1, Time.timeScale);
         }
     }
 
