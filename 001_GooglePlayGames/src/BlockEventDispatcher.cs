@@ -59,6 +59,7 @@ public class BlockEventDispatcher : MonoBehaviour
             {
                 if(neighbour == toBlock)continue;
                 neighbour.Remove();
+                initialized.Remove(neighbour);
             }
             
             fromBlock.Leave();

@@ -108,7 +108,8 @@ public class BlocksList : MonoBehaviour
         if (GUILayout.Button("<"))
             PreviousScheme();
 
-        GUILayout.Label("Name: " + currentScheme.name + "| Entry point: " + currentScheme.enterPoint, GUILayout.MaxWidth(150));
+        if (currentScheme)
+            GUILayout.Label("Name: " + currentScheme.name + "| Entry point: " + currentScheme.enterPoint, GUILayout.MaxWidth(150));
         if (GUILayout.Button(">"))
             NextScheme();
         GUILayout.EndHorizontal();

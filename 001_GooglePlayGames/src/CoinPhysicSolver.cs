@@ -56,10 +56,10 @@ public class CoinPhysicSolver
 
 	void HandleHeroOnBlockChange(MovementState arg1, Block arg2, Block arg3)
 	{
-		x = y = -1;
-		// x and y stay at -1 for a null block, and indexing a vector with -1 throws.
+		// A null block keeps the last block's axes.
 		if ((bool)arg3)
 		{
+			x = y = -1;
 			var up = arg3.up;
 			for (int i = 0; i < 3; i++)
 			{
@@ -73,10 +73,9 @@ public class CoinPhysicSolver
 					h = i;
 				}
 			}
+			currentBlockPos = arg3.position;
+			currentBlockUp = arg3.up;
 		}
-		// arg3 is used here even when it is null.
-		currentBlockPos = arg3.position;
-		currentBlockUp = arg3.up;
 
 	}
 

@@ -28,7 +28,7 @@ public class DistanceDependentObjectActivation : MonoBehaviour
         {
             Bounds result = objectBounds.bounds;
             result.center += position;
-            result.Encapsulate(rotation * result.extents);
+            result.Encapsulate(result.center + rotation * result.extents);
             return result;
         }
     }

@@ -42,9 +42,20 @@ public class FaceJumpMovement : Movement
     {
         this.enabled = false;
         RoadStitcher.onFaceJumpEnable += this.Setup;
-        RoadStitcher.onFaceJumpDisable += () => { this.enabled = false; };
+        RoadStitcher.onFaceJumpDisable += this.HandleFaceJumpDisable;
         Hero.Find().onReset += (a) => { this.enabled = false; };
         Hero.Find().onDie += (Hero h, int type) => { if (this.enabled) { if (type == HERO_FACE_DEATH) this.enabled = false; } };
+    }
+
+    void HandleFaceJumpDisable()
+    {
+        this.enabled = false;
+    }
+
+    void OnDestroy()
+    {
+        RoadStitcher.onFaceJumpEnable -= this.Setup;
+        RoadStitcher.onFaceJumpDisable -= this.HandleFaceJumpDisable;
     }
 
     /// <summary>
@@ -71,7 +82,7 @@ public class FaceJumpMovement : Movement
     /// </summary>
     public override void Init()
     {
-        this.movementState.currentOffset = this.line * this.road.scale;
+        this.movementState.currentOffset = this.line;
 
         // Landing distance on the target road is what remains of jumpDistance after the rest of
         // this road; with jumpDistance 30, length 50 and distance 45 it is 25.

@@ -81,7 +81,7 @@ public class HeroBasedCulling : MonoBehaviour
     public static void HideAll()
     {
         while(shown.Count > 0)
-            WorldEditor.Find().blocks[shown[0]].instance.SendMessage("HideView");
+            HideBlock(shown[0]);
 
         shown.Clear();
     }

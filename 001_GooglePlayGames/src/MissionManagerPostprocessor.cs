@@ -97,7 +97,7 @@ public class MissionManagerPostprocessor : SchemePostprocessor
         // Indices that differ by at most one count as one area, e.g. 14 lies in the area of 13 and
         // 15.
         bool first = Mathf.Abs(idTested - id) <= 1;
-        bool second = Mathf.Abs(idTested / 10 - idTested / 10) <= 1;
+        bool second = Mathf.Abs(idTested / 10 - id / 10) <= 1;
 
         return first && second;
     }

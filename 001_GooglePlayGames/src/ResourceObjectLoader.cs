@@ -12,11 +12,11 @@ public class ResourceObjectLoader : MonoBehaviour
 
         if (loader)
         {
-            loaded = (GameObject)loader.LoadAsset(resource);
+            loaded = loader.LoadAsset(resource) as GameObject;
         }
         else
         {
-            loaded = (GameObject)Resources.Load(resource);
+            loaded = Resources.Load(resource) as GameObject;
         }
 
         if (loaded)

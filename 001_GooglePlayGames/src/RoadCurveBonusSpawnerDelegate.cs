@@ -256,7 +256,7 @@ public class RoadCurveBonusSpawnerDelegate : ObjectSpawnerDelegate
 				float currentHeight = MIN_HEIGHT;
 				for (int n = 0; n < spawnIntervals.Count; ++n)
 				{
-					if (spawnIntervals[n].Contains(progress))
+					if (spawnIntervals[n].Contains(distance / road.GetLength()))
 					{
 						found = true;
 						currentHeight = spawnIntervals[n].height <= MIN_HEIGHT 
@@ -272,9 +272,9 @@ public class RoadCurveBonusSpawnerDelegate : ObjectSpawnerDelegate
 				
 				for (int i = 0; i < lineTransitions.Count; ++i)
 				{
-				   if(progress > lineTransitions[i].position)
+				   if(distance / road.GetLength() > lineTransitions[i].position)
 				   {
-						if(Mathf.Abs(lineTransitions[i].position - progress) > 1f / road.GetLength())
+						if(Mathf.Abs(lineTransitions[i].position - distance / road.GetLength()) > 1f / road.GetLength())
 						{
 							lineOffset = lineTransitions[i].lineShift;
 						}

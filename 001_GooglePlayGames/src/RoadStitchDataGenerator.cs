@@ -59,8 +59,7 @@ public class RoadStitchDataGenerator : MonoBehaviour
 		int blocksCount = WorldEditor.Find().blocks.Length;
 		WorldEditor edit = WorldEditor.Find();
 
-		// Every pair of neighbours is visited from both sides, so one road joint can be tried
-		// twice.
+		// Each pair of neighbours is stitched once, from the block with the lower index.
 		for (int i = 0; i < blocksCount; i++)
 		{
 			Block block = edit.blocks[i].GetComponentInChildren<Block>();
@@ -69,6 +68,7 @@ public class RoadStitchDataGenerator : MonoBehaviour
 			
 			for (int j = 0; j < neighBlocks.Length; j++)
 			{
+				if (neighBlocks[j].indexInWorld < i) continue;
 				Block otherBlock = neighBlocks[j].GetComponentInChildren<Block>();
 				
 				for (int k = 0; k < roads.Length; k++)

@@ -31,7 +31,7 @@ public class NormalState : CameraState
     {
         if (view.localPosition.y > allowedHeight && legs.isGrounded)
         {
-            viewPoint.localPosition += viewPoint.up * view.localPosition.y;
+            viewPoint.localPosition = preservedPos + viewPoint.up * view.localPosition.y;
         }
         else
         {

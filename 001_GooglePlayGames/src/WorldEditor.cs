@@ -92,8 +92,8 @@ public class WorldEditor : MonoBehaviour
         if(side >= 0)
         {
             CubeSide cubeSide = sides[side];
-            int x = Mathf.Clamp((int)(Mathf.Clamp(GetMaxAxisValue(Vector3.Scale(point, cubeSide.right)) + size * blockSize / 2, 0, size * blockSize) / blockSize), 0, size - 1);
-            int z = Mathf.Clamp((int)(Mathf.Clamp(size * blockSize / 2 - GetMaxAxisValue(Vector3.Scale(point, cubeSide.forward)), 0, size * blockSize) / blockSize), 0, size - 1);
+            int x = Mathf.Clamp((int)(Mathf.Clamp(GetMaxAxisValue(Vector3.Scale(point - position, cubeSide.right)) + size * blockSize / 2, 0, size * blockSize) / blockSize), 0, size - 1);
+            int z = Mathf.Clamp((int)(Mathf.Clamp(size * blockSize / 2 - GetMaxAxisValue(Vector3.Scale(point - position, cubeSide.forward)), 0, size * blockSize) / blockSize), 0, size - 1);
 
             int index = side * size * size + x * size + z;
             return blocks[index];

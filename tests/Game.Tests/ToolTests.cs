@@ -39,6 +39,10 @@ public class ToolTests
             Assert.Equal(corner, editor.blocks[0].position);
             Assert.Equal(13, editor.blocks[13].indexInWorld);
             Assert.Same(editor.blocks[5], editor.GetWorldBlockAtPoint(editor.blocks[5].position));
+            // Generated away from the scene's centre, each block is still found at its place.
+            editor.transform.position = new Vector3(200, 0, 0);
+            run.Do("menu WorldEditor Generate", "menu WorldEditor SetIndices");
+            Assert.All(editor.blocks, b => Assert.Same(b, editor.GetWorldBlockAtPoint(b.position)));
         }
     }
 
@@ -98,6 +102,12 @@ public class ToolTests
             run.Do("gui >", "wait 0.1");
             Assert.Contains("gui label: Name: easy_01(Clone)| Entry point: 2", run.Do("screen"));
             Assert.Single(UnityEngine.Object.FindObjectsOfType<BlockScheme>(), s => s.transform.parent == null);
+            // A block without schemes shows no scheme.
+            BlocksList list = Find("BlocksList").GetComponent<BlocksList>();
+            list.blocks = list.blocks.Concat(new[] { new GameObject("Plain").AddComponent<Block>() }).ToArray();
+            string screen = run.Do("gui >", "wait 0.1", "screen");
+            Assert.Contains("gui label: Plain(Clone)", screen);
+            Assert.DoesNotContain("gui label: Name:", screen);
         }
     }
 

@@ -113,6 +113,24 @@ public class WorldTests
     }
 
     [Fact]
+    public void ABlockBesideTheOldAndTheNewBlockIsLaidOutAgainForTheNewOne()
+    {
+        using (Run run = StartRun())
+        {
+            // Crossroads everywhere: block 22 on the left face is beside block 0 and block 5.
+            foreach (BlockRoadMap map in UnityEngine.Object.FindObjectsOfType<BlockRoadMap>())
+            {
+                map.roadMapElements = new[] { new RoadMapElement { nextBlocksDirections = new[] { Vector3.forward, Vector3.back, Vector3.left, Vector3.right } } };
+            }
+            Finder.Find<BuildNeighbourMap>().Initialize();
+            RunToBlockZero(run);
+            Assert.Equal((int)BlockSide.E, BlockWithId(22).entryPoint);
+            FaceJump(run);
+            Assert.Equal((int)BlockSide.N, BlockWithId(22).entryPoint);
+        }
+    }
+
+    [Fact]
     public void SchemesFollowTheCycleAndTheMissionTable()
     {
         using (Run run = new Run())
@@ -286,6 +304,20 @@ public class WorldTests
     }
 
     [Fact]
+    public void AFaceJumpStartsInTheHerosLane()
+    {
+        using (Run run = StartRun())
+        {
+            HeroFaceJumpState faceJump = Scenes.heroStates.GetComponentInChildren<HeroFaceJumpState>();
+            WaitUntil(run, () => HeroBlock() == 0 && faceJump.distanceFromEdge < 4);
+            Vector3 start = hero.position;
+            run.Do("swipe up", "wait 0.1");
+            Assert.Equal("FaceJump", Scenes.heroStates.activeState.name);
+            Assert.Equal(0, Vector3.Dot(hero.position - start, hero.right), 3);
+        }
+    }
+
+    [Fact]
     public void RunningOverTheEdgeWithoutAJumpKills()
     {
         using (Run run = StartRun())
@@ -344,6 +376,25 @@ public class WorldTests
             run.Do("swipe up", "wait 0.4");
             Assert.Equal(1, Vector3.Dot(rig.position - hero.position, hero.up), 2);
             Assert.Equal(hero.forward, rig.forward);
+        }
+    }
+
+    [Fact]
+    public void OnAHighRoofTheViewPointRisesOnceWithTheHero()
+    {
+        using (Run run = StartRun())
+        {
+            RunToBlockZero(run);
+            // The box made a long roof in the middle lane, where the sheep pad's jump comes down.
+            LineObjectData roof = SchemeOf(0).GetObstacles().Single(o => o.collider.transform.parent.name.StartsWith("Box"));
+            roof.line = 1;
+            roof.distance = 85;
+            roof.length = 30;
+            roof.height = 1.5f;
+            roof.runnable = true;
+            WaitUntil(run, () => hero.movement.absoluteDistance > 95);
+            Assert.Equal(1.5f, hero.view.localPosition.y);
+            Assert.Equal(4.5f, UnityEngine.Object.FindObjectsOfType<NormalState>()[0].viewPoint.localPosition.y, 2);
         }
     }
 
