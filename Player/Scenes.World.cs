@@ -355,8 +355,8 @@ public static partial class Scenes
         go.AddComponent<Rigidbody>().isKinematic = true;
         RollColliderChanger rollCollider = go.AddComponent<RollColliderChanger>();
         rollCollider.box = go.AddComponent<BoxCollider>();
-        rollCollider.reserveBounds = new Bounds(Vector3.up, new Vector3(1, 2, 1) * 2);
-        rollCollider.rollBounds = new Bounds(Vector3.up * 0.3f, new Vector3(1, 0.6f, 1) * 2);
+        rollCollider.reserveBounds = new Bounds(Vector3.up, new Vector3(1, 2, 1));
+        rollCollider.rollBounds = new Bounds(Vector3.up * 0.3f, new Vector3(1, 0.6f, 1));
         rollCollider.box.size = new Vector3(1, 2, 1);
         rollCollider.box.center = Vector3.up;
         legs = go.AddComponent<LegCollider>();

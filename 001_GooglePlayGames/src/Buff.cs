@@ -171,7 +171,8 @@ public class Buff : MonoBehaviour
 
     void OnHeroDead(Hero hero)
     {
-        Remove();
+        // As at a reset, one already cooling down is only cleaned up.
+        if (!isOnCooldown) Remove();
         Cleanup();
     }
 

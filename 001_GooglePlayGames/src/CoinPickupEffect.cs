@@ -37,7 +37,7 @@ public class CoinPickupEffect : MonoBehaviour
         }
         else
         {
-            timer.SetTime(0);
+            timer.SetTime(time);
         }
     }
 

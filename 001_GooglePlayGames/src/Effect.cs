@@ -20,7 +20,7 @@ public class Effect : MonoBehaviour
         return effect.GetComponent<Effect>();
     }
 
-    void Start()
+    void OnEnable()
     {
         if (removeAfter >= 0)
         {

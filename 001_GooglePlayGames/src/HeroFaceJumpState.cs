@@ -27,6 +27,11 @@ public class HeroFaceJumpState : HeroState {
 
     }
 
+    void OnDestroy()
+    {
+        HeroState.onStarted -= HandleHeroStateonStarted;
+    }
+
     void HandleHeroStateonStarted(HeroState obj)
     {
         // Only jumps started within minimumDistanceFromEdge of the edge are taken over.

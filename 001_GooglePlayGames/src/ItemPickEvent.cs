@@ -8,6 +8,11 @@ public class ItemPickEvent: TaskEvent{
         Item.onItemPicked += HandleItemonItemPicked;
     }
 
+    void OnDestroy()
+    {
+        Item.onItemPicked -= HandleItemonItemPicked;
+    }
+
     void HandleItemonItemPicked (Item obj)
     {
         OnEvent();

@@ -12,12 +12,12 @@ public class LineSwipeInput : InputState
 
 		int newLine = hero.movement.line + direction;
 
-		// The line is set whether or not it is valid. The sound and onSwipe fire only when
-		// swipeSound is set and the new line is valid.
+		// The line is set whether or not it is valid. The sound (when set) and onSwipe fire only
+		// when the new line is valid.
 		hero.movement.line = newLine;
-		if (swipeSound && LineMaskedMovementHelper.IsLineValid(newLine))
+		if (LineMaskedMovementHelper.IsLineValid(newLine))
 		{
-            swipeSound.Play();
+            if (swipeSound) swipeSound.Play();
 			onSwipe(direction);
 		}
 	}

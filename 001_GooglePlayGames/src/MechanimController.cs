@@ -42,6 +42,11 @@ public class MechanimController : MonoBehaviour
         EventDispatcher.RegisterEvent("OnStartRun", this, OnStartRun);
     }
 
+    private void OnDestroy()
+    {
+        HeroState.onStarted -= HandleStateOnStarted;
+    }
+
    
   	private void OnStartRun(object sender)
 	{

@@ -23,7 +23,7 @@ public class MultiplierCoinsBuff : Buff
     {
         base.Remove();
 
-        // The final death removes again while cooling down; only a running buff divides.
+        // Only a running buff divides.
         if (isApplied)
         {
             PlayerStatistics.coinMultiplier /= multiplier;

@@ -7,6 +7,11 @@ public class PowerupPickEvent : TaskEvent
         Item.onItemPicked += HandleItemonItemPicked;
     }
 
+    void OnDestroy()
+    {
+        Item.onItemPicked -= HandleItemonItemPicked;
+    }
+
     void HandleItemonItemPicked (Item obj)
     {      	
         // Coins are ignored, as are picks while this object is inactive.

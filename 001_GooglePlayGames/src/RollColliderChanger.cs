@@ -15,11 +15,15 @@ public partial class RollColliderChanger : MonoBehaviour
         HeroState.onFinished += this.HandleHeroStateonFinished;
     }
 
+    void OnDestroy()
+    {
+        HeroState.onStarted -= this.HandleHeroStateonStarted;
+        HeroState.onFinished -= this.HandleHeroStateonFinished;
+    }
+
     private void SetBounds(Bounds bounds)
     {
-        // Extents, which are half the size, are written to the box size, so the box is half the
-        // stored bounds size.
-        this.box.size = bounds.extents;
+        this.box.size = bounds.size;
         this.box.center = bounds.center;
     }
 

@@ -9,6 +9,11 @@ public class Shadow : MonoBehaviour
         HeroState.onStarted += HandleHeroStateonStarted;
     }
 
+    void OnDestroy()
+    {
+        HeroState.onStarted -= HandleHeroStateonStarted;
+    }
+
     /// <summary>
     /// Hides the shadow in airborne or death states and shows it again on ground states.
     /// </summary>

@@ -14,6 +14,10 @@ public class Shield : MonoBehaviour
 		Hero.Find().onDie += HandleonDie;
 	}
 
+	void OnDestroy(){
+		Hero.Find().onDie -= HandleonDie;
+	}
+
 	void HandleonDie (Hero arg1, int arg2)
 	{
 		Hero.Find().onDie -= HandleonDie;

@@ -26,18 +26,17 @@ public class ShieldBuff : Buff
 		selfRemove = false;
         base.Apply(hero);
 
-		if(!saved){
+		// Only the apply that sets up the timer shields; a repeat pickup or one during cooldown adds nothing.
+		if(!saved && isApplied){
 
         durationTimer.onUpdate += DurationTimerOnOnUpdate;
         Hero.Find().shielded = true;
 
         shieldInstance = Instantiate(shieldEffect, hero.view.position, hero.view.rotation);
         shieldInstance.transform.parent = hero.view;
-    }
-		
-        // Runs on every Apply, so repeat pickups each add another hit handler; Remove takes off
-        // only one.
+
         Hero.Find().onHitEx += HeroOnHit;
+    }
     }
 
     private void HeroOnHit(Hero hero, GameObject other, int deathType)

@@ -72,7 +72,7 @@ public class SimpleCombo : Combo
     {
         for (int i = 1; i < comboParts.Count; i++)
         {
-            if(comboParts[i].counter > comboCounter)
+            if(comboParts[i].counter > counter)
                 return comboParts[i - 1].score;
         }
 

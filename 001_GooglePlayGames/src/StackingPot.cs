@@ -48,7 +48,7 @@ public class StackingPot : MonoBehaviour
 		if(time >= maxTime + midTime)
 		{
 			time -= maxTime + midTime;
-			return maxColor;
+			return minColor;
 		}
 		else if(time >= maxTime)
 		{
@@ -56,7 +56,7 @@ public class StackingPot : MonoBehaviour
 			return midColor;
 		}
 
-		return minColor;
+		return maxColor;
 	}
 
 	/// <summary>

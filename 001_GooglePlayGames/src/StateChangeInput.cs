@@ -13,6 +13,11 @@ public class StateChangeInput : BaseInput {
 		HeroState.onStarted += HandleHeroStateonStarted;
 	}
 
+	void OnDestroy ()
+	{
+		HeroState.onStarted -= HandleHeroStateonStarted;
+	}
+
 	void HandleHeroStateonStarted (HeroState obj)
 	{
 		if (obj.name == stateName)

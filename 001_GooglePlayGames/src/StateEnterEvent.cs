@@ -10,6 +10,11 @@ public class StateEnterEvent : TaskEvent
         HeroState.onStarted += HandleHeroStateOnStarted;   
     }
 
+    void OnDestroy()
+    {
+        HeroState.onStarted -= HandleHeroStateOnStarted;
+    }
+
 	void HandleHeroStateOnStarted (HeroState obj)
 	{
 		if (stateName == obj.name)

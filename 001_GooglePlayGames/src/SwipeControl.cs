@@ -50,6 +50,7 @@ public class SwipeControl : UIElement, UIEventListener
 	private Vector2 touchBeganPosition;
 	private float doubleTapTimer;
 	private int touches;
+	private int touchFrame = -1;
 
 	void Start()
 	{
@@ -76,8 +77,10 @@ public class SwipeControl : UIElement, UIEventListener
 
 	void OnGUI () 
 	{
-		if (Input.touchCount > 0)
+		// OnGUI runs for several GUI events a frame; a touch is read once a frame.
+		if (Input.touchCount > 0 && touchFrame != Time.frameCount)
 		{	
+			touchFrame = Time.frameCount;
 			// Only the first touch is read, and extra fingers are ignored.
 			Touch touch = Input.touches[0];
 			Ray ray = UIManager.current.camera.ScreenPointToRay(touch.position);
@@ -108,7 +111,7 @@ public class SwipeControl : UIElement, UIEventListener
 			isFocused = true;
 			break;
 		case TouchPhase.Stationary:
-			// Raised on every pass while the finger stays still, not once per hold.
+			// Raised every frame while the finger stays still, not once per hold.
 			onHold();
 			break;
 		case TouchPhase.Moved:

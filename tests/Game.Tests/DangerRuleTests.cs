@@ -35,6 +35,25 @@ public class DangerRuleTests
     }
 
     [Fact]
+    public void AShieldPickedTwiceEndsOnceAndOnePickedWhileItCoolsDownGivesNone()
+    {
+        using (Run run = WorldTests.StartRun())
+        {
+            Buff shield = GameObject.Find("Buffs/Shield Buff").GetComponent<Buff>();
+            int removals = 0;
+            EventDispatcher.RegisterEvent(Buff.ON_REMOVE, run, b => removals++);
+            hero.damageCtrl.isInvinsible = true;
+            shield.Apply(hero);
+            shield.Apply(hero);
+            DangerTests.WaitUntil(run, () => shield.isOnCooldown && !shield.isApplied);
+            shield.Apply(hero);
+            Assert.False(hero.shielded);
+            hero.DealDamage(Obstacle, 1);
+            Assert.Equal(1, removals);
+        }
+    }
+
+    [Fact]
     public void AHitBetweenLanesTakesHalfAndOneInALaneTakesAll()
     {
         using (Run run = WorldTests.StartRun())
@@ -131,14 +150,20 @@ public class DangerRuleTests
             DangerTests.WaitUntil(run, () => UnityEngine.Object.FindObjectsOfType<StackingBall>().Any(), 3);
             StackingBall ball = UnityEngine.Object.FindObjectsOfType<StackingBall>()[0];
             float first = Vector3.Dot(ball.transform.position - pot, right), last = first;
+            Color early = Color.white, late = Color.white;
             for (int i = 0; i < 120 && ball; i++)
             {
                 last = Vector3.Dot(ball.transform.position - pot, right);
+                late = ball.renderer.material.color;
+                early = i == 5 ? late : early;
                 run.Do("wait 0.016");
             }
             Assert.True(first > 1.5f);
             Assert.True(last < -1.5f);
             Assert.False(ball);
+            // The high arc's balls take the max colour, the low arc's the min colour.
+            Assert.Equal(Color.red, early);
+            Assert.Equal(Color.blue, late);
         }
     }
 
@@ -171,6 +196,7 @@ public class DangerRuleTests
             {
                 run.Do(buff is SpeedUp ? "wait 3" : "wait 0");
                 buff.Apply(hero);
+                buff.Apply(hero);
             }
             DangerTests.WaitUntil(run, () => buffs.All(b => b.isOnCooldown));
             foreach (Buff buff in buffs)
@@ -181,6 +207,22 @@ public class DangerRuleTests
             Assert.Equal(1, PlayerStatistics.distanceMultiplier);
             Assert.Equal(1, SpeedCurve.growScale);
             Assert.False(CoinPhysicSolver.magnet);
+        }
+    }
+
+    [Fact]
+    public void TheFinalDeathWhileABuffCoolsDownEndsItWithoutASecondRemoval()
+    {
+        using (Run run = WorldTests.StartRun())
+        {
+            Buff buff = GameObject.Find("Buffs/2x Distance Buff").GetComponent<Buff>();
+            int removals = 0;
+            EventDispatcher.RegisterEvent(Buff.ON_REMOVE, run, b => removals++);
+            buff.Apply(hero);
+            DangerTests.WaitUntil(run, () => buff.isOnCooldown);
+            hero.DealDamage(Edge, 100);
+            hero.Dead();
+            Assert.Equal(1, removals);
         }
     }
 
@@ -197,6 +239,20 @@ public class DangerRuleTests
             DangerTests.WaitUntil(run, () => mine, 3);
             Assert.Contains(UnityEngine.Object.FindObjectsOfType<Effect>(), e => e.name.StartsWith("Mine Blast") && (e.transform.position - mine.transform.position).magnitude < 0.01f);
             Assert.Equal("MineBurst", mine.transform.Find("View").GetComponent<Animation>().playing);
+        }
+    }
+
+    [Fact]
+    public void AnEffectGoesBackToItsPoolAfterEachUse()
+    {
+        using (Run run = new Run())
+        {
+            run.Do("wait 0.1", "gui Mine Blast", "wait 1.1", "gui Mine Blast");
+            Transform spawned = GameObject.Find("EffectSpawner").transform;
+            Assert.Equal(1, spawned.childCount);
+            Assert.True(spawned.GetChild(0).gameObject.activeSelf);
+            run.Do("wait 1.1");
+            Assert.False(spawned.GetChild(0).gameObject.activeSelf);
         }
     }
 

@@ -282,6 +282,11 @@ public class DangerTests
             Assert.True(hero.alive);
             Assert.False(hero.shielded);
             Assert.False(barrier.activeSelf);
+            // The shield is gone: a later death is no hit with a shield.
+            int shieldHits = 0;
+            Shield.onHitWithShield += s => shieldHits++;
+            hero.DealDamage((int)HeroDeathState.Types.FallFromEdge, 100);
+            Assert.Equal(0, shieldHits);
         }
     }
 

@@ -54,7 +54,7 @@ public class ToolTests
             Assert.Equal(4, gizmos.Split('\n').Count(l => l.StartsWith("gizmo TestNeighbours (TestNeighbours): debug line")));
             Assert.Contains("gizmo Road Switcher (RoadSwitcher): wire sphere", gizmos);
             Assert.Contains("gizmo Hero (LineCollider): wire cube", gizmos);
-            Assert.Contains("gizmo Hero (RollColliderChanger): wire cube (-61.8, 123.8, -111.1) size=(2.0, 1.2, 2.0)", run.Do("gizmos Hero"));
+            Assert.Contains("gizmo Hero (RollColliderChanger): wire cube (-61.8, 123.8, -111.1) size=(1.0, 0.6, 1.0)", run.Do("gizmos Hero"));
         }
     }
 
