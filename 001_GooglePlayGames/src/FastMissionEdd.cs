@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Its Finish button ends the current mission as a success; before any mission has started, current
-/// is null.
+/// is null and the button does nothing.
 /// </summary>
 public class FastMissionEdd : MonoBehaviour {
 
@@ -28,7 +28,7 @@ public class FastMissionEdd : MonoBehaviour {
 
         // Pushed down 400 pixels to clear other overlays.
         GUILayout.Space(400);
-        if (GUILayout.Button("Finish"))
+        if (GUILayout.Button("Finish") && current)
         {
             current.EndMission(true);
         }

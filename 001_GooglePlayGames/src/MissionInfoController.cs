@@ -17,10 +17,10 @@ public class MissionInfoController : UIAnimatedController {
         if (mission) {
             missionName.text = mission.description;
             TaskManager taskList = mission.GetComponentInChildren<TaskManager>();
-            // Assumes the mission's task list holds at least as many tasks as there are task
-            // views.
+            // Views beyond the mission's task count are hidden.
             for (int i = 0; i < taskViews.Length; i++) {
-                taskViews[i].Show(taskList.tasks[i]);
+                taskViews[i].gameObject.SetActive(i < taskList.tasks.Length);
+                if (i < taskList.tasks.Length) taskViews[i].Show(taskList.tasks[i]);
             }
             if (showStars) {
                 // Stars below the mission rating are lit; a rating of 2 lights stars 0 and 1.

@@ -68,7 +68,7 @@ public class MissionManager : MonoBehaviour, IMissionListener
         {
             // The index can run past the list after PlayNext steps beyond the last mission; then
             // null is returned and callers skip starting.
-            if(missions.Count > 0 && currentMissionID < missions.Count)
+            if(missions.Count > 0 && currentMissionID >= 0 && currentMissionID < missions.Count)
             {
                 return missions[currentMissionID];
             }
@@ -339,7 +339,7 @@ public class MissionManager : MonoBehaviour, IMissionListener
 
     public void JumpToMission(Mission target)
     {
-        // A mission that is not in the list yields -1, and available then indexes with -1.
+        // A mission that is not in the list yields -1, and available then returns null.
         JumpToMissionByIndex(missions.FindIndex(e => e.identifier == target.identifier));
     }
 

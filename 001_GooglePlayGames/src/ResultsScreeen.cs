@@ -203,9 +203,10 @@ public class ResultsScreeen : MissionInfoController {
             Timer t = Timer.Create(coinSpeed, false);
             t.OnTick += (Timer timer1, float f) =>
             {
-                // Linear over coinSpeed seconds: 200 coins at rate 0.5 shows 100.
+                // Linear over coinSpeed seconds: 200 coins at rate 0.5 shows 100. Once the task
+                // bonuses are counted onto coinsCount, the label shows that larger count.
                 coinsCounter = (int)Mathf.Lerp(0, PlayerData.lastCoins, t.rate);
-                coins.text = coinsCounter.ToString();
+                coins.text = Mathf.Max(coinsCounter, coinsCount).ToString();
             };
             t.onTimeUp += (Timer timer1) =>
             {
@@ -214,7 +215,7 @@ public class ResultsScreeen : MissionInfoController {
                 // The deposit and the total change happen once, at time-up, not per tick.
                 WalletHelper.FormOperation("Deposite", PlayerData.lastCoins, "Coins", "Level completed", string.Empty, string.Empty, "Picked coins during level", "Success", string.Empty);
                 PlayerData.coinsTotal += PlayerData.lastCoins;
-                coins.text = coinsCounter.ToString();
+                coins.text = Mathf.Max(coinsCounter, coinsCount).ToString();
                 PlayerData.Save();
                 t.Remove();
             };
@@ -320,6 +321,7 @@ public class ResultsScreeen : MissionInfoController {
         // Without a task multiplier the score stays as shown and stars follow directly.
         if (PlayerStatistics.Find().tasksMulIndex == 0)
         {
+            done = true;
             ShowStars();
             return;
         }

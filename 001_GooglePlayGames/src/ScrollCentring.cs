@@ -12,6 +12,8 @@ public class ScrollCentring : MonoBehaviour {
     {
         if (view.show)
         {
+            // Drops destroyed materials before this pass.
+            materials.RemoveAll(e => e == null);
             // Pushes the clip centre and size to every shader each frame while visible; the
             // scroller size wins over the layer size.
             for (int i = 0; i < materials.Count; i++)
@@ -26,8 +28,6 @@ public class ScrollCentring : MonoBehaviour {
                     materials[i].SetVector("_Size", layer.size);
                 }
             }
-            // Drops destroyed materials after this pass.
-            materials.RemoveAll(e => e == null);
         }
     }
 }

@@ -74,7 +74,7 @@ public class TutorialDeathPrevent : MonoBehaviour, IMissionListener {
 			hited = false;
 			obj.Remove();
 			Movement.canMove = true;
-			SwipeControl.move = MoveTypes.All;
+			SwipeControl.move = mType;
 			// Speed progression is held off so the negative speed is not overwritten.
 			Finder.Find<SpeedCurve>().enabled = false;
 			Hero.Find().movement.speed = -10;

@@ -47,8 +47,10 @@ public class UIDailyTaskDisplay : UIContainer {
             views[i].show = true;
             views[i].texture = icons[i];
             if (iconComplete[i]) {
-                // A completed icon is rotated 180 degrees; nothing rotates it back.
+                // A completed icon is rotated 180 degrees; an incomplete one is turned back upright.
                 views[i].rotation = Quaternion.AngleAxis(180f, Vector3.forward);
+            } else {
+                views[i].rotation = Quaternion.identity;
             }
         }
         for (int i = icons.Length; i < views.Length; ++i) {

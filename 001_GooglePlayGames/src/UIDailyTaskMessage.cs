@@ -54,10 +54,11 @@ public class UIDailyTaskMessage : UIContainer
 	{
 		Texture texture = GetItemTexture(item);
 		// Marks only the first view with this texture not already in the target state, so
-		// duplicate items fill one view per call.
+		// duplicate items fill one view per call; an item with no such view changes nothing.
 		UIView collectedView = itemViews.FirstOrDefault(where => where.texture == texture && where.alpha != GetViewAlpha(isCollected));
 
-		collectedView.alpha = GetViewAlpha(isCollected);
+		if (collectedView)
+			collectedView.alpha = GetViewAlpha(isCollected);
 	}
 
 	Vector3 GetViewPosition(int viewIndex)
@@ -77,7 +78,7 @@ public class UIDailyTaskMessage : UIContainer
 		if (itemViews != null)
 		{
 			foreach (var itemView in itemViews)
-				Destroy(itemView);
+				Destroy(itemView.gameObject);
 		}
 
 		itemViews = new UIView[itemsToShow.Length];

@@ -47,6 +47,19 @@ public class MissionRuleTests
     }
 
     [Fact]
+    public void AMissionWithFewerTasksThanRowsIsBriefedWithItsTasksOnly()
+    {
+        using (Run run = MissionTests.Started(1))
+        {
+            TaskManager tasks = MissionTests.MissionAt(1).GetComponentInChildren<TaskManager>();
+            tasks.tasks = tasks.tasks.Take(2).ToArray();
+            string brief = MissionTests.Brief(run, 1);
+            Assert.Contains("text MissionDetailsTask2Text: Distance to run: 2000", brief);
+            Assert.DoesNotContain("MissionDetailsTask3", brief);
+        }
+    }
+
+    [Fact]
     public void ACompoundConditionFoldsItsConditionsWithItsFunction()
     {
         using (Run run = MissionTests.Started())

@@ -226,18 +226,37 @@ public class MissionTests
             Brief(run, 1);
             run.Do("tap PlayMission", "wait 1");
             Scenes.statistics.coinsInRun = 7;
+            // The picked coins count up over the default time, past the task bonuses.
+            Named<ResultsScreeen>("Results").coinSpeed = 5f;
             MissionAt(1).EndMission(true);
             string results = Results(run);
             Assert.Contains("text Score: " + Scenes.statistics.finalScore, results);
             Assert.Contains("text Multiplier: x2", results);
             Assert.Contains("text Row1Score: " + Scenes.statistics.finalScore, results);
             Assert.Contains("text ResultsStar1: -", results);
+            Assert.Contains("text CoinsWon: 107", run.Do("wait 5", "screen"));
             Assert.Equal(107, PlayerData.coinsTotal);
-            Assert.Contains("text CoinsWon: 107", results);
             run.Do("tap Next");
             Assert.Same(MissionAt(2), Scenes.missionManager.activeMission);
             WaitUntil(run, () => State == "MissionDetails", 3);
             Assert.Contains("text MissionDetailsMission: Escape the chaser", run.Do("screen"));
+        }
+    }
+
+    [Fact]
+    public void ResultsWithNoTaskDoneRunAtNormalSpeedOnceTheButtonsShow()
+    {
+        using (Run run = Started(1))
+        {
+            Brief(run, 1);
+            run.Do("tap PlayMission", "wait 1");
+            TasksOf(1)[2].DoEvent();
+            MissionAt(1).EndMission(true);
+            Assert.Contains("text Multiplier: x1", Results(run));
+            // A touch held once the count-up is done no longer speeds the time up.
+            Input.QueueTouch(new Touch { position = Vector2.zero, phase = TouchPhase.Began, tapCount = 1 });
+            run.Do("wait 0.02");
+            Assert.Equal(1f, Time.timeScale);
         }
     }
 
