@@ -13,7 +13,7 @@ public class Currency : MonoBehaviour {
 	
 	public virtual void Spend(Action callback)
 	{
-		onSpend(true);
+		onSpend(CanSpend());
 
 		if(CanSpend() && callback != null)
 			callback();

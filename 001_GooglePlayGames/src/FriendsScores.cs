@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Linq;
 using MiniJSON;
 
 /// <summary>
@@ -23,10 +24,11 @@ public class FriendsScores : MonoBehaviour
 
         if (!string.IsNullOrEmpty(data))
         {
-            highscores = Json.Deserialize(data) as Dictionary<string, Dictionary<string, int>>;
+            // The JSON comes back as untyped maps, so each friend's map is converted to mission scores.
+            Dictionary<string, object> stored = Json.Deserialize(data) as Dictionary<string, object>;
+            highscores = stored == null ? null : stored.ToDictionary(f => f.Key, f => ((Dictionary<string, object>)f.Value).ToDictionary(m => m.Key, m => System.Convert.ToInt32(m.Value)));
 
-            // Falls back to an empty map when the stored JSON does not cast to the expected nested
-            // type.
+            // Falls back to an empty map when the stored JSON is not a map.
             if (highscores == null)
             {
                 highscores = new Dictionary<string, Dictionary<string, int>>();

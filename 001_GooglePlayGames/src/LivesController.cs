@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 using UnityEngine;
 
@@ -264,9 +265,9 @@ public class LivesController : MonoBehaviour {
         PlayerPrefs.SetInt("TimesCount", this.times.Count);
         for (int i = 0; i < this.times.Count; i++)
         {
-            // Times are stored as "Times_00", "Times_01" and so on with culture-dependent
-            // ToString, and Load parses them back with TryParse.
-            PlayerPrefs.SetString("Times_" + i.ToString("D2"), this.times[i].ToString());
+            // Times are stored as "Times_00", "Times_01" and so on in the round-trip form, which
+            // Load parses back whatever the device's culture.
+            PlayerPrefs.SetString("Times_" + i.ToString("D2"), this.times[i].ToString("o"));
         }
 
         PlayerData.Save();
@@ -293,7 +294,9 @@ public class LivesController : MonoBehaviour {
         for (var i = 0; i < count; i++)
         {
             DateTime dt;
-            if (DateTime.TryParse(PlayerPrefs.GetString("Times_" + i.ToString("D2")), out dt))
+            // A time stored by an earlier version is in the device's culture.
+            string stored = PlayerPrefs.GetString("Times_" + i.ToString("D2"));
+            if (DateTime.TryParseExact(stored, "o", CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out dt) || DateTime.TryParse(stored, out dt))
             {
                 this.times.Add(dt);
             }

@@ -42,19 +42,25 @@ public class ParseServer : ServerInterface
             return;
         }
 
-        ParseObject parseObject = new ParseObject(network);
+        ParseQuery<ParseObject> query = ParseObject.GetQuery(network);
 
-        parseObject["UserID"] = SocialManager.socialUser;
-
-        Dictionary<string, int> scores = new Dictionary<string, int>();
-        // Duplicate mission identifiers keep only the first mission's score.
-        foreach (var mission in Finder.Find<MissionManager>().missions)
+        // The player's record is updated; a new one is made only when there is none yet.
+        query.WhereEqualTo("UserID", SocialManager.socialUser).FirstOrDefaultAsync().ContinueWith((Task<ParseObject> e) =>
         {
-            if (!scores.ContainsKey(mission.identifier))
-            scores.Add(mission.identifier, mission.highscores);
-        }
-        parseObject["Highscores"] = scores;
-        parseObject.SaveAsync();
+            ParseObject parseObject = e.Result ?? new ParseObject(network);
+
+            parseObject["UserID"] = SocialManager.socialUser;
+
+            Dictionary<string, int> scores = new Dictionary<string, int>();
+            // Duplicate mission identifiers keep only the first mission's score.
+            foreach (var mission in Finder.Find<MissionManager>().missions)
+            {
+                if (!scores.ContainsKey(mission.identifier))
+                scores.Add(mission.identifier, mission.highscores);
+            }
+            parseObject["Highscores"] = scores;
+            parseObject.SaveAsync();
+        });
     }
 
     public void PostStatisitc(string data)
@@ -98,6 +104,9 @@ public class ParseServer : ServerInterface
                 int prevHightscore = 0;
                 foreach (var mission in Finder.Find<MissionManager>().missions)
                 {
+                    // A mission the record does not have yet starts from the local score.
+                    if (!receivedScores.ContainsKey(mission.identifier))
+                        receivedScores[mission.identifier] = mission.highscores;
                     int serverVal = System.Convert.ToInt32(receivedScores[mission.identifier]);
 
                     // A negative value right after a positive previous score is raised to 0.
@@ -261,7 +270,7 @@ public class ParseServer : ServerInterface
                     {
                         List<object> messages = new List<object>();
 
-						List<object> receivedMessages = parseObject ["Messages"] as List<object>;
+						List<object> receivedMessages = parseObject.ContainsKey("Messages") ? parseObject ["Messages"] as List<object> : null;
 
 						if (receivedMessages != null)
                         {
@@ -309,7 +318,8 @@ public class ParseServer : ServerInterface
 			} else 
 			{
 
-				var msgs = e.Result["Messages"] as List<object>;
+				// A user with no record, or a record with no Messages, has no requests.
+				var msgs = e.Result != null && e.Result.ContainsKey("Messages") ? e.Result["Messages"] as List<object> : new List<object>();
 
 				List<string> msgsStrings = new List<string>();
 
@@ -348,7 +358,8 @@ public class ParseServer : ServerInterface
 		
 		query.WhereEqualTo ("UserID", uid)
 			.FirstOrDefaultAsync ().ContinueWith ((e) => {
-			if (e.IsFaulted) {
+			// With no record or no Messages there is nothing to remove.
+			if (e.IsFaulted || e.Result == null || !e.Result.ContainsKey("Messages")) {
 				return;
 			} else 
 			{

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using System.Xml.Serialization;
 
@@ -82,11 +83,15 @@ public class PlayerData
         // The first-run date is written only once, so later loads keep the earliest value.
         if (!PlayerPrefs.HasKey("FirstRun"))
         {
-            PlayerPrefs.SetString("FirstRun", DateTime.Now.ToString());
+            PlayerPrefs.SetString("FirstRun", DateTime.Now.ToString("o"));
             PlayerPrefs.Save();
         }
 
-        firstRunDate = DateTime.Parse(PlayerPrefs.GetString("FirstRun", DateTime.Now.ToString()));
+        // Stored in the round-trip form, read whatever the device's culture; a date stored by an
+        // earlier version is in the device's culture.
+        string firstRun = PlayerPrefs.GetString("FirstRun", DateTime.Now.ToString("o"));
+        if (!DateTime.TryParseExact(firstRun, "o", CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out firstRunDate))
+            firstRunDate = DateTime.Parse(firstRun);
 
         // The next session's starting mission is the count of missions already done.
         startMissionIndex = doneMissions;

@@ -13,6 +13,7 @@ public class ShopItemBase : MonoBehaviour {
 	public string longDescription = string.Empty;
 
 	public bool localize = true;
+	private string localizationKey;
 
 	[ContextMenu("GenerateID")]
 	protected void GenerateID()
@@ -45,7 +46,10 @@ public class ShopItemBase : MonoBehaviour {
 	{
 		if(localize)
 		{
-			string _key = "Shop." + itemName.Replace(" ", string.Empty);
+			// The key is formed from the name given in the scene, before it is localized.
+			if(localizationKey == null)
+				localizationKey = "Shop." + itemName.Replace(" ", string.Empty);
+			string _key = localizationKey;
 			string _nameKey = _key + ".Name";
 			string _descKey = _key + ".Description";
 			itemName = LanguageManager.Instance.GetTextValue(_nameKey);

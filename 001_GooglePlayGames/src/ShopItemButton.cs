@@ -25,7 +25,7 @@ public class ShopItemButton : MonoBehaviour {
 	public bool updatePrice = true;
 
 	void OnShow(){
-		if(updatePrice){
+		if(updatePrice && item && item.GetComponent<RealCurrency>()){
 			price.text = item.GetComponent<RealCurrency>().realPrice;
 		}
 		if(item is UpgradeableShopItem){

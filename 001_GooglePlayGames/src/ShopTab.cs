@@ -74,10 +74,9 @@ public class ShopTab : MonoBehaviour {
 	private void SetButtonData(ShopItemBase item, ShopItemButton button, bool icon = true){
 		// Sets a field read by the typed overloads, so it must be assigned before they are called.
 		updateIcon = icon;
-		// ConsumableShopItemLong is tested first because it is handled as a consumable; the cast
-		// picks the ConsumableShopItem overload.
+		// ConsumableShopItemLong is handled as a consumable; the cast picks its own overload.
 		if(item is ConsumableShopItemLong){
-			SetButtonData((ConsumableShopItemLong)item, button, true);
+			SetButtonData((ConsumableShopItemLong)item, button);
 		}
 		else if(item is UpgradeableShopItem){
 			SetButtonData((UpgradeableShopItem)item, button);
@@ -130,6 +129,25 @@ public class ShopTab : MonoBehaviour {
 			};
 		}
 
+	}
+
+	private void SetButtonData(ConsumableShopItemLong item, ShopItemButton button){
+		button.Label = item.itemName;
+		button.Count = item.count;
+		button.Description = item.longDescription;
+		if(updateIcon){
+			button.Icon = item.icon;
+		}
+		button.Price = item.money.GetAmount();
+		button.Upgradable = false;
+
+		if(!button.seted){
+			button.seted = true;
+			button.button.onClicked += (UIButton a) => {
+				item.Purchase(null);
+				button.Count = item.count;
+			};
+		}
 	}
 
 	private void SetButtonData(UpgradeableShopItem item, ShopItemButton button){

@@ -239,9 +239,9 @@ public class SocialManager
         FB.Logout();
         name = string.Empty;
         picture = null;
-        // Throws if friends has never been loaded, because the dictionary is only created in
-        // OnFriendsGet.
-        friends.Clear();
+        // The dictionary is only created in OnFriendsGet, so it is null until friends were loaded.
+        if (friends != null)
+            friends.Clear();
         EventDispatcher.CallEvent(SocialManager.LOGGED_OUT, null);
         EventDispatcher.CallEvent(AnalitycsEvents.SocialLogout.ToString(), null);
     }
@@ -297,7 +297,7 @@ public class SocialManager
 
             Debug.Log("Social: finilize loading fiends");
             // The callback runs before photos arrive; FRIENDS_LOADED fires only when every photo
-            // has loaded.
+            // request has been answered.
             if (friendCallback != null)
                 friendCallback();
             LoadFriendsPhotos();
@@ -375,7 +375,7 @@ public class SocialManager
 
         if (data != null)
         {
-            str += "&object=" + MiniJSON.Json.Serialize(data);
+            str += "&object=" + Uri.EscapeDataString(MiniJSON.Json.Serialize(data));
         }
         return str;
     }
@@ -389,24 +389,25 @@ public class SocialManager
             EventDispatcher.CallEvent(FRIENDS_LOADED, null);
         }
 
+        int count = friends.Keys.Count;
         foreach (var item in friends.Keys)
         {
             string userAvatarId = item;
             FB.API("/" + userAvatarId + "/picture?height=128&width=128", HttpMethod.GET, (FBResult e) =>
             {
+                count--;
                 if (string.IsNullOrEmpty(e.Error))
                 {
                     friends[userAvatarId].photo = e.Texture;
                     Debug.Log("Social: photo recorded");
-                    // The event fires once no friend is left without a photo; a failed photo
-                    // leaves its entry null, so the event never fires.
-                    int count = friends.Values.Count(el => el.photo == null);
-                    Debug.Log("Social: photos loaded " + count);
-                    if (count <= 0)
-                    {
-                        EventDispatcher.CallEvent(AnalitycsEvents.SocialFriendsLoaded.ToString(), friends.Keys.Count);
-                        EventDispatcher.CallEvent(FRIENDS_LOADED, null);
-                    }
+                }
+                // The event fires once every photo request has been answered; a failed photo
+                // leaves its entry null.
+                Debug.Log("Social: photos loaded " + count);
+                if (count <= 0)
+                {
+                    EventDispatcher.CallEvent(AnalitycsEvents.SocialFriendsLoaded.ToString(), friends.Keys.Count);
+                    EventDispatcher.CallEvent(FRIENDS_LOADED, null);
                 }
             });
         }
@@ -480,7 +481,9 @@ public class SocialManager
                     Debug.Log("Social: record to missions directly");
                     foreach (var mission in missionManager.missions)
                     {
-                        // Throws if the stored scores have no entry for a mission.
+                        // A mission the stored scores have no entry for yet keeps its local score.
+                        if (!highscoreDict.ContainsKey(mission.identifier))
+                            continue;
                         string highscore = highscoreDict[mission.identifier].ToString();
                         int h = int.Parse(highscore);
 

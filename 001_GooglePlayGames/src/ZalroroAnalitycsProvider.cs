@@ -197,7 +197,7 @@ public class ZalroroAnalitycsProvider : AnaliticsListener
 	{
 		// Each field read below is a required key: the indexers throw if "name", "sku",
 		// "consumable", "amount", "currencyCode", "timeStamp" or "transactionID" is missing.
-		base.InGamePurchaseFinished(sender);
+		base.RealPurchaseSuccess(sender);
 		FormGMAUX();
 
 		Dictionary<string,object> rawData = sender as Dictionary<string,object>;

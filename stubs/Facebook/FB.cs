@@ -151,7 +151,7 @@ public static class FB
         Dictionary<string, string> args = new Dictionary<string, string>();
         foreach (string[] pair in query.Split('&').Select(a => a.Split(new[] { '=' }, 2)))
         {
-            args[pair[0]] = pair.Length > 1 ? pair[1] : "";
+            args[pair[0]] = pair.Length > 1 ? Uri.UnescapeDataString(pair[1]) : "";
         }
         return args;
     }

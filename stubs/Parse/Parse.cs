@@ -26,6 +26,11 @@ namespace Parse
             set { data[key] = value; }
         }
 
+        public bool ContainsKey(string key)
+        {
+            return data.ContainsKey(key);
+        }
+
         // As in Parse, this adds a new key: the key must not be there yet.
         public void Add(string key, object value)
         {

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -68,6 +69,46 @@ public class ShopRuleTests
             run.Do("wait 1");
             Assert.Equal(4, Scenes.lives.lives);
             Assert.Contains("lives 4 (refill 27:", run.Do("screen"));
+        }
+    }
+
+    // The device's language settings changed between the two starts.
+    [Fact]
+    public void TheRefillTimesAreReadBackAfterTheCultureChanged()
+    {
+        string prefs;
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        try
+        {
+            CultureInfo.CurrentCulture = new CultureInfo("ko-KR");
+            using (Run run = ShopTests.Started())
+            {
+                prefs = run.prefs;
+                Scenes.hero.Dead();
+                run.Do("quit");
+            }
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
+        using (Run run = new Run(prefs))
+        {
+            PlayerData.Load();
+            Assert.Contains("lives 4 (refill 04:", run.Do("wait 1", "screen"));
+            Assert.DoesNotContain("Application.Quit", run.Log);
+        }
+    }
+
+    [Fact]
+    public void AShopItemKeepsItsTextsWhenEnabledAgain()
+    {
+        using (Run run = ShopTests.Started())
+        {
+            ConsumableShopItem pack = Scenes.coinPacks[0];
+            pack.gameObject.SetActive(false);
+            pack.gameObject.SetActive(true);
+            Assert.Equal(new[] { "Bag of coins", "1000 coins" }, new[] { pack.itemName, pack.longDescription });
         }
     }
 

@@ -59,6 +59,31 @@ public class ShopTests
         }
     }
 
+    // The editor's Generate run again on the items tab, with a long consumable added: the new rows keep
+    // their default price update and the consumables' rows no item.
+    [Fact]
+    public void H2_AGeneratedTabShowsALongConsumableAndEveryRowsPrice()
+    {
+        using (Run run = Started())
+        {
+            GameObject saver = new GameObject("Saver");
+            saver.SetActive(false);
+            ConsumableShopItemLong item = saver.AddComponent<ConsumableShopItemLong>();
+            item.itemName = "Saver";
+            IngameCurrency money = saver.AddComponent<IngameCurrency>();
+            money.price = 200;
+            item.money = money;
+            saver.SetActive(true);
+            ShopTab tab = Resources.FindObjectsOfTypeAll<ShopTab>().First(t => t.name == "ItemsPage");
+            tab.categories[0].items = tab.categories[0].items.Concat(new ShopItemBase[] { item }).ToArray();
+            run.Do("menu ItemsPage Generate");
+            string screen = run.Do("tap ShopButton", "wait 0.2", "tap ShopBack", "wait 0.5", "tap ShopButton", "wait 0.2", "screen");
+            Assert.Contains("text Name: Saver", screen);
+            Assert.Contains("text Price: 200", screen);
+            Assert.DoesNotContain("Exception", run.Log);
+        }
+    }
+
     [Fact]
     public void H3_AConsumableIsBoughtWithCoinsOrTheCoinPacksAreOffered()
     {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Facebook;
 using Parse;
@@ -38,6 +39,52 @@ public class SocialRuleTests
         }
     }
 
+    // A record from before the game had its later missions: the merge adds them and goes on.
+    [Fact]
+    public void TheHighscoreMergeAddsTheMissionsARecordLacks()
+    {
+        using (Run run = SocialTests.LoggedIn())
+        {
+            Engine.Run(() => ParseServer.Find().SyncMyHighscores());
+            ParseObject record = SocialTests.Record(Graph.MeId);
+            record["Highscores"] = new Dictionary<string, int> { { mission.identifier, 800 } };
+            record.SaveAsync();
+            Scenes.missionManager.missions[1].highscores = 200;
+            bool done = false;
+            Engine.Run(() => ParseServer.Find().SyncMyHighscores(() => done = true));
+            Assert.True(done);
+            Assert.Equal(800, mission.highscores);
+            Assert.Equal(200L, ((Dictionary<string, object>)SocialTests.Record(Graph.MeId)["Highscores"])[Scenes.missionManager.missions[1].identifier]);
+        }
+    }
+
+    // The Open Graph scores posted by an older game lack the later missions.
+    [Fact]
+    public void OpenGraphScoresWithoutAMissionStillRaiseTheOthers()
+    {
+        string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + System.Guid.NewGuid() + ".json");
+        File.WriteAllText(Path.ChangeExtension(prefs, ".facebook.json"), "{\"objects\":[{\"id\":\"700000000000001\",\"from\":\"100000000000000\",\"type\":\"cube_runner:scoredata\",\"description\":\"{\\\"Mission1\\\":700}\",\"profile_id\":\"100000000000000\"}]}");
+        using (Run run = SocialTests.LoggedIn(new Run(prefs)))
+        {
+            SocialManager.GetHighscores("me");
+            run.Do("wait 0.1");
+            Assert.Equal(700, Scenes.missionManager.missions[1].highscores);
+        }
+    }
+
+    [Fact]
+    public void TheFriendsScoresCacheIsReadBack()
+    {
+        using (Run run = new Run())
+        {
+            FriendsScores.highscores[SocialTests.Sam] = new Dictionary<string, int> { { mission.identifier, 600 } };
+            FriendsScores.Save();
+            FriendsScores.highscores = null;
+            FriendsScores.Load();
+            Assert.Equal(600, FriendsScores.highscores[SocialTests.Sam][mission.identifier]);
+        }
+    }
+
     [Fact]
     public void RequestsRoundTripThroughJsonAndAreAnsweredByType()
     {
@@ -71,6 +118,59 @@ public class SocialRuleTests
             Assert.Single(SocialTests.Mailbox(Graph.MeId));
             Assert.Single(SocialTests.Mailbox(SocialTests.Sam));
             Assert.Single(RequestManager.Find().requests);
+        }
+    }
+
+    // A user with no record, or a record posted without a mailbox, has no requests and can be sent one.
+    [Fact]
+    public void AMissingMailboxIsAnEmptyOne()
+    {
+        using (Run run = SocialTests.LoggedIn())
+        {
+            List<string[]> answers = new List<string[]>();
+            Engine.Run(() =>
+            {
+                ParseServer.Find().GetRequests(Graph.MeId, answers.Add);
+                ParseServer.Find().PostMyScores();
+                ParseServer.Find().GetRequests(Graph.MeId, answers.Add);
+                ParseServer.Find().SendRequest(new[] { Graph.MeId }, new Request { type = Request.TYPE_GIFT_LIFE, senderID = SocialTests.Sam, senderName = "Sam" }.ToString());
+            });
+            Assert.Equal(2, answers.Count(a => a.Length == 0));
+            Assert.Equal(Request.TYPE_GIFT_LIFE, SocialTests.Mailbox(Graph.MeId).Single().type);
+        }
+    }
+
+    [Fact]
+    public void ALogoutBeforeTheFriendsAreLoadedIsSaved()
+    {
+        using (Run run = SocialTests.Started())
+        {
+            SocialManager.LoginTo(SocialNetworks.Facebook, null);
+            run.Do("wait 0.01");
+            Assert.True(SocialManager.IsLoggedIn());
+            Assert.Null(SocialManager.friends);
+            Engine.Run(SocialManager.LogoutCurrent);
+            Assert.Equal(0, PlayerPrefs.GetInt("SocialNetwork", -1));
+        }
+    }
+
+    // Kim leaves the graph while the friends' photos load: her photo fails, the loading still ends.
+    [Fact]
+    public void AFailedFriendsPhotoStillEndsTheLoading()
+    {
+        using (Run run = SocialTests.Started())
+        {
+            bool loaded = false;
+            EventDispatcher.RegisterEvent(SocialManager.FRIENDS_LOADED, this, o => loaded = true);
+            SocialManager.LoginTo(SocialNetworks.Facebook, null);
+            while (SocialManager.friends == null)
+            {
+                run.Do("wait 0.01");
+            }
+            Graph.people.First(p => (string)p["id"] == SocialTests.Kim)["id"] = "gone";
+            run.Do("wait 0.1");
+            Assert.True(loaded);
+            Assert.Null(SocialManager.friends[SocialTests.Kim].photo);
         }
     }
 

@@ -229,9 +229,12 @@ public class SocialTests
     {
         using (Run run = LoggedIn())
         {
+            mission.highscores = 100;
+            Engine.Run(ParseServer.Find().PostMyScores);
             mission.highscores = 250;
-            ParseServer.Find().PostMyScores();
+            Engine.Run(ParseServer.Find().PostMyScores);
             ParseServer.Find().PostStatisitc("{\"runs\":3}");
+            Assert.Single(ParseObject.GetQuery("FB").WhereEqualTo("UserID", Graph.MeId).FindAsync().Result);
             Assert.Equal(250L, ((Dictionary<string, object>)Record(Graph.MeId)["Highscores"])[mission.identifier]);
             Assert.Equal("{\"runs\":3}", ParseObject.GetQuery("Statistic").FirstAsync().Result["data"]);
         }
