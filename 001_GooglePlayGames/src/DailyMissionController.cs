@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Linq;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Gives one gifted mission per hoursToNext window and counts a streak of completions;
@@ -168,15 +169,17 @@ public class DailyMissionController : MonoBehaviour
     {
         // With no saved value the default is hoursToNext hours ago, which makes a mission
         // available on first run.
-        var value = PlayerPrefs.GetString("LastDailyMisisonCompleted", DateTime.Now.AddHours(-hoursToNext).ToString());
-        // The date is stored with the current culture's ToString format and parsed back with it.
-        lastCompleteTime = DateTime.Parse(value);
+        var value = PlayerPrefs.GetString("LastDailyMisisonCompleted", DateTime.Now.AddHours(-hoursToNext).ToString("o"));
+        // The date is stored in the round-trip form, read whatever the device's culture; a date
+        // stored by an earlier version is in the device's culture.
+        if (!DateTime.TryParseExact(value, "o", CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out lastCompleteTime))
+            lastCompleteTime = DateTime.Parse(value);
         dailyProgress = PlayerPrefs.GetInt("DailyProgress", 0);
     }
 
     void Save()
     {
-        PlayerPrefs.SetString("LastDailyMisisonCompleted", lastCompleteTime.ToString());
+        PlayerPrefs.SetString("LastDailyMisisonCompleted", lastCompleteTime.ToString("o"));
         PlayerPrefs.SetInt("DailyProgress", dailyProgress);
         PlayerPrefs.Save();
     }

@@ -17,8 +17,12 @@ public class HeroColliderChanger : MonoBehaviour {
     // Use this for initialization
     void Start ()
     {
-        // The static event subscription is never removed.
         HeroState.onStarted += HandleHeroStateonStarted;
+    }
+
+    void OnDestroy()
+    {
+        HeroState.onStarted -= HandleHeroStateonStarted;
     }
 
     void HandleHeroStateonStarted(HeroState obj)

@@ -46,6 +46,10 @@ public class HeroStateController : MonoBehaviour {
 		heroStates = new List<HeroState>(GetComponentsInChildren<HeroState>());
     }
 
+    void OnDestroy() {
+        HeroState.onFinished -= OnStateFinished;
+    }
+
 	void HandleonReset (Hero obj)
 	{
 		if(activeState)

@@ -4,8 +4,12 @@ public class HitWithShieldEvent : TaskEvent {
 
 	void Start () 
 	{
-		// Static event, so this handler stays attached after the component is destroyed.
 		Shield.onHitWithShield+=HandleShieldonHitWithShield;
+	}
+
+	void OnDestroy () 
+	{
+		Shield.onHitWithShield-=HandleShieldonHitWithShield;
 	}
 
 	void HandleShieldonHitWithShield (Shield obj)

@@ -6,8 +6,11 @@ public class RollSound : MonoBehaviour {
 	public SoundClipWrap[] sounds;
 	// Use this for initialization
 	void Start () {
-		// Never unsubscribed, so the static event keeps this handler after the object is gone.
 		HeroState.onStarted += HandleHeroStateonStarted;
+	}
+
+	void OnDestroy () {
+		HeroState.onStarted -= HandleHeroStateonStarted;
 	}
 
 	void HandleHeroStateonStarted (HeroState obj)

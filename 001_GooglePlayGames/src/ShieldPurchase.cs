@@ -20,8 +20,11 @@ public class ShieldPurchase : MonoBehaviour
 		if(cost && item){
 			cost.text = item.money.GetAmount().ToString();
 		}
-		// The handler is static and subscribed here, and is never removed in this class.
 		UIDialog.onWasClosed += HandleonClose;
+	}
+
+	void OnDestroy () {
+		UIDialog.onWasClosed -= HandleonClose;
 	}
 
 	void OnShow(){

@@ -13,6 +13,10 @@ public class StateCounts : MonoBehaviour {
         HeroState.onStarted += HandleHeroStateonStarted;
 	}
 
+	void OnDestroy () {
+        HeroState.onStarted -= HandleHeroStateonStarted;
+	}
+
     void HandleHeroStateonStarted (HeroState obj)
     {
         if (obj.name == "Jump")

@@ -6,8 +6,11 @@ public class StateSound : MonoBehaviour {
 	public SoundClipWrap sound;
 	// Use this for initialization
 	void Start () {
-		// Subscribes to a static event and never removes the handler.
 		HeroState.onStarted += HandleHeroStateonStarted;
+	}
+
+	void OnDestroy () {
+		HeroState.onStarted -= HandleHeroStateonStarted;
 	}
 
 	void HandleHeroStateonStarted (HeroState obj)

@@ -97,6 +97,7 @@ public class ShopRuleTests
             PlayerData.Load();
             Assert.Contains("lives 4 (refill 04:", run.Do("wait 1", "screen"));
             Assert.DoesNotContain("Application.Quit", run.Log);
+            Assert.DoesNotContain("FormatException", run.Log);
         }
     }
 
