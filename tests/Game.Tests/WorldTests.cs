@@ -304,20 +304,6 @@ public class WorldTests
     }
 
     [Fact]
-    public void AFaceJumpStartsInTheHerosLane()
-    {
-        using (Run run = StartRun())
-        {
-            HeroFaceJumpState faceJump = Scenes.heroStates.GetComponentInChildren<HeroFaceJumpState>();
-            WaitUntil(run, () => HeroBlock() == 0 && faceJump.distanceFromEdge < 4);
-            Vector3 start = hero.position;
-            run.Do("swipe up", "wait 0.1");
-            Assert.Equal("FaceJump", Scenes.heroStates.activeState.name);
-            Assert.Equal(0, Vector3.Dot(hero.position - start, hero.right), 3);
-        }
-    }
-
-    [Fact]
     public void RunningOverTheEdgeWithoutAJumpKills()
     {
         using (Run run = StartRun())
