@@ -34,7 +34,7 @@ public class DamageController : MonoBehaviour
     public void DealDamage(GameObject hittingObject, GameObject objectHit, int deathType, int damage = 1)
     {
         if (deathType < 0)
-            Hero.Find().DealDamage(0, isInvinsible ? 0 : damage, hittingObject);
+            Hero.Find().DealDamage((int)HeroDeathState.Types.TouchObstacle, isInvinsible ? 0 : damage, hittingObject);
         else
             Hero.Find().DealDamage(deathType, defaultDamage, hittingObject);
     }

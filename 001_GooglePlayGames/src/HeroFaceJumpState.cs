@@ -78,7 +78,7 @@ public class HeroFaceJumpState : HeroState {
             {
                 dead = true;
                 Hero.Find().shielded = false;
-                Hero.Find().DealDamage(2,100);
+                Hero.Find().DealDamage((int)HeroDeathState.Types.FallFromEdge,100);
                 
             }
 

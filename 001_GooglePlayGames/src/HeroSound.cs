@@ -32,7 +32,7 @@ public class HeroSound : MonoBehaviour {
 	void HandleHeroOnHitEx (Hero arg1, GameObject arg2, int arg3)
 	{
 		// Only a hit whose third argument is 2 plays the fall sound; other values stay silent.
-		if(arg3 == 2){
+		if(arg3 == (int)HeroDeathState.Types.FallFromEdge){
 			faceFall.Play();
 		}
 	}

@@ -161,8 +161,8 @@ public class Request
     {
         var other = obj as Request;
         if (other != null
-                && (other.type == 3 && this.type == 3 && this.additionalData == other.additionalData
-                || other.type == 1 && this.type == 1) && this.senderID == other.senderID)
+                && (other.type == TYPE_MISSION_CHELLENGE && this.type == TYPE_MISSION_CHELLENGE && this.additionalData == other.additionalData
+                || other.type == TYPE_ASK_LIFE && this.type == TYPE_ASK_LIFE) && this.senderID == other.senderID)
             return true;
         else
             return base.Equals(obj);

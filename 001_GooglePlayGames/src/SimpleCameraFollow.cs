@@ -82,7 +82,7 @@ public class SimpleCameraFollow : MonoBehaviour
 
         hero.movementState.onBlockChange += HandleonBlockChange;
         // Only death types 0 and 3 raise the hit pose; any other type keeps the current value.
-        hero.onDie += (Hero h, int deathType) => wasImpact = deathType == 0 || deathType == 3 ? true : wasImpact;
+        hero.onDie += (Hero h, int deathType) => wasImpact = deathType == (int)HeroDeathState.Types.TouchObstacle || deathType == (int)HeroDeathState.Types.FallToWater ? true : wasImpact;
         hero.onSetInitialState += (a) => wasImpact = true;
         hero.onDead += (a) =>
         {
@@ -425,12 +425,12 @@ public class SimpleCameraFollow : MonoBehaviour
 
     private int resetCount;
 
-    public void HoldPosition(bool flag)
+    public void HoldPosition(bool hold)
     {
-        resetPosition = flag;
+        resetPosition = hold;
 
         // Keeps the reset going for 10 fixed steps before normal following resumes.
-        resetCount = flag ? 10 : 0;
+        resetCount = hold ? 10 : 0;
     }
 
     void ResetCamera()
