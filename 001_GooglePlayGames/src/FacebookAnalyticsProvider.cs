@@ -3,10 +3,10 @@ using Zalroro.Analytics;
 
 class FacebookAnalyticsProvider: SocialAnalyticsProvider{
 	/// <summary>
-	/// Implements the interface's property (new hides nothing here), so every caller sees
+	/// Implements the interface's property, so every caller sees
 	/// Facebook.
 	/// </summary>
-	public new SocialNetwork? CurrentNetwork{
+	public SocialNetwork? CurrentNetwork{
 		get{
 			return SocialNetwork.Facebook;
 		}

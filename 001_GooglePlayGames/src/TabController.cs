@@ -47,7 +47,7 @@ public class TabController : MonoBehaviour {
                 else
                 {
                     // On failure oldState is still the previous tab, so this re-highlights it
-                    // after line 33 cleared it.
+                    // after the start of PressTab cleared it.
                     PressTab(oldState);
                 }
             });
