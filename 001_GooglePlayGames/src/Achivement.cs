@@ -94,11 +94,11 @@ public class Achivement : MonoBehaviour
         // Once the previous achievement is achieved, this one's progress is raised to at least
         // prevProgress.
         if (prevAchievement)
-            prevAchievement.onAchieved += new Action(() =>
+            prevAchievement.onAchieved += () =>
             {
                 progress = Mathf.Max(prevProgress, progress);
                 Sync();
-            });
+            };
         // Load runs after the subscriptions. A dependent whose Start runs later misses any
         // onAchieved raised here.
         Load();

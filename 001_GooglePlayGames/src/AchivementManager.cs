@@ -24,14 +24,14 @@ public class AchivementManager : MonoBehaviour
                 var elems = line.Trim().Split(',');
                 // The first field only names the object. The second field, with its quotes
                 // removed, becomes the id.
-                var achivementId = elems[0];
-                var description = elems[1].Replace("\"", string.Empty);
+                var achivementName = elems[0];
+                var achivementId = elems[1].Replace("\"", string.Empty);
 
                 // Objects are numbered from 1 and appended. Children generated earlier stay in
                 // place.
-                var achivementObj = new GameObject(string.Format("achievement{0}_{1}", counter, achivementId));
+                var achivementObj = new GameObject(string.Format("achievement{0}_{1}", counter, achivementName));
                 var achivement = achivementObj.AddComponent<Achivement>();
-                achivement.achivementId = description;
+                achivement.achivementId = achivementId;
                 achivement.task = achivementObj.AddComponent<CountTask>();
                 achivementObj.transform.parent = this.transform;
             }

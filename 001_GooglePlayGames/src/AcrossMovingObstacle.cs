@@ -7,12 +7,8 @@ public class AcrossMovingObstacle : Obstacle
 {
     private void Move(float deltaTime)
     {
-        Road road = schemeObject.road;
-
-        float distance = schemeObject.distance;
-
         // Distance along the road stays fixed; only the line value grows with speed.
-        position = road.GetPointByDistance(distance, line += speed * deltaTime);
+        position = schemeObject.road.GetPointByDistance(schemeObject.distance, line += speed * deltaTime);
     }
 
     [ContextMenu("OnInstantiate")]

@@ -29,7 +29,6 @@ public class BlockCountCondition : BonusCondition
     {
         // Satisfied on every countToSpawn-th block change, counted from 0, so it also holds at the
         // start and after death or reset.
-        bool spawn = blockCount % countToSpawn == 0;
-        return spawn;
+        return blockCount % countToSpawn == 0;
     }
 }

@@ -35,8 +35,7 @@ public class BlockDependendBonusSequence : BonusSequence
             }
 
             // Random.Range with int bounds excludes 1000, so values are 0..999 before the modulo.
-            GameObject result = toUse.prefabs[UnityEngine.Random.Range(0, 1000) % toUse.prefabs.Length];
-            return result;
+            return toUse.prefabs[UnityEngine.Random.Range(0, 1000) % toUse.prefabs.Length];
         }
         return null;
     }

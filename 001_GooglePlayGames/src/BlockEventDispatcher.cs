@@ -117,11 +117,11 @@ public class BlockEventDispatcher : MonoBehaviour
         
     }
 
-    void RemoveFrom(Block f, Block t)
+    void RemoveFrom(Block fromBlock, Block toBlock)
     {
-        Block[] toN = neighbourMap.initNeighbourCache[t];
-        Block[] fromN = neighbourMap.initNeighbourCache[f];
-        Block[] toRemove = fromN.Where(e => !toN.Contains(e) && e != t && e != f).ToArray();
+        Block[] toN = neighbourMap.initNeighbourCache[toBlock];
+        Block[] fromN = neighbourMap.initNeighbourCache[fromBlock];
+        Block[] toRemove = fromN.Where(e => !toN.Contains(e) && e != toBlock && e != fromBlock).ToArray();
 
         for (int i = 0; i < toRemove.Length; i++)
         {

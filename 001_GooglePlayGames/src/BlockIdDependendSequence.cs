@@ -13,10 +13,10 @@ public class BlockIdDependendSequence : SchemeSequence
     public override SchemeInfo[] GetNext(Block sender, Block init)
     {
         // init must be given, because this override reads its position.
-        WorldBlock temp = Finder.Find<WorldEditor>().GetWorldBlockAtPoint(init.position);
+        WorldBlock worldBlock = Finder.Find<WorldEditor>().GetWorldBlockAtPoint(init.position);
         List<SchemeInfo> result = new List<SchemeInfo>();
 
-        System.Collections.Generic.IEnumerable<WorldBlockScheme> info = blocks.Where(e => { return e.blockId == temp.indexInWorld; });
+        System.Collections.Generic.IEnumerable<WorldBlockScheme> info = blocks.Where(e => { return e.blockId == worldBlock.indexInWorld; });
 
         if (info.Count() > 0)
         {
@@ -68,8 +68,7 @@ public class BlockIdDependendSequence : SchemeSequence
         foreach (WorldBlockScheme t in blocks)
         {
             // Writes the same four-column layout that LoadData reads.
-            string text = t.blockId + "\t" + t.schemeName + "\t" + t.difficulty + "\t" + t.missionName;
-            tw.WriteLine(text.ToString());
+            tw.WriteLine(t.blockId + "\t" + t.schemeName + "\t" + t.difficulty + "\t" + t.missionName);
         }
         tw.Close();
     }

@@ -22,12 +22,12 @@ public class BuildNeighbourMap : MonoBehaviour
 
         for (int i = 0; i < blocks.Length; i++)
         {
-            Block b = blocks[i];
+            Block block = blocks[i];
 
 #if UNITY_EDITOR
         Util.EnterTimerTick("init neighbours", gameObject);
 #endif
-            var roadMap = b.GetComponentInChildren<BlockRoadMap>();
+            var roadMap = block.GetComponentInChildren<BlockRoadMap>();
             if (roadMap)
             {
                 next.Clear();
@@ -42,21 +42,21 @@ public class BuildNeighbourMap : MonoBehaviour
                     }
                 }
 
-                List<Block> n = new List<Block>();
+                List<Block> initNeighbours = new List<Block>();
                 for (int j = 0; j < next.Count; j++)
                 {
-                    n.Add(editor.GetBlockInPoint(b.position + b.rotation * next[j] * editor.blockSize));
+                    initNeighbours.Add(editor.GetBlockInPoint(block.position + block.rotation * next[j] * editor.blockSize));
                 }
 
-                initNeighbourCache.Add(b, n.ToArray());
+                initNeighbourCache.Add(block, initNeighbours.ToArray());
             }
 
 
-            var neighbours = editor.GetNeighboursToBlockAtPoint(b.position);
-            Block[] ns = neighbours.SelectNonNull(e => e.GetComponentInChildren<Block>());
+            var neighbours = editor.GetNeighboursToBlockAtPoint(block.position);
+            Block[] neighbourBlocks = neighbours.SelectNonNull(e => e.GetComponentInChildren<Block>());
 
 
-            blockNeighbourCache.Add(b, ns);
+            blockNeighbourCache.Add(block, neighbourBlocks);
 #if UNITY_EDITOR
         Util.LeaveTimerTick("init neighbours");
 #endif

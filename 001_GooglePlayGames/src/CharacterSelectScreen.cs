@@ -80,8 +80,7 @@ public class CharacterSelectScreen : UIController
 	    }
         if (UIStatesController.IsBackButton(view))
         {
-            var r = rootControler as UIStatesController;
-            r.Show("MissionSelect");
+            (rootControler as UIStatesController).Show("MissionSelect");
         }
     }
 

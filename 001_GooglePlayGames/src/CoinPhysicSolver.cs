@@ -57,7 +57,7 @@ public class CoinPhysicSolver
 	void HandleHeroOnBlockChange(MovementState arg1, Block arg2, Block arg3)
 	{
 		// A null block keeps the last block's axes.
-		if ((bool)arg3)
+		if (arg3)
 		{
 			x = y = -1;
 			var up = arg3.up;
@@ -94,28 +94,24 @@ public class CoinPhysicSolver
 
 	private bool SolveMainDistance(Vector3 coin, Vector3 heroPos)
 	{
-		var hP = heroPos;
-
-		var delta = hP - coin;
+		var delta = heroPos - coin;
 		// Pickup needs both ground offsets under 0.5 and the height offset under the hero's
 		// collider height.
-		bool flag = Mathf.Abs(delta[x]) < NORMAL_DISTANCE && Mathf.Abs(delta[y]) < NORMAL_DISTANCE;
-		if (flag)
+		bool picked = Mathf.Abs(delta[x]) < NORMAL_DISTANCE && Mathf.Abs(delta[y]) < NORMAL_DISTANCE;
+		if (picked)
 		{
-			flag &= Mathf.Abs(delta[h]) < hero.lineCollider.lineObjectData.height;
+			picked &= Mathf.Abs(delta[h]) < hero.lineCollider.lineObjectData.height;
 		}
-        return flag;
+        return picked;
 	}
 
 	private bool SolveMagnet(Vector3 coin, Vector3 heroPos)
 	{
-		var hP = heroPos;
-
-		var delta = hP - coin;
-		bool flag = Mathf.Abs(delta[x]) < MAGNET_DISTANCE && Mathf.Abs(delta[y]) < MAGNET_DISTANCE;
+		var delta = heroPos - coin;
+		bool attracted = Mathf.Abs(delta[x]) < MAGNET_DISTANCE && Mathf.Abs(delta[y]) < MAGNET_DISTANCE;
 		// Coins more than 1 unit below the block's plane are not attracted.
-		flag &= Vector3.Dot(coin - currentBlockPos, currentBlockUp) >= MAGNET_UNDERGROUND;
-		return flag;
+		attracted &= Vector3.Dot(coin - currentBlockPos, currentBlockUp) >= MAGNET_UNDERGROUND;
+		return attracted;
 	}
 
 }

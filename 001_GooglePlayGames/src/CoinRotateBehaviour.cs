@@ -21,9 +21,9 @@ public class CoinRotateBehaviour : MonoBehaviour
         }
     }
 
-    void OnCoinRotate(Quaternion rotator)
+    void OnCoinRotate(Quaternion rotation)
     {
-        transform.localRotation *= rotator;
+        transform.localRotation *= rotation;
     }
 
     void OnDisable()

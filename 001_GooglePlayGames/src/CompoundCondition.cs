@@ -14,23 +14,23 @@ public class CompoundCondition : TaskCondition
 
     public bool DoFunc(bool A, bool B)
     {
-        bool C = true;
+        bool result = true;
         switch (func)
         {
             case LogicFunc.AND:
-                C = true;
-                C = A && B;
+                result = true;
+                result = A && B;
                 break;
             case LogicFunc.OR:
-                C = false;
-                C = A || B;
+                result = false;
+                result = A || B;
                 break;
             case LogicFunc.XOR:
-                C = A ^ B;
+                result = A ^ B;
                 break;
 		    }
 
-        return C;
+        return result;
     }
 
     public override bool IsSaisfied()

@@ -23,7 +23,7 @@ public class CountTask : Task {
 
 		completed = Compare();
 
-		bool value = failed;
+		bool wasFailed = failed;
 
 		// Losing completion after having it marks the task failed, e.g. Equals 3 after a fourth
 		// event.
@@ -41,7 +41,7 @@ public class CountTask : Task {
 		taskProgress = completed? 1:0;
 
 		// Notify only on a new failure, or on a completion change for Greater tasks.
-		if (value != failed || (completed != prevValue && compare==CompareFunc.Greater))
+		if (wasFailed != failed || (completed != prevValue && compare==CompareFunc.Greater))
 		{
 			StatusChanged();
 		}

@@ -67,8 +67,7 @@ public class CubeMenuRouting : MonoBehaviour {
 
 	public void RotateToTarget(RotationData data)
 	{
-		var m = this.GetComponentsInChildren<MarkersHide>();
-		MarkersHide hider = m.FirstOrDefault(e => e.isShown);
+		MarkersHide hider = this.GetComponentsInChildren<MarkersHide>().FirstOrDefault(e => e.isShown);
 
 		CalculateRotationsFromTo(currentEdge, data);
 	}

@@ -7,7 +7,6 @@ public class CurrencyPackManager : MonoBehaviour {
 
 	public ShopItemBase GetItemForDifference(int dif)
 	{
-		var item = items.FirstOrDefault((e) => (e as ConsumableShopItem).amount >= dif);
-		return item;
+		return items.FirstOrDefault((e) => (e as ConsumableShopItem).amount >= dif);
 	}
 }

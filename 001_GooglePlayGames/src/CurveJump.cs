@@ -96,18 +96,18 @@ public class CurveJump : Movement
 
     public float GetHeightAtTime(float t)
     {
-        float value = 0f;
+        float angle = 0f;
         if (t >= this.riseTime)
         {
             // After riseTime the height holds at full jumpHeight; the rise follows a quarter sine,
             // so half of riseTime gives about 0.71 of jumpHeight.
-            value = Mathf.PI / 2f;
+            angle = Mathf.PI / 2f;
         }
         else
         {
-            value = t / this.riseTime * Mathf.PI * 0.5f;
+            angle = t / this.riseTime * Mathf.PI * 0.5f;
         }
 
-        return Mathf.Sin(value) * this.jumpHeight;
+        return Mathf.Sin(angle) * this.jumpHeight;
     }
 }

@@ -110,7 +110,7 @@ public class DailyMissionController : MonoBehaviour
         mission.gifted = true;
         mission.onStart += MissionOnStart;
         mission.onEnded += MissionOnEnded;
-        var blockSequence = mission.GetComponent<BlockIdDependendSequence>() as BlockIdDependendSequence;
+        var blockSequence = mission.GetComponent<BlockIdDependendSequence>();
         // Picks one of the mission's blocks at random, and the bonus sequence spawns on that block
         // id.
         var index = UnityEngine.Random.Range(0, int.MaxValue)%blockSequence.blocks.Length;

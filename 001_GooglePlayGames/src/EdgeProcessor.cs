@@ -110,8 +110,6 @@ public class EdgeProcessor : CameraProcessor
             cameraTransform.localPosition = cameraReserve;
         }
 
-        bool result = edgeFactor == 0;
-
-        return result;
+        return edgeFactor == 0;
     }
 }

@@ -24,11 +24,8 @@ public class EtceteraActionManager : MonoBehaviour
 
 	public static int LivesNotification(long seconds, string header, string subtitle, string tickerText)
 	{
-		int notification = 0;
 		// Returns the plugin's notification id; keep it to cancel that notification later.
-		notification = EtceteraAndroid.scheduleNotification(seconds, header, subtitle, tickerText, string.Empty);
-
-		return notification;
+		return EtceteraAndroid.scheduleNotification(seconds, header, subtitle, tickerText, string.Empty);
 	}
 
 	public static void CloseNotification(int notification)

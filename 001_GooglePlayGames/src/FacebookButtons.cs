@@ -14,7 +14,7 @@ public class FacebookButtons : MonoBehaviour {
 	public string settingsButtonDescriptionLogout;
 
 	void Start () {
-		settingsButton.onClicked += HandleLogoutButtononClicked;
+		settingsButton.onClicked += HandleSettingsButtononClicked;
 		settingsButton.onShow += HandleSettingsButtononShow;
 		if (loginButton) {
 			loginButton.onClicked += HandleLoginButtononClicked;
@@ -45,7 +45,7 @@ public class FacebookButtons : MonoBehaviour {
 		ChangeSettingsButtonContent ();
 	}
 
-	void HandleLogoutButtononClicked (UIButton obj)
+	void HandleSettingsButtononClicked (UIButton obj)
 	{
 		// One button toggles: logs out if logged in, otherwise opens the login dialog and starts a
 		// login.

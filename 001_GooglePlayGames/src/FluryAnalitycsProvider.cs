@@ -278,29 +278,29 @@ public class FluryAnalitycsProvider : AnaliticsListener
 		{
 			if (data is Dictionary<string, object>)
 			{
-				Dictionary<string, object> dictionary2 = data as Dictionary<string, object>;
-				foreach (string current in dictionary2.Keys)
+				Dictionary<string, object> objectValues = data as Dictionary<string, object>;
+				foreach (string key in objectValues.Keys)
 				{
 					// A null value in an object dictionary throws here on ToString.
-					dictionary.Add(current, dictionary2[current].ToString());
+					dictionary.Add(key, objectValues[key].ToString());
 				}
 			}
 			else
 			{
 				if (data is Dictionary<string, string>)
 				{
-					Dictionary<string, string> dictionary3 = data as Dictionary<string, string>;
-					foreach (string current2 in dictionary3.Keys)
+					Dictionary<string, string> stringValues = data as Dictionary<string, string>;
+					foreach (string key in stringValues.Keys)
 					{
-						dictionary.Add(current2, dictionary3[current2]);
+						dictionary.Add(key, stringValues[key]);
 					}
 				}
 				else if (data is Dictionary<string, double>)
 				{
-					Dictionary<string, double> dictionary4 = data as Dictionary<string, double>;
-					foreach (string current3 in dictionary4.Keys)
+					Dictionary<string, double> doubleValues = data as Dictionary<string, double>;
+					foreach (string key in doubleValues.Keys)
 					{
-						dictionary.Add(current3, dictionary4[current3].ToString());
+						dictionary.Add(key, doubleValues[key].ToString());
 					}
 				}
 				else

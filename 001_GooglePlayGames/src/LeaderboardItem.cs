@@ -37,7 +37,7 @@ public class LeaderboardInfo
     /// </summary>
     public LeaderboardInfo Duplicate()
     {
-        LeaderboardInfo info = new LeaderboardInfo()
+        return new LeaderboardInfo()
         {
             name = name,
             highscore = highscore,
@@ -45,6 +45,5 @@ public class LeaderboardInfo
             isMine = isMine,
             id = id
         };
-        return info;
     }
 }

@@ -31,8 +31,8 @@ public class LineCollider : MonoBehaviour
         
         // The gizmo is raised by half the height plus the shift and moved sideways by 1.45 units
         // per initial line.
-        Vector3 size = Vector3.up * (lineObjectData.height / 2 + lineObjectData.initialVerticalShift) + Vector3.right * (float)lineObjectData.initialLine * 1.45f;
-        Gizmos.DrawWireCube(size, new Vector3( 1, lineObjectData.height, lineObjectData.length ));
+        Vector3 center = Vector3.up * (lineObjectData.height / 2 + lineObjectData.initialVerticalShift) + Vector3.right * lineObjectData.initialLine * 1.45f;
+        Gizmos.DrawWireCube(center, new Vector3( 1, lineObjectData.height, lineObjectData.length ));
         Gizmos.matrix = oldMatrix;
     }
 }

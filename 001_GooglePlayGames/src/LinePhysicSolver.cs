@@ -73,8 +73,8 @@ public class LinePhysicSolver
 
     public bool IntersectionContinous(LineObjectData player, LineObjectData obstacle)
     {
-        float result = 0;
-        return IntersectionContinous(player, obstacle, out result);
+        float deltaDistance = 0;
+        return IntersectionContinous(player, obstacle, out deltaDistance);
     }
 
     private bool SolveRunnuble(LineObjectData player, LineObjectData obstacle)
@@ -139,13 +139,13 @@ public class LinePhysicSolver
     {
         // Obstacles are swapped only when the new block has a scheme manager with a current
         // scheme; otherwise the old list stays.
-        if ((bool)newBlock)
+        if (newBlock)
         {
-            var m = newBlock.GetComponentInChildren<SchemeManager>();
-            if ((bool)m)
+            var schemeManager = newBlock.GetComponentInChildren<SchemeManager>();
+            if (schemeManager)
             {
-                scheme = m.currentScheme;
-                if ((bool)scheme)
+                scheme = schemeManager.currentScheme;
+                if (scheme)
                 {
                     obstacles = scheme.GetObstacles();
                 }

@@ -101,8 +101,8 @@ public class MechanimController : MonoBehaviour
         {
             animator.SetInteger("DeathID", HeroDeathState.type);
             // Inside this branch the state is Death, so Alive is set false.
-            bool dead = state.name != "Death" && state.name != "DeathTutorial";
-            animator.SetBool("Alive", dead);
+            bool alive = state.name != "Death" && state.name != "DeathTutorial";
+            animator.SetBool("Alive", alive);
 
             // A zero fade switches immediately.
             animator.CrossFade("EntryPoint", 0);

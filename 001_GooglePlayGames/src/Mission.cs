@@ -148,10 +148,10 @@ public class Mission : MonoBehaviour
 	{
 		var worldBlock = WorldEditor.Find().GetWorldBlockAtPoint(toBlock.position);
 
-		var flag = sequence.blocks.Any((e)=>e.blockId == worldBlock.indexInWorld);
+		var inSequence = sequence.blocks.Any((e)=>e.blockId == worldBlock.indexInWorld);
 
 		// The entry block is allowed even when it is not in the sequence.
-		if (!flag && worldBlock.indexInWorld != entryBlock.blockId)
+		if (!inSequence && worldBlock.indexInWorld != entryBlock.blockId)
 		{
 			EndMission(false);
 		}
@@ -190,7 +190,7 @@ public class Mission : MonoBehaviour
 			// The highscore only grows.
 			highscores = total>highscores?(int)total:highscores;
 
-			raiting = starsInfo.GetRaiting((int)highscores);
+			raiting = starsInfo.GetRaiting(highscores);
 
 			Save ();
 

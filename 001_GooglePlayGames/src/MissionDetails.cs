@@ -95,14 +95,14 @@ public class MissionDetails : MissionInfoController
 		} else {
 			// At three stars the target becomes the leaderboard entry directly above the player's
 			// highscore.
-			var leader = Leaderboards.Find ().GenerateLeaderboard (selectedMission).ToList ();
+			var leaders = Leaderboards.Find ().GenerateLeaderboard (selectedMission).ToList ();
 			//get id
-			int selectedIndex = leader.FindIndex (e => e.highscore == selectedMission.highscores);
+			int selectedIndex = leaders.FindIndex (e => e.highscore == selectedMission.highscores);
 			// Index 0, or -1 when no entry matches, means nothing is above, so the player's own
 			// score and picture are shown.
 			if (selectedIndex > 0) {
-				targetValue.text = leader [selectedIndex - 1].highscore.ToString ();
-				avatar.renderer.material.mainTexture = leader [selectedIndex - 1].photo;
+				targetValue.text = leaders [selectedIndex - 1].highscore.ToString ();
+				avatar.renderer.material.mainTexture = leaders [selectedIndex - 1].photo;
 			} else {
 				targetValue.text = selectedMission.highscores.ToString ();
 				if (SocialManager.IsLoggedIn()) {
@@ -118,8 +118,7 @@ public class MissionDetails : MissionInfoController
 	void Update ()
 	{
 		if (UIStatesController.IsBackButton (view)) {
-			UIStatesController controller = rootControler as UIStatesController;
-			controller.Show ("MissionSelect", false);
+			(rootControler as UIStatesController).Show ("MissionSelect", false);
 		}
 
 		if (view.show) {

@@ -324,8 +324,7 @@ public class MissionManager : MonoBehaviour, IMissionListener
 		}
 		if (Hero.Find().alive)
 		{
-			InitialSetup setup = Finder.Find<InitialSetup>();
-			setup.Initialize();
+			Finder.Find<InitialSetup>().Initialize();
 		}		
 		Hero.Find().Reset();
 		StopCurrent();

@@ -46,10 +46,10 @@ public class MissionManagerPostprocessor : SchemePostprocessor
     {
         if (mission)
         {
-            List<WorldBlockScheme> a = new List<WorldBlockScheme>();
-            a.Add(mission.entryBlock);
+            List<WorldBlockScheme> blocks = new List<WorldBlockScheme>();
+            blocks.Add(mission.entryBlock);
 
-            return a.ToArray();
+            return blocks.ToArray();
         }
 
         return new WorldBlockScheme[0];
@@ -60,30 +60,29 @@ public class MissionManagerPostprocessor : SchemePostprocessor
         // Without an init block the schemes are returned unchanged.
         if (init)
         {
-            foreach (SchemeInfo t in info)
+            foreach (SchemeInfo scheme in info)
             {
-                WorldEditor editor = Finder.Find<WorldEditor>();
-                WorldBlock worldBlock = editor.GetWorldBlockAtPoint(init.position);
+                WorldBlock worldBlock = Finder.Find<WorldEditor>().GetWorldBlockAtPoint(init.position);
 
                 // Applies when some entry lies within one index of this world block.
                 if (worldBlockInfo.Any(e => { return BlockInArea(e.blockId, worldBlock.indexInWorld); }))
                 {                    
-                    WorldBlockScheme b = worldBlockInfo.FirstOrDefault(e => { return BlockInArea(e.blockId, worldBlock.indexInWorld); });
+                    WorldBlockScheme entry = worldBlockInfo.FirstOrDefault(e => { return BlockInArea(e.blockId, worldBlock.indexInWorld); });
                     
                     // An exact match uses the entry itself; a neighbour looks up its own row in
                     // the mission's sequence.
-                    if (b.blockId == worldBlock.indexInWorld)
+                    if (entry.blockId == worldBlock.indexInWorld)
                     {
-                        t.name = b.schemeName;
-                        t.difficulty = b.difficulty;
+                        scheme.name = entry.schemeName;
+                        scheme.difficulty = entry.difficulty;
                     }
                     else
                     {
-                        WorldBlockScheme c = GetInfoForBlock(b.missionName, worldBlock.indexInWorld);
-                        if (c != null)
+                        WorldBlockScheme sequenceEntry = GetInfoForBlock(entry.missionName, worldBlock.indexInWorld);
+                        if (sequenceEntry != null)
                         {
-                            t.name = c.schemeName;
-                            t.difficulty = c.difficulty;
+                            scheme.name = sequenceEntry.schemeName;
+                            scheme.difficulty = sequenceEntry.difficulty;
                         }
                     }
                 }
@@ -96,23 +95,21 @@ public class MissionManagerPostprocessor : SchemePostprocessor
     {
         // Indices that differ by at most one count as one area, e.g. 14 lies in the area of 13 and
         // 15.
-        bool first = Mathf.Abs(idTested - id) <= 1;
-        bool second = Mathf.Abs(idTested / 10 - id / 10) <= 1;
+        bool indicesAdjacent = Mathf.Abs(idTested - id) <= 1;
+        bool tensAdjacent = Mathf.Abs(idTested / 10 - id / 10) <= 1;
 
-        return first && second;
+        return indicesAdjacent && tensAdjacent;
     }
 
-    private WorldBlockScheme GetInfoForBlock(string mission, int worlID)
+    private WorldBlockScheme GetInfoForBlock(string missionName, int worlID)
     {
-        Mission info = Finder.Find<MissionManager>().available;
-        if (info && info.identifier == mission)
+        Mission mission = Finder.Find<MissionManager>().available;
+        if (mission && mission.identifier == missionName)
         {
-            BlockIdDependendSequence s = info.GetComponent<BlockIdDependendSequence>();
+            BlockIdDependendSequence sequence = mission.GetComponent<BlockIdDependendSequence>();
             // Null when the mission's table has no row for this index, and then the scheme is left
             // unchanged.
-            WorldBlockScheme d = s.blocks.FirstOrDefault(e => { return e.blockId == worlID; });
-
-            return d;
+            return sequence.blocks.FirstOrDefault(e => { return e.blockId == worlID; });
         }
         return null;
     }

@@ -88,7 +88,7 @@ public class MissionProgress : MonoBehaviour, IMissionListener
         progress = 0;
         // Subscribes on every start and OnMissionEnded unsubscribes, so a start without a matching
         // end adds the handler a second time.
-        Hero.Find().movementState.onBlockChange+= new Action<MovementState,Block,Block>(HandleMovementonBlockChange);
+        Hero.Find().movementState.onBlockChange+= HandleMovementonBlockChange;
     }
     /// <summary>
     /// Подсчитывает прогрес на основе данных активного блока. Заполнение прогресса в зависисмости от типа блокаю
@@ -146,15 +146,14 @@ public class MissionProgress : MonoBehaviour, IMissionListener
             // Previous entries are always dropped; lines that do not parse, such as a trailing
             // empty line, are skipped.
             schemeProgresData.Clear();
-            var text = data.text;
-            string[] str = text.Split('\n');
-            foreach(string s in str)
+            string[] lines = data.text.Split('\n');
+            foreach(string s in lines)
             {
-                SchemeProgress pr = SchemeProgress.FromString(s);
+                SchemeProgress entry = SchemeProgress.FromString(s);
                 
-                if (pr != null)
+                if (entry != null)
                 {
-                    schemeProgresData.Add(pr);
+                    schemeProgresData.Add(entry);
                 }
             }
         }

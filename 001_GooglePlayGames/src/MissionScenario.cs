@@ -59,8 +59,7 @@ public class MissionScenario : MonoBehaviour, IMissionListener
         // would be lost.
         reserveSchemes = scenario.sequence;
         scenario.sequence = schemes;
-        BonusScenario bonusScenario = Finder.Find<BonusScenario>();
-        bonusScenario.AddSequence(bonuses);        
+        Finder.Find<BonusScenario>().AddSequence(bonuses);        
     }
     
     private void RestoreAfterMission()
@@ -69,7 +68,6 @@ public class MissionScenario : MonoBehaviour, IMissionListener
         // Restores whatever was saved at start; if the mission ended without having started, this
         // writes null.
         scenario.sequence = reserveSchemes;
-        BonusScenario bonusScenario = Finder.Find<BonusScenario>();
-        bonusScenario.RemoveSequence(bonuses);
+        Finder.Find<BonusScenario>().RemoveSequence(bonuses);
     }
 }

@@ -94,19 +94,18 @@ public class Movement : MonoBehaviour
 
         set
         {
-            Road road = value;
             // When switching from one road to the next, the old road's length is subtracted so
             // overshoot carries onto the new road; for example distance 52 on a road of length 50
             // becomes 2.
-            if (value != null && (bool)this.road)
+            if (value != null && this.road)
             {
                 this.road.Leave(this);
                 this.distance -= this.road.GetLength();
             }
 
-            this.movementState.road = road;
+            this.movementState.road = value;
 
-            if ((bool)this.road)
+            if (this.road)
             {
                 this.road.Enter(this);
             }
@@ -155,8 +154,7 @@ public class Movement : MonoBehaviour
     {
         get
         {
-            int globallLine = (int)this.road.LocalOffsetToGlobal(line, this.direction);
-            return globallLine;
+            return (int)this.road.LocalOffsetToGlobal(line, this.direction);
         }
     }
     /// <summary>
@@ -220,7 +218,7 @@ public class Movement : MonoBehaviour
     {
         // if hero object movement
         // tryes to change road
-        if ((bool)this.road && (bool)this.block)
+        if (this.road && this.block)
         {
             // The road end is reached when progress passes 1 moving forward or drops below 0
             // moving backward; enableChange can suppress the hand-off.

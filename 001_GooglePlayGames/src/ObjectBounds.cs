@@ -91,8 +91,8 @@ public class ObjectBounds : MonoBehaviour
     {
         GameObject nodeObject = null;
         // Bounds equality is exact, so cells with the same geometry share one node object.
-        int boundsElement = octreeNodes.FindIndex(each => each.key == octreeNode);
-        if (boundsElement < 0)
+        int nodeIndex = octreeNodes.FindIndex(each => each.key == octreeNode);
+        if (nodeIndex < 0)
         {
             // The node name takes the current node count, giving Octree node 0, 1 and so on.
             nodeObject = new GameObject("Octree node " + (octreeNodes.Count));
@@ -101,7 +101,7 @@ public class ObjectBounds : MonoBehaviour
         }
         else
         {
-            nodeObject = octreeNodes[boundsElement].value;
+            nodeObject = octreeNodes[nodeIndex].value;
         }
         // Reparenting the renderer under its node lets one SetActive call switch off the whole
         // cell.

@@ -15,8 +15,7 @@ public class OnShowEffect : MonoBehaviour {
         effectsInstances.Clear();
         foreach (var effect in effects)
         {
-            var e = effect.Instantialte(transform.position, transform.rotation);
-            effectsInstances.Add(e);
+            effectsInstances.Add(effect.Instantialte(transform.position, transform.rotation));
         }
     }
 

@@ -16,8 +16,7 @@ public class RampJump : HeroState {
 
 	public override void UpdateState (float deltaTime)
 	{
-		var curveMove = movement;
-		if(!curveMove.Move(deltaTime * 2f))
+		if(!movement.Move(deltaTime * 2f))
 			Finish();
 	}
 }

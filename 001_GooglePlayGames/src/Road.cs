@@ -63,13 +63,11 @@ public class Road : MonoBehaviour
             lookRotation = Quaternion.AngleAxis(180, Vector3.up);
         }
 
-        PointInfo result = new PointInfo()
+        return new PointInfo()
         {
             position = point + sideOffset * scale,
             rotation = rot * lookRotation
         };
-
-        return result;
     }
 
     public Vector3 GetPointByDistance(float distance, float lineOffset)
@@ -98,8 +96,7 @@ public class Road : MonoBehaviour
 
     public Quaternion GetRotationByDistance(float distance, float offset = 0)
     {
-        Quaternion rot = rotation * curve.GetRotationByDistance(distance);
-        return rot;
+        return rotation * curve.GetRotationByDistance(distance);
     }
 
     public float GetLength()

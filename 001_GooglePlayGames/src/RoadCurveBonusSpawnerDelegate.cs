@@ -73,10 +73,10 @@ public class RoadCurveBonusSpawnerDelegate : ObjectSpawnerDelegate
 
     private void Awake()
     {
-        var curveJump = Finder.Find<HeroJumpState>();
-        if (curveJump)
+        var heroJumpState = Finder.Find<HeroJumpState>();
+        if (heroJumpState)
         {
-            this.curveJump = curveJump.movement as CurveJump;
+            this.curveJump = heroJumpState.movement as CurveJump;
         }
     }
 
@@ -99,8 +99,7 @@ public class RoadCurveBonusSpawnerDelegate : ObjectSpawnerDelegate
 			if(plocation + window >= distance && plocation - window <= distance)
 			{
 				distance -= plocation - window;
-				float norm = Mathf.Sin(distance / (window * 2) * Mathf.PI);
-				return norm;
+				return Mathf.Sin(distance / (window * 2) * Mathf.PI);
 			}
 		}
 		return 0f;
@@ -115,16 +114,16 @@ public class RoadCurveBonusSpawnerDelegate : ObjectSpawnerDelegate
 		currentProgress = 0;
 		if (road)
 		{
-			SpawnCoroutine();
+			SpawnBonuses();
 		}
 	}
 
     public override void RemoveObject()
     {
-        RemoveCoroutine();
+        RemoveBonuses();
     }
 
-	private void SpawnCoroutine()
+	private void SpawnBonuses()
 	{
 		var quantity = this.quantity;
 
@@ -151,7 +150,7 @@ public class RoadCurveBonusSpawnerDelegate : ObjectSpawnerDelegate
 		}
 	}
 
-	private void RemoveCoroutine()
+	private void RemoveBonuses()
 	{
 		var list = bonuses;
 		// Each entry is released to its pool before it leaves the list.

@@ -17,7 +17,7 @@ public class RoadStitchDataGenerator : MonoBehaviour
 
 		float progress1 = 0;
 		float progress2 = 0;
-		bool flag = false;
+		bool found = false;
 		
 		for (progress1 = 0; progress1 <= 1; progress1++)
 		{
@@ -29,14 +29,14 @@ public class RoadStitchDataGenerator : MonoBehaviour
 				float sqrDist = (point2 - point1).sqrMagnitude;
 				// Squared distances are compared, so a threshold of 1.5 means a squared limit of
 				// 2.25.
-				flag = sqrDist <= roadStitchThreshold * roadStitchThreshold;
+				found = sqrDist <= roadStitchThreshold * roadStitchThreshold;
 				
-				if (flag)break;
+				if (found)break;
 			}
-			if (flag)break;
+			if (found)break;
 		}
 		
-		if (flag)
+		if (found)
 		{
 			var stitchType = RoadStitcher.StitchType.Normal;
 			// Blocks with different up vectors are joined with a Border stitch.
@@ -50,7 +50,7 @@ public class RoadStitchDataGenerator : MonoBehaviour
 			stitcher2.toStitch = stitcher1;
 		}
 		
-		return flag;
+		return found;
 		
 	}
 	

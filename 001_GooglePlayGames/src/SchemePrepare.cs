@@ -82,12 +82,12 @@ public class SchemePrepare : MonoBehaviour, IMissionListener
             // A missing SchemeManager on the block throws here; a missing scheme name is only
             // skipped.
             var definition = WorldEditor.Find().blocks[id].instance.GetComponentInChildren<SchemeManager>();
-            BlockScheme b = definition.schemes.Find(e => e.name == schemeName);
-            if (b)
+            BlockScheme scheme = definition.schemes.Find(e => e.name == schemeName);
+            if (scheme)
             {
                 // Each object is taken from the pool and pushed straight back inactive, so it sits
                 // preloaded in the pool.
-                GameObject schemeObject = SceneResources.Pop(b.gameObject, Vector3.zero, Quaternion.identity);                
+                GameObject schemeObject = SceneResources.Pop(scheme.gameObject, Vector3.zero, Quaternion.identity);                
                 schemes.Add(schemeObject);
                 SceneResources.Push(schemeObject);
                 schemeObject.SetActive(false);

@@ -8,10 +8,9 @@ public class SchemeSequence : MonoBehaviour
 {
     public virtual SchemeInfo[] GetNext(Block sender = null, Block init = null)
     {
-        SchemeInfo[] buf = new SchemeInfo[]
+        return new SchemeInfo[]
         {
             new SchemeInfo() { name = "roadblock_01" }
         };
-        return buf;
     }
 }

@@ -28,12 +28,12 @@ public class ScrollHelper : MonoBehaviour {
 	    {
 	        // Each distinct shared material is copied once with the clip shader and given to all
 	        // renderers that used it, so the original assets stay unchanged.
-	        Material m = new Material(material);
-	        m.shader = shader;
-	        materials.Add(m);
+	        Material clipMaterial = new Material(material);
+	        clipMaterial.shader = shader;
+	        materials.Add(clipMaterial);
 	        foreach (var renderer in texturePairs[material])
 	        {
-	            renderer.sharedMaterial = m;
+	            renderer.sharedMaterial = clipMaterial;
 	        }
 	    }
 	}

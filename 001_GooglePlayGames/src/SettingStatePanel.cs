@@ -14,16 +14,16 @@ public class SettingStatePanel : MonoBehaviour {
 		// count * 3 exclude it.
 		int count = Finder.Find<MissionManager>().missions.Count - 1;
 		int missionsDone = 0;
-		int speedStar = 0;
+		int starCount = 0;
 		foreach(Mission ms in Finder.Find<MissionManager>().missions){
 			// The tutorial ("Mission0", as InputBlock names it) is left out of the stars and the done count.
-			if(ms.identifier != "Mission0") speedStar += ms.raiting;
+			if(ms.identifier != "Mission0") starCount += ms.raiting;
 			if(ms.done && ms.identifier != "Mission0"){
 				missionsDone ++;
 			}
 		}
 		missions.text = missionsDone.ToString() + "/" + count.ToString();
-		stars.text = speedStar.ToString() + "/" + (count * 3).ToString();
+		stars.text = starCount.ToString() + "/" + (count * 3).ToString();
 	}
 
 	/// <summary>

@@ -22,12 +22,12 @@ public class ShieldBuff : Buff
     public override void Apply(Hero hero)
     {
 		// Read before base.Apply, which creates the timer and would make this true.
-		bool saved = isApplied;
+		bool wasApplied = isApplied;
 		selfRemove = false;
         base.Apply(hero);
 
 		// Only the apply that sets up the timer shields; a repeat pickup or one during cooldown adds nothing.
-		if(!saved && isApplied){
+		if(!wasApplied && isApplied){
 
         durationTimer.onUpdate += DurationTimerOnOnUpdate;
         Hero.Find().shielded = true;

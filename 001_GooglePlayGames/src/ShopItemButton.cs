@@ -29,9 +29,9 @@ public class ShopItemButton : MonoBehaviour {
 			price.text = item.GetComponent<RealCurrency>().realPrice;
 		}
 		if(item is UpgradeableShopItem){
-			UpgradeableShopItem i = item as UpgradeableShopItem;
+			UpgradeableShopItem upgradeable = item as UpgradeableShopItem;
 			// Once fully upgraded the buy button and the price are hidden.
-			if(i.level >= i.maxLevel){
+			if(upgradeable.level >= upgradeable.maxLevel){
 				button.gameObject.SetActive(false);
 				price.gameObject.SetActive(false);
 			}

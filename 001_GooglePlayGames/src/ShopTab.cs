@@ -92,8 +92,8 @@ public class ShopTab : MonoBehaviour {
 	/// </summary>
 	void OnShow(){
 		ShopItemButton[] buttons = GetComponentsInChildren<ShopItemButton>();
-		foreach(ShopItemButton b in buttons){
-			SetButtonData(b.item, b, false);
+		foreach(ShopItemButton button in buttons){
+			SetButtonData(button.item, button, false);
 		}
 	}
 

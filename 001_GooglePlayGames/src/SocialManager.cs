@@ -370,14 +370,14 @@ public class SocialManager
         if (request.EndsWith("?"))
             request = request.Remove(request.Length - 1, 1);
         // The token goes in the query string, so this URL must not be logged.
-        string str = string.Format("https://graph.facebook.com/{0}?access_token={1}&method={2}", request, FB.AccessToken, method);
+        string url = string.Format("https://graph.facebook.com/{0}?access_token={1}&method={2}", request, FB.AccessToken, method);
 
 
         if (data != null)
         {
-            str += "&object=" + Uri.EscapeDataString(MiniJSON.Json.Serialize(data));
+            url += "&object=" + Uri.EscapeDataString(MiniJSON.Json.Serialize(data));
         }
-        return str;
+        return url;
     }
 
     private static void LoadFriendsPhotos()
@@ -485,12 +485,12 @@ public class SocialManager
                         if (!highscoreDict.ContainsKey(mission.identifier))
                             continue;
                         string highscore = highscoreDict[mission.identifier].ToString();
-                        int h = int.Parse(highscore);
+                        int serverScore = int.Parse(highscore);
 
                         // Scores only go up: a lower server score never replaces a local one.
-                        if (mission.highscores < h)
+                        if (mission.highscores < serverScore)
                         {
-                            mission.highscores = h;
+                            mission.highscores = serverScore;
                             mission.UpdateRaiting();
                         }
                     }
@@ -503,9 +503,9 @@ public class SocialManager
                     foreach (var mission in highscoreDict.Keys)
                     {
                         string highscore = highscoreDict[mission].ToString();
-                        int h = int.Parse(highscore);
+                        int serverScore = int.Parse(highscore);
 
-                        myHighscores.Add(mission, h);
+                        myHighscores.Add(mission, serverScore);
                     }
                 }
                 myHighscoresId = id;

@@ -21,9 +21,9 @@ public class SprintMission : MissionBehaviour
 		}
 		else
 		{
-			var flag = sequence.blocks.Any((e)=>e.blockId == worldBlock.indexInWorld);
+			var inSequence = sequence.blocks.Any((e)=>e.blockId == worldBlock.indexInWorld);
 			
-			if (!flag && worldBlock.indexInWorld != mission.entryBlock.blockId)
+			if (!inSequence && worldBlock.indexInWorld != mission.entryBlock.blockId)
 			{
 				mission.EndMission(false);
 			}

@@ -12,14 +12,14 @@ public class StackingBall : Obstacle
 	/// </summary>
 	public StackingBall Instantiate(Vector3 position, Quaternion rotation)
 	{
-		var obj = MonoBehaviour.Instantiate(gameObject, position, rotation, null);
-		obj.SetActive(true);
-		obj.transform.position = position;
-		var component = obj.GetComponent<StackingBall>();
-		component.trail = MonoBehaviour.Instantiate(trailPrefab, position, rotation, null);
-		component.trail.transform.parent = component.transform;
+		var cloneObject = MonoBehaviour.Instantiate(gameObject, position, rotation, null);
+		cloneObject.SetActive(true);
+		cloneObject.transform.position = position;
+		var clone = cloneObject.GetComponent<StackingBall>();
+		clone.trail = MonoBehaviour.Instantiate(trailPrefab, position, rotation, null);
+		clone.trail.transform.parent = clone.transform;
 
-		return component;
+		return clone;
 	}
 
 	public void Remove()

@@ -152,16 +152,16 @@ public class StackingPot : MonoBehaviour
 
 	private QuadBez ComposeCurve(float shiftAlongRoad, float height)
 	{
-		Vector3 vector = transform.rotation * Vector3.left;
+		Vector3 leftDirection = transform.rotation * Vector3.left;
 
-		Vector3 position = transform.position + vector * shiftAlongRoad;
+		Vector3 position = transform.position + leftDirection * shiftAlongRoad;
 
-		float halfRadius = roadWidth * 0.5f;
+		float halfWidth = roadWidth * 0.5f;
 
 		// Both ends sit half a road width either side of position, and the middle point is raised
 		// by height along the pot's up.
-		return new QuadBez(position + vector * -halfRadius, 
+		return new QuadBez(position + leftDirection * -halfWidth, 
 									transform.rotation * Vector3.up * height + position, 
-									position + vector * halfRadius);
+									position + leftDirection * halfWidth);
 	}
 }

@@ -18,17 +18,16 @@ public class StartInfo
     public string Serialize()
     {
         XmlSerializer serializer = new XmlSerializer(GetType());
-        StringWriter text = new StringWriter();
-        serializer.Serialize(text, this);
-        return text.ToString();
+        StringWriter writer = new StringWriter();
+        serializer.Serialize(writer, this);
+        return writer.ToString();
     }
 
     public static StartInfo Deseralize(string data)
     {
         var reader = new StringReader(data);
         var serializer = new XmlSerializer(typeof(StartInfo));
-        var result = (StartInfo)serializer.Deserialize(reader);
-        return result;
+        return (StartInfo)serializer.Deserialize(reader);
     }
 
     /// <summary>
@@ -37,13 +36,11 @@ public class StartInfo
     /// </summary>
     public bool IsValid()
     {
-        bool val = blockId >= 0 &&
+        return blockId >= 0 &&
                 !string.IsNullOrEmpty(roadName) &&
                 progress >= 0 && progress <= 1 &&
                 direction != 0 &&
                 line >= 0 && line < 3;
-        
-        return val;
     }
 }
 

@@ -91,8 +91,7 @@ public class StateCameraController : MonoBehaviour
 
     public void AddState(GameObject owner, CameraState state)
     {
-        KeyValuePair<GameObject, CameraState> obj = new KeyValuePair<GameObject, CameraState>(owner, state);
-        ownerToStateMap.Add(obj);
+        ownerToStateMap.Add(new KeyValuePair<GameObject, CameraState>(owner, state));
     }
 
     public void RemoveState(GameObject owner)

@@ -17,9 +17,9 @@ public class StepBreak : BreakBase {
 	/// </summary>
 	public override void Break()
 	{
-		float factor = starter.activeSpeedup.GetSpeedBonus();
+		float speedBonus = starter.activeSpeedup.GetSpeedBonus();
 
-		breakFactor -= 1 / factor / stepBreak;
+		breakFactor -= 1 / speedBonus / stepBreak;
 	}
 
 	public override float GetBreakFactor()

@@ -84,14 +84,14 @@ public class SwipeControl : UIElement, UIEventListener
 			// Only the first touch is read, and extra fingers are ignored.
 			Touch touch = Input.touches[0];
 			Ray ray = UIManager.current.camera.ScreenPointToRay(touch.position);
-			Vector3 position = ray.origin;
+			Vector3 touchPosition = ray.origin;
 
 			// Touches over the pause button are left to it and never become gestures.
 			if(pauseBtn.Contains(ray)){
 				return;
 			}
 
-			if(bound.Contains(position) && this.show == true)
+			if(bound.Contains(touchPosition) && this.show == true)
 			{
 				using(UITouch uiTouch = new UITouch(ray, touch))
 				{
@@ -132,15 +132,14 @@ public class SwipeControl : UIElement, UIEventListener
 			break;
 		case TouchPhase.Ended:
 
-			Vector2 delta2 = touchBeganPosition - (Vector2)touch.ray.origin;
+			Vector2 releaseDelta = touchBeganPosition - (Vector2)touch.ray.origin;
 
 			// On release, a move between the min and max distance counts as a short swipe. A
 			// longer move cancels the hold instead.
-			if(delta2.magnitude < touchMaxDeltaPosition)
+			if(releaseDelta.magnitude < touchMaxDeltaPosition)
 			{
-			    if(delta2.magnitude > touchMinDeltaPosition){
-					Vector2 delta3 = touchBeganPosition - (Vector2)touch.ray.origin;
-					RecognizeSwipe(delta3);
+			    if(releaseDelta.magnitude > touchMinDeltaPosition){
+					RecognizeSwipe(touchBeganPosition - (Vector2)touch.ray.origin);
 				}
 				
 				// A double tap also needs BoostBuff.enableBuff.

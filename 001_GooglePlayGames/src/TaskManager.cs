@@ -71,7 +71,7 @@ public class TaskManager : MonoBehaviour, IMissionListener
 		}
 		else
 		{
-			int result = 0;
+			int completedCount = 0;
 
 			for (int i = 0; i < tasks.Length; i++) 
 			{
@@ -82,7 +82,7 @@ public class TaskManager : MonoBehaviour, IMissionListener
 
 				if (tasks[i].completed)
 				{
-					result++;
+					completedCount++;
 					// Completed tasks pay their bonus both to the run statistics and to the saved
 					// coin total.
 					PlayerStatistics.Find().coinsByTasks+=tasks[i].bonusCoins;
@@ -102,7 +102,7 @@ public class TaskManager : MonoBehaviour, IMissionListener
 
 			// The number of completed tasks becomes the score multiplier, e.g. 2 of 3 doubles the
 			// score.
-			PlayerStatistics.Find().tasksMultiplyer = result;
+			PlayerStatistics.Find().tasksMultiplyer = completedCount;
 		}
 
 		// All tasks are hidden again whatever the result.

@@ -84,22 +84,22 @@ public class TaskStatePanelController : MonoBehaviour {
 
     }
 
-    void ShowForTask(Task obj)
+    void ShowForTask(Task task)
     {
         int stateIndex = 0;
-        if (obj.failed)
+        if (task.failed)
         {
             stateIndex = 1;
         }
 
         // Completed takes priority over failed when both are set.
-        if (obj.completed)
+        if (task.completed)
         {
             stateIndex = 0;
         }
 
         state.SetState(stateIndex);
-        description.text = obj.initialDescription;
+        description.text = task.initialDescription;
         bar.Show();
         Timer.Create(showTime, false).onTimeUp += timer =>
         {

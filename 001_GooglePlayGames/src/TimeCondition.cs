@@ -37,12 +37,12 @@ public class TimeCondition : BonusCondition
 
     override public bool IsSatisfied(Vector3 position)
     {
-        bool temp = isSatisfied;
+        bool wasSatisfied = isSatisfied;
         if (isSatisfied)
         {
             isSatisfied = false;
             timer.SetTime(time);
         }
-        return temp;
+        return wasSatisfied;
     }
 }

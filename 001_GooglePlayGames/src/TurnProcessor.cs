@@ -40,26 +40,26 @@ public class TurnProcessor : CameraProcessor
             Hero.Find().movementState.block.forward
             ) % 90;
 
-        float dir2 = dir;
+        float previousDir = dir;
         dir = Mathf.Sign(Vector3.Dot(hero.forward, blockRight));
 
         // Sign(0) in Unity returns 1, so this branch is reached only if Sign yields 0; the
         // previous side is then kept.
         if (dir == 0)
         {
-            dir = dir2;
+            dir = previousDir;
         }
 
         // maxRotation is reused as the held progress, 0..1, which gets the same peak-hold rule as
         // SimpleCameraFollow. Its inspector value is overwritten on the first step.
         if (angle > startRotationAngle && angle < 90 - startRotationAngle)
         {
-            var angle2 = angle < 45
+            var angleBeyondStart = angle < 45
                             ? angle - startRotationAngle
                             : -(angle - 90 + startRotationAngle);
 
-            maxRotation = angle2 / (45 - startRotationAngle) > maxRotation
-                ? angle2 / (45 - startRotationAngle)
+            maxRotation = angleBeyondStart / (45 - startRotationAngle) > maxRotation
+                ? angleBeyondStart / (45 - startRotationAngle)
                 : maxRotation;
         }
         else

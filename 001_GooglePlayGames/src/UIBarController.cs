@@ -34,13 +34,13 @@ public class UIBarController : UIContainer
 	public int AllocateBarIndex()
 	{
 		// Finds the first hidden bar; -1 when every bar is in use.
-		var all = bars.FindIndex(each=>!each.show);
-		if(all < 0)
+		var index = bars.FindIndex(each=>!each.show);
+		if(index < 0)
 		{
-			return all;
+			return index;
 		}
-		bars[all].show = true;
-		return all;
+		bars[index].show = true;
+		return index;
 	}
 
 	public void SetTexture(int index, Texture newTexture)

@@ -46,8 +46,8 @@ public class UIDailyTaskMessage : UIContainer
 	bool IsCompleted()
 	{
 		// Completed means no view still has a non-collected alpha.
-		UIView collectedView = itemViews.FirstOrDefault(where => where.alpha != GetViewAlpha(true));
-		return collectedView == null;
+		UIView uncollectedView = itemViews.FirstOrDefault(where => where.alpha != GetViewAlpha(true));
+		return uncollectedView == null;
 	}
 
 	void SetCollectedState(GameObject item, bool isCollected)
@@ -65,11 +65,10 @@ public class UIDailyTaskMessage : UIContainer
 	{
 		float width = templateView.size.x;
 		// Views are centered on the origin: with 3 views of width 100 they sit at -100, 0 and 100.
-		int numberOfViews = itemViews.Length - 1;
-		float maxWidth = width * numberOfViews;
+		int lastViewIndex = itemViews.Length - 1;
+		float maxWidth = width * lastViewIndex;
 
-		Vector3 viewPosition = Vector3.right * (viewIndex * width - maxWidth * 0.5f);
-		return viewPosition;
+		return Vector3.right * (viewIndex * width - maxWidth * 0.5f);
 	}
 
 	public void SetupIcons(GameObject[] itemsToShow)

@@ -11,8 +11,8 @@ public class UIOrderComparer : Comparer<UIEventListener>
 	/// </summary>
 	public override int Compare(UIEventListener a, UIEventListener b)
 	{
-		int num = a.order;
-		int num2 = b.order;
-		return (num != num2) ? ((num >= num2) ? 1 : -1) : 0;
+		int aOrder = a.order;
+		int bOrder = b.order;
+		return (aOrder != bOrder) ? ((aOrder >= bOrder) ? 1 : -1) : 0;
 	}
 }

@@ -77,14 +77,14 @@ public class WorldEditor : MonoBehaviour
         Vector3 direction = (point - position).normalized;
 
         int side = -1;
-        float angle = 0;
+        float maxCosAlpha = 0;
 
         for(int i = 0; i < sides.Length; i++)
         {
             float cosAlpha = Vector3.Dot(sides[i].normal, direction);
-            if(cosAlpha > angle)
+            if(cosAlpha > maxCosAlpha)
             {
-                angle = cosAlpha;
+                maxCosAlpha = cosAlpha;
                 side = i;
             }
         }
