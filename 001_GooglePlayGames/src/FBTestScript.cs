@@ -11,7 +11,7 @@ public class FBTestScript : MonoBehaviour {
         inited = true;
     }
     
-    private void OnSetVisible(bool flag) {
+    private void OnSetVisible(bool isShown) {
     }
 
     /// <summary>

@@ -36,9 +36,9 @@ public class SchemeScenario : MonoBehaviour
         // Postprocessing runs only when a postprocessor is set and usePostprocessor is on.
         if (postprocessor && usePostprocessor)
         {
-            SchemeInfo[] temp = postprocessor.Process(result.ToArray(), sender, init);
+            SchemeInfo[] processed = postprocessor.Process(result.ToArray(), sender, init);
             result.Clear();
-            result.AddRange(temp);
+            result.AddRange(processed);
         }
 
         return result.ToArray();
